@@ -1,0 +1,41 @@
+using System;
+using System.Media;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+
+namespace TimeTracker
+{
+    public partial class Form1 : Form
+    {
+        /// <summary>
+        /// konvertiert einen string in eine Zeit in Sekunden (mit Hundertsteln)
+        /// </summary>
+        /// <param name="zeit">im Format mm:ss:hh</param>
+        private float getSeconds(string zeit)
+        {
+            float seconds;
+            if (Regex.IsMatch(zeit, @"\d+:\d+:\d+"))
+            {
+                // Fixed offsets expect two digits per field, e.g. "01:23:45" gives 60 + 23 + 0.45
+                // = 83.45 seconds.
+                seconds = (float)(Convert.ToSingle(zeit.Substring(0, 2)) * 60);
+                seconds = (float)(Convert.ToSingle(zeit.Substring(3, 2)) + seconds);
+                seconds = (float)(Convert.ToSingle(zeit.Substring(6, 2)) / 100d + seconds);
+            }
+            else
+            {
+                // Dots become commas, so parsing expects a comma decimal separator in the current
+                // culture; non-numeric input throws FormatException.
+                zeit = Regex.Replace(zeit, @"\.", ",");
+                seconds = Convert.ToSingle(zeit);
+            }
+            return seconds;
+        }
+
+        private void btnNpCancel_Click(object sender, EventArgs e)
+        {
+            tabTurnier.Visible = false;
+            gbTurnier.Enabled = true;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration;
+using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using Xamarin.Forms.Xaml;
+
+using TimeTracker.Helpers;
+
+namespace TimeTracker.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ChangePasswordView : ContentPage
+	{
+		public ChangePasswordView ()
+		{
+			InitializeComponent ();
+            // The XAML draws its own header, so the platform bar is hidden.
+            NavigationPage.SetHasNavigationBar(this, false);
+
+            NavigationPage.SetHasBackButton(this, false);
+            // Keeps content clear of the iOS status bar.
+            On<iOS>().SetUseSafeArea(true);
+
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Runtime.CompilerServices;
+using TimeTracker.Api.Mimesis.Shared;
+using TimeTracker.Controls;
+using TimeTracker.CustomRenderers;
+using Xamarin.Forms;
+
+namespace TimeTracker.Views.Templates
+{
+    public partial class TimeOffEntryTemplate : ContentView
+    {
+        public TimeOffEntryTemplate()
+        {
+            // Must run first: it builds the XAML grid and its bindings.
+            InitializeComponent();
+        }
+    }
+}
