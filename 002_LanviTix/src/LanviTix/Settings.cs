@@ -134,7 +134,7 @@ namespace LanviTix
 
         //  Methoden
 
-        public override String getTableName()
+        protected override String getTableName()
         {
             return "settings";
         }
@@ -143,7 +143,7 @@ namespace LanviTix
         /// Every attribute must be listed here. One left out is neither filled by the loading
         /// constructor nor handled by the base class.
         /// </summary>
-        public override ArrayList getAttrVector()
+        protected override ArrayList getAttrVector()
         {
             ArrayList v = new ArrayList();
             v.Add(turnierIdAttr);
