@@ -19,7 +19,7 @@ public class Routes : ComponentBase
         // Only pages in the assembly containing Program are routable.
         __builder.AddComponentParameter(1, "AppAssembly", typeof(Program).Assembly);
         __builder.AddComponentParameter(2, "NotFoundPage", typeof(timetracker.Components.Pages.NotFound));
-        __builder.AddAttribute(3, "Found", (RenderFragment<RouteData>)(routeData => (builder) =>
+        __builder.AddAttribute(3, "Found", (RenderFragment<Microsoft.AspNetCore.Components.RouteData>)(routeData => (builder) =>
         {
             builder.OpenComponent<Microsoft.AspNetCore.Components.Authorization.AuthorizeRouteView>(4);
             builder.AddComponentParameter(5, "RouteData", routeData);

@@ -6,11 +6,15 @@ namespace timetracker.Data;
 
 public class HolidayService(IDbContextFactory<TimetrackerDbContext> factory, HttpClient http)
 {
-    private const string ApiUrl = "https://date.nager.at/api/v3/PublicHolidays/{0}/DE";
+    // Relative to the HttpClient's BaseAddress, which the setting HolidayApi:BaseUrl gives.
+    private const string ApiUrl = "api/v3/PublicHolidays/{0}/DE";
 
     public async Task<List<PublicHoliday>> GetHolidaysAsync(int year, string? stateCode = null)
     {
         await using var db = await factory.CreateDbContextAsync();
+        // A year with nothing stored yet is fetched from the holiday API first.
+        if (!await db.PublicHolidays.AnyAsync(h => h.Date.Year == year))
+            await FetchAndStoreAsync(year);
         var holidays = await db.PublicHolidays
             .Where(h => h.Date.Year == year)
             .OrderBy(h => h.Date)
