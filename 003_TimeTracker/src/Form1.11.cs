@@ -253,7 +253,7 @@ namespace TimeTracker
 			clearAllTeamFields(null);
 			teamEdit.dbCon = dbCon;
 			teamEdit.sqlCon = sqlCon;
-			TeamEdit.turnierId = turnierId;
+			teamEdit.turnierId = turnierId;
 			teamEdit.hf = null;
 			teamEdit.hd = null;
 			teamEdit.team = null;
@@ -371,7 +371,7 @@ namespace TimeTracker
 				TeamEdit teamEdit = new TeamEdit();
 				teamEdit.dbCon = dbCon;
 				teamEdit.sqlCon = sqlCon;
-				TeamEdit.turnierId = turnierId;
+				teamEdit.turnierId = turnierId;
 				teamEdit.hf = hf;
 				teamEdit.hd = hd;
 				teamEdit.team = team;

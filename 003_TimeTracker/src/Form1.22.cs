@@ -1,4 +1,3 @@
-using DBHelper;
 using System;
 using System.Data.SQLite;
 using System.Text.RegularExpressions;

@@ -2,24 +2,11 @@ using System;
 using System.Data.SqlClient;
 using System.IO.Ports;
 using System.Windows.Forms;
-using THSframework;
-using THSframework.Masterdata;
 
 namespace TimeTracker
 {
     public partial class Form1 : Form
     {
-        private GroupBox gbWkHistorie;
-        private ComboBox cbWkDisziplin;
-        private TextBox tbWkBonuspkt;
-        private Button btnWkManuell;
-        private ComboBox cbWkStartNr;
-        private ComboBox cbWkDurchgang;
-        private RadioButton rbWkListModus;
-        private GroupBox gbWkLst;
-        private GroupBox gbWkOnline;
-        private Button btnWkManuellMannschaft;
-        private ComboBox cbWkStartnrMannschaft;
         /// <summary>
         /// Called when the last team or squad of the selected discipline finishes a run. It either
         /// moves on to run two or asks the operator to pick the next discipline.

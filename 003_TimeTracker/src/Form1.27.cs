@@ -18,33 +18,8 @@ namespace TimeTracker
 {
     public partial class Form1 : Form
     {
-        private object lastSender = null;
-        private static string ReportPath = "";
-        private static int turnierId = 0;
-        private static int timeCursorPos = 0;
-        private static bool received = false;
-        private static bool dgvSorting = false;
-        private PrintDlg prtDlg = null;
-        private static string report = null;
-        private static string bufReport = null;
         #region controls
-        private DBConnect dbCon = null;
 
-        private System.Windows.Forms.Button button11;
-        private System.Windows.Forms.Button button12;
-        private System.Drawing.Printing.PrintDocument prtDoc;
-        private System.Windows.Forms.PrintDialog prtDlgOrg;
-        private System.Windows.Forms.GroupBox gbWkVkLaufe;
-        private System.Windows.Forms.Button btnWkVkSave;
-        private System.Windows.Forms.ComboBox cbWkStartNr;
-        private System.Windows.Forms.Button btnWkVkAbbruch;
-        private System.Windows.Forms.ComboBox cbTeamList;
-        private System.Windows.Forms.ToolStripButton navTurnierDown;
-        private System.Windows.Forms.ToolStripButton navTurnierUp;
-        private System.Windows.Forms.DataGridView dgTurTeams;
-        private System.Windows.Forms.Button btnPrtPrfLeiter;
-        private System.Windows.Forms.Button btnPrtStarterlisten;
-        private System.Windows.Forms.ImageList imageList1;
         #endregion
 
         private void btnPrtStarterlisten_Click(object sender, EventArgs e)

@@ -6,40 +6,19 @@ using LanviTix;
 namespace TimeTracker {
     public partial class Form1 : System.Windows.Forms.Form {
 
-        private static int turnierId;
 
-        private DBFramework.DBConnect dbCon;
 
-        private System.Windows.Forms.Button button2;
-        private System.Windows.Forms.Button button10;
-        private System.Windows.Forms.Button button12;
         
-        private System.Windows.Forms.ComboBox cbWkDisziplin;
-        private System.Windows.Forms.Button btnWkVkSave;
-        private System.Windows.Forms.Button btnWkDis;
 
 
-        private System.Windows.Forms.TextBox tbWkFehlerpkt;
-        private System.Windows.Forms.ComboBox cbWkStartNr;
-        private System.Windows.Forms.TextBox tbWkVklDis;
 
 
-        private System.Windows.Forms.TabControl tabAuswertung;
 
         //Diese Bedienelemente schon mal neu anlegen, die in neuen Tabpages verwendet werden - 30.08.2018
-        private System.Windows.Forms.ComboBox cbWkStartnrMannschaft;        
         
 
 
 
-        private System.Windows.Forms.Button btnWkVkAbbr;
-        private System.Windows.Forms.Button btnWkGlAbbr;
-        private System.Windows.Forms.TextBox tbWkGlDis;
-        private System.Windows.Forms.Button btnWkGlSave;
-        private System.Windows.Forms.Button btnWkGehorsamAbbr;
-        private System.Windows.Forms.TextBox tbWkGhDis;
-        private System.Windows.Forms.Button btnWkGehorsamDis;
-        private System.Windows.Forms.Button btnWkGehorsamSave;
 
         /// <summary>
         /// Buttonevents für die Disqualifikation
@@ -60,7 +39,7 @@ namespace TimeTracker {
             //Welche Disziplin ist aktuel?
             //Die nachfolgenden werten wir dahingehend aus.
             //13.08.2016
-            Team t = Team.getTeamByStartnummerAndTurnierId(dbCon, Convert.ToInt32(cbWkStartNr.Text), Form1.turnierId);
+            Team t = Team.getTeamByStartnummerAndTurnierId(dbCon, Convert.ToInt32(cbWkStartNr.Text), turnierId);
 
             // Only the three abort buttons set disqual; every other sender, including btnWkDis and
             // btnWkGehorsamDis, stores disqualification id 1 and the aborts store id 2.
@@ -98,7 +77,7 @@ namespace TimeTracker {
                     // Unlike the other branches there is no fallback to an existing record: if
                     // getNewResult returns null, nothing is written for Gelände, though the text
                     // box is still enabled.
-                    GL gl = GL.getNewResult(dbCon, Form1.turnierId, t.getTeamIdAttr().intValue());
+                    GL gl = GL.getNewResult(dbCon, turnierId, t.getTeamIdAttr().intValue());
                     if (gl != null) {
                         gl.getStartNrAttr().setValue(t.getStartnrAttr().intValue());
                         int disqualid = (disqual) ? 2 : 1; //siehe SQLiteTablePopulate - tabelle disqualifikation - 13.08.2016
@@ -110,7 +89,7 @@ namespace TimeTracker {
                     tbWkVklDis.Focus();
 
             } else if (cbWkDisziplin.Text.Equals("Hindernislauf")) {
-                Turnier tournierAct = Turnier.getTurnierById(dbCon, Form1.turnierId);
+                Turnier tournierAct = Turnier.getTurnierById(dbCon, turnierId);
                 if(sender.Equals(btnWkDis) || sender.Equals(btnWkVkAbbr)) {
                     tbWkVklDis.Enabled = true;
                     tbWkGhDis.Enabled = false;
@@ -118,9 +97,9 @@ namespace TimeTracker {
                 }
                 // getNewResult is tried first and the existing record is only loaded on null, so
                 // repeated clicks update the same team record instead of failing.
-                HL hl = HL.getNewResult(dbCon, Form1.turnierId, t.getTeamIdAttr().intValue());
+                HL hl = HL.getNewResult(dbCon, turnierId, t.getTeamIdAttr().intValue());
                 if (hl == null) {
-                    hl = HL.getResultByTurnierAndTeamId(dbCon, Form1.turnierId, t.getTeamIdAttr().intValue());
+                    hl = HL.getResultByTurnierAndTeamId(dbCon, turnierId, t.getTeamIdAttr().intValue());
                     if (hl == null)
                         return;
                 }
@@ -146,7 +125,7 @@ namespace TimeTracker {
                     did = 3;
                 }
 
-                Turnier tournierAct = Turnier.getTurnierById(dbCon, Form1.turnierId);
+                Turnier tournierAct = Turnier.getTurnierById(dbCon, turnierId);
                 // Nothing is saved for VK when the sender is not one of these four buttons.
                 if(sender.Equals(btnWkDis) || sender.Equals(btnWkGehorsamDis) || sender.Equals(btnWkVkAbbr) || sender.Equals(btnWkGehorsamAbbr)) {
                     // The Gehorsam buttons route the reason entry to tbWkGhDis, the others to
@@ -161,9 +140,9 @@ namespace TimeTracker {
                         tbWkGhDis.Enabled = false;
                         tbWkVklDis.Focus();
                     }
-                    VK vk = VK.getNeuesVkResult(dbCon, Form1.turnierId, t.getTeamIdAttr().intValue(), did);
+                    VK vk = VK.getNeuesVkResult(dbCon, turnierId, t.getTeamIdAttr().intValue(), did);
                     if(vk == null) {
-                        vk = VK.getVkResultsByTurnierAndTeamId(dbCon, Form1.turnierId, t.getTeamIdAttr().intValue(), did);
+                        vk = VK.getVkResultsByTurnierAndTeamId(dbCon, turnierId, t.getTeamIdAttr().intValue(), did);
                         if(vk == null)
                             return;
                     }
@@ -188,7 +167,7 @@ namespace TimeTracker {
                     did = 3;
                 }
 
-                Turnier tournierAct = Turnier.getTurnierById(dbCon, Form1.turnierId);
+                Turnier tournierAct = Turnier.getTurnierById(dbCon, turnierId);
                 if(sender.Equals(btnWkDis) || sender.Equals(btnWkGehorsamDis) || sender.Equals(btnWkVkAbbr) || sender.Equals(btnWkGehorsamAbbr)) {
                     if(sender.Equals(btnWkGehorsamDis) || sender.Equals(btnWkGehorsamAbbr)) {
                         tbWkGhDis.Enabled = true;
@@ -200,9 +179,9 @@ namespace TimeTracker {
                         tbWkGhDis.Enabled = false;
                         tbWkVklDis.Focus();
                     }
-                    DK dk = DK.getNeuesDkResult(dbCon, Form1.turnierId, t.getTeamIdAttr().intValue(), did);
+                    DK dk = DK.getNeuesDkResult(dbCon, turnierId, t.getTeamIdAttr().intValue(), did);
                     if(dk == null) {
-                        dk = DK.getDkResultsByTurnierAndTeamId(dbCon, Form1.turnierId, t.getTeamIdAttr().intValue(), did);
+                        dk = DK.getDkResultsByTurnierAndTeamId(dbCon, turnierId, t.getTeamIdAttr().intValue(), did);
                         if(dk == null)
                             return;
                     }

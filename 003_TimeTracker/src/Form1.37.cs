@@ -5,33 +5,12 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 using DBFramework;
-using DBFramework.Attribute;
 
-using LanviTix = LanviTix;
-using Stammdaten = LanviTix.Stammdaten;
-using Bewertung = LanviTix.Bewertung;
-using Gruppe = LanviTix.Gruppe;
-using Lauf = LanviTix.Lauf;
-using Hund = LanviTix.Hund;
-using Hundefuehrer = LanviTix.Hundefuehrer;
-using Kategorie = LanviTix.Kategorie;
-using Klasse = LanviTix.Klasse;
-using Melde = LanviTix.Melde;
-using Schiedsrichter = LanviTix.Schiedsrichter;
-using Turnier = LanviTix.Turnier;
-using Veranstalter = LanviTix.Veranstalter;
-using Verband = LanviTix.Verband;
-using Verein = LanviTix.Verein;
-using KG = LanviTix.KG;
-using Rasse = LanviTix.Rasse;
-using Default = LanviTix.Default;
 using System.Transactions;
 using System.Windows.Forms.VisualStyles;
 using System.Resources;
 using System.Reflection.Emit;
-using DBFramework.SQite;
 using LanviTix;
-using DBFramework.UI_Components;
 
 namespace TimeTracker
 {

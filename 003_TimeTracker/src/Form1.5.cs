@@ -8,7 +8,6 @@ using System.IO;
 using System.IO.Ports;
 using System.Threading;
 using System.Windows.Forms;
-using THS_BIB;
 using System.Text.RegularExpressions;
 
 

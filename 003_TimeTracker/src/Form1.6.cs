@@ -12,7 +12,7 @@ namespace TimeTracker
 {
     public partial class Form1 : Form
     {
-        private static int turnierId = TimeTracker.Properties.Settings.Default.turnierId;
+        private int turnierId = TimeTracker.Properties.Settings.Default.turnierId;
         private DBConnect dbCon = new DBConnect(DBConnect.DBTutu);
 
         #region Functions
@@ -48,7 +48,7 @@ namespace TimeTracker
             // total ranks higher.
             if ((wk.Equals("hl")))
             {
-                DataTable hlTable = HL.getResultsByTurnierId(dbCon, "gender asc, ak asc, gesamt asc", TimeTracker.Form1.turnierId);
+                DataTable hlTable = HL.getResultsByTurnierId(dbCon, "gender asc, ak asc, gesamt asc", turnierId);
 
                 var prevAk = 0;
                 var prevGender = "";
@@ -58,7 +58,7 @@ namespace TimeTracker
                 {
                     var hlGesamt = 0;
                     var hlGesamtFloat = 0.0F;
-                    var newHl = HL.getResultByTurnierAndTeamId(this.dbCon, TimeTracker.Form1.turnierId, Convert.ToInt32(hlRow["teamid"]));
+                    var newHl = HL.getResultByTurnierAndTeamId(this.dbCon, turnierId, Convert.ToInt32(hlRow["teamid"]));
 
                     // Prüfen, ob Gruppenwechsel, dann Zähler zurücksetzen
                     string gender = hlRow["gender"].ToString();
@@ -203,7 +203,7 @@ namespace TimeTracker
             {
                 for (var i = 1; i < 4; i++)
                 {
-                    DataTable dkTable = DK.getDkResultsByTurnierId(this.dbCon, "gender asc, gruppe asc, ak asc, punkte desc", TimeTracker.Form1.turnierId, i);
+                    DataTable dkTable = DK.getDkResultsByTurnierId(this.dbCon, "gender asc, gruppe asc, ak asc, punkte desc", turnierId, i);
 
                     var prevAk = 0;
                     var prevGender = "";
@@ -230,7 +230,7 @@ namespace TimeTracker
                         }
                         float time = 0;
 
-                        var newDk = DK.getDkResultsByTurnierAndTeamId(this.dbCon, TimeTracker.Form1.turnierId, Convert.ToInt32(dkRow["teamid"]), i);
+                        var newDk = DK.getDkResultsByTurnierAndTeamId(this.dbCon, turnierId, Convert.ToInt32(dkRow["teamid"]), i);
 
 
                         // Prüfen, ob Gruppenwechsel, dann Zähler zurücksetzen
@@ -391,14 +391,14 @@ namespace TimeTracker
             // split here.
             if ((wk.Equals("csc")))
             {
-                DataTable cscTable = CSC.getResultsByTurnierId(this.dbCon, "ak asc, gesamtms asc", TimeTracker.Form1.turnierId);
+                DataTable cscTable = CSC.getResultsByTurnierId(this.dbCon, "ak asc, gesamtms asc", turnierId);
 
                 var prevAk = 0;
                 
                 foreach (DataRow cscRow in cscTable.Rows)
                 {
                     float gesamtsek = 0.0F;
-                    var newCsc = CSC.getResultByTurnierAndStartNr(this.dbCon, TimeTracker.Form1.turnierId, Convert.ToInt32(cscRow["startnr"]));
+                    var newCsc = CSC.getResultByTurnierAndStartNr(this.dbCon, turnierId, Convert.ToInt32(cscRow["startnr"]));
 
                     // Prüfen, ob Gruppenwechsel, dann Zähler zurücksetzen
                     int ak = Convert.ToInt32(cscRow["ak"].ToString());
@@ -459,14 +459,14 @@ namespace TimeTracker
             // age class and total ascending.
             if ((wk.Equals("shy")))
             {
-                DataTable shyTable = SHY.getResultsByTurnierId(this.dbCon, "ak asc, gesamt asc", TimeTracker.Form1.turnierId);
+                DataTable shyTable = SHY.getResultsByTurnierId(this.dbCon, "ak asc, gesamt asc", turnierId);
 
                 var prevAk = 0;
                
                 foreach (DataRow cscRow in shyTable.Rows)
                 {
                     float gesamtsek = 0.0F;
-                    var newShy = SHY.getResultByTurnierAndStartNr(this.dbCon, TimeTracker.Form1.turnierId, Convert.ToInt32(cscRow["startnr"]));
+                    var newShy = SHY.getResultByTurnierAndStartNr(this.dbCon, turnierId, Convert.ToInt32(cscRow["startnr"]));
 
                     // Prüfen, ob Gruppenwechsel, dann Zähler zurücksetzen
                     int ak = Convert.ToInt32(cscRow["ak"].ToString());
@@ -532,21 +532,21 @@ namespace TimeTracker
 
                 if (glwert)
                 {
-                    glTable = GL.getResultsByTurnierId(this.dbCon, "gender asc, ak asc, zeit_gl1 asc, zeit_gl2 asc, zeit_gl5 asc", TimeTracker.Form1.turnierId);
+                    glTable = GL.getResultsByTurnierId(this.dbCon, "gender asc, ak asc, zeit_gl1 asc, zeit_gl2 asc, zeit_gl5 asc", turnierId);
                 }
                 else if (ccwert)
                 {
-                    glTable = GL.getResultsByTurnierId(this.dbCon, "gender asc, ak asc, zeit_ccs asc, zeit_cck asc, zeit_ccl asc", TimeTracker.Form1.turnierId);
+                    glTable = GL.getResultsByTurnierId(this.dbCon, "gender asc, ak asc, zeit_ccs asc, zeit_cck asc, zeit_ccl asc", turnierId);
                 }
                 else if (bjwert)
                 {
-                    glTable = GL.getResultsByTurnierId(this.dbCon, "gender asc, ak asc, zeit_bjs asc, zeit_bjk asc, zeit_bjl asc", TimeTracker.Form1.turnierId);
+                    glTable = GL.getResultsByTurnierId(this.dbCon, "gender asc, ak asc, zeit_bjs asc, zeit_bjk asc, zeit_bjl asc", turnierId);
                 }
                 else
                 {
                     // ds uses the cc sort order; its own time columns are only used for the row
                     // filter and place.
-                    glTable = GL.getResultsByTurnierId(this.dbCon, "gender asc, ak asc, zeit_ccs asc, zeit_cck asc, zeit_ccl asc", TimeTracker.Form1.turnierId);
+                    glTable = GL.getResultsByTurnierId(this.dbCon, "gender asc, ak asc, zeit_ccs asc, zeit_cck asc, zeit_ccl asc", turnierId);
                 }
 
                 var dv = new DataView(glTable);
@@ -601,7 +601,7 @@ namespace TimeTracker
                     {
                         var glGesamtinhalt = 0.0F;
 
-                        var newGl = GL.getResultByTurnierAndTeamId(this.dbCon, TimeTracker.Form1.turnierId, Convert.ToInt32(DR["teamid"]));
+                        var newGl = GL.getResultByTurnierAndTeamId(this.dbCon, turnierId, Convert.ToInt32(DR["teamid"]));
 
                         // Prüfen, ob Gruppenwechsel, dann Zähler zurücksetzen
                         string gender = DR["gender"].ToString();
@@ -741,10 +741,10 @@ namespace TimeTracker
                     {
                         // For gruppe 4 the tournament's cc-s length is loaded; svk divides by it
                         // below, so a length of 0 makes the sprint value infinite or NaN.
-                        vkCounter = Turnier.getTurnierById(this.dbCon, TimeTracker.Form1.turnierId).getCcSLengthAttr().intValue();
+                        vkCounter = Turnier.getTurnierById(this.dbCon, turnierId).getCcSLengthAttr().intValue();
                     }
 
-                    DataTable vkTable = VK.getVkResultsByTurnierId(this.dbCon, "gender asc, gruppe asc, ak asc, punkte desc", TimeTracker.Form1.turnierId, i);
+                    DataTable vkTable = VK.getVkResultsByTurnierId(this.dbCon, "gender asc, gruppe asc, ak asc, punkte desc", turnierId, i);
 
                     var prevAk = 0;
                     var prevGender = "";
@@ -775,7 +775,7 @@ namespace TimeTracker
                             vkGesamt = 340;
                         }
 
-                        var newVk = VK.getVkResultsByTurnierAndTeamId(this.dbCon, TimeTracker.Form1.turnierId, Convert.ToInt32(vkRow["teamid"]), i);
+                        var newVk = VK.getVkResultsByTurnierAndTeamId(this.dbCon, turnierId, Convert.ToInt32(vkRow["teamid"]), i);
 
                         // Prüfen, ob Gruppenwechsel, dann Zähler zurücksetzen
                         string gender = vkRow["gender"].ToString();

@@ -72,8 +72,7 @@ namespace TimeTracker
         /// <summary>
         /// Static ints default to 0, so 0 is what these hold before any selection is made.
         /// </summary>
-        private static int veranstalterId;
-        private static int turnierId;
+        private int veranstalterId;
 
         /// <summary>
         /// Static counters shared across instances. They start at 0 and are not reset when a new
@@ -97,7 +96,7 @@ namespace TimeTracker
         private static int init;
         private static int running;
         private static int modus;
-        private static int turnierArtId;
+        private int turnierArtId;
         private static int hour;
         private static int min;
         private static int sec;
@@ -183,10 +182,10 @@ namespace TimeTracker
         /// <summary>
         /// Static report buffers are shared by all instances and start as null.
         /// </summary>
-        private static string report;
-        private static string bufReport;
+        private string report;
+        private string bufReport;
         private static string morePagesBuf;
-        private static string printBuf;
+        private string printBuf;
         private static string colName;
 
         /// <summary>
@@ -196,15 +195,14 @@ namespace TimeTracker
         private FormImport importDlg;
         private PrintDlg prtDlg;
 
-        private DBFramework.DBConnect dbCon;
 
         /// <summary>
         /// Static DateTime values default to DateTime.MinValue until they are set.
         /// </summary>
         private static DateTime now;
-        private static DateTime today;
+        private DateTime today;
 
-        private static string lastEditField;
+        private string lastEditField;
 
         private Button button1;
         private Button button2;

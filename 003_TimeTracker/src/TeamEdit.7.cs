@@ -9,7 +9,7 @@ namespace TimeTracker
     public partial class TeamEdit : Form
     {
         #region Eigenschaften
-        public static int turnierId = 0;
+        public int turnierId = 0;
         public static int agility = 0;
         public static int lastStartNr = 0;
         public static int lastTeamNr = 0;

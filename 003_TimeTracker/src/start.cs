@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using TimeTracker.Library.UI;
 
 namespace TimeTracker
 {
@@ -13,7 +12,7 @@ namespace TimeTracker
         private static void Main()
         {
             // Blocks until the main window closes, then the program exits.
-            Application.Run(new MainForm());
+            Application.Run(new Form1());
         }
     }
 }
