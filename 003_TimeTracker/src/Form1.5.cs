@@ -31,6 +31,7 @@ namespace TimeTracker
                     
                     if (serialPort1.IsOpen)
                     {                        
+                      startDataReceivedPump();
                       serialPort1.Write(txBuf + "\r");                        
                     }                    
                     
@@ -94,6 +95,7 @@ namespace TimeTracker
                    
                         if (serialPort1.IsOpen)
                         {
+                            startDataReceivedPump();
                             serialPort1.Write(txBuf + "\r");
                         }
                     
@@ -782,6 +784,29 @@ namespace TimeTracker
         }//ls2Ausgeloest()
      
          #region Delegieren des Aufrufs
+
+        // Mono never raises SerialPort.DataReceived. There one background thread raises it, as
+        // .NET does, while bytes wait on the open port; serialWrite starts it.
+        private Thread dataReceivedPump;
+        private void startDataReceivedPump()
+        {
+            if (dataReceivedPump != null || Type.GetType("Mono.Runtime") == null)
+                return;
+            dataReceivedPump = new Thread(delegate ()
+            {
+                while (!IsDisposed)
+                {
+                    bool waiting = false;
+                    try { waiting = serialPort1.IsOpen && serialPort1.BytesToRead > 0; }
+                    catch (Exception) { }   // closed meanwhile
+                    if (waiting)
+                        serialPort1_DataReceived(serialPort1, null);
+                    Thread.Sleep(10);
+                }
+            });
+            dataReceivedPump.IsBackground = true;
+            dataReceivedPump.Start();
+        }
 
         /// <summary>
         /// Runs on the serial port's thread. UI work goes through Invoke or the lcdLine buffer.
