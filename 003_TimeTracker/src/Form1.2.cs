@@ -163,6 +163,14 @@ namespace TimeTracker{
 						MessageBox.Show("Der Pfad zu den Formularen existiert nicht!\r\nBitte kontrollieren Sie die Einstellungen in der Verzeichniskonfiguration.");
 					}
 				}
+				// Fehlende Formulare (Reports\*.rpc neben dem Programm) kopieren, vorhandene bleiben wie die Datenbank erhalten
+				if (Directory.Exists(exePath + @"\Reports") && Directory.Exists(ReportPath)) {
+					foreach (string rpc in Directory.GetFiles(exePath + @"\Reports", "*.rpc")) {
+						if (!File.Exists(ReportPath + Path.GetFileName(rpc))) {
+							File.Copy(rpc, ReportPath + Path.GetFileName(rpc), false);
+						}
+					}
+				}
 
 				// If the database is still missing, because the folder could not be created or the
 				// copy failed, the database next to the program is used instead.

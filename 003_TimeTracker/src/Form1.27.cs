@@ -387,6 +387,9 @@ namespace TimeTracker
                     // right-hand string, so report ends up as the filled template plus the
                     // "<lastpage>" marker.
                     report += bufReport + "<lastpage>";
+                    printBuf = report;
+                    printPreviewDlg.Document = prtDoc;
+                    printPreviewDlg.ShowDialog();
                     // Bit 128 marks the exam leader's confirmation as printed. OR-ing leaves bit 4
                     // and any other bits untouched.
                     trn.getPrintedAttr().setValue(trn.getPrintedAttr().intValue() | 128);

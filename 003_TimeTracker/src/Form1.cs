@@ -145,7 +145,8 @@ namespace TimeTracker
         /// <summary>
         /// Static bools all start as false. Any flag that must start true has to be set explicitly.
         /// </summary>
-        private static float inch;
+        // Report positions are in millimetres; divided by inch they give the printer's 1/100 inch.
+        private static float inch = 0.254f;
         private static bool fromMenu;
         private static bool received;
         private static bool powerOn;

@@ -8,7 +8,7 @@ namespace TimeTracker
 {
 	public partial class FormLizenzierung : Form
 	{
-		public static string server = "https://www.license-portal.example";
+		public static string server = Properties.Settings.Default.server;
 
 		private System.ComponentModel.Container components;
 

@@ -26,5 +26,19 @@ namespace TimeTracker.Properties
                 return ((int)(this["turnierId"]));
             }
         }
+
+        /// <summary>
+        /// Adresse des Lizenzservers (FormLizenzierung.server).
+        /// </summary>
+        [System.Configuration.ApplicationScopedSettingAttribute()]
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.Configuration.DefaultSettingValueAttribute("https://www.license-portal.example")]
+        public string server
+        {
+            get
+            {
+                return ((string)(this["server"]));
+            }
+        }
     }
 }
