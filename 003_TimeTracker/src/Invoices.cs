@@ -16,6 +16,8 @@ namespace TimeTracker.Models
     public enum InvoiceStatus
     {
         PreBill = 1,
-        Finalized = 2
+        Finalized = 2,
+        // A new invoice that is not a pre-bill is created finalized, open for payment.
+        OpenInvoice = Finalized
     }
 }

@@ -27,6 +27,8 @@ namespace TimeTracker
         OnTheClock,
         OnTheClockTimers,
         Schedule,
-        TimeOff
+        TimeOff,
+        ActiveClockTimers,
+        ActiveTimeEntries
     }
 }

@@ -16,14 +16,9 @@ namespace Caliburn.Micro.Xamarin.Forms
 
         /// <summary>Pushes the view of the given view model; a dictionary parameter sets the view model's properties by name.</summary>
         Task NavigateToViewModelAsync(Type viewModelType, object parameter = null, bool animated = true);
-    }
 
-    public static class NavigationExtensions
-    {
-        public static NavigateHelper<TViewModel> For<TViewModel>(this INavigationService navigationService)
-        {
-            return new NavigateHelper<TViewModel>(navigationService);
-        }
+        /// <summary>Starts a navigation to the view model's view: .WithParam(...) sets its properties, .Navigate() goes.</summary>
+        NavigateHelper<TViewModel> For<TViewModel>();
     }
 
     public class NavigateHelper<TViewModel>
@@ -66,6 +61,11 @@ namespace Caliburn.Micro.Xamarin.Forms
         public Task GoBackAsync(bool animated = true)
         {
             return navigationPage.PopAsync(animated);
+        }
+
+        public NavigateHelper<TViewModel> For<TViewModel>()
+        {
+            return new NavigateHelper<TViewModel>(this);
         }
 
         public async Task NavigateToViewModelAsync(Type viewModelType, object parameter = null, bool animated = true)

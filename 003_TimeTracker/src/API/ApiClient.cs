@@ -10,11 +10,8 @@ using Newtonsoft.Json;
 using TimeTracker.API.Intacct;
 using TimeTracker.API.Requests;
 using TimeTracker.API.Responses;
-using TimeTracker.Factory;
 using TimeTracker.Helpers;
-using TimeTracker.Interfaces;
 using TimeTracker.Models;
-using TimeTracker.Models.TimeEntry;
 using TimeTracker.Models.TimeOff;
 using TimeTracker.Services;
 using TimeTracker.ViewModels;
@@ -129,6 +126,10 @@ namespace TimeTracker.API
                 default:
                     break;
             }
+
+            // A service address set in Settings.ApiBaseUrl takes the place of the build's.
+            if (!string.IsNullOrEmpty(Settings.ApiBaseUrl))
+                API_BASE_URL = Settings.ApiBaseUrl;
 
             // The base address comes from the Build switch above. A build with no matching case
             // leaves API_BASE_URL null, new Uri(null) throws, and the whole type fails to

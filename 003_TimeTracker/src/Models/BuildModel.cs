@@ -7,6 +7,7 @@ namespace TimeTracker.Models
     {
         TT,
         TB,
-        Lawbillity
+        Lawbillity,
+        Synerel
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
+using Caliburn.Micro;
 using Acr.UserDialogs;
 using SQLite;
 using TimeTracker.API;
@@ -12,7 +13,6 @@ using TimeTracker.Messages;
 using TimeTracker.Models;
 using TimeTracker.Models.ActivityGroups;
 using TimeTracker.Models.Intacct;
-using TimeTracker.Models.RVModels;
 using TimeTracker.Models.TimeOff;
 
 namespace TimeTracker.Services

@@ -12,6 +12,7 @@ using TimeTracker.API;
 using TimeTracker.API.Intacct;
 using TimeTracker.Messages;
 using TimeTracker.Models;
+using TimeTracker.Models.ActivityGroups;
 using TimeTracker.Models.CachedData;
 using TimeTracker.Models.Intacct;
 using TimeTracker.Models.TimeOff;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TimeTracker.Models.Jobsite;
 
 namespace TimeTracker.Models.Schedule
 {

@@ -1,0 +1,331 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using Newtonsoft.Json;
+using SQLite;
+using TimeTracker.Helpers;
+using TimeTracker.Models;
+using Xamarin.Forms;
+
+namespace TimeTracker.API
+{
+    // Entities the service sends and the cache stores; the id each sync de-duplicates by is the
+    // table's primary key.
+
+    public class Product
+    {
+        [PrimaryKey]
+        public int ProductId { get; set; }
+    }
+
+    public class Employee
+    {
+        [PrimaryKey]
+        public int EmployeeId { get; set; }
+        public string FullName { get; set; }
+        public bool IsActive { get; set; }
+
+        [JsonIgnore, Ignore]
+        public bool IsSelected { get; set; }
+    }
+
+    public class Activity
+    {
+        [PrimaryKey]
+        public int ActivityId { get; set; }
+        public bool IsActive { get; set; }
+    }
+
+    public class Payroll
+    {
+        [PrimaryKey]
+        public int PayrollId { get; set; }
+    }
+
+    public class Class
+    {
+        [PrimaryKey]
+        public int ClassId { get; set; }
+    }
+
+    public class Location
+    {
+        [PrimaryKey]
+        public int LocationId { get; set; }
+    }
+
+    public class TaskCode
+    {
+        [PrimaryKey]
+        public int TaskCodeId { get; set; }
+    }
+
+    public class LitigationCode
+    {
+        [PrimaryKey]
+        public int LitigationCodeId { get; set; }
+    }
+
+    public class ExpenseType
+    {
+        [PrimaryKey]
+        public int ExpenseTypeId { get; set; }
+    }
+
+    public class Invoice
+    {
+        [PrimaryKey]
+        public int InvoiceId { get; set; }
+        public int ClientId { get; set; }
+        public int? ProjectId { get; set; }
+        public string ClientName { get; set; }
+        public bool IsActive { get; set; }
+    }
+
+    public class BreakRuleSettings
+    {
+        [PrimaryKey, AutoIncrement]
+        public int Id { get; set; }
+    }
+
+    /// <summary>A day on which entries may no longer be changed.</summary>
+    public class LockedDay
+    {
+        [PrimaryKey]
+        public DateTime Value { get; set; }
+    }
+
+    public class ScheduleColorModel
+    {
+        [PrimaryKey, AutoIncrement]
+        public int Id { get; set; }
+    }
+
+    public class BreakEntry
+    {
+        [PrimaryKey, AutoIncrement]
+        public int Id { get; set; }
+    }
+
+    /// <summary>A client, or one of its projects (ProjectId set), as the pickers offer them.</summary>
+    public class ClientProject : PickerItem
+    {
+        [PrimaryKey, AutoIncrement, JsonIgnore]
+        public int Id { get; set; }
+        public int ClientId { get; set; }
+        public int? ProjectId { get; set; }
+        public string ClientName { get; set; }
+        public string ProjectName { get; set; }
+        public bool IsActive { get; set; }
+        public bool IsMLA { get; set; }
+
+        [JsonIgnore, Ignore]
+        public bool CorrectNameToRemoveProjectNameForNewProject { get; set; }
+
+        /// <summary>"Client : Project" for a project, the client's name alone for a client.</summary>
+        [JsonIgnore, Ignore]
+        public override string Name =>
+            (ProjectId ?? 0) == 0 || CorrectNameToRemoveProjectNameForNewProject ? ClientName : ClientName + " : " + ProjectName;
+    }
+
+    public class Firm
+    {
+        public int FirmId { get; set; }
+        public int EmployeeId { get; set; }
+    }
+
+    /// <summary>A time entry (or, with IsBreakEntry, a break) as the service and the cache hold it.</summary>
+    public class TimeEntry : BaseEntry
+    {
+        [PrimaryKey]
+        public int TimeEntryId { get; set; }
+        public int ReferenceId { get; set; }
+        public int ClientId { get; set; }
+        public int? ProjectId { get; set; }
+        public int ActivityId { get; set; }
+        public string ClientName { get; set; }
+        public string ActivityName { get; set; }
+        public string Description { get; set; }
+        public long TimeEntryDate { get; set; }
+        public EntryStatus TimeEntryStatusId { get; set; }
+        public BillingStatus BillingStatusId { get; set; }
+        public string RejectionNote { get; set; }
+        public bool IsBreakEntry { get; set; }
+        public bool IsActive { get; set; } = true;
+
+        public override DateTime Date => DateTimeHelper.UnixTimeStampToDateTime(TimeEntryDate);
+        public override string EntryTime => TotalHour.ToString(CultureInfo.CurrentCulture) + "h " + TotalMinute.ToString("00") + "m";
+        public override string EntryDuration => null;
+        public override int EntryId => TimeEntryId;
+        public override string Title => ClientName;
+        public override string SubTitle => ActivityName;
+        public override EntryInfoBox InfoBox => _infoBox ?? (_infoBox = new EntryInfoBox { ShowInfoBox = false });
+        public override DateTime? StartDateTime => null;
+
+        public override Color StatusColor
+        {
+            get
+            {
+                switch (TimeEntryStatusId)
+                {
+                    case EntryStatus.Pending: return Theme.COLOR_STATUS_PENDING;
+                    case EntryStatus.Submitted: return Theme.COLOR_STATUS_SUBMITTED;
+                    case EntryStatus.Rejected: return Theme.COLOR_STATUS_REJECTED;
+                    case EntryStatus.Approved: return Theme.COLOR_STATUS_APPROVED;
+                    case EntryStatus.Canceled: return Theme.COLOR_STATUS_CANCELED;
+                    default: return Color.Transparent;
+                }
+            }
+        }
+    }
+
+    public class ExpenseEntry
+    {
+        [PrimaryKey]
+        public int ExpenseId { get; set; }
+        public int ReferenceId { get; set; }
+        public int ClientId { get; set; }
+        public int? ProjectId { get; set; }
+        public long ExpenseDate { get; set; }
+        public ExpenseEntryStatus ExpenseEntryStatusId { get; set; }
+        public BillingStatus BillingStatusId { get; set; }
+        public string RejectionNote { get; set; }
+        public bool IsOffline { get; set; }
+
+        [JsonIgnore, Ignore]
+        public DateTime Date => DateTimeHelper.UnixTimeStampToDateTime(ExpenseDate);
+    }
+
+    /// <summary>The service's answer for one entry sent: ErrorId 0 is saved, with its server id.</summary>
+    public class ExpenseEntryResponse
+    {
+        public int ErrorId { get; set; }
+        public string ErrorMessage { get; set; }
+        public int ExpenseId { get; set; }
+        public int ReferenceId { get; set; }
+    }
+
+    public class UpdatedExpense
+    {
+        public int ExpenseId { get; set; }
+    }
+
+    /// <summary>A running timer ('Pro' plan).</summary>
+    public class ExTimerEntry
+    {
+        [PrimaryKey]
+        public int TimerId { get; set; }
+    }
+
+    public class GeoLocationEvent
+    {
+        public int TimeEntryId { get; set; }
+        public string Latitude { get; set; }
+        public string Longitude { get; set; }
+        public string TimerAction { get; set; }
+        public string DeviceInfo { get; set; }
+        public string LocationType { get; set; }
+        public string Accuracy { get; set; }
+        public string LocationTime { get; set; }
+        public bool DisplayUserNameAsPin { get; set; }
+        public string UserName { get; set; }
+        public string TimeCardClockType { get; set; }
+        public string TimerClockType { get; set; }
+        public string AddressLabel { get; set; }
+        public string CountryLabel { get; set; }
+        public string ClientName { get; set; }
+        public string ActivityName { get; set; }
+        public string DurationLabel { get; set; }
+        public string TotalTime { get; set; }
+        public List<GeoLocationEvent> SubGeoLocationEvents { get; set; }
+    }
+
+    public class GeoLocationEventTimeCard
+    {
+    }
+
+    public class IntegrationObject
+    {
+    }
+
+    public class IntegrationStatusObject
+    {
+    }
+
+    // Request bodies.
+
+    public class SignUpArgs
+    {
+    }
+
+    public class SignUpClientModel
+    {
+    }
+
+    public class ChangePasswordArgs
+    {
+        public string CurrentPassword { get; set; }
+        public string NewPassword { get; set; }
+    }
+
+    public class ClientArgs
+    {
+        public string ClientName { get; set; }
+    }
+
+    public class ProjectArgs
+    {
+        public int ClientId { get; set; }
+        public string ProjectName { get; set; }
+    }
+
+    public class UserRateArgs
+    {
+        public decimal Rate { get; set; }
+    }
+
+    public class GetTimeOffCodesArgs
+    {
+        public long LastSyncDate { get; set; }
+        public string EmployeeIds { get; set; }
+    }
+
+    public class GetPayrollsArgs
+    {
+        public long LastSyncDate { get; set; }
+        public string EmployeeIds { get; set; }
+        public Integration IntegrationType { get; set; }
+    }
+
+    public class UpdateTimeEntriesStatusArgs
+    {
+        public int TimeEntryId { get; set; }
+        public string RejectionNote { get; set; }
+        public bool IsBreakEntry { get; set; }
+    }
+
+    public class UpdateExpenseEntriesStatusArgs
+    {
+        public List<ExpenseEntryBatchUpdateObjectArg> ExpenseEntries { get; set; }
+    }
+
+    public class ActivityArgs
+    {
+    }
+
+    public class InvoiceArgs
+    {
+    }
+
+    public class PayForInvoiceArgs
+    {
+    }
+
+    public class SaveStripeInfoArgs
+    {
+    }
+
+    public class TimerArgs
+    {
+    }
+}

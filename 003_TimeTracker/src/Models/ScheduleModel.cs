@@ -1,0 +1,7 @@
+namespace TimeTracker.Models
+{
+    /// <summary>One scheduled shift.</summary>
+    public class ScheduleModel
+    {
+    }
+}
