@@ -63,7 +63,15 @@ namespace TimeTracker.Mobile.Tests
             IoC.BuildUp = Container.BuildUp;
         }
 
-        public DataService NewDataService() => new DataService(IoC.Get<ApiClient>(), Path.Combine(Folder, Guid.NewGuid().ToString("N") + ".db3"));
+        /// <summary>A data service on a new database file, registered as the one the helpers look up.</summary>
+        public DataService NewDataService(out string databasePath)
+        {
+            databasePath = Path.Combine(Folder, Guid.NewGuid().ToString("N") + ".db3");
+            var dataService = new DataService(IoC.Get<ApiClient>(), databasePath);
+            Container.UnregisterHandler(typeof(DataService), null);
+            Container.Instance(dataService);
+            return dataService;
+        }
 
         private async Task ServeAsync()
         {

@@ -1,13 +1,15 @@
-using Caliburn.Micro;
+using System.ComponentModel;
 using Newtonsoft.Json;
 using SQLite;
 
 namespace TimeTracker.Models
 {
     /// <summary>Something a search picker lists: shown by Name, marked while selected.</summary>
-    public abstract class PickerItem : PropertyChangedBase
+    public abstract class PickerItem : INotifyPropertyChanged
     {
         private bool _isSelected;
+
+        public event PropertyChangedEventHandler PropertyChanged;
 
         [JsonIgnore, Ignore]
         public abstract string Name { get; }
@@ -19,7 +21,7 @@ namespace TimeTracker.Models
             set
             {
                 _isSelected = value;
-                NotifyOfPropertyChange();
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsSelected)));
             }
         }
     }

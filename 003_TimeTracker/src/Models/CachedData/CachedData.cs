@@ -25,5 +25,16 @@ namespace TimeTracker.Models.CachedData
 
         [ForeignKey(typeof(OldUser))]
         public int UserId { get; set; }
+
+        public int TimeEntryId { get; set; }
+        public int ReferenceId { get; set; }
+        public int ClientId { get; set; }
+        public int? ProjectId { get; set; }
+        public int ActivityId { get; set; }
+        public string Description { get; set; }
+        public long TimeEntryDate { get; set; }
+        public int TotalHour { get; set; }
+        public int TotalMinute { get; set; }
+        public bool IsOffline { get; set; }
     }
 }
