@@ -164,8 +164,9 @@ namespace TimeTracker{
 					}
 				}
 				// Fehlende Formulare (Reports\*.rpc neben dem Programm) kopieren, vorhandene bleiben wie die Datenbank erhalten
-				if (Directory.Exists(exePath + @"\Reports") && Directory.Exists(ReportPath)) {
-					foreach (string rpc in Directory.GetFiles(exePath + @"\Reports", "*.rpc")) {
+				string shippedReports = Path.Combine(Application.StartupPath, "Reports");
+				if (Directory.Exists(shippedReports) && Directory.Exists(ReportPath)) {
+					foreach (string rpc in Directory.GetFiles(shippedReports, "*.rpc")) {
 						if (!File.Exists(ReportPath + Path.GetFileName(rpc))) {
 							File.Copy(rpc, ReportPath + Path.GetFileName(rpc), false);
 						}
