@@ -121,6 +121,30 @@ namespace TimeTracker.Mobile.Tests
             Assert.Contains("POST 7/timeentries", _service.Requests);
         }
 
+        [Fact]
+        public async Task A_time_off_entry_synced_again_replaces_the_cached_one()
+        {
+            var dataService = _service.NewDataService(out var path);
+            Assert.Null(await dataService.FullDataSync());
+            Settings.IsInitialSyncCompleted = true;
+            Settings.FirmModel = new FirmModelResponse { Firm = new Firm { FirmId = 7, EmployeeId = 3 }, FirmResponse = new FirmResponse { IsTimeOffEnabled = true } };
+            Answer("7/timeentries", "\"TotalRecordCount\":0,\"TimeEntries\":[]");
+            Answer("7/expenses", "\"TotalRecordCount\":0,\"ExpenseEntries\":[]");
+            Answer("firm/7", "\"IsTimeOffEnabled\":true");
+            Answer("user", "\"Firms\":[{\"FirmId\":7,\"EmployeeId\":3}]");
+            Answer("PTO/7/timeoffCodes", "\"TimeOffCodes\":[{\"TimeOffCodeId\":1,\"TimeOffCodeName\":\"Vacation\"}]");
+            var note = "first";
+            _service.Routes["PTO/7/timeoffentries"] = r => (200, "{\"Success\":true,\"TotalRecordCount\":1,\"TimeOffEntries\":[{\"TimeOffId\":50,\"Note\":\"" + note + "\"}]}");
+
+            Assert.Null(await dataService.SyncAsync());
+            note = "second";
+            Assert.Null(await dataService.SyncAsync());
+
+            Assert.Equal("second", dataService.GetTimeOffEntryById(50).Note);
+            using (var db = new SQLiteConnection(path))
+                Assert.Equal(1, db.Table<TimeTracker.Models.TimeOff.TimeOffEntry>().Count());
+        }
+
         private static async Task<string> AlreadyRunning(TimeTracker.Services.DataService dataService)
         {
             var first = dataService.FullDataSync();

@@ -36,6 +36,7 @@ namespace TimeTracker.Models.TimeOff
         private int _actionBy;
         private string _timeOffCodeName;
 
+        [PrimaryKey]
         public int TimeOffId
         {
             get => _timeOffId;
