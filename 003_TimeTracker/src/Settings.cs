@@ -39,6 +39,12 @@ namespace TimeTracker
         public static int ShowRatingPopupCount { get => Get<int>(); set => Set(value); }
         public static bool IsUserAlreadyLeaveReview { get => Get<bool>(); set => Set(value); }
         public static FirmModelResponse FirmModel { get => Get<FirmModelResponse>(); set => Set(value); }
+        public static bool IsUserSignedIn { get => Get<bool>(); set => Set(value); }
+        public static bool IsAdmin { get => Get<bool>(); set => Set(value); }
+        public static bool AskBeforeDelete { get => Get<bool>(); set => Set(value); }
+
+        /// <summary>Two-letter code of the language the user chose ("en", "de"); empty for the device's.</summary>
+        public static string Language { get => Get<string>(); set => Set(value); }
 
         private static T Get<T>([CallerMemberName] string name = null)
         {

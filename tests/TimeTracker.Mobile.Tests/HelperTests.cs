@@ -57,6 +57,25 @@ namespace TimeTracker.Mobile.Tests
         }
 
         [Fact]
+        public void Translate_reads_the_chosen_language_and_falls_back_to_english_then_the_key()
+        {
+            Settings.Language = "de";
+            try
+            {
+                Assert.Equal("Please fill all fields", Translate("AddClient_FieldCannotEmpty"));
+                Assert.Equal("Approved", Translate("Common_Approved"));
+                Assert.Equal("No_Such_Key", Translate("No_Such_Key"));
+            }
+            finally
+            {
+                Settings.Language = null;
+            }
+            Assert.Equal("Field cannot be empty", Translate("AddClient_FieldCannotEmpty"));
+        }
+
+        private static object Translate(string key) => new TranslateExtension { Text = key }.ProvideValue(null);
+
+        [Fact]
         public void Converters_and_small_helpers_follow_their_rules()
         {
             Assert.Equal(0, new BoolToIntConverter().Convert(true, typeof(int), "true", CultureInfo.InvariantCulture));

@@ -2,7 +2,7 @@ using System.ComponentModel;
 using Newtonsoft.Json;
 using SQLite;
 
-namespace TimeTracker.Models
+namespace TimeTracker.API
 {
     /// <summary>Something a search picker lists: shown by Name, marked while selected.</summary>
     public abstract class PickerItem : INotifyPropertyChanged
