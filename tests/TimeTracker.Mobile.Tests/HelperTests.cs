@@ -82,6 +82,7 @@ namespace TimeTracker.Mobile.Tests
             Assert.Equal(1, new BoolToIntConverter().Convert(true, typeof(int), null, CultureInfo.InvariantCulture));
             Assert.Equal("PreBill", new BillingStatusConverter().Convert(BillingStatus.PreBill, typeof(string), null, CultureInfo.InvariantCulture));
             Assert.Equal(new DateTime(1970, 1, 2), DateTimeHelper.UnixTimeStampToDateTime(86400));
+            Assert.Equal(86400, new DateTime(1970, 1, 2).DateTimeToUnixTimestamp());
             Assert.False(PasswordValidationHelper.PasswordValidation("Secret"));
             Assert.True(PasswordValidationHelper.PasswordValidation("secret"));
         }

@@ -76,6 +76,7 @@ namespace TimeTracker.API
     {
         [PrimaryKey]
         public int InvoiceId { get; set; }
+        public InvoiceStatus InvoiceStatus { get; set; }
         public int ClientId { get; set; }
         public int? ProjectId { get; set; }
         public string ClientName { get; set; }
@@ -313,8 +314,20 @@ namespace TimeTracker.API
     {
     }
 
+    /// <summary>A new invoice: its client (or MLA project), period, number and the entries it takes.</summary>
     public class InvoiceArgs
     {
+        public string InvoiceNo { get; set; }
+        public int ClientId { get; set; }
+        public int ProjectId { get; set; }
+        public bool IsMLA { get; set; }
+        public long FromDate { get; set; }
+        public long ToDate { get; set; }
+        public bool AddUnbilledTime { get; set; }
+        public bool AddUnbilledExpense { get; set; }
+        public InvoiceStatus InvoiceStatus { get; set; }
+        public List<TimeEntry> TimeEntries { get; set; }
+        public List<ExpenseEntry> ExpenseEntries { get; set; }
     }
 
     public class PayForInvoiceArgs
@@ -325,7 +338,10 @@ namespace TimeTracker.API
     {
     }
 
+    /// <summary>The firm's timer rounding.</summary>
     public class TimerArgs
     {
+        public int TimerRoundingHours { get; set; }
+        public int TimerRoundingMinutes { get; set; }
     }
 }

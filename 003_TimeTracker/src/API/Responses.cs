@@ -94,8 +94,14 @@ namespace TimeTracker.API
         public List<LockedDay> LockedDays { get; set; }
     }
 
+    /// <summary>The OAuth token endpoint's answer.</summary>
     public class GetOAuthTokenResponse : ApiResponse
     {
+        [Newtonsoft.Json.JsonProperty("access_token")]
+        public string AccessToken { get; set; }
+
+        [Newtonsoft.Json.JsonProperty("token_type")]
+        public string TokenType { get; set; }
     }
 
     public class GetPayrollsResponse : ApiResponse

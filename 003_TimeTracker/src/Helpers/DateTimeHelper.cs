@@ -12,6 +12,12 @@ namespace TimeTracker.Helpers
             return Epoch.AddSeconds(unixTimeStamp);
         }
 
+        /// <summary>Unix seconds of the date as it stands (the inverse of UnixTimeStampToDateTime).</summary>
+        public static long DateTimeToUnixTimestamp(this DateTime dateTime)
+        {
+            return (long)(DateTime.SpecifyKind(dateTime, DateTimeKind.Utc) - Epoch).TotalSeconds;
+        }
+
         public static DateTime GetNowDateTime(bool local)
         {
             return local ? DateTime.Now : DateTime.UtcNow;
