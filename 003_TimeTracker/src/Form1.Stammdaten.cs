@@ -91,7 +91,9 @@ namespace TimeTracker
         {
             if (hf == null)
             {
-                string helper = lb.GetItemText(lb.SelectedItem);
+                // The entries are strings; Convert.ToString gives "" with nothing selected, where
+                // Mono's GetItemText(null) throws.
+                string helper = Convert.ToString(lb.SelectedItem);
                 if (lb.Equals(lbHfd) && sender.Equals(tbHfdMtglNr))
                 { helper = helper.Substring(0, helper.IndexOf(",")).Trim(); }
                 else
@@ -252,6 +254,7 @@ namespace TimeTracker
             dgv.Columns["disziplin"].DisplayIndex = 0;
             dgv.Columns["disziplin"].HeaderText = "Disziplin";
             dgv.Columns["disziplin"].MinimumWidth = 200;
+            dgv.Columns["disziplin"].Width = 200;
             dgv.Columns["standard"].HeaderText = "Standard";
             dgv.Columns["standard"].DefaultCellStyle.Format = "f2";
             dgv.Columns["standard"].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
@@ -350,7 +353,7 @@ namespace TimeTracker
                 if (verband == null)
                     verband = LanviTix.Verband.getNeuenVerband(dbCon, this.tbVerbandBezeichnung.Text);
                 if (verband == null)
-                    return;
+                    verband = LanviTix.Verband.getVerbandByName(dbCon, this.tbVerbandBezeichnung.Text);
                 verband.getVerbandAttr().setValue(this.tbVerbandBezeichnung.Text);
                 verband.syncMitDB(dbCon);
                 this.lVerbandId.Text = verband.getVerbandIdAttr().intValue().ToString();
@@ -366,7 +369,7 @@ namespace TimeTracker
                 if (kg == null)
                     kg = LanviTix.KG.getNeueKreisgruppe(dbCon, kgNr.Equals("") ? 0 : Convert.ToInt32(kgNr), kgName);
                 if (kg == null)
-                    return;
+                    kg = LanviTix.KG.getKreisgruppeByName(dbCon, kgName);
                 kg.getKgNrAttr().setValue(kgNr.Equals("") ? 0 : Convert.ToInt32(kgNr));
                 kg.getKgAttr().setValue(kgName);
                 kg.syncMitDB(dbCon);
