@@ -85,6 +85,8 @@ namespace TimeTracker.Mobile.Tests
             Assert.Equal(86400, new DateTime(1970, 1, 2).DateTimeToUnixTimestamp());
             Assert.False(PasswordValidationHelper.PasswordValidation("Secret"));
             Assert.True(PasswordValidationHelper.PasswordValidation("secret"));
+            Assert.True("Acme Web".IsClientNameValid());
+            Assert.False("Acme : Web".IsClientNameValid());
         }
     }
 }

@@ -27,6 +27,9 @@ namespace TimeTracker.API
 
         [JsonIgnore, Ignore]
         public bool IsSelected { get; set; }
+
+        [JsonIgnore, Ignore]
+        public Color RowBackgroundColor { get; set; }
     }
 
     public class Activity
@@ -76,10 +79,16 @@ namespace TimeTracker.API
     {
         [PrimaryKey]
         public int InvoiceId { get; set; }
+        public string InvoiceNo { get; set; }
         public InvoiceStatus InvoiceStatus { get; set; }
         public int ClientId { get; set; }
         public int? ProjectId { get; set; }
         public string ClientName { get; set; }
+        public DateTime Date { get; set; }
+        public decimal InvoiceAmount { get; set; }
+        public decimal PaidAmount { get; set; }
+        public decimal OwingAmount { get; set; }
+        public bool IsFullyPaid { get; set; }
         public bool IsActive { get; set; }
     }
 
@@ -123,10 +132,15 @@ namespace TimeTracker.API
         [JsonIgnore, Ignore]
         public bool CorrectNameToRemoveProjectNameForNewProject { get; set; }
 
-        /// <summary>"Client : Project" for a project, the client's name alone for a client.</summary>
+        [JsonIgnore, Ignore]
+        public bool CorrectNameToRemoveProjectNameForNewInvoice { get; set; }
+
+        /// <summary>"Client : Project" for a project; the client's name alone for a client, or where a screen asks for it.</summary>
         [JsonIgnore, Ignore]
         public override string Name =>
-            (ProjectId ?? 0) == 0 || CorrectNameToRemoveProjectNameForNewProject ? ClientName : ClientName + " : " + ProjectName;
+            (ProjectId ?? 0) == 0 || CorrectNameToRemoveProjectNameForNewProject || CorrectNameToRemoveProjectNameForNewInvoice
+                ? ClientName
+                : ClientName + " : " + ProjectName;
     }
 
     public class Firm

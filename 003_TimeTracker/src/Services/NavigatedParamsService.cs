@@ -16,5 +16,6 @@ namespace TimeTracker.Services
         public List<TimeOffCode> TimeOffCodes { get; set; }
         public List<GeoLocationEvent> GeoLocations { get; set; }
         public ScheduleModel SelectedShift { get; set; }
+        public EntryForInvoiceParamaters NewEntryForInvoiceParameters { get; set; }
     }
 }
