@@ -1019,17 +1019,14 @@ namespace TimeTracker
             this.menuStrip.Dock = DockStyle.Top;
             this.menuStrip.Name = "menuStrip";
             this.dateiToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] {
-                this.neuesTurnierToolStripMenuItem, this.backupToolStripMenuItem, this.toolStripSeparator1, this.beendenF4ToolStripMenuItem
+                this.neuesTurnierToolStripMenuItem, this.turnierToolStripMenuItem, this.hundeführerToolStripMenuItem,
+                this.hundebesitzerToolStripMenuItem, this.hundToolStripMenuItem, this.prüferToolStripMenuItem, this.backupToolStripMenuItem,
+                this.toolStripSeparator1, this.beendenF4ToolStripMenuItem
             });
             this.dateiToolStripMenuItem.Name = "dateiToolStripMenuItem";
             this.dateiToolStripMenuItem.Text = "&Datei";
-            this.neuesTurnierToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] {
-                this.turnierToolStripMenuItem, this.hundeführerToolStripMenuItem, this.hundebesitzerToolStripMenuItem, this.hundToolStripMenuItem,
-                this.prüferToolStripMenuItem
-            });
             this.neuesTurnierToolStripMenuItem.Name = "neuesTurnierToolStripMenuItem";
-            this.neuesTurnierToolStripMenuItem.Text = "&Neu";
-            this.neuesTurnierToolStripMenuItem.Click += new System.EventHandler(this.neuesTurnierToolStripMenuItem_Click);
+            this.neuesTurnierToolStripMenuItem.Text = "Neues Turnier";
             this.turnierToolStripMenuItem.Name = "turnierToolStripMenuItem";
             this.turnierToolStripMenuItem.Text = "Turnier";
             this.hundeführerToolStripMenuItem.Name = "hundeführerToolStripMenuItem";
@@ -1052,9 +1049,9 @@ namespace TimeTracker
             this.wiederherstellungToolStripMenuItem.Text = "Wiederherstellung";
             this.wiederherstellungToolStripMenuItem.Click += new System.EventHandler(this.wiederherstellungToolStripMenuItem_Click);
             this.toolStripSeparator1.Name = "toolStripSeparator1";
+            this.beendenF4ToolStripMenuItem.ShortcutKeys = Keys.Alt | Keys.F4;
             this.beendenF4ToolStripMenuItem.Name = "beendenF4ToolStripMenuItem";
-            this.beendenF4ToolStripMenuItem.Text = "Beenden (Alt+F4)";
-            this.beendenF4ToolStripMenuItem.Click += new System.EventHandler(this.beendenF4ToolStripMenuItem_Click);
+            this.beendenF4ToolStripMenuItem.Text = "Beenden";
             this.konfigurationToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] {
                 this.schnittstelleToolStripMenuItem, this.pfadeToolStripMenuItem
             });
@@ -1062,10 +1059,8 @@ namespace TimeTracker
             this.konfigurationToolStripMenuItem.Text = "&Konfiguration";
             this.schnittstelleToolStripMenuItem.Name = "schnittstelleToolStripMenuItem";
             this.schnittstelleToolStripMenuItem.Text = "Schnittstelle";
-            this.schnittstelleToolStripMenuItem.Click += new System.EventHandler(this.schnittstelleToolStripMenuItem_Click);
             this.pfadeToolStripMenuItem.Name = "pfadeToolStripMenuItem";
             this.pfadeToolStripMenuItem.Text = "Pfade";
-            this.pfadeToolStripMenuItem.Click += new System.EventHandler(this.pfadeToolStripMenuItem_Click);
             this.infoToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] {
                 this.tsMiAktivieren, this.aufUpdatePrüfenToolStripMenuItem, this.überTHSTimetrackerToolStripMenuItem
             });
@@ -1073,7 +1068,6 @@ namespace TimeTracker
             this.infoToolStripMenuItem.Text = "&Info";
             this.tsMiAktivieren.Name = "tsMiAktivieren";
             this.tsMiAktivieren.Text = "Aktivieren";
-            this.tsMiAktivieren.Click += new System.EventHandler(this.tsMiAktivieren_Click);
             this.aufUpdatePrüfenToolStripMenuItem.Name = "aufUpdatePrüfenToolStripMenuItem";
             this.aufUpdatePrüfenToolStripMenuItem.Text = "Auf Update prüfen";
             this.überTHSTimetrackerToolStripMenuItem.Name = "überTHSTimetrackerToolStripMenuItem";
@@ -2339,6 +2333,7 @@ namespace TimeTracker
             this.btnTurEdit.Size = new Size(146, 25);
             this.btnTurEdit.Text = "Turnier bearbeiten";
             this.btnTurEdit.UseVisualStyleBackColor = true;
+            this.btnTurEdit.Visible = false;
             this.btnTurEdit.Click += new System.EventHandler(this.btnTurEdit_Click);
             this.btnTurDelete.Location = new Point(555, 20);
             this.btnTurDelete.Name = "btnTurDelete";
@@ -2351,6 +2346,8 @@ namespace TimeTracker
             this.btnTurImport.Size = new Size(80, 25);
             this.btnTurImport.Text = "Import";
             this.btnTurImport.UseVisualStyleBackColor = true;
+            this.btnTurImport.Visible = false;
+            this.btnTurImport.Click += new System.EventHandler(this.button6_Click);
             this.pBarLoadTurnier.Location = new Point(780, 20);
             this.pBarLoadTurnier.Name = "pBarLoadTurnier";
             this.pBarLoadTurnier.Size = new Size(120, 15);
@@ -3251,6 +3248,7 @@ namespace TimeTracker
             this.btnTurAbbruch.Size = new Size(83, 25);
             this.btnTurAbbruch.Text = "Abbrechen";
             this.btnTurAbbruch.UseVisualStyleBackColor = true;
+            this.btnTurAbbruch.Click += new System.EventHandler(this.button18_Click);
             this.tabTurnier.Controls.AddRange(new Control[] { this.tabTurnierTeams, this.tabTurnierMannschaften, this.tabTurnierFormulare });
             this.tabTurnier.Location = new Point(6, 329);
             this.tabTurnier.Name = "tabTurnier";
