@@ -464,8 +464,9 @@ namespace TimeTracker
             {
                 navTurnierDown.Enabled = true;
                 // Moving up or down is only allowed while the grid is sorted by "St.Nr.". Under
-                // any other sort, neighbouring grid rows are not neighbours in start order.
-                if (c.Name.Equals("St.Nr."))
+                // any other sort (or none yet, while the grid is being filled), neighbouring grid
+                // rows are not neighbours in start order.
+                if (c != null && c.Name.Equals("St.Nr."))
                 {
                     navTurnierUp.Enabled = e.RowIndex > 0;
                     navTurnierDown.Enabled = e.RowIndex < dgv.Rows.Count;

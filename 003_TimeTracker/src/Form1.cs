@@ -50,7 +50,7 @@ namespace TimeTracker
         private static string lcdLine4;
         private static string serDebug;
         private static string wertBuf;
-        private static string startNrChanged;
+        private static string startNrChanged = "";
         private static string timeCellEdit;
 
         /// <summary>
@@ -203,7 +203,7 @@ namespace TimeTracker
         private static DateTime now;
         private DateTime today;
 
-        private string lastEditField;
+        private string lastEditField = "";
 
         private Button button1;
         private Button button2;
