@@ -13,10 +13,10 @@ namespace TimeTracker
         private object lastSender;
         private System.Data.SQLite.SQLiteConnection sqlCon;
         /// <summary>
-        /// Static, so this is shared by every Form1 instance rather than held per window. Until
-        /// code assigns it, it is null.
+        /// Static, so this is shared by every Form1 instance rather than held per window: the
+        /// program's assembly version.
         /// </summary>
-        private static string version;
+        private static string version = typeof(Form1).Assembly.GetName().Version.ToString();
         /// <summary>
         /// These print counters are static ints, so they start at 0 for the whole process. They are
         /// also shared by all instances of the form.
