@@ -115,7 +115,7 @@ namespace TimeTracker
                 }
 
                 //Setzt den ausgewählten Text in die ListBox
-                ausgBox.Text = ausgBox.GetItemText(ausgBox.SelectedItem);
+                ausgBox.Text = ausgBox.GetItemText(ausgBox.SelectedItem ?? "");
             }
             else if (e.KeyValue == 40)  //Pfeil-Runter Taste ausgewählt
             {
@@ -130,7 +130,7 @@ namespace TimeTracker
                 }
 
                 //Setzt den ausgewählten Text in die ListBox
-                ausgBox.Text = ausgBox.GetItemText(ausgBox.SelectedItem);
+                ausgBox.Text = ausgBox.GetItemText(ausgBox.SelectedItem ?? "");
             }
             //Esc ausgewählt
             else if (e.KeyValue == 27)
@@ -145,9 +145,9 @@ namespace TimeTracker
                 if (dt != null && dt.Rows.Count > 0)
                 {
                     if (sender.Equals(this.tbHfdVerein))
-                        tb.Text = ausgBox.GetItemText(ausgBox.SelectedItem);
+                        tb.Text = ausgBox.GetItemText(ausgBox.SelectedItem ?? "");
                     else if (sender.Equals(this.cbHfdVerband))
-                        cbHfdVerband.Text = ausgBox.GetItemText(ausgBox.SelectedItem);
+                        cbHfdVerband.Text = ausgBox.GetItemText(ausgBox.SelectedItem ?? "");
                 }
 
                 // After Enter, focus goes back to the field being typed in, so the user can keep
@@ -355,7 +355,7 @@ namespace TimeTracker
             int i = 0;
             // The selected suggestion has the form "a, b" or "a, b, c". The first two
             // comma-separated parts are kept, trimmed, and used as possible member numbers.
-            foreach (string s in lbHd.GetItemText(lbHd.SelectedItem).Split(',')) {
+            foreach (string s in lbHd.GetItemText(lbHd.SelectedItem ?? "").Split(',')) {
                 if (i == 0)
                     hdFuehrerMtglNr = s.Trim();
                 else if (i == 1)
@@ -371,7 +371,7 @@ namespace TimeTracker
             
             // The selection is read before the key is handled, so Enter takes the entry that was
             // highlighted before this key.
-            ausgewaehlt = ausgBox.GetItemText(ausgBox.SelectedItem);
+            ausgewaehlt = ausgBox.GetItemText(ausgBox.SelectedItem ?? "");
 
             if(sender.GetType().Equals(tbHdName.GetType()))
                 tb = (TextBox)sender;

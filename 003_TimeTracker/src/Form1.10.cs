@@ -44,13 +44,13 @@ namespace TimeTracker
             if (e.KeyValue == 38 && lbTeam.SelectedIndex > 0)
             {
                 lbTeam.SelectedIndex -= 1;
-                lbTeam.Text = lbTeam.GetItemText(lbTeam.SelectedItem);
+                lbTeam.Text = lbTeam.GetItemText(lbTeam.SelectedItem ?? "");
             }
             // Down arrow
             else if (e.KeyValue == 40 && lbTeam.Items.Count > lbTeam.SelectedIndex + 1)
             {
                 lbTeam.SelectedIndex += 1;
-                lbTeam.Text = lbTeam.GetItemText(lbTeam.SelectedItem);
+                lbTeam.Text = lbTeam.GetItemText(lbTeam.SelectedItem ?? "");
             }
             // Key Esc
             else if (e.KeyValue == 27)
@@ -62,7 +62,7 @@ namespace TimeTracker
             else if (e.KeyValue == 13)
             {
                 lbTeam.Visible = false;
-                string hundItem = lbTeam.GetItemText(lbTeam.SelectedItem);
+                string hundItem = lbTeam.GetItemText(lbTeam.SelectedItem ?? "");
 
                 string hundStr;
                 // Suggestion items are built below as "name, <label>: <number>"; the offset 11 or

@@ -539,13 +539,13 @@ namespace TimeTracker
 			if (e.KeyValue == 38 && lbTeam.SelectedIndex > 0)
 			{
 				lbTeam.SelectedIndex--;
-				lbTeam.Text = lbTeam.GetItemText(lbTeam.SelectedItem);
+				lbTeam.Text = lbTeam.GetItemText(lbTeam.SelectedItem ?? "");
 				return;
 			}
 			if (e.KeyValue == 40 && lbTeam.Items.Count > lbTeam.SelectedIndex + 1)
 			{
 				lbTeam.SelectedIndex++;
-				lbTeam.Text = lbTeam.GetItemText(lbTeam.SelectedItem);
+				lbTeam.Text = lbTeam.GetItemText(lbTeam.SelectedItem ?? "");
 				return;
 			}
 			if (e.KeyValue == 27)
@@ -560,7 +560,7 @@ namespace TimeTracker
 				// List entries may carry a prefix followed by a tab. The lazy pattern removes
 				// everything up to and including the first tab, so only the squad name goes into
 				// the text box. An entry with no tab is kept unchanged.
-				tbTeamCscMannschaft.Text = Regex.Replace(lbTeam.GetItemText(lbTeam.SelectedItem), "^.*?\\t", "");
+				tbTeamCscMannschaft.Text = Regex.Replace(lbTeam.GetItemText(lbTeam.SelectedItem ?? ""), "^.*?\\t", "");
 				// When no team with this start number exists in the tournament yet, a new one is
 				// created from the handler found by name and the dog found by chip number. Either
 				// lookup returning null would throw here.

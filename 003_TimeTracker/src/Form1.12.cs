@@ -39,7 +39,7 @@ namespace TimeTracker
 				lbTeam.Visible = false;
 				// List entries carry a prefix ending in a tab; the lazy match strips only up to
 				// the first tab, leaving the squad name that was selected.
-				tbTeamShyMannschaft.Text = Regex.Replace(lbTeam.GetItemText(lbTeam.SelectedItem), @"^.*?\t","");
+				tbTeamShyMannschaft.Text = Regex.Replace(lbTeam.GetItemText(lbTeam.SelectedItem ?? ""), @"^.*?\t","");
 				// When no team exists yet for this start number in the tournament, one is created
 				// from the handler found by name and the dog found by chip number; either lookup
 				// returning null throws here.
@@ -346,7 +346,7 @@ namespace TimeTracker
 							setHfdFields(sender, tmpLb, tmpHfd);
 						}
 					} else {
-						tmpTb.Text = tmpLb.GetItemText(tmpLb.SelectedItem);
+						tmpTb.Text = tmpLb.GetItemText(tmpLb.SelectedItem ?? "");
 					}
 					if (tmpHfd == null && tbHfdId.Text.Equals("")) {
 						btnHfdSave.Text = (tmpLb.Equals(lbHfd))? "Hundeführer anlegen" : "Besitzer anlegen";

@@ -21,7 +21,7 @@ namespace TimeTracker
 		/// </summary>
 		private void hundDetail_KeyUp(object sender, KeyEventArgs e) {
 			ListBox             listBox     = this.lbHd;
-			string selectedListBoxItem	 = listBox.GetItemText(listBox.SelectedItem);
+			string selectedListBoxItem	 = listBox.GetItemText(listBox.SelectedItem ?? "");
 			string              firstItemPart  = null;
 			string              secondItemPart = null;
 			DataTable           table;

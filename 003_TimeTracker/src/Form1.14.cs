@@ -53,7 +53,7 @@ namespace TimeTracker
             System.Data.DataTable dt;
             char[] delimiter = new char[] { ',' };                 //Delimiter
             string[] split1 = null;
-            auswahl = listBox.GetItemText(listBox.SelectedItem);
+            auswahl = listBox.GetItemText(listBox.SelectedItem ?? "");
             // Entries are built as "Nachname, Vorname", so "Meier, Anna" yields nachname1 "Meier"
             // and vorname1 "Anna". There is no third part, so kennung1 stays null.
             split1 = auswahl.Split(delimiter);

@@ -183,6 +183,9 @@ namespace TimeTracker{
 				printPreviewDlg.Width = 640;
 				printPreviewDlg.Height = 720;
 				printPreviewDlg.PrintPreviewControl.Zoom = 0.75;
+				// Mono's PrintDialog leaves its printer controller on prtDoc, and Mono's preview then prints
+				// through it instead of drawing the pages into the preview: the preview starts from a plain one.
+				printPreviewDlg.VisibleChanged += delegate { if (printPreviewDlg.Visible) prtDoc.PrintController = new StandardPrintController(); };
 				int registeredMaxRows = getMaxCount();
 
 				Splash splash = new Splash();
@@ -215,6 +218,8 @@ namespace TimeTracker{
 					ToolStripMenuItem cb = new ToolStripMenuItem(s);
 					cb.Text = s.Substring(0, 3) + " " + s.Substring(3); 
 					cb.Image = null;
+					cb.Click += new EventHandler(schnittstelleToolStripMenuItem_Click);
+					schnittstelleToolStripMenuItem.DropDown.Items.Add(cb);
 					// COM1 is skipped. Only the first port whose getBetriebsModus check succeeds
 					// is kept, and later ports are only listed.
 					if(l > 1){
@@ -244,6 +249,8 @@ namespace TimeTracker{
 
 				fillEtikettenEditor();
 				fillVereinsEditor();
+				// Turnierauswahl: Eintrag 0 (kein Turnier) und 1 ("Neues Turnier") stehen vor den Turnieren
+				cbTurnierAuswahl.DataSource = LanviTix.Turnier.getAllTurniereByVeranstalterIdAndTurnierArtId(dbCon, 0, 0);
 				completed = true;
 			}
 			finally {

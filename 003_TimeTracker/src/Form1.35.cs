@@ -211,7 +211,7 @@ namespace TimeTracker
 					{
 						// List items are expected to look like "key<TAB>text". The non-greedy
 						// pattern removes only up to the first tab and keeps the rest.
-						String selectedText = System.Text.RegularExpressions.Regex.Replace(lb.GetItemText(lb.SelectedItem), "^.*?\\t", "");
+						String selectedText = System.Text.RegularExpressions.Regex.Replace(lb.GetItemText(lb.SelectedItem ?? ""), "^.*?\\t", "");
 						((TextBox)lastSender).Text = selectedText;
 
 						// ggfls. Team eines CSC Mannschaftsabschnitts neu anlegen
@@ -263,7 +263,7 @@ namespace TimeTracker
 				}
 				else if (lastSender.GetType().Equals(cbTeamStartnr.GetType()))
 				{
-					((ComboBox)lastSender).Text = System.Text.RegularExpressions.Regex.Replace(lb.GetItemText(lb.SelectedItem), "^.*?\\t", "");
+					((ComboBox)lastSender).Text = System.Text.RegularExpressions.Regex.Replace(lb.GetItemText(lb.SelectedItem ?? ""), "^.*?\\t", "");
 				}
 			}
 			// The list works as a one-shot picker: it hides itself and forgets its caller after

@@ -59,7 +59,7 @@ namespace TimeTracker
                             if (e.KeyValue == 13)
                             {
                                 lb.Visible = false;
-                                cb.Text = lb.GetItemText(lb.SelectedItem);
+                                cb.Text = lb.GetItemText(lb.SelectedItem ?? "");
                             }
                             else
                             {
@@ -226,9 +226,9 @@ namespace TimeTracker
                     // group stops at the last whitespace before the comma, e.g. "van Berg Anna,
                     // 123" gives name "van Berg", vorname "Anna" and number "123". An entry that
                     // does not match is copied whole into all three fields.
-                    this.tbHfdName.Text = Regex.Replace(lb.GetItemText(lb.SelectedItem), @"^(.*?)\s+([^,]+),\s+(.*$)", "$1");
-                    this.tbHfdVorname.Text = Regex.Replace(lb.GetItemText(lb.SelectedItem), @"^(.*?)\s+([^,]+),\s+(.*$)", "$2");
-                    this.tbHfdMtglNr.Text = Regex.Replace(lb.GetItemText(lb.SelectedItem), @"^(.*?)\s+([^,]+),\s+(.*$)", "$3");
+                    this.tbHfdName.Text = Regex.Replace(lb.GetItemText(lb.SelectedItem ?? ""), @"^(.*?)\s+([^,]+),\s+(.*$)", "$1");
+                    this.tbHfdVorname.Text = Regex.Replace(lb.GetItemText(lb.SelectedItem ?? ""), @"^(.*?)\s+([^,]+),\s+(.*$)", "$2");
+                    this.tbHfdMtglNr.Text = Regex.Replace(lb.GetItemText(lb.SelectedItem ?? ""), @"^(.*?)\s+([^,]+),\s+(.*$)", "$3");
                 }
                 else
                     if (
@@ -236,7 +236,7 @@ namespace TimeTracker
                         || (tb.Equals(this.tbHfdVerband))
                        )
                     {
-                        tb.Text = lb.GetItemText(lb.SelectedItem);
+                        tb.Text = lb.GetItemText(lb.SelectedItem ?? "");
                     }
             }
             lb.Visible = false;

@@ -298,7 +298,7 @@ namespace TimeTracker
                     else if (e.KeyValue == 13) // Return-Taste
                     {
                         lb.Visible = false;
-                        tb.Text = lb.GetItemText(lb.SelectedItem);
+                        tb.Text = lb.GetItemText(lb.SelectedItem ?? "");
                         // This text has to match the entry added to the list below exactly, or the
                         // new judge screen will not open.
                         if (tb.Text.Equals("Neuen Prüfer anlegen"))
@@ -332,7 +332,7 @@ namespace TimeTracker
         }
         private void lbNtPrfL_Click(object sender, EventArgs e)
         {
-            tbNtPrfL.Text = lbNtPrfL.GetItemText(lbNtPrfL.SelectedItem);
+            tbNtPrfL.Text = lbNtPrfL.GetItemText(lbNtPrfL.SelectedItem ?? "");
             lbNtPrfL.Visible = false;
         }
 

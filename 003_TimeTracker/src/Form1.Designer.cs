@@ -1027,16 +1027,22 @@ namespace TimeTracker
             this.dateiToolStripMenuItem.Text = "&Datei";
             this.neuesTurnierToolStripMenuItem.Name = "neuesTurnierToolStripMenuItem";
             this.neuesTurnierToolStripMenuItem.Text = "Neues Turnier";
+            this.neuesTurnierToolStripMenuItem.Click += new System.EventHandler(this.neuesTurnierToolStripMenuItem_Click);
             this.turnierToolStripMenuItem.Name = "turnierToolStripMenuItem";
             this.turnierToolStripMenuItem.Text = "Turnier";
+            this.turnierToolStripMenuItem.Click += new System.EventHandler(this.stammdatenToolStripMenuItem_Click);
             this.hundeführerToolStripMenuItem.Name = "hundeführerToolStripMenuItem";
             this.hundeführerToolStripMenuItem.Text = "Hundeführer";
+            this.hundeführerToolStripMenuItem.Click += new System.EventHandler(this.stammdatenToolStripMenuItem_Click);
             this.hundebesitzerToolStripMenuItem.Name = "hundebesitzerToolStripMenuItem";
             this.hundebesitzerToolStripMenuItem.Text = "Hundebesitzer";
+            this.hundebesitzerToolStripMenuItem.Click += new System.EventHandler(this.stammdatenToolStripMenuItem_Click);
             this.hundToolStripMenuItem.Name = "hundToolStripMenuItem";
             this.hundToolStripMenuItem.Text = "Hund";
+            this.hundToolStripMenuItem.Click += new System.EventHandler(this.stammdatenToolStripMenuItem_Click);
             this.prüferToolStripMenuItem.Name = "prüferToolStripMenuItem";
             this.prüferToolStripMenuItem.Text = "Prüfer";
+            this.prüferToolStripMenuItem.Click += new System.EventHandler(this.stammdatenToolStripMenuItem_Click);
             this.backupToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] {
                 this.sicherungToolStripMenuItem, this.wiederherstellungToolStripMenuItem
             });
@@ -1052,6 +1058,7 @@ namespace TimeTracker
             this.beendenF4ToolStripMenuItem.ShortcutKeys = Keys.Alt | Keys.F4;
             this.beendenF4ToolStripMenuItem.Name = "beendenF4ToolStripMenuItem";
             this.beendenF4ToolStripMenuItem.Text = "Beenden";
+            this.beendenF4ToolStripMenuItem.Click += new System.EventHandler(this.beendenF4ToolStripMenuItem_Click);
             this.konfigurationToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] {
                 this.schnittstelleToolStripMenuItem, this.pfadeToolStripMenuItem
             });
@@ -1061,6 +1068,7 @@ namespace TimeTracker
             this.schnittstelleToolStripMenuItem.Text = "Schnittstelle";
             this.pfadeToolStripMenuItem.Name = "pfadeToolStripMenuItem";
             this.pfadeToolStripMenuItem.Text = "Pfade";
+            this.pfadeToolStripMenuItem.Click += new System.EventHandler(this.pfadeToolStripMenuItem_Click);
             this.infoToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] {
                 this.tsMiAktivieren, this.aufUpdatePrüfenToolStripMenuItem, this.überTHSTimetrackerToolStripMenuItem
             });
@@ -1068,6 +1076,7 @@ namespace TimeTracker
             this.infoToolStripMenuItem.Text = "&Info";
             this.tsMiAktivieren.Name = "tsMiAktivieren";
             this.tsMiAktivieren.Text = "Aktivieren";
+            this.tsMiAktivieren.Click += new System.EventHandler(this.tsMiAktivieren_Click);
             this.aufUpdatePrüfenToolStripMenuItem.Name = "aufUpdatePrüfenToolStripMenuItem";
             this.aufUpdatePrüfenToolStripMenuItem.Text = "Auf Update prüfen";
             this.überTHSTimetrackerToolStripMenuItem.Name = "überTHSTimetrackerToolStripMenuItem";
@@ -1744,6 +1753,7 @@ namespace TimeTracker
             this.btnNpCancel.Name = "btnNpCancel";
             this.btnNpCancel.Size = new Size(118, 25);
             this.btnNpCancel.Text = "Prüfer löschen";
+            this.btnNpCancel.Enabled = false;
             this.btnNpCancel.Click += new System.EventHandler(this.btnHfdDelete_Click);
             this.btnNpCancel.Click += new System.EventHandler(this.btnNpCancel_Click);
             this.gbPrueferListe.Controls.AddRange(new Control[] { this.dgvPrfListe, this.navPrfListe });

@@ -52,6 +52,52 @@ namespace TimeTracker
 
         #endregion
 
+        #region Menüs
+
+        private void neuesTurnierToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            buttonNavigation_Click(btnTurnier, e);
+            cbTurnierAuswahl_SelectedIndexChanged(btnTurNeu, e);
+        }
+
+        /// <summary>
+        /// Datei-Menü Turnier, Hundeführer, Hundebesitzer, Hund, Prüfer: zeigt deren Stammdaten.
+        /// </summary>
+        private void stammdatenToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (sender.Equals(turnierToolStripMenuItem))
+            {
+                buttonNavigation_Click(btnTurnier, e);
+                return;
+            }
+            buttonNavigation_Click(btnStammdaten, e);
+            if (sender.Equals(hundToolStripMenuItem))
+                tabControlStamm.SelectTab("tabStammHund");
+            else if (sender.Equals(prüferToolStripMenuItem))
+                tabControlStamm.SelectTab("tabStammPrfLtg");
+            else
+                tabControlStamm.SelectTab("tabStammHf");
+        }
+
+        private void pfadeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            new FormPathConfig().ShowDialog(this);
+        }
+
+        private void tsMiAktivieren_Click(object sender, EventArgs e)
+        {
+            FormLizenzierung lizenz = new FormLizenzierung();
+            lizenz.initializeFields();
+            lizenz.ShowDialog(this);
+        }
+
+        private void beendenF4ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        #endregion
+
         #region Teams
 
         /// <summary>

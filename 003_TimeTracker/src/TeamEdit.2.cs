@@ -208,7 +208,7 @@ namespace TimeTracker
         {
             if (hf == null)
             {
-                string helper = lb.GetItemText(lb.SelectedItem);
+                string helper = lb.GetItemText(lb.SelectedItem ?? "");
                 // A list entry reads "number, name". A handler search by membership number takes
                 // the part before the comma. Every other search takes the part after the first ",
                 // ". If the entry has no comma, the Substring before the comma fails.

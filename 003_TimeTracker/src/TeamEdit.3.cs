@@ -131,9 +131,9 @@ namespace TimeTracker
 					// On Enter the highlighted suggestion is copied only when the query returned
 					// rows. Otherwise the typed text stays unchanged.
 					if (sender.Equals(this.tbHfdVerein))
-						tb.Text = lb.GetItemText(lb.SelectedItem);
+						tb.Text = lb.GetItemText(lb.SelectedItem ?? "");
 					else if (sender.Equals(this.cbHfdVerband))
-						cbHfdVerband.Text = lb.GetItemText(lb.SelectedItem);
+						cbHfdVerband.Text = lb.GetItemText(lb.SelectedItem ?? "");
 					else
 					{
 						if (lb.Equals(this.lbHfd))

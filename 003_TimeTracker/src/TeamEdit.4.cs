@@ -18,7 +18,7 @@ namespace TimeTracker
         {
             ListBox box = lbHd;
             lastSender = sender;
-            string value = box.GetItemText(box.SelectedItem);
+            string value = box.GetItemText(box.SelectedItem ?? "");
             string taetonr = null;
             string chipnr = null;
             Hund hund = null;

@@ -292,7 +292,7 @@ namespace TimeTracker
                 {
                     //pattern: "^.*?\t" -
                     //entfernt alles bis zum ersten Tab einschl. Tab
-                    tbTeamCscMannschaft.Text = Regex.Replace(lbTeam.GetItemText(lbTeam.SelectedItem), @"^.*?\t", "");
+                    tbTeamCscMannschaft.Text = Regex.Replace(lbTeam.GetItemText(lbTeam.SelectedItem ?? ""), @"^.*?\t", "");
 
                     // An existing team is looked up by start number first. A new team is created
                     // only if none is found, using the handler found by name and the dog found by
@@ -440,7 +440,7 @@ namespace TimeTracker
                 {
                     //pattern: "^.*?\t" -
                     //entfernt alles bis zum ersten Tab einschl. Tab
-                    tbTeamShyMannschaft.Text = Regex.Replace(lbTeam.GetItemText(lbTeam.SelectedItem), @"^.*?\t", "");
+                    tbTeamShyMannschaft.Text = Regex.Replace(lbTeam.GetItemText(lbTeam.SelectedItem ?? ""), @"^.*?\t", "");
 
                     if (team == null)
                         team = Team.getTeamByStartnummerAndTurnierId(dbCon, Convert.ToInt32(lTeamStartnr.Text), turnierId);

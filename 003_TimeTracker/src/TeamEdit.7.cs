@@ -53,7 +53,7 @@ namespace TimeTracker
                 {
                     if (!sender.Equals(this.lbHfd) && !sender.Equals(this.lbHd))
                     {
-                        ((TextBox)(this.lastSender)).Text = Regex.Replace(lb.GetItemText(lb.SelectedItem), @"^.*?\t", "");
+                        ((TextBox)(this.lastSender)).Text = Regex.Replace(lb.GetItemText(lb.SelectedItem ?? ""), @"^.*?\t", "");
                         if (this.lastSender.Equals(this.tbTeamCscMannschaft) ||
                             this.lastSender.Equals(this.tbTeamShyMannschaft))
                         {
@@ -115,7 +115,7 @@ namespace TimeTracker
                 }
                 else if (this.lastSender.GetType().Equals(cbTeamStartnr.GetType()))
                 {
-                    ((ComboBox)(this.lastSender)).Text = Regex.Replace(lb.GetItemText(lb.SelectedItem), @"^.*?\t", "");
+                    ((ComboBox)(this.lastSender)).Text = Regex.Replace(lb.GetItemText(lb.SelectedItem ?? ""), @"^.*?\t", "");
                 }
             }
             // The list is hidden and lastSender cleared even when nothing was applied, so the next
@@ -149,11 +149,11 @@ namespace TimeTracker
                 // being one.
                 if (lastSender.Equals(tbHfdVerein))
                 {
-                    tb.Text = lb.GetItemText(lb.SelectedItem);
+                    tb.Text = lb.GetItemText(lb.SelectedItem ?? "");
                 }
                 else if (lastSender.Equals(cbHfdVerband))
                 {
-                    cbHfdVerband.Text = lb.GetItemText(lb.SelectedItem);
+                    cbHfdVerband.Text = lb.GetItemText(lb.SelectedItem ?? "");
                 }
                 else {
                     if (lb.Equals(lbHfd))
@@ -254,7 +254,7 @@ namespace TimeTracker
             Hundefuehrer besitzer = null;
 
             ListBox lb = (ListBox)this.lbHd;
-            row = lb.GetItemText(lb.SelectedItem);
+            row = lb.GetItemText(lb.SelectedItem ?? "");
             val = row.Split(',');
 
             // Only the first two fields are kept. With a single field, identNr2 stays null, and

@@ -96,7 +96,9 @@ namespace DBFramework
                 return 0;
             if (double.TryParse(wert, NumberStyles.Float, CultureInfo.CurrentCulture, out d))
                 return d;
-            return double.Parse(wert, NumberStyles.Float, CultureInfo.InvariantCulture);
+            // Text that is no number (an empty date mask "  .  ." in a year field) counts as 0.
+            double.TryParse(wert, NumberStyles.Float, CultureInfo.InvariantCulture, out d);
+            return d;
         }
     }
 
