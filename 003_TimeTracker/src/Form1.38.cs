@@ -371,7 +371,8 @@ namespace TimeTracker {
                 hdrPart = setPositionsInReport(hdrPart, 0, 0);
                 String repeatRawContent = reportContentPart;
 
-                string[] rtbLines = this.rtbAblauf.Text.Split(new char[] { '\n' });
+                // Mono's RichTextBox keeps the "\r\n" of AppendText, Windows' gives "\n" only.
+                string[] rtbLines = this.rtbAblauf.Text.Replace("\r", "").Split(new char[] { '\n' });
 
                 for (int i = 0; i < rtbLines.Length; i++) {
                     var line = rtbLines[i];
