@@ -31,3 +31,40 @@ SELECT 100 + j, 1, j,
        CASE WHEN j <= 18 THEN 'Jugend  (bis 18)' WHEN j <= 29 THEN 'Aktive  (19-29)' WHEN j <= 39 THEN 'AK 30  (30-39)'
             WHEN j <= 49 THEN 'AK 40  (40-49)' WHEN j <= 59 THEN 'AK 50  (50-59)' ELSE 'AK 60  (ab 60)' END
 FROM a;
+
+-- Disziplinen (wk_desc): je Wettkampf eine Kopfzeile (partof 0, ihr Name steht in den Druckoptionen) und
+-- darunter die Teile mit demselben Kurznamen, die die Wettkampfauswahl (cbWkDisziplin) zeigt. Die Handler
+-- erkennen die Teile am Text ("VK 1", "Sprint VK", "- Slalom", "Cross Kurz", "Geländelauf 2", ...).
+INSERT INTO wk_desc (id, shortname, longname, partof) VALUES
+    (1, 'vk1', 'Vierkampf 1', 0), (2, 'vk1', 'VK 1 - Hürdenlauf', 1), (3, 'vk1', 'VK 1 - Slalom', 1),
+    (4, 'vk1', 'VK 1 - Hindernislauf', 1), (5, 'vk1', 'VK 1 - Gehorsam', 1),
+    (6, 'vk2', 'Vierkampf 2', 0), (7, 'vk2', 'VK 2 - Hürdenlauf', 6), (8, 'vk2', 'VK 2 - Slalom', 6),
+    (9, 'vk2', 'VK 2 - Hindernislauf', 6), (10, 'vk2', 'VK 2 - Gehorsam', 6),
+    (11, 'vk3', 'Vierkampf 3', 0), (12, 'vk3', 'VK 3 - Hürdenlauf', 11), (13, 'vk3', 'VK 3 - Slalom', 11),
+    (14, 'vk3', 'VK 3 - Hindernislauf', 11), (15, 'vk3', 'VK 3 - Gehorsam', 11),
+    (16, 'svk', 'Sprint Vierkampf', 0), (17, 'svk', 'Sprint VK - Hürdenlauf', 16), (18, 'svk', 'Sprint VK - Slalom', 16),
+    (19, 'svk', 'Sprint VK - Hindernislauf', 16), (20, 'svk', 'Sprint VK - CaniCross', 16),
+    (21, 'dk1', 'Dreikampf 1', 0), (22, 'dk1', 'DK 1 - Hürdenlauf', 21), (23, 'dk1', 'DK 1 - Slalom', 21), (24, 'dk1', 'DK 1 - Hindernislauf', 21),
+    (25, 'dk2', 'Dreikampf 2', 0), (26, 'dk2', 'DK 2 - Hürdenlauf', 25), (27, 'dk2', 'DK 2 - Slalom', 25), (28, 'dk2', 'DK 2 - Hindernislauf', 25),
+    (29, 'dk3', 'Dreikampf 3', 0), (30, 'dk3', 'DK 3 - Hürdenlauf', 29), (31, 'dk3', 'DK 3 - Slalom', 29), (32, 'dk3', 'DK 3 - Hindernislauf', 29),
+    (33, 'gl1', 'Geländelauf 1km', 0), (34, 'gl1', 'Geländelauf 1km', 33),
+    (35, 'gl2', 'Geländelauf 2km', 0), (36, 'gl2', 'Geländelauf 2km', 35),
+    (37, 'gl5', 'Geländelauf 5km', 0), (38, 'gl5', 'Geländelauf 5km', 37),
+    (39, 'ccs', 'CaniCross Sprint', 0), (40, 'ccs', 'CaniCross Sprint', 39),
+    (41, 'cck', 'CaniCross Kurz', 0), (42, 'cck', 'CaniCross Kurz', 41),
+    (43, 'ccl', 'CaniCross Lang', 0), (44, 'ccl', 'CaniCross Lang', 43),
+    (45, 'bjs', 'BikeJöring Sprint', 0), (46, 'bjs', 'BikeJöring Sprint', 45),
+    (47, 'bjk', 'BikeJöring Kurz', 0), (48, 'bjk', 'BikeJöring Kurz', 47),
+    (49, 'bjl', 'BikeJöring Lang', 0), (50, 'bjl', 'BikeJöring Lang', 49),
+    (51, 'dss', 'DogScooter Sprint', 0), (52, 'dss', 'DogScooter Sprint', 51),
+    (53, 'dsk', 'DogScooter Kurz', 0), (54, 'dsk', 'DogScooter Kurz', 53),
+    (55, 'dsl', 'DogScooter Lang', 0), (56, 'dsl', 'DogScooter Lang', 55),
+    (57, 'csc', 'Combinations-Speed-Cup', 0), (58, 'csc', 'Combinations-Speed-Cup', 57),
+    (59, 'shy', 'Shorty', 0), (60, 'shy', 'Shorty', 59),
+    (61, 'hl', 'Hindernislauf', 0), (62, 'hl', 'Hindernislauf', 61);
+
+-- Gehorsamsübungen je Vierkampf (VK-Gehorsam: Höchstpunkte und Bezeichnung der vier Übungen).
+INSERT INTO gehorsam (gehorsamid, vkId, desc1, desc2, desc3, desc4, punkte1, punkte2, punkte3, punkte4) VALUES
+    (1, 1, 'Leinenführigkeit', 'Freifolge', 'Sitz', 'Ablegen', 15, 15, 15, 15),
+    (2, 2, 'Freifolge', 'Sitz', 'Ablegen', 'Steh', 15, 15, 15, 15),
+    (3, 3, 'Freifolge', 'Sitz', 'Ablegen', 'Steh', 15, 15, 15, 15);
