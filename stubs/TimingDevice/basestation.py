@@ -12,6 +12,7 @@ Events are typed as lines on stdin or written to the control FIFO (see HELP).
 import argparse
 import os
 import select
+import signal
 import sys
 import time
 import tty
@@ -187,6 +188,7 @@ def main():
         inputs[ctl] = None
     inputs[sys.stdin.fileno()] = None
     pending = {}
+    signal.signal(signal.SIGTERM, lambda *_: sys.exit(0))
     try:
         while True:
             r, _, _ = select.select(list(inputs), [], [])
