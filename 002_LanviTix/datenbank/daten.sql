@@ -8,8 +8,9 @@ VALUES (1, 1, 'VK', 'Standard', '', 10, 10, 63.5, 38.1, 2.5, 0, 0, 0, 0, 0, 0, 0
 -- Turnierauswahl (cbTurnierAuswahl, nach datum absteigend, daher ein datum über jedem Turnierdatum, das
 -- aber kein Tagesdatum ist, denn das Alter zählt nach dem Jahr des Turniers): Eintrag 0 ist "kein Turnier" (turnierId 1,
 -- dessen Altersklassen für alle Turniere gelten), Eintrag 1 öffnet "Neues Turnier"; echte Turniere ab Id 3.
+-- Turnierart 3 wie jedes gespeicherte Turnier (saveNewTurnierAllowed liest das letzte dieser Art).
 INSERT INTO turnier (turnierid, veranstalterid, turnierartid, bezeichnung, datum, printed)
-VALUES (1, 0, 0, '', '9999', 0), (2, 0, 0, 'Neues Turnier', '9998', 0);
+VALUES (1, 0, 3, '', '9999', 0), (2, 0, 3, 'Neues Turnier', '9998', 0);
 
 -- Grundgebühren (Turnier 0): werden beim Anlegen eines Turniers übernommen (rbTeamErmaessigt_Click,
 -- TeamEdit_Shown) und von setStartgebuehr gelesen, wenn das Turnier keine eigenen hat.

@@ -214,7 +214,7 @@ namespace TimeTracker
             gbTurnier.Visible = true;
 
             this.buttonNavigation_Click(this.btnTurnier, new System.EventArgs());
-            DataTable tTurnierListe = LanviTix.Turnier.getAllTurniereByVeranstalterIdAndTurnierArtId(dbCon, veranstalterId, 0);
+            DataTable tTurnierListe = LanviTix.Turnier.getAllTurniereByVeranstalterIdAndTurnierArtId(dbCon, 0, 0);
             cbTurnierAuswahl.DataSource = tTurnierListe;
             int i = 0;
             // The new tournament is selected in the list by matching its name; if several share
