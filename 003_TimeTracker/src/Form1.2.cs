@@ -87,6 +87,8 @@ namespace TimeTracker{
 					// für Lizenzdaten
 					if( (myKey.GetValue("HardwareId") == null) || (myKey.GetValue("HardwareId").ToString().Equals("")) ){
 						new FormLizenzierung().initializeFields();
+						// initializeFields closes its own handle on this key, which Mono's registry makes void for myKey too.
+						myKey = Registry.Users.OpenSubKey(".DEFAULT\\Software\\TimeTracker", true);
 					}
 
 					// These reads assume the defaults above were written. When the key does not
