@@ -222,7 +222,7 @@ namespace TimeTracker
 				string lr2;
 				if( turnierById != null )
 				{
-					lr2 = turnierById.getLr1Attr().toString();
+					lr2 = turnierById.getLr2Attr().toString();
 				}
 				else
 				{
@@ -343,7 +343,7 @@ namespace TimeTracker
 					// "ges" is never assigned. It stays DBNull and counts as 0 in the row sum.
 					dataTable.Columns.Add( "ges", Type.GetType( "System.Int16" ) );
 					DataView dataView = new DataView( Altersklasse.getAltersklassenByTurnierId( dbCon, 1 ) );
-					DataView teamView = new DataView( LanviTix.Team.getTeamsByTurnierId( dbCon, "vk1 desc,vk2 desc,vk3 desc,gl1 desc,gl2 desc,gl5 desc,hl desc,dk desc,csc desc,shy desc,qsc desc", this.turnierId ) );
+					DataView teamView = new DataView( LanviTix.Team.getTeamsByTurnierId( dbCon, "vk1 desc,vk2 desc,vk3 desc,gl1 desc,gl2 desc,gl5 desc,hl desc,dk1 desc,dk2 desc,dk3 desc,csc desc,shy desc,qsc desc", this.turnierId ) );
 					hashtable = new Hashtable();
 					// Rows are produced in age-class order. The fixed layout steps at row indexes
 					// 11, 12 and 15 depend on this order.
