@@ -208,7 +208,7 @@ namespace TimeTracker
                             // number is 11 characters.
                             rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Vierkampf "), 11);
                             rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold | FontStyle.Italic);
-                            rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Team"), rtRunThsTeamConsumption.Find("\tVierkampf") - rtRunThsTeamConsumption.Find("Team"));
+                            rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Team"), rtRunThsTeamConsumption.Find("Vierkampf") - rtRunThsTeamConsumption.Find("Team"));
                             rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold);
                         }
                         else
@@ -222,7 +222,7 @@ namespace TimeTracker
                             // "Sprint Vierkampf " is exactly 17 characters.
                             rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Sprint Vierkampf "), 17);
                             rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold | FontStyle.Italic);
-                            rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Team"), rtRunThsTeamConsumption.Find("\tSprint Vierkampf") - rtRunThsTeamConsumption.Find("Team"));
+                            rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Team"), rtRunThsTeamConsumption.Find("Sprint Vierkampf") - rtRunThsTeamConsumption.Find("Team"));
                             rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold);
                         }
                     }
@@ -430,7 +430,7 @@ namespace TimeTracker
                         // "Dreikampf " plus the one-digit run number is 11 characters.
                         rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Dreikampf "), 11);
                         rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold | FontStyle.Italic);
-                        rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Team"), rtRunThsTeamConsumption.Find("\tDreikampf") - rtRunThsTeamConsumption.Find("Team"));
+                        rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Team"), rtRunThsTeamConsumption.Find("Dreikampf") - rtRunThsTeamConsumption.Find("Team"));
                         rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold);
                     }
                     tbWkFehlerpkt.Text = "0";
@@ -542,7 +542,7 @@ namespace TimeTracker
                         rtRunThsTeamConsumption.AppendText("BikeJöring " + discipline + "\t\t\tLaufzeit (mm:ss)\n");
                         rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("BikeJöring "), discipline.Length + 10);
                         rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold | FontStyle.Italic);
-                        rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Team"), rtRunThsTeamConsumption.Find("\tBikeJöring") - rtRunThsTeamConsumption.Find("Team"));
+                        rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Team"), rtRunThsTeamConsumption.Find("BikeJöring") - rtRunThsTeamConsumption.Find("Team"));
                         rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold);
 
                         // A disqualified result shows "Dis/Abbruch" and the stored reason instead
@@ -665,7 +665,7 @@ namespace TimeTracker
                         // bolds the whole heading.
                         rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("CaniCross "), discipline.Length + 10);
                         rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold | FontStyle.Italic);
-                        rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Team"), rtRunThsTeamConsumption.Find("\tCaniCross") - rtRunThsTeamConsumption.Find("Team"));
+                        rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Team"), rtRunThsTeamConsumption.Find("CaniCross") - rtRunThsTeamConsumption.Find("Team"));
                         rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold);
 
 
@@ -781,7 +781,7 @@ namespace TimeTracker
                         rtRunThsTeamConsumption.AppendText("DogScooter " + discipline+"\t\t\tLaufzeit (mm:ss)\n");
                         rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("DogScooter "), discipline.Length + 10);
                         rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold | FontStyle.Italic);
-                        rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Team"), rtRunThsTeamConsumption.Find("\tDogScooter") - rtRunThsTeamConsumption.Find("Team"));
+                        rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Team"), rtRunThsTeamConsumption.Find("DogScooter") - rtRunThsTeamConsumption.Find("Team"));
                         rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold);
 
 
@@ -934,7 +934,7 @@ namespace TimeTracker
                             // "Geländelauf " plus "1km", "2km" or "5km" is always 15 characters.
                             rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Geländelauf "), 15);
                             rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold | FontStyle.Italic);
-                            rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Team"), rtRunThsTeamConsumption.Find("\tGeländelauf") - rtRunThsTeamConsumption.Find("Team"));
+                            rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Team"), rtRunThsTeamConsumption.Find("Geländelauf") - rtRunThsTeamConsumption.Find("Team"));
                             rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold);
 
                             if (((DBAttrInt)teamResult.getDisqualAttr()).intValue() < 1)
@@ -1050,7 +1050,7 @@ namespace TimeTracker
                             rtRunThsTeamConsumption.AppendText("Geländelauf " + sSprache + "km\t\t\tLaufzeit (mm:ss)\n");
                             rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Geländelauf "), 15);
                             rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold | FontStyle.Italic);
-                            rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Team"), rtRunThsTeamConsumption.Find("\tGeländelauf") - rtRunThsTeamConsumption.Find("Team"));
+                            rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Team"), rtRunThsTeamConsumption.Find("Geländelauf") - rtRunThsTeamConsumption.Find("Team"));
                             rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold);
 
                             if (((DBAttrInt)teamResult.getDisqualAttr()).intValue() < 1)
@@ -1185,7 +1185,7 @@ namespace TimeTracker
                     rtRunThsTeamConsumption.AppendText("Hindernislauf:" + "\t\t\t\tRun\tLaufzeit\t\tFehler\n");
                     rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Hindernis"), 15);
                     rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold | FontStyle.Italic);
-                    rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Team"), rtRunThsTeamConsumption.Find("\tGeländelauf") - rtRunThsTeamConsumption.Find("Team"));
+                    rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Team"), rtRunThsTeamConsumption.Find("Hindernislauf:") - rtRunThsTeamConsumption.Find("Team"));
                     rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold);
 
                     if (((DBAttrInt)teamResult.getDisqualAttr()).intValue() < 1)

@@ -4085,6 +4085,7 @@ namespace TimeTracker
             this.cbWkStartNr.Location = new Point(8, 36);
             this.cbWkStartNr.Name = "cbWkStartNr";
             this.cbWkStartNr.Size = new Size(70, 21);
+            this.cbWkStartNr.SelectedIndexChanged += new System.EventHandler(this.cbWkHf_SelectedIndexChanged);
             this.lWkHf.AutoSize = true;
             this.lWkHf.Location = new Point(88, 20);
             this.lWkHf.Name = "lWkHf";
@@ -4137,6 +4138,7 @@ namespace TimeTracker
             this.cbWkStartnrMannschaft.Location = new Point(8, 36);
             this.cbWkStartnrMannschaft.Name = "cbWkStartnrMannschaft";
             this.cbWkStartnrMannschaft.Size = new Size(130, 21);
+            this.cbWkStartnrMannschaft.SelectedIndexChanged += new System.EventHandler(this.cbWkHf_SelectedIndexChanged);
             this.label63.AutoSize = true;
             this.label63.Location = new Point(148, 20);
             this.label63.Name = "label63";
@@ -4144,6 +4146,7 @@ namespace TimeTracker
             this.cbWkMannschaft.Location = new Point(148, 36);
             this.cbWkMannschaft.Name = "cbWkMannschaft";
             this.cbWkMannschaft.Size = new Size(130, 21);
+            this.cbWkMannschaft.SelectedIndexChanged += new System.EventHandler(this.cbWkHf_SelectedIndexChanged);
             this.label66.AutoSize = true;
             this.label66.Location = new Point(8, 63);
             this.label66.Name = "label66";
@@ -4156,6 +4159,7 @@ namespace TimeTracker
             this.btnWkManuellMannschaft.Name = "btnWkManuellMannschaft";
             this.btnWkManuellMannschaft.Size = new Size(125, 25);
             this.btnWkManuellMannschaft.Text = "Manuell starten";
+            this.btnWkManuellMannschaft.MouseDown += new MouseEventHandler(this.btnWkManuell_MouseDown);
             this.panel3.Controls.AddRange(new Control[] { this.lWkTeam1, this.lWkTeam2, this.lWkTeam3 });
             this.panel3.Location = new Point(8, 94);
             this.panel3.Name = "panel3";
@@ -4659,6 +4663,7 @@ namespace TimeTracker
             this.panelMainAuswertung.Visible = false;
             this.btnAwRecalc.Location = new Point(6, 6);
             this.btnAwRecalc.Name = "btnAwRecalc";
+            this.btnAwRecalc.Click += (s, e) => this.getAuswertung(s);
             this.btnAwRecalc.Size = new Size(111, 25);
             this.btnAwRecalc.Text = "Neu berechnen";
             this.btnPrtWkLu.Location = new Point(127, 6);

@@ -381,6 +381,9 @@ namespace TimeTracker
             else if (tab.Equals(tabAuswShy)) { wk = "shy"; tabelle = "shy"; punkte = "gesamt"; damen = rtbAuswSHY; herren = null; }
             else return;
 
+            // calcAuswertung places the rows in the order of the points stored before; the second pass
+            // places them by the points the first one stored.
+            calcAuswertung(wk);
             calcAuswertung(wk);
 
             bool mannschaft = herren == null;
