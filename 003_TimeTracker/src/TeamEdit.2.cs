@@ -176,7 +176,7 @@ namespace TimeTracker
                 if (ts.Equals(tdate))
                 {
                     DateTimePicker dp = (DateTimePicker)gb.Controls[i];
-                    dp.Text = DateTime.Now.ToString();
+                    dp.Value = DateTime.Now;
                 }
             }
             if (gb.Equals(gbHd))

@@ -1146,6 +1146,7 @@ namespace TimeTracker
             this.btnTeamSave.Name = "btnTeamSave";
             this.btnTeamSave.Size = new Size(105, 25);
             this.btnTeamSave.Text = "Speichern";
+            this.btnTeamSave.DialogResult = DialogResult.OK;
             this.btnTeamSave.Click += new System.EventHandler(this.btnTeamSave_Click);
             this.btnTeamCancel.Location = new Point(121, 611);
             this.btnTeamCancel.Name = "btnTeamCancel";
