@@ -1354,7 +1354,7 @@ namespace TimeTracker
                         rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold | FontStyle.Italic);
                         // Bold the column header row, from "Run" to just past " Gesamt".
                         int iStart = rtRunThsTeamConsumption.Find("Run\t");
-                        int iEnd = rtRunThsTeamConsumption.Find(" Gesamt");
+                        int iEnd = rtRunThsTeamConsumption.Find("Gesamt") - 1;
                         rtRunThsTeamConsumption.Select(iStart, iEnd - iStart + 8);
                         rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold);
                         rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Gesamtzeit:"), 11);
@@ -1426,7 +1426,7 @@ namespace TimeTracker
                         rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Teams:\t"), 6);
                         rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold | FontStyle.Italic);
                         int iStart = rtRunThsTeamConsumption.Find("Run\t");
-                        int iEnd = rtRunThsTeamConsumption.Find(" Gesamt");
+                        int iEnd = rtRunThsTeamConsumption.Find("Gesamt") - 1;
                         rtRunThsTeamConsumption.Select(iStart, iEnd - iStart + 8);
                         rtRunThsTeamConsumption.SelectionFont = new Font("Tahoma", 10, FontStyle.Bold);
                         rtRunThsTeamConsumption.Select(rtRunThsTeamConsumption.Find("Gesamtzeit:"), 11);

@@ -30,7 +30,7 @@ namespace TimeTracker
             // vkPrevPoints carry over between groups, so only zaehler (reset per group) keeps ties
             // from spanning groups.
             var hlPointsId = 0;
-            var hlPrevPoints = 0;
+            var hlPrevPoints = 0.0F;
 
             var cscCounter = 0;
             var cscCounterId = -1;
@@ -171,11 +171,7 @@ namespace TimeTracker
                             hlPointsId = zaehler;
                         }
 
-                        // hlPrevPoints is an int, so the float total is truncated here; the next
-                        // comparison on the tie check compares a float total against this
-                        // truncated value, so fractional totals like 12.5 never count as equal to
-                        // 12.5.
-                        hlPrevPoints = (int)hlGesamtFloat;
+                        hlPrevPoints = hlGesamtFloat;
                         // Entries flagged for group protection get the fixed marker place 999
                         // instead of a rank, and because zaehler was stepped back they do not use
                         // up a position in their group.

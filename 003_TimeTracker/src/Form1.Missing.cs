@@ -372,7 +372,7 @@ namespace TimeTracker
             if (tab.Equals(tabAuswVk)) { wk = "vk"; tabelle = "vk"; damen = rtbAuswVkD; herren = rtbAuswVkH; }
             else if (tab.Equals(tabAuswSVk)) { wk = "svk"; tabelle = "vk"; platz = "platzsvk"; punkte = "punktesvk"; damen = rtbAuswSVkD; herren = rtbAuswSVkH; }
             else if (tab.Equals(tabAuswDreikampf)) { wk = "dk"; tabelle = "dk"; damen = rtbAuswDkD; herren = rtbAuswDkH; }
-            else if (tab.Equals(tabAuswHl)) { wk = "hl"; tabelle = "hl"; damen = rtbAuswHlD; herren = rtbAuswHlH; }
+            else if (tab.Equals(tabAuswHl)) { wk = "hl"; tabelle = "hl"; punkte = "gesamt"; damen = rtbAuswHlD; herren = rtbAuswHlH; }
             else if (tab.Equals(tabAuswGl)) { wk = "gl"; tabelle = "gl"; damen = rtbAuswGlD; herren = rtbAuswGlH; }
             else if (tab.Equals(tabAuswCaniCross)) { wk = "cc"; tabelle = "gl"; platz = "platzcc"; damen = rtbAuswCcD; herren = rtbAuswCcH; }
             else if (tab.Equals(tabAuswBikeJoering)) { wk = "bj"; tabelle = "gl"; platz = "platzbj"; damen = rtbAuswBjD; herren = rtbAuswBjH; }
