@@ -98,13 +98,12 @@ namespace TimeTracker
             else if (cbNTeamSHY.Checked)
             {
                 gbTeamShy.Enabled = true;
-                // This branch reads team without a null check, so callers must pass a team
-                // whenever only SHY is ticked.
-                tbTeamShyMannschaft.Text = team.getShyMannschaftAttr().toString();
+                // As in the CSC branch, a null team (a new squad) keeps the name as typed.
+                tbTeamShyMannschaft.Text = (team != null) ? team.getShyMannschaftAttr().toString() : tbTeamShyMannschaft.Text;
 
-                bool sec1Checked = team.getShySectionAttr().intValue() == 1;
+                bool sec1Checked = team != null && team.getShySectionAttr().intValue() == 1;
                 rbTeamShySek1.Checked = sec1Checked;
-                bool sec2Checked = team.getShySectionAttr().intValue() == 2;
+                bool sec2Checked = team != null && team.getShySectionAttr().intValue() == 2;
                 rbTeamShySek2.Checked = sec2Checked;
 
 
@@ -520,14 +519,11 @@ namespace TimeTracker
                     rbTeamShySek2.Checked = false;
                 }
 
-                // The method returns early when no SHY section is occupied, because the SHY branch
-                // of setCscAndShySections reads team without a null check.
+                // With no SHY section occupied, null is passed, which the SHY branch accepts.
                 Team shyTeam = Team.getTeamOfShySection(dbCon, tbTeamShyMannschaft.Text, 2, turnierId);
                 if (shyTeam == null)
                 {
                     shyTeam = Team.getTeamOfShySection(dbCon, tbTeamShyMannschaft.Text, 1, turnierId);
-                    if (shyTeam == null)
-                        return;
                 }
                 setCscAndShySections(shyTeam);
             }
