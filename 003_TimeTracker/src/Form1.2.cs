@@ -186,8 +186,9 @@ namespace TimeTracker{
 				printPreviewDlg.Height = 720;
 				printPreviewDlg.PrintPreviewControl.Zoom = 0.75;
 				// Mono's PrintDialog leaves its printer controller on prtDoc, and Mono's preview then prints
-				// through it instead of drawing the pages into the preview: the preview starts from a plain one.
-				printPreviewDlg.VisibleChanged += delegate { if (printPreviewDlg.Visible) prtDoc.PrintController = new StandardPrintController(); };
+				// through it instead of drawing the pages into the preview, and leaves its own behind, into
+				// which a later prtDoc.Print() would go: prtDoc gets a plain one when the preview opens and closes.
+				printPreviewDlg.VisibleChanged += delegate { prtDoc.PrintController = new StandardPrintController(); };
 				int registeredMaxRows = getMaxCount();
 
 				Splash splash = new Splash();
