@@ -3452,6 +3452,7 @@ namespace TimeTracker
             this.dgvTeamsListe.Name = "dgvTeamsListe";
             this.dgvTeamsListe.AllowUserToAddRows = false;
             this.dgvTeamsListe.KeyUp += new KeyEventHandler(this.dgvTeamsListe_KeyUp);
+            this.dgvTeamsListe.DoubleClick += new System.EventHandler(this.dgTurTeams_DoubleClick);
             this.gbTeams.Controls.AddRange(new Control[] {
                 this.lbTeam, this.gbHf, this.gbHund, this.groupBox10, this.gbTeamCsc, this.gbTeamShy, this.groupBox11, this.groupBox9, this.label40,
                 this.tbTeamBemerkung, this.btnTeamNew, this.btnTeamEdit, this.btnTeamRemove
