@@ -2089,6 +2089,7 @@ namespace TimeTracker
             this.cbVereinName.Enter += new System.EventHandler(this.cbVereinName_Enter);
             this.tbVereinName.Location = new Point(212, 36);
             this.tbVereinName.Name = "tbVereinName";
+            this.tbVereinName.KeyUp += (s, e) => this.setNavBarButtons(s);
             this.tbVereinName.Size = new Size(200, 20);
             this.tbVereinName.Enter += new System.EventHandler(this.cbVereinName_Enter);
             this.lVereinId.AutoSize = true;
@@ -2105,6 +2106,7 @@ namespace TimeTracker
             this.cbVereinVerband.SelectedIndexChanged += new System.EventHandler(this.cbStammVerein_SelectedIndexChanged);
             this.tbVereinVerband.Location = new Point(142, 79);
             this.tbVereinVerband.Name = "tbVereinVerband";
+            this.tbVereinVerband.KeyUp += (s, e) => this.setNavBarButtons(s);
             this.tbVereinVerband.Size = new Size(130, 20);
             this.label77.AutoSize = true;
             this.label77.Location = new Point(8, 106);
@@ -2116,6 +2118,7 @@ namespace TimeTracker
             this.cbVereinKg.SelectedIndexChanged += new System.EventHandler(this.cbStammVerein_SelectedIndexChanged);
             this.tbVereinKg.Location = new Point(142, 122);
             this.tbVereinKg.Name = "tbVereinKg";
+            this.tbVereinKg.KeyUp += (s, e) => this.setNavBarButtons(s);
             this.tbVereinKg.Size = new Size(130, 20);
             this.label83.AutoSize = true;
             this.label83.Location = new Point(8, 149);
@@ -2123,6 +2126,7 @@ namespace TimeTracker
             this.label83.Text = "Ansprechpartner";
             this.tbVereinAnsprechpartner.Location = new Point(8, 165);
             this.tbVereinAnsprechpartner.Name = "tbVereinAnsprechpartner";
+            this.tbVereinAnsprechpartner.KeyUp += (s, e) => this.setNavBarButtons(s);
             this.tbVereinAnsprechpartner.Size = new Size(180, 20);
             this.label87.AutoSize = true;
             this.label87.Location = new Point(198, 149);
@@ -2130,6 +2134,7 @@ namespace TimeTracker
             this.label87.Text = "Telefon";
             this.tbVereinTelefon.Location = new Point(198, 165);
             this.tbVereinTelefon.Name = "tbVereinTelefon";
+            this.tbVereinTelefon.KeyUp += (s, e) => this.setNavBarButtons(s);
             this.tbVereinTelefon.Size = new Size(130, 20);
             this.label86.AutoSize = true;
             this.label86.Location = new Point(8, 191);
@@ -2137,6 +2142,7 @@ namespace TimeTracker
             this.label86.Text = "E-Mail";
             this.tbVereinEmail.Location = new Point(8, 207);
             this.tbVereinEmail.Name = "tbVereinEmail";
+            this.tbVereinEmail.KeyUp += (s, e) => this.setNavBarButtons(s);
             this.tbVereinEmail.Size = new Size(180, 20);
             this.label90.AutoSize = true;
             this.label90.Location = new Point(198, 191);
@@ -2144,6 +2150,7 @@ namespace TimeTracker
             this.label90.Text = "Internet";
             this.tbVereinWeb.Location = new Point(198, 207);
             this.tbVereinWeb.Name = "tbVereinWeb";
+            this.tbVereinWeb.KeyUp += (s, e) => this.setNavBarButtons(s);
             this.tbVereinWeb.Size = new Size(180, 20);
             this.gbExtrasVerbaende.Controls.AddRange(new Control[] { this.label92, this.cbVerbandBezeichnung, this.tbVerbandBezeichnung, this.lVerbandId });
             this.gbExtrasVerbaende.Location = new Point(476, 31);
@@ -2161,6 +2168,7 @@ namespace TimeTracker
             this.cbVerbandBezeichnung.Enter += new System.EventHandler(this.cbVereinName_Enter);
             this.tbVerbandBezeichnung.Location = new Point(212, 36);
             this.tbVerbandBezeichnung.Name = "tbVerbandBezeichnung";
+            this.tbVerbandBezeichnung.KeyUp += (s, e) => this.setNavBarButtons(s);
             this.tbVerbandBezeichnung.Size = new Size(200, 20);
             this.tbVerbandBezeichnung.Enter += new System.EventHandler(this.cbVereinName_Enter);
             this.lVerbandId.AutoSize = true;
@@ -2183,6 +2191,7 @@ namespace TimeTracker
             this.cbKgBezeichnung.Enter += new System.EventHandler(this.cbVereinName_Enter);
             this.tbKgBezeichnung.Location = new Point(212, 36);
             this.tbKgBezeichnung.Name = "tbKgBezeichnung";
+            this.tbKgBezeichnung.KeyUp += (s, e) => this.setNavBarButtons(s);
             this.tbKgBezeichnung.Size = new Size(200, 20);
             this.tbKgBezeichnung.Enter += new System.EventHandler(this.cbVereinName_Enter);
             this.lKgId.AutoSize = true;
