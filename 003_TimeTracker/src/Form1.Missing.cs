@@ -367,11 +367,11 @@ namespace TimeTracker
         private void getAuswertung(object sender)
         {
             TabPage tab = tabAuswertung.SelectedTab;
-            string wk, tabelle, platz = "platz", punkte = "punkte";
+            string wk, tabelle, platz = "platz", punkte = "punkte", gruppe = "0";
             RichTextBox damen, herren;
-            if (tab.Equals(tabAuswVk)) { wk = "vk"; tabelle = "vk"; damen = rtbAuswVkD; herren = rtbAuswVkH; }
-            else if (tab.Equals(tabAuswSVk)) { wk = "svk"; tabelle = "vk"; platz = "platzsvk"; punkte = "punktesvk"; damen = rtbAuswSVkD; herren = rtbAuswSVkH; }
-            else if (tab.Equals(tabAuswDreikampf)) { wk = "dk"; tabelle = "dk"; damen = rtbAuswDkD; herren = rtbAuswDkH; }
+            if (tab.Equals(tabAuswVk)) { wk = "vk"; tabelle = "vk"; gruppe = "r.gruppe"; damen = rtbAuswVkD; herren = rtbAuswVkH; }
+            else if (tab.Equals(tabAuswSVk)) { wk = "svk"; tabelle = "vk"; gruppe = "r.gruppe"; damen = rtbAuswSVkD; herren = rtbAuswSVkH; }
+            else if (tab.Equals(tabAuswDreikampf)) { wk = "dk"; tabelle = "dk"; gruppe = "r.gruppe"; damen = rtbAuswDkD; herren = rtbAuswDkH; }
             else if (tab.Equals(tabAuswHl)) { wk = "hl"; tabelle = "hl"; punkte = "gesamt"; damen = rtbAuswHlD; herren = rtbAuswHlH; }
             else if (tab.Equals(tabAuswGl)) { wk = "gl"; tabelle = "gl"; damen = rtbAuswGlD; herren = rtbAuswGlH; }
             else if (tab.Equals(tabAuswCaniCross)) { wk = "cc"; tabelle = "gl"; platz = "platzcc"; damen = rtbAuswCcD; herren = rtbAuswCcH; }
@@ -388,14 +388,15 @@ namespace TimeTracker
 
             bool mannschaft = herren == null;
             string sql = mannschaft
-                ? "SELECT r.ak, r." + platz + " AS platz, r." + punkte + " AS punkte, r.disqualifiziert, r.startnr, "
+                ? "SELECT " + gruppe + " AS gruppe, r.ak, r." + platz + " AS platz, r." + punkte + " AS punkte, r.disqualifiziert, r.startnr, "
                   + "(SELECT cscmannschaft || shymannschaft FROM team WHERE teamid = r.teamid1) AS name "
                   + "FROM " + tabelle + " r WHERE r.turnierid = @turnier ORDER BY r.ak, r.disqualifiziert, r." + platz
-                : "SELECT r.gender, r.ak, r." + platz + " AS platz, r." + punkte + " AS punkte, r.disqualifiziert, "
+                : "SELECT " + gruppe + " AS gruppe, r.gender, r.ak, r." + platz + " AS platz, r." + punkte + " AS punkte, r.disqualifiziert, "
                   + "team.startnummer AS startnr, hfb.nachname || ' ' || hfb.vorname || ' / ' || hund.name AS name "
                   + "FROM " + tabelle + " r JOIN team ON team.teamid = r.teamId "
                   + "LEFT JOIN hfb ON hfb.hfid = team.hundefuehrerid LEFT JOIN hund ON hund.hundeid = team.hundeid "
-                  + "WHERE r.turnierid = @turnier ORDER BY r.ak, r.disqualifiziert, r." + platz;
+                  + "WHERE r.turnierid = @turnier" + (wk.Equals("vk") ? " AND r.gruppe < 4" : wk.Equals("svk") ? " AND r.gruppe = 4" : "")
+                  + " ORDER BY gruppe, r.ak, r.disqualifiziert, r." + platz;
             SQLiteCommand cmd = new SQLiteCommand(sql, sqlCon);
             cmd.Parameters.AddWithValue("@turnier", turnierId);
             DataTable result = new DataTable();
@@ -409,12 +410,13 @@ namespace TimeTracker
             {
                 bool isHerr = !mannschaft && r["gender"].ToString().Equals("m");
                 StringBuilder text = isHerr ? textH : textD;
-                string ak = r["ak"].ToString();
-                if (!ak.Equals(isHerr ? akH : akD))
+                string ak = r["ak"].ToString(), teil = r["gruppe"].ToString();
+                if (!(teil + "/" + ak).Equals(isHerr ? akH : akD))
                 {
                     Altersklasse akObj = Altersklasse.getAltersklasseByTurnierIdAndAltersklasse(dbCon, Convert.ToInt32("0" + ak), 1);
-                    text.AppendLine((text.Length > 0 ? "\n" : "") + ((akObj != null) ? akObj.getBeschreibungAttr().toString() : "Altersklasse " + ak));
-                    if (isHerr) akH = ak; else akD = ak;
+                    // VK 1-3 and DK 1-3 are ranked each on their own (calcAuswertung: by gruppe)
+                    text.AppendLine((text.Length > 0 ? "\n" : "") + ((gruppe.Equals("0") || wk.Equals("svk")) ? "" : wk.ToUpper() + " " + teil + "  ") + ((akObj != null) ? akObj.getBeschreibungAttr().toString() : "Altersklasse " + ak));
+                    if (isHerr) akH = teil + "/" + ak; else akD = teil + "/" + ak;
                 }
                 string rang = r["disqualifiziert"].ToString().Equals("1") ? "dis." : r["platz"] + ".";
                 text.AppendLine(rang + "\t" + r["startnr"] + "\t" + r["name"] + "\t" + r["punkte"]);

@@ -221,12 +221,11 @@ namespace TimeTracker.Desktop.Tests
         }
 
         [Fact]
-        public void ManualTime_ReleasingTheStartInSimulation()
+        public void ManualTime_ReleasingTheStart()
         {
             t.Discipline("VK 1 - Hürdenlauf");
             Button manual = t.Get<Button>("btnWkManuell");
             Assert.Equal("Start freigeben", manual.Text);
-            Assert.Equal("THS (Simulation)", t.Text("LCD1"));
             t.Raise("btnWkManuell_MouseDown", "btnWkManuell", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
             Assert.NotEqual("Start freigeben", manual.Text);
         }

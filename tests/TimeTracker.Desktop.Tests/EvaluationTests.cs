@@ -58,9 +58,9 @@ namespace TimeTracker.Desktop.Tests
             Assert.Equal("1:3:230 2:1:225 2:5:225 1:2:225 0:6:0 1:4:215",
                 Places("SELECT platz || ':' || teamId || ':' || punkte AS x FROM vk ORDER BY gender = 'w', ak, disqualifiziert, platz, teamId"));
             string herren = t.Text("rtbAuswVkH").Replace("\r", "");
-            Assert.StartsWith("AK 30  (30-39)\n1.\t3\tKlein Peter / Rex\t230\n", herren);
+            Assert.StartsWith("VK 1  AK 30  (30-39)\n1.\t3\tKlein Peter / Rex\t230\n", herren);
             Assert.Contains("2.\t5\tLang Karl / Max\t225", herren);
-            Assert.Equal("AK 30  (30-39)\n1.\t2\tSchmidt Anna / Luna\t225\ndis.\t6\tWeiß Lena / Emma\t0\n\nAK 40  (40-49)\n1.\t4\tGroß Eva / Kira\t215\n",
+            Assert.Equal("VK 1  AK 30  (30-39)\n1.\t2\tSchmidt Anna / Luna\t225\ndis.\t6\tWeiß Lena / Emma\t0\n\nVK 1  AK 40  (40-49)\n1.\t4\tGroß Eva / Kira\t215\n",
                 t.Text("rtbAuswVkD").Replace("\r", ""));
         }
 
