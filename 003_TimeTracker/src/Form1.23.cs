@@ -324,9 +324,7 @@ namespace TimeTracker
                     }
                     else
                     {
-                        // Here the stored time is compared through its text form. Any value whose
-                        // toString is not exactly "0.00" counts as an existing result.
-                        if ((run == 1 && !dk.getZeitHindernis1Attr().toString().Equals("0.00")) || (run == 2 && !dk.getZeitHindernis2Attr().toString().Equals("0.00")))
+                        if ((run == 1 && dk.getZeitHindernis1Attr().realValue() > 0f) || (run == 2 && dk.getZeitHindernis2Attr().realValue() > 0f))
                         {
                             if (save)
                             {

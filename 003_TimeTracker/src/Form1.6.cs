@@ -410,11 +410,10 @@ namespace TimeTracker
                     gesamtsek = getSeconds(cscRow["gesamt"].ToString());
                     var isNotReady = false;
 
-                    // && binds tighter than ||, so any row whose second run time reads "0.00"
-                    // counts as not ready regardless of the disqualified flag; the time strings
-                    // must match "0.00" exactly.
-                    if (disqual.Equals("0") && cscRow["zeit_r1"].ToString().Equals("0.00")
-                        || cscRow["zeit_r2"].ToString().Equals("0.00"))
+                    // && binds tighter than ||, so any row whose second run time is 0 counts as
+                    // not ready regardless of the disqualified flag.
+                    if (disqual.Equals("0") && getSeconds(cscRow["zeit_r1"].ToString()) == 0
+                        || getSeconds(cscRow["zeit_r2"].ToString()) == 0)
                     {
                         
                         isNotReady = true;
@@ -478,10 +477,10 @@ namespace TimeTracker
                     gesamtsek = getSeconds(cscRow["gesamt"].ToString());
                     var isNotReady = false;
 
-                    // Same operator precedence as above: "0.00" in the second run alone marks the
+                    // Same operator precedence as above: a second run time of 0 alone marks the
                     // row as not ready.
-                    if (disqual.Equals("0") && cscRow["zeit_r1"].ToString().Equals("0.00")
-                        || cscRow["zeit_r2"].ToString().Equals("0.00"))
+                    if (disqual.Equals("0") && getSeconds(cscRow["zeit_r1"].ToString()) == 0
+                        || getSeconds(cscRow["zeit_r2"].ToString()) == 0)
                     {
                         
                         isNotReady = true;
@@ -865,7 +864,7 @@ namespace TimeTracker
                                 }
                             } else
                             {
-                                if (vkRow["zeit_sprintvk"].ToString().Equals("0.00"))
+                                if (getSeconds(vkRow["zeit_sprintvk"].ToString()) == 0)
                                 {
                                     vkGruppe = true;
                                 }

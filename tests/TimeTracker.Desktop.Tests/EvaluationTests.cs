@@ -115,12 +115,13 @@ namespace TimeTracker.Desktop.Tests
         }
 
         [Fact]
-        public void CombinationsSpeedCup_LowerTotalFirst()
+        public void CombinationsSpeedCup_LowerTotalFirst_UnfinishedSquadNotPlaced()
         {
             t.Sql("INSERT INTO csc (turnierid, startnr, ak, teamid1, teamid2, teamid3, fruehstart, pkt_r1, pkt_r2, zeit_r1, zeit_r2, gesamt, gesamtms, platz, disqualifiziert, disgrund) VALUES "
-                + "(3, 101, 0, 1, 2, 3, 0, 1, 0, 45.67, 44.1, 90.77, 9077, 0, 0, ''), (3, 103, 0, 4, 5, 6, 0, 0, 0, 40.0, 41.0, 81.0, 8100, 0, 0, '')");
+                + "(3, 101, 0, 1, 2, 3, 0, 1, 0, 45.67, 44.1, 90.77, 9077, 0, 0, ''), (3, 103, 0, 4, 5, 6, 0, 0, 0, 40.0, 41.0, 81.0, 8100, 0, 0, ''), "
+                + "(3, 105, 0, 6, 5, 4, 0, 0, 0, 40.0, 0, 40.0, 4000, 0, 0, '')");   // second run still to come
             Show("tabAuswCsc");
-            Assert.Equal("103:1 101:2", Places("SELECT startnr || ':' || platz AS x FROM csc ORDER BY platz"));
+            Assert.Equal("103:1 101:2 105:999", Places("SELECT startnr || ':' || platz AS x FROM csc ORDER BY platz"));
             Assert.Contains("2.\t101\tDie Flitzer\t", t.Text("rtbAuswCSC"));
         }
     }
