@@ -817,9 +817,8 @@ namespace TimeTracker
                         {
                             vkr1 = Convert.ToInt32(vkRow["bonus_huerden"].ToString());
                             vkr2 = Convert.ToInt32(vkRow["bonus_slalom2"].ToString()) + Convert.ToInt32(vkRow["bonus_slalom1"].ToString());
-                            // The sprint time is converted to Int16, so a value with decimals must
-                            // parse as a whole number or the conversion throws.
-                            sprintVkFloat = Convert.ToInt16(vkRow["zeit_sprintvk"].ToString());
+                            // The sprint time counts in whole seconds.
+                            sprintVkFloat = (int)getSeconds(vkRow["zeit_sprintvk"].ToString());
 
                             if (svk)
                             {

@@ -76,6 +76,19 @@ namespace TimeTracker.Desktop.Tests
         }
 
         [Fact]
+        public void SprintVierkampf_SprintTimeScaledByTheCourse()
+        {
+            Vk(1, 0, 0);
+            Vk(3, 0, 0);
+            // Sprint VK (gruppe 4): 340 + 20 bonus - (100 s + sprint per 100 m of the 2000 m course + faults)
+            t.Sql("UPDATE vk SET gruppe = 4, zeit_sprintvk = 400.5 WHERE teamId = 1");
+            t.Sql("UPDATE vk SET gruppe = 4, zeit_sprintvk = 300 WHERE teamId = 3");
+            Show("tabAuswSVk");
+            Assert.Equal("3:1:245 1:2:240", Places("SELECT teamId || ':' || platz || ':' || punkte AS x FROM vk ORDER BY platz"));
+            Assert.StartsWith("AK 30  (30-39)\n1.\t3\tKlein Peter / Rex\t245", t.Text("rtbAuswSVkH").Replace("\r", ""));
+        }
+
+        [Fact]
         public void Hindernislauf_LowerTotalFirst_FractionalTiesShare()
         {
             foreach (var r in new[] { Tuple.Create(1, 30.5, 2), Tuple.Create(3, 28.0, 0), Tuple.Create(5, 31.0, 1), Tuple.Create(2, 29.0, 0) })
