@@ -70,6 +70,8 @@ namespace TimeTracker
                 cbTeamStartnr.Text = team.getStartnrAttr().toString();
                 lTeamStartnr.Text = cbTeamStartnr.Text;
             }
+            // A ticked or cleared competition decides whether the team can be saved.
+            checkFieldsComplete();
         }
 
         private void setStartnr()

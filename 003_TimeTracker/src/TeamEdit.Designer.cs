@@ -993,6 +993,7 @@ namespace TimeTracker
             this.rbTeamCscSek1.AutoSize = true;
             this.rbTeamCscSek1.Location = new Point(8, 105);
             this.rbTeamCscSek1.Name = "rbTeamCscSek1";
+            this.rbTeamCscSek1.Enabled = false;
             this.rbTeamCscSek1.Text = "1. Sektion";
             this.rbTeamCscSek1.CheckedChanged += new System.EventHandler(this.rbTeamCscShySektion_CheckedChanged);
             this.lTeamCscSek1HfName.AutoSize = true;
@@ -1006,6 +1007,7 @@ namespace TimeTracker
             this.rbTeamCscSek2.AutoSize = true;
             this.rbTeamCscSek2.Location = new Point(8, 129);
             this.rbTeamCscSek2.Name = "rbTeamCscSek2";
+            this.rbTeamCscSek2.Enabled = false;
             this.rbTeamCscSek2.Text = "2. Sektion";
             this.rbTeamCscSek2.CheckedChanged += new System.EventHandler(this.rbTeamCscShySektion_CheckedChanged);
             this.lTeamCscSek2HfName.AutoSize = true;
@@ -1019,6 +1021,7 @@ namespace TimeTracker
             this.rbTeamCscSek3.AutoSize = true;
             this.rbTeamCscSek3.Location = new Point(8, 153);
             this.rbTeamCscSek3.Name = "rbTeamCscSek3";
+            this.rbTeamCscSek3.Enabled = false;
             this.rbTeamCscSek3.Text = "3. Sektion";
             this.rbTeamCscSek3.CheckedChanged += new System.EventHandler(this.rbTeamCscShySektion_CheckedChanged);
             this.lTeamCscSek3HfName.AutoSize = true;
@@ -1062,6 +1065,7 @@ namespace TimeTracker
             this.rbTeamShySek1.AutoSize = true;
             this.rbTeamShySek1.Location = new Point(8, 83);
             this.rbTeamShySek1.Name = "rbTeamShySek1";
+            this.rbTeamShySek1.Enabled = false;
             this.rbTeamShySek1.Text = "1. Sektion";
             this.rbTeamShySek1.CheckedChanged += new System.EventHandler(this.rbTeamCscShySektion_CheckedChanged);
             this.lTeamShySek1HfName.AutoSize = true;
@@ -1075,6 +1079,7 @@ namespace TimeTracker
             this.rbTeamShySek2.AutoSize = true;
             this.rbTeamShySek2.Location = new Point(8, 107);
             this.rbTeamShySek2.Name = "rbTeamShySek2";
+            this.rbTeamShySek2.Enabled = false;
             this.rbTeamShySek2.Text = "2. Sektion";
             this.rbTeamShySek2.CheckedChanged += new System.EventHandler(this.rbTeamCscShySektion_CheckedChanged);
             this.lTeamShySek2HfName.AutoSize = true;
