@@ -551,6 +551,8 @@ namespace TimeTracker
                                           + column.Groups[2].Value, sqlCon).ExecuteNonQuery();
                 }
             }
+            // The rest of the program opens sqlCon itself for each command and closes it again.
+            sqlCon.Close();
         }
 
         /// <summary>
