@@ -253,7 +253,7 @@ namespace TimeTracker.Desktop.Tests
             WithDialogs(() => Click(F<Button>("btnTurSave")), Answer(DialogResult.No));   // no O.M.A import
         }
 
-        /// <summary>A team through TeamEdit: handler and dog by type-ahead, VK1 and a CSC squad.</summary>
+        /// <summary>A team through TeamEdit: handler and dog by type-ahead, VK1 and, with a squad name, CSC.</summary>
         void NewTeam(string hfd, string hund, string squad)
         {
             WithDialogs(() => Click(F<Button>("btnTeamNew")), te =>
@@ -263,9 +263,12 @@ namespace TimeTracker.Desktop.Tests
                 Type(C<TextBox>(te, "tbHdName"), hund);
                 Key(C<TextBox>(te, "tbHdName"), Keys.Return);
                 Click(C<CheckBox>(te, "cbNTeamVK1"));   // a click ticks the box
-                Click(C<CheckBox>(te, "cbNTeamCSC"));
-                Type(C<TextBox>(te, "tbTeamCscMannschaft"), squad);
-                Click(C<RadioButton>(te, squad.Length > 0 && C<RadioButton>(te, "rbTeamCscSek1").Enabled ? "rbTeamCscSek1" : "rbTeamCscSek2"));
+                if (squad != null)
+                {
+                    Click(C<CheckBox>(te, "cbNTeamCSC"));
+                    Type(C<TextBox>(te, "tbTeamCscMannschaft"), squad);
+                    Click(C<RadioButton>(te, "rbTeamCscSek1"));
+                }
                 Assert.True(C<Button>(te, "btnTeamSave").Enabled);
                 Click(C<Button>(te, "btnTeamSave"));
             });
@@ -278,14 +281,22 @@ namespace TimeTracker.Desktop.Tests
             Click(F<Button>("btnTurnier"));
             NewTournament("Sommerturnier");
             NewTeam("Mei", "Lu", "Flitzer");
-            NewTeam("Bes", "Bel", "Flitzer");
-            Assert.Equal("1|11|1|Flitzer|1;2|12|1|Flitzer|2", Sql("SELECT group_concat(t, ';') FROM (SELECT hundefuehrerid || '|' || startnummer || '|' || vk1 "
+            NewTeam("Bes", "Bel", null);   // one competition only
+            Assert.Equal("1|11|1|Flitzer|1;2|12|1||0", Sql("SELECT group_concat(t, ';') FROM (SELECT hundefuehrerid || '|' || startnummer || '|' || vk1 "
                 + "|| '|' || cscmannschaft || '|' || cscsection AS t FROM team WHERE turnierid = 3 ORDER BY teamid)"));
             // the shown team (the last saved one) pays the reduced VK1 fee (the team panel adds no squad fee)
             Assert.Equal("12", F<Label>("lTeamStartnr").Text);
             Click(F<CheckBox>("cbTeamErmaessigt"));
             Assert.Equal(8.0, Sql("SELECT gebuehr FROM team WHERE startnummer = 12"));
             Assert.Equal(1L, Sql("SELECT ermaessigt FROM team WHERE startnummer = 12"));
+            // editing the shown team in TeamEdit
+            WithDialogs(() => Click(F<Button>("btnTeamEdit")), te =>
+            {
+                Assert.Equal("Bello", C<TextBox>(te, "tbHdName").Text);
+                Click(C<CheckBox>(te, "cbTeamBezahlt"));
+                Click(C<Button>(te, "btnTeamSave"));
+            });
+            Assert.Equal(1L, Sql("SELECT bezahlt FROM team WHERE startnummer = 12"));
 
             // reorder in the tournament list ("Turnier" shows the move buttons)
             Raise(F<Label>("lTurnierTeams"), "OnClick", EventArgs.Empty);
