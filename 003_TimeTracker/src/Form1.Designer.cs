@@ -3344,6 +3344,7 @@ namespace TimeTracker
             this.btnPrtOptPrint.Name = "btnPrtOptPrint";
             this.btnPrtOptPrint.Size = new Size(80, 25);
             this.btnPrtOptPrint.Text = "Drucken";
+            this.btnPrtOptPrint.Click += new System.EventHandler(this.btnPrtOptPrint_Click);
             this.pPrtAblaufplan.Controls.AddRange(new Control[] {
                 this.label152, this.label130, this.cbPrtDisziplin, this.label129, this.cbPrtDszPart, this.label126, this.cbStartNrVon,
                 this.cbStartNrBis, this.label153, this.mtbUhrzeit, this.nupdwnUhrzeit, this.btnPrtZeitplan, this.rtbAblauf, this.btnPrtAblauf
