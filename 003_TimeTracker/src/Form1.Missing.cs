@@ -183,38 +183,7 @@ namespace TimeTracker
             cbTeamZelt.Checked = team.getGebuehr2Attr().intValue() != 0;
             cbTeamSonstiges.Checked = team.getGebuehr3Attr().intValue() != 0;
 
-            cbNTeamG1.Checked = team.getGl1Attr().intValue() != 0;
-            cbNTeamG2.Checked = team.getGl2Attr().intValue() != 0;
-            cbNTeamG5.Checked = team.getGl5Attr().intValue() != 0;
-            cbNTeamVK1.Checked = team.getVk1Attr().intValue() != 0;
-            cbNTeamVK2.Checked = team.getVk2Attr().intValue() != 0;
-            cbNTeamVK3.Checked = team.getVk3Attr().intValue() != 0;
-            cbNTeamSVk.Checked = team.getSVkAttr().intValue() != 0;
-            cbNTeamPVk1.Checked = team.getPVk1Attr().intValue() != 0;
-            cbNTeamPVk2.Checked = team.getPVk2Attr().intValue() != 0;
-            cbNTeamPVk3.Checked = team.getPVk3Attr().intValue() != 0;
-            // CC, BJ und DS sind Bitmasken: Bit 0 Sprint, Bit 1 kurz, Bit 2 lang.
-            cbNTeamCCS.Checked = (team.getCcAttr().intValue() & 1) != 0;
-            cbNTeamCCK.Checked = (team.getCcAttr().intValue() & 2) != 0;
-            cbNTeamCCL.Checked = (team.getCcAttr().intValue() & 4) != 0;
-            cbNTeamBJS.Checked = (team.getBjAttr().intValue() & 1) != 0;
-            cbNTeamBJK.Checked = (team.getBjAttr().intValue() & 2) != 0;
-            cbNTeamBJL.Checked = (team.getBjAttr().intValue() & 4) != 0;
-            cbNTeamDSS.Checked = (team.getDsAttr().intValue() & 1) != 0;
-            cbNTeamDSK.Checked = (team.getDsAttr().intValue() & 2) != 0;
-            cbNTeamDSL.Checked = (team.getDsAttr().intValue() & 4) != 0;
-            cbNTeamDK1.Checked = team.getDk1Attr().intValue() != 0;
-            cbNTeamDK2.Checked = team.getDk2Attr().intValue() != 0;
-            cbNTeamDK3.Checked = team.getDk3Attr().intValue() != 0;
-            cbNTeamPDK1.Checked = team.getPDk1Attr().intValue() != 0;
-            cbNTeamPDK2.Checked = team.getPDk2Attr().intValue() != 0;
-            cbNTeamPDK3.Checked = team.getPDk3Attr().intValue() != 0;
-            cbNTeamVoA.Checked = team.getVoAAttr().intValue() == 1;
-            cbNTeamVoB.Checked = team.getVoBAttr().intValue() == 1;
-            cbNTeamCSC.Checked = team.getCscAttr().intValue() != 0;
-            cbNTeamSHY.Checked = team.getShyAttr().intValue() != 0;
-            cbNTeamQSC.Checked = team.getQscAttr().intValue() != 0;
-            cbNTeamHL.Checked = team.getHlAttr().intValue() != 0;
+            TeamEdit.setTeamFlags(this, team);
 
             tbTeamCscMannschaft.Text = team.getCscMannschaftAttr().toString();
             tbTeamShyMannschaft.Text = team.getShyMannschaftAttr().toString();

@@ -30,7 +30,10 @@ namespace TimeTracker
             cbTeamSonstiges.Checked = t != null && t.getGebuehr3Attr().intValue() != 0;
         }
 
-        private void setTeamFlags(Control parent, Team t)
+        /// <summary>
+        /// Setzt jede Checkbox cbNTeam... unter parent auf die Meldung des Teams (auch von Form1 genutzt).
+        /// </summary>
+        internal static void setTeamFlags(Control parent, Team t)
         {
             foreach (Control c in parent.Controls)
             {
