@@ -118,5 +118,6 @@ public class WeekTests(AppFactory app) : IClassFixture<AppFactory>
             await NavButtons()[^1].ClickAsync(new());
         Assert.Contains("Erster Weihnachtstag", cut.Markup);
         Assert.Contains("Zweiter Weihnachtstag", cut.Markup);
+        Assert.Contains("Dez.", Label());     // German month names, as on the day cards
     }
 }

@@ -96,7 +96,7 @@ public partial class Home
         int weekOfYear = _deCulture.Calendar.GetWeekOfYear(
         _monday.ToDateTime(TimeOnly.MinValue),
         CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
-        _weekLabel = $"KW {weekOfYear}  ·  {_monday:dd. MMM} – {sunday:dd. MMM yyyy}";
+        _weekLabel = $"KW {weekOfYear}  ·  {_monday.ToString("dd. MMM", _deCulture)} – {sunday.ToString("dd. MMM yyyy", _deCulture)}";
         // filled counts every day of the week with a start or end. total counts only the
         // configured work days.
         int filled = _days.Count(d => d.Start.HasValue || d.End.HasValue);
