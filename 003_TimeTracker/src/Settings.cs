@@ -23,6 +23,9 @@ namespace TimeTracker
         /// <summary>Base address of the mobile REST service; empty keeps the build's own address.</summary>
         public static string ApiBaseUrl { get => Get<string>(); set => Set(value); }
 
+        /// <summary>Base address of the login server (authorize, token); empty keeps the build's own address.</summary>
+        public static string LoginApiBaseUrl { get => Get<string>(); set => Set(value); }
+
         public static string FirmId { get => Get<string>(); set => Set(value); }
         public static int UserId { get => Get<int>(); set => Set(value); }
         public static string UserEmail { get => Get<string>(); set => Set(value); }

@@ -127,9 +127,12 @@ namespace TimeTracker.API
                     break;
             }
 
-            // A service address set in Settings.ApiBaseUrl takes the place of the build's.
+            // Service and login addresses set in Settings.ApiBaseUrl and Settings.LoginApiBaseUrl
+            // take the place of the build's.
             if (!string.IsNullOrEmpty(Settings.ApiBaseUrl))
                 API_BASE_URL = Settings.ApiBaseUrl;
+            if (!string.IsNullOrEmpty(Settings.LoginApiBaseUrl))
+                LOGIN_API_BASE_URL = Settings.LoginApiBaseUrl;
 
             // The base address comes from the Build switch above. A build with no matching case
             // leaves API_BASE_URL null, new Uri(null) throws, and the whole type fails to
