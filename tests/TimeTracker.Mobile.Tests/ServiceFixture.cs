@@ -2,24 +2,29 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using Caliburn.Micro;
 using Caliburn.Micro.Xamarin.Forms;
 using FormsHeadlessPlatform;
+using Microsoft.AspNetCore.Builder;
 using TimeTracker.API;
 using TimeTracker.Services;
 using Xamarin.Forms;
+using TimeTrackerApi;
 using Xunit;
 
 namespace TimeTracker.Mobile.Tests
 {
     /// <summary>
     /// What the app's start does, on this machine: the headless platform, settings in a temp
-    /// file pointing the service address at a local HTTP server on 127.0.0.1, and the IoC
-    /// container with the services the API client and the data service look up.
+    /// file pointing the service and login addresses at a local HTTP server on 127.0.0.1, and the
+    /// IoC container with the services the API client and the data service look up. The server
+    /// answers from Routes, else passes the call on to the REST service stand-in once started.
     /// </summary>
     public sealed class ServiceFixture : IDisposable
     {
@@ -32,6 +37,11 @@ namespace TimeTracker.Mobile.Tests
             new ConcurrentDictionary<string, Func<HttpListenerRequest, (int, string)>>();
 
         public ConcurrentQueue<string> Requests { get; } = new ConcurrentQueue<string>();
+
+        /// <summary>The REST service stand-in (stubs/TimeTrackerApi), fresh from StartStandIn.</summary>
+        public WebApplication StandIn { get; private set; }
+
+        private static readonly HttpClient Forwarder = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
 
         public SimpleContainer Container { get; } = new SimpleContainer();
         public NavigationPage NavigationPage { get; }
@@ -49,6 +59,7 @@ namespace TimeTracker.Mobile.Tests
             _listener.Start();
             Task.Run(ServeAsync);
             Settings.ApiBaseUrl = $"http://127.0.0.1:{port}/api/";
+            Settings.LoginApiBaseUrl = $"http://127.0.0.1:{port}/oauth2/";
 
             NavigationPage = new NavigationPage(new ContentPage());
             new Application { MainPage = NavigationPage };
@@ -73,6 +84,16 @@ namespace TimeTracker.Mobile.Tests
             return dataService;
         }
 
+        /// <summary>Starts a stand-in with its seed data and clears Routes, so every call reaches it.</summary>
+        public string StartStandIn()
+        {
+            StandIn?.StopAsync().GetAwaiter().GetResult();
+            StandIn = ApiHost.Create("http://127.0.0.1:0");
+            StandIn.StartAsync().GetAwaiter().GetResult();
+            Routes.Clear();
+            return StandIn.Urls.First();
+        }
+
         private async Task ServeAsync()
         {
             while (_listener.IsListening)
@@ -81,15 +102,32 @@ namespace TimeTracker.Mobile.Tests
                 try { context = await _listener.GetContextAsync(); }
                 catch { return; }
 
-                var path = context.Request.Url.AbsolutePath.Substring("/api/".Length);
+                var api = context.Request.Url.AbsolutePath.StartsWith("/api/");
+                var path = context.Request.Url.AbsolutePath.Substring(api ? "/api/".Length : 1);
                 Requests.Enqueue(context.Request.HttpMethod + " " + path + context.Request.Url.Query);
-                var (status, body) = Routes.TryGetValue(path, out var route) ? route(context.Request) : (404, "{\"Error\":\"Not found\"}");
+                var (status, body) = api && Routes.TryGetValue(path, out var route) ? route(context.Request)
+                    : StandIn != null ? await ForwardAsync(context.Request, (api ? ApiHost.Api + "/" : "/restservice/") + path + context.Request.Url.Query)
+                    : (404, "{\"Error\":\"Not found\"}");
                 var bytes = Encoding.UTF8.GetBytes(body);
                 context.Response.StatusCode = status;
                 context.Response.ContentType = "application/json";
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                 context.Response.Close();
             }
+        }
+
+        private async Task<(int, string)> ForwardAsync(HttpListenerRequest request, string pathAndQuery)
+        {
+            var message = new HttpRequestMessage(new HttpMethod(request.HttpMethod), StandIn.Urls.First() + pathAndQuery);
+            if (request.Headers["Authorization"] != null)
+                message.Headers.TryAddWithoutValidation("Authorization", request.Headers["Authorization"]);
+            if (request.HasEntityBody)
+            {
+                message.Content = new StreamContent(request.InputStream);
+                message.Content.Headers.TryAddWithoutValidation("Content-Type", request.ContentType);
+            }
+            using (var response = await Forwarder.SendAsync(message))
+                return ((int)response.StatusCode, await response.Content.ReadAsStringAsync());
         }
 
         private static int FreePort()
@@ -104,6 +142,7 @@ namespace TimeTracker.Mobile.Tests
         public void Dispose()
         {
             _listener.Stop();
+            StandIn?.StopAsync().GetAwaiter().GetResult();
             try { Directory.Delete(Folder, true); } catch { }
         }
     }
