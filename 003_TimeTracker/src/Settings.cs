@@ -23,6 +23,9 @@ namespace TimeTracker
         /// <summary>Base address of the mobile REST service; empty keeps the build's own address.</summary>
         public static string ApiBaseUrl { get => Get<string>(); set => Set(value); }
 
+        /// <summary>Base address of the login server (authorize, token); empty keeps the build's own address.</summary>
+        public static string LoginApiBaseUrl { get => Get<string>(); set => Set(value); }
+
         public static string FirmId { get => Get<string>(); set => Set(value); }
         public static int UserId { get => Get<int>(); set => Set(value); }
         public static string UserEmail { get => Get<string>(); set => Set(value); }
@@ -42,6 +45,7 @@ namespace TimeTracker
         public static bool IsUserSignedIn { get => Get<bool>(); set => Set(value); }
         public static bool IsAdmin { get => Get<bool>(); set => Set(value); }
         public static bool AskBeforeDelete { get => Get<bool>(); set => Set(value); }
+        public static bool HasSeveralFirms { get => Get<bool>(); set => Set(value); }
 
         /// <summary>Two-letter code of the language the user chose ("en", "de"); empty for the device's.</summary>
         public static string Language { get => Get<string>(); set => Set(value); }

@@ -130,6 +130,8 @@ namespace TimeTracker.API
             // A service address set in Settings.ApiBaseUrl takes the place of the build's.
             if (!string.IsNullOrEmpty(Settings.ApiBaseUrl))
                 API_BASE_URL = Settings.ApiBaseUrl;
+            if (!string.IsNullOrEmpty(Settings.LoginApiBaseUrl))
+                LOGIN_API_BASE_URL = Settings.LoginApiBaseUrl;
 
             // The base address comes from the Build switch above. A build with no matching case
             // leaves API_BASE_URL null, new Uri(null) throws, and the whole type fails to
@@ -218,6 +220,7 @@ namespace TimeTracker.API
                         // by the IoC container.
                         var apiClient = IoC.Get<ApiClient>();
                         Crashes.TrackError(new Exception("API error:   " + result.Error));
+                        DebugLogHelper.Write(result.Error);
                         await apiClient.SendErrorLogAsync(new SendErrorLogRequest
                         {
                             AppVersion = UpdateAppHelper.GetAppInfo(),
@@ -291,6 +294,7 @@ namespace TimeTracker.API
                 {
                     var apiClient = IoC.Get<ApiClient>();
                     Crashes.TrackError(new Exception("API error:   " + result.Error));
+                    DebugLogHelper.Write(result.Error);
                     await apiClient.SendErrorLogAsync(new SendErrorLogRequest
                     {
                         AppVersion = UpdateAppHelper.GetAppInfo(),
@@ -381,6 +385,16 @@ namespace TimeTracker.API
                 var stringContent = new StringContent(JsonConvert.SerializeObject(data), System.Text.Encoding.UTF8, "application/json");
 
                 return await httpClient.PostAsync("changepassword", stringContent);
+            });
+        }
+
+        /// <summary>Asks the service to email a temporary password to the address.</summary>
+        public async Task<ApiResponse> ForgotPasswordAsync(string email)
+        {
+            return await TryInvoceAsync<ApiResponse>(async () =>
+            {
+                var stringContent = new StringContent(JsonConvert.SerializeObject(new { Email = email }), System.Text.Encoding.UTF8, "application/json");
+                return await _httpClientWithToken.PostAsync("forgotpassword", stringContent);
             });
         }
 

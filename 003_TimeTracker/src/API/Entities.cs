@@ -90,6 +90,10 @@ namespace TimeTracker.API
         public decimal OwingAmount { get; set; }
         public bool IsFullyPaid { get; set; }
         public bool IsActive { get; set; }
+
+        /// <summary>The invoice list's group heading.</summary>
+        [JsonIgnore, Ignore]
+        public string FormattedDate => Date.ToString("MM/dd/yyyy");
     }
 
     public class BreakRuleSettings
@@ -147,6 +151,10 @@ namespace TimeTracker.API
     {
         public int FirmId { get; set; }
         public int EmployeeId { get; set; }
+        public string FirmName { get; set; }
+        public FirmStatus FirmStatusId { get; set; }
+        public int ProductId { get; set; }
+        public bool IsAdmin { get; set; }
     }
 
     /// <summary>A time entry (or, with IsBreakEntry, a break) as the service and the cache hold it.</summary>

@@ -11,6 +11,7 @@ using TimeTracker.Helpers;
 using TimeTracker.Messages;
 using TimeTracker.Models;
 using TimeTracker.Res;
+using TimeTracker.Services;
 using Xamarin.Forms;
 
 namespace TimeTracker.ViewModels
