@@ -45,6 +45,7 @@ namespace TimeTracker
         public static bool IsUserSignedIn { get => Get<bool>(); set => Set(value); }
         public static bool IsAdmin { get => Get<bool>(); set => Set(value); }
         public static bool AskBeforeDelete { get => Get<bool>(); set => Set(value); }
+        public static bool HasSeveralFirms { get => Get<bool>(); set => Set(value); }
 
         /// <summary>Two-letter code of the language the user chose ("en", "de"); empty for the device's.</summary>
         public static string Language { get => Get<string>(); set => Set(value); }

@@ -221,6 +221,7 @@ namespace TimeTracker.API
                         // by the IoC container.
                         var apiClient = IoC.Get<ApiClient>();
                         Crashes.TrackError(new Exception("API error:   " + result.Error));
+                        DebugLogHelper.Write(result.Error);
                         await apiClient.SendErrorLogAsync(new SendErrorLogRequest
                         {
                             AppVersion = UpdateAppHelper.GetAppInfo(),
@@ -294,6 +295,7 @@ namespace TimeTracker.API
                 {
                     var apiClient = IoC.Get<ApiClient>();
                     Crashes.TrackError(new Exception("API error:   " + result.Error));
+                    DebugLogHelper.Write(result.Error);
                     await apiClient.SendErrorLogAsync(new SendErrorLogRequest
                     {
                         AppVersion = UpdateAppHelper.GetAppInfo(),
@@ -384,6 +386,16 @@ namespace TimeTracker.API
                 var stringContent = new StringContent(JsonConvert.SerializeObject(data), System.Text.Encoding.UTF8, "application/json");
 
                 return await httpClient.PostAsync("changepassword", stringContent);
+            });
+        }
+
+        /// <summary>Asks the service to email a temporary password to the address.</summary>
+        public async Task<ApiResponse> ForgotPasswordAsync(string email)
+        {
+            return await TryInvoceAsync<ApiResponse>(async () =>
+            {
+                var stringContent = new StringContent(JsonConvert.SerializeObject(new { Email = email }), System.Text.Encoding.UTF8, "application/json");
+                return await _httpClientWithToken.PostAsync("forgotpassword", stringContent);
             });
         }
 
