@@ -1,6 +1,7 @@
 // Stand-in for the device platform that Forms.Init sets up on a phone: Xamarin.Forms' platform
 // services for a process without a screen. The calling thread is the main thread; timers and the
-// animation ticker run on thread-pool timers; opened URIs are recorded, not shown.
+// animation ticker run on thread-pool timers; opened URIs are recorded, not shown. Init also does the
+// time tracker head's part: its IPlatformService and the device part of Xamarin.Essentials.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,6 +33,8 @@ namespace FormsHeadlessPlatform
             Device.PlatformServices = Services;
             Device.Info = new HeadlessDeviceInfo();
             DependencyService.Register<ISystemResourcesProvider, HeadlessResourcesProvider>();
+            DependencyService.RegisterSingleton<TimeTracker.Services.IPlatformService>(new HeadlessPlatformService());
+            HeadlessDevice.Install();
             return Services;
         }
     }

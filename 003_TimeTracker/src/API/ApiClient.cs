@@ -151,7 +151,7 @@ namespace TimeTracker.API
         /// The authorize URL is built from whatever LOGIN_API_BASE_URL, CLIENT_ID and CLIENT_SECRET
         /// hold, so it carries no host unless the build set LOGIN_API_BASE_URL.
         /// </summary>
-        public static string LOGIN_URL => $"{ LOGIN_API_BASE_URL}authorize?Client_Id={ CLIENT_ID }&Client_Secret={ CLIENT_SECRET }&redirect_uri=trackerapp://";
+        public static string LOGIN_URL => $"{ LOGIN_API_BASE_URL}authorize?Client_Id={ CLIENT_ID }&Client_Secret={ CLIENT_SECRET }&redirect_uri=lanritix://";
 
         private HttpClient GetHttpClientWithAuthKey()
         {
