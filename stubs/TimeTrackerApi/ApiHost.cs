@@ -15,6 +15,8 @@ public static class ApiHost
     public const string TrialExpiredMessage =
         "Your trial period has expired. Login to the web app to activate your subscription and continue tracking time.";
 
+    private static readonly string[] Anonymous = ["errorlog", "forgotpassword"];
+
     public static WebApplication Create(string url)
     {
         var builder = WebApplication.CreateBuilder();
@@ -68,8 +70,9 @@ public static class ApiHost
     private static IResult? CheckCall(HttpContext context, Store store)
     {
         var user = store.UserByToken(context.Request.Headers.Authorization);
-        // The app reports failures to errorlog also before anyone has signed in.
-        if (user == null && !context.Request.Path.Equals(Api + "/errorlog", StringComparison.OrdinalIgnoreCase))
+        // The app reports failures to errorlog also before anyone has signed in, and asks for a
+        // new password when it cannot sign in.
+        if (user == null && !Anonymous.Any(a => context.Request.Path.Equals(Api + "/" + a, StringComparison.OrdinalIgnoreCase)))
             return Results.Json(new JsonObject { ["Error"] = "Authorization has been denied for this request." }, statusCode: 401);
         context.Items[nameof(User)] = user;
 

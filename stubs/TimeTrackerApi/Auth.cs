@@ -1,5 +1,5 @@
 // Stand-in for the time tracker's login server (OAuth2 authorization-code flow: authorize, token)
-// and the mobile REST service's account calls (changepassword, logout, errorlog).
+// and the mobile REST service's account calls (changepassword, forgotpassword, logout, errorlog).
 using System.Net;
 using System.Text.Json.Nodes;
 
@@ -68,6 +68,21 @@ public static class Auth
                     return ApiHost.Failure("The new password must not be empty.");
                 user.Password = next;
                 return ApiHost.Answer(new JsonObject { ["Result"] = true });
+            }
+        });
+
+        // The temporary password goes out by email; here to the console.
+        api.MapPost("forgotpassword", async (HttpContext context, ILogger<Store> log) =>
+        {
+            var body = await context.Request.ReadFromJsonAsync<JsonObject>();
+            lock (store)
+            {
+                var user = store.FindUser((string?)ApiHost.Field(body, "Email"));
+                if (user == null)
+                    return ApiHost.Failure("No user is registered with this email address.");
+                user.Password = "Tmp-" + Guid.NewGuid().ToString("N")[..8];
+                log.LogWarning("email to {Email}: your temporary password is {Password}", user.Email, user.Password);
+                return ApiHost.Answer(new JsonObject());
             }
         });
 

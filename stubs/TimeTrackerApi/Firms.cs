@@ -59,6 +59,7 @@ public static class Firms
         ["FirmId"] = firm.FirmId,
         ["FirmName"] = firm.FirmName,
         ["EmployeeId"] = membership.EmployeeId,
+        ["ProductId"] = firm.ProductId,
         ["FirmStatusId"] = firm.ReportedStatus,
         ["IsAdmin"] = membership.IsAdmin,
     };

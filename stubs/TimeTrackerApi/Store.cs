@@ -51,6 +51,8 @@ public sealed class Firm : DataSet
 
     public int FirmId { get; init; }
     public required string FirmName { get; init; }
+    /// <summary>The firm's product (plan), one of the products list.</summary>
+    public int ProductId { get; init; } = 1;
     /// <summary>FirmStatus: 1 trial. Nothing here makes a firm paid (2, active).</summary>
     public int Status { get; set; } = StatusTrial;
     public DateOnly TrialEnd { get; set; }
@@ -92,6 +94,7 @@ public sealed class Store
     public static Store Seed()
     {
         var store = new Store();
+        store.Shared.Put("products", new JsonObject { ["ProductId"] = 1, ["ProductName"] = "Time Tracker" }, "ProductId");
         var trialEnd = DateOnly.FromDateTime(DateTime.Now).AddDays(30);
         var muster = store.AddFirm(101, "Muster GmbH", trialEnd);
         var beispiel = store.AddFirm(102, "Beispiel AG", trialEnd);

@@ -127,8 +127,7 @@ namespace TimeTracker.API
                     break;
             }
 
-            // Service and login addresses set in Settings.ApiBaseUrl and Settings.LoginApiBaseUrl
-            // take the place of the build's.
+            // A service address set in Settings.ApiBaseUrl takes the place of the build's.
             if (!string.IsNullOrEmpty(Settings.ApiBaseUrl))
                 API_BASE_URL = Settings.ApiBaseUrl;
             if (!string.IsNullOrEmpty(Settings.LoginApiBaseUrl))
