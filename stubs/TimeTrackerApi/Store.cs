@@ -39,10 +39,6 @@ public class DataSet
         list.Add(new Row(data, Store.Now));
         return data;
     }
-
-    /// <summary>The next free number of a list's id field.</summary>
-    public int NextId(string name, string idField) =>
-        List(name).Select(r => (int?)r.Data[idField]?.GetValue<int>() ?? 0).DefaultIfEmpty(0).Max() + 1;
 }
 
 public sealed class Firm : DataSet
