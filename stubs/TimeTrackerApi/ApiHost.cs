@@ -46,6 +46,7 @@ public static class ApiHost
         var api = app.MapGroup(Api);
         Auth.Map(app.MapGroup(Login), api, store);
         Firms.Map(api, store);
+        Expenses.Map(api, store); Invoices.Map(app, api, store); Projects.Map(api, store);
         Sync.Map(api, store);
         app.MapPost("/stub/firms/{firmId:int}/trialend", async (int firmId, HttpRequest request) =>
         {

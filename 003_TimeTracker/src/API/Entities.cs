@@ -69,10 +69,15 @@ namespace TimeTracker.API
         public int LitigationCodeId { get; set; }
     }
 
-    public class ExpenseType
+    public class ExpenseType : PickerItem
     {
         [PrimaryKey]
         public int ExpenseTypeId { get; set; }
+        public string ExpenseTypeName { get; set; }
+        public bool IsActive { get; set; }
+
+        [JsonIgnore, Ignore]
+        public override string Name => ExpenseTypeName;
     }
 
     public class Invoice
@@ -91,9 +96,22 @@ namespace TimeTracker.API
         public bool IsFullyPaid { get; set; }
         public bool IsActive { get; set; }
 
+        /// <summary>What the invoice covers (its period and entries), as the service describes it.</summary>
+        public string InvoiceDescription { get; set; }
+
         /// <summary>The invoice list's group heading.</summary>
         [JsonIgnore, Ignore]
         public string FormattedDate => Date.ToString("MM/dd/yyyy");
+
+        [JsonIgnore, Ignore]
+        public bool IsFinalized => InvoiceStatus == InvoiceStatus.Finalized;
+
+        /// <summary>The paid part of the amount, 0 to 100.</summary>
+        [JsonIgnore, Ignore]
+        public double PaidInPercents => InvoiceAmount == 0 ? 0 : (double)Math.Min(100, PaidAmount * 100 / InvoiceAmount);
+
+        [JsonIgnore, Ignore]
+        public string DateWithInvoiceNumber => FormattedDate + " #" + InvoiceNo;
     }
 
     public class BreakRuleSettings
@@ -202,21 +220,61 @@ namespace TimeTracker.API
         }
     }
 
-    public class ExpenseEntry
+    public class ExpenseEntry : System.ComponentModel.INotifyPropertyChanged
     {
+#pragma warning disable 67
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+#pragma warning restore 67
+
         [PrimaryKey]
         public int ExpenseId { get; set; }
         public int ReferenceId { get; set; }
+        public int EmployeeId { get; set; }
+        public string EmployeeName { get; set; }
         public int ClientId { get; set; }
         public int? ProjectId { get; set; }
+        public string ClientName { get; set; }
+        public int ExpenseTypeId { get; set; }
+        public string ExpenseTypeName { get; set; }
         public long ExpenseDate { get; set; }
+        public decimal Quantity { get; set; }
+        public decimal Cost { get; set; }
+        public decimal Tax { get; set; }
+        public decimal TotalCost { get; set; }
+        public string Description { get; set; }
+        public bool IsReimbursable { get; set; }
+        public bool HasAttachment { get; set; }
+        public string AttachmentFileName { get; set; }
         public ExpenseEntryStatus ExpenseEntryStatusId { get; set; }
         public BillingStatus BillingStatusId { get; set; }
         public string RejectionNote { get; set; }
         public bool IsOffline { get; set; }
+        public bool IsActive { get; set; } = true;
 
         [JsonIgnore, Ignore]
         public DateTime Date => DateTimeHelper.UnixTimeStampToDateTime(ExpenseDate);
+
+        [JsonIgnore, Ignore]
+        public bool IsChecked { get; set; }
+
+        /// <summary>The list shows " - type" after the client when the entry has a type.</summary>
+        [JsonIgnore, Ignore]
+        public bool HasAttachedActivity => !string.IsNullOrEmpty(ExpenseTypeName);
+
+        [JsonIgnore, Ignore]
+        public Color StatusColor
+        {
+            get
+            {
+                switch (ExpenseEntryStatusId)
+                {
+                    case ExpenseEntryStatus.Pending: return Theme.COLOR_STATUS_PENDING;
+                    case ExpenseEntryStatus.Rejected: return Theme.COLOR_STATUS_REJECTED;
+                    case ExpenseEntryStatus.Approved: return Theme.COLOR_STATUS_APPROVED;
+                    default: return Color.Transparent;
+                }
+            }
+        }
     }
 
     /// <summary>The service's answer for one entry sent: ErrorId 0 is saved, with its server id.</summary>
@@ -352,8 +410,15 @@ namespace TimeTracker.API
         public List<ExpenseEntry> ExpenseEntries { get; set; }
     }
 
+    /// <summary>A card payment of an invoice (through Stripe).</summary>
     public class PayForInvoiceArgs
     {
+        public int InvoiceId { get; set; }
+        public decimal Amount { get; set; }
+        public string CardNumber { get; set; }
+        public int ExpiryMonth { get; set; }
+        public int ExpiryYear { get; set; }
+        public string Cvc { get; set; }
     }
 
     public class SaveStripeInfoArgs

@@ -214,6 +214,7 @@ namespace TimeTracker.API
 
     public class UpdateExpensesStatusResponse : ApiResponse
     {
+        public List<ExpenseEntryBatchUpdateObjectResp> ExpenseEntries { get; set; }
     }
 
     public class UpdateTimeEntryStatusResponse : ApiResponse

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Caliburn.Micro.Xamarin.Forms;
 using Xamarin.Forms;
 
@@ -15,6 +17,15 @@ namespace TimeTracker.CustomCaliburn
         {
             var stack = navigationPage.Navigation.NavigationStack;
             if (stack.Count > 1)
+                navigationPage.Navigation.RemovePage(stack[stack.Count - 2]);
+        }
+
+        /// <summary>Removes the pages under the current one as long as their view models are of the given types.</summary>
+        public void RemovePrevPages(params System.Type[] viewModelTypes)
+        {
+            IReadOnlyList<Page> stack;
+            while ((stack = navigationPage.Navigation.NavigationStack).Count > 1
+                && viewModelTypes.Any(t => t.IsInstanceOfType(stack[stack.Count - 2].BindingContext)))
                 navigationPage.Navigation.RemovePage(stack[stack.Count - 2]);
         }
     }

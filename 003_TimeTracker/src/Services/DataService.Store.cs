@@ -166,6 +166,12 @@ namespace TimeTracker.Services
                 return _db.Table<ExpenseEntry>().ToList();
         }
 
+        public List<ExpenseType> GetExpenseTypes()
+        {
+            lock (_collisionLock)
+                return _db.Table<ExpenseType>().Where(x => x.IsActive).ToList();
+        }
+
         public List<Invoice> GetActiveInvoices()
         {
             lock (_collisionLock)

@@ -84,10 +84,9 @@ namespace TimeTracker.ViewModels
                 // The picker message is published before leaving so the screen that started this
                 // flow receives the new client as its selection.
                 await _eventAggregator.PublishOnUIThreadAsync(new ItemSelectedFromPickerMessage(response.Client));
-                (_navigationService as TimeTrackerNavigationPageAdapter).RemovePrevPage();
-                (_navigationService as TimeTrackerNavigationPageAdapter).RemovePrevPage();
-                // Two earlier pages are removed and then this one is popped, returning past both
-                // the picker and the add-client/project chooser.
+                // The picker and the add-client/project chooser below (where there are) are
+                // removed and then this one is popped, returning to the page that asked.
+                (_navigationService as TimeTrackerNavigationPageAdapter).RemovePrevPages(typeof(AddClientProjectViewModel), typeof(BaseSearchPickerViewModel));
                 await _navigationService.GoBackAsync(animated: true);
             }
             else

@@ -154,10 +154,9 @@ namespace TimeTracker.ViewModels
                 // The new project is published as if it had been picked, so the screen underneath
                 // receives it as the selection.
                 await _eventAggregator.PublishOnUIThreadAsync(new ItemSelectedFromPickerMessage(response.Client));
-                (_navigationService as TimeTrackerNavigationPageAdapter).RemovePrevPage();
-                (_navigationService as TimeTrackerNavigationPageAdapter).RemovePrevPage();
-                // The two previous pages are removed first, so this back step skips past them to
-                // the page beneath.
+                // The picker and the chooser below (where there are) are removed first, so this
+                // back step skips past them to the page beneath.
+                (_navigationService as TimeTrackerNavigationPageAdapter).RemovePrevPages(typeof(AddClientProjectViewModel), typeof(BaseSearchPickerViewModel));
                 await _navigationService.GoBackAsync(true);
             }
             else

@@ -32,6 +32,9 @@ namespace TimeTracker.ViewModels
         /// <summary>The screens the menu opens; entries without one (their screens come later) open nothing yet.</summary>
         public static readonly Dictionary<NavigationMenuPage, Type> Screens = new Dictionary<NavigationMenuPage, Type>
         {
+            [NavigationMenuPage.Expense] = typeof(ExpenseViewModel),
+            [NavigationMenuPage.ManageMyExpenses] = typeof(ExpensesViewModel),
+            [NavigationMenuPage.Projects] = typeof(ProjectsViewModel),
             [NavigationMenuPage.Invoices] = typeof(InvoicesViewModel),
             [NavigationMenuPage.Settings] = typeof(SettingsViewModel),
             [NavigationMenuPage.Debug] = typeof(DebugLogViewModel),
@@ -89,6 +92,9 @@ namespace TimeTracker.ViewModels
 
             switch (item.Page)
             {
+                case NavigationMenuPage.ManageTeamExpenses:
+                    await OpenScreenAsync(typeof(ExpensesViewModel), new Dictionary<string, object> { [nameof(ExpensesViewModel.IsTeamManaging)] = true });
+                    return;
                 case NavigationMenuPage.Logout:
                     await LogOutAsync(true);
                     return;
@@ -101,10 +107,10 @@ namespace TimeTracker.ViewModels
         }
 
         /// <summary>Opens the screen as the detail's first page (the pages before it are dropped).</summary>
-        public async Task OpenScreenAsync(Type viewModelType)
+        public async Task OpenScreenAsync(Type viewModelType, object parameter = null)
         {
             var navigation = (TimeTrackerNavigationPageAdapter)_navigationService;
-            await navigation.NavigateToViewModelAsync(viewModelType);
+            await navigation.NavigateToViewModelAsync(viewModelType, parameter);
             for (var count = ((FlyoutPage)Application.Current.MainPage).Detail.Navigation.NavigationStack.Count; count > 1; count--)
                 navigation.RemovePrevPage();
         }

@@ -5,8 +5,11 @@ namespace TimeTracker.Views
 {
     public partial class ExpensesView : ContentPage
     {
-        private sealed partial class an
+        private sealed partial class GroupHeaderTemplateLoader
         {
+            internal ExpensesView root;
+            internal object[] parentValues;
+
             internal object LoadDataTemplate()
             {
                 Color GridColor = Theme.COLOR_GROUPED_LIST_HEADER_BACKGROUND;

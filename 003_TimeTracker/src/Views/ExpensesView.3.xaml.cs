@@ -1,37 +1,25 @@
 using Caliburn.Micro;
 using TimeTracker.Models;
-using TimeTracker.Services.Interfaces;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Microsoft.AppCenter.Crashes;
-using TimeTracker.Models.Abstraction;
 using TimeTracker.Controls;
-using Settings = TimeTracker.Services.Settings;
 
 namespace TimeTracker.Views
 {
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ExpensesView : ContentPage
 	{
-		public ExpensesView()
-		{
-			InitializeComponent();
-		}
-
 		/// <summary>
 		/// Builds one expense row in code. Bindings without a source resolve against the row's
-		/// item; bindings with source: _page go through the page's BindingContext, so page-level
+		/// item; bindings with source: root go through the page's BindingContext, so page-level
 		/// flags apply to every row.
 		/// </summary>
-		private sealed class ExpenseItemTemplate
+		private sealed class ExpenseItemTemplateLoader
 		{
-			private readonly ExpensesView _page;
-
-			public ExpenseItemTemplate(ExpensesView page)
-			{
-				_page = page;
-			}
+			internal ExpensesView root;
+			internal object[] parentValues;
 
 			internal object LoadDataTemplate()
 			{
@@ -63,7 +51,7 @@ namespace TimeTracker.Views
 				// The placeholder and the checkbox (below) share grid cell column 0, row 0, and
 				// bind to the same flag, one direct and one inverted, so exactly one of them shows
 				// and the column width stays the same.
-				placeholderImage.SetBinding(VisualElement.IsVisibleProperty, new Binding("BindingContext.IsAllFilterSelected", source: _page));
+				placeholderImage.SetBinding(VisualElement.IsVisibleProperty, new Binding("BindingContext.IsAllFilterSelected", source: root));
 				grid.Children.Add(placeholderImage);
 
 				var checkBox = new CheckBoxControl
@@ -77,10 +65,10 @@ namespace TimeTracker.Views
 				checkBox.SetBinding(CheckBoxControl.IsCheckedProperty, new Binding("IsChecked", BindingMode.TwoWay));
 				// Needs "inverseBoolConverter" in the page or application resources; if neither
 				// has it, GetConverter throws when the template is built.
-				checkBox.SetBinding(VisualElement.IsVisibleProperty, new Binding("BindingContext.IsAllFilterSelected", converter: GetConverter("inverseBoolConverter"), source: _page));
+				checkBox.SetBinding(VisualElement.IsVisibleProperty, new Binding("BindingContext.IsAllFilterSelected", converter: GetConverter("inverseBoolConverter"), source: root));
 				// The command comes from the page's view model, not from the item, so one handler
 				// receives taps from every row.
-				checkBox.SetBinding(CheckBoxControl.ItemCheckedCommandProperty, new Binding("BindingContext.SingleCheckboxTapCommand", source: _page));
+				checkBox.SetBinding(CheckBoxControl.ItemCheckedCommandProperty, new Binding("BindingContext.SingleCheckboxTapCommand", source: root));
 				grid.Children.Add(checkBox);
 
 				var detailsStack = new StackLayout
@@ -101,7 +89,7 @@ namespace TimeTracker.Views
 				};
 				// The employee name only shows in team mode, where the list can hold entries of
 				// several employees.
-				employeeLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding("BindingContext.IsTeamManaging", source: _page));
+				employeeLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding("BindingContext.IsTeamManaging", source: root));
 				employeeLabel.SetBinding(Label.TextProperty, new Binding("EmployeeName"));
 				detailsStack.Children.Add(employeeLabel);
 
@@ -208,7 +196,7 @@ namespace TimeTracker.Views
 				Grid.SetColumn(statusBox, 4);
 				// The status strip sits in the last Auto column, so hiding it also collapses that
 				// column and gives its width back to the details column.
-				statusBox.SetBinding(VisualElement.IsVisibleProperty, new Binding("BindingContext.ShowStatusPicker", source: _page));
+				statusBox.SetBinding(VisualElement.IsVisibleProperty, new Binding("BindingContext.ShowStatusPicker", source: root));
 				statusBox.SetBinding(BoxView.ColorProperty, new Binding("StatusColor"));
 				grid.Children.Add(statusBox);
 
@@ -240,7 +228,7 @@ namespace TimeTracker.Views
 			/// </summary>
 			private IValueConverter GetConverter(string key)
 			{
-				if (_page.Resources != null && _page.Resources.TryGetValue(key, out var converter))
+				if (root.Resources != null && root.Resources.TryGetValue(key, out var converter))
 					return (IValueConverter)converter;
 				return (IValueConverter)Application.Current.Resources[key];
 			}

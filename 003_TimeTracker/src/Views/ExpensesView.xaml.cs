@@ -9,6 +9,10 @@ namespace TimeTracker.Views
 {
     public partial class ExpensesView : ContentPage
     {
+        private ExpensesView ManageExpensesPage;
+        private ListView lvExpenses;
+        private ProgressBar progress;
+
         public ExpensesView()
         {
             InitializeComponent();
@@ -235,6 +239,12 @@ namespace TimeTracker.Views
             rootGrid.Children.Add(syncGrid);
 
             Content = rootGrid;
+        }
+
+        /// <summary>A tap on a day's heading clears the list's selection, so no entry stays marked.</summary>
+        private void DeselectEntry(object sender, System.EventArgs e)
+        {
+            lvExpenses.SelectedItem = null;
         }
 
         /// <summary>

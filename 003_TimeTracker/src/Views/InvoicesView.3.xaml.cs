@@ -8,12 +8,9 @@ namespace TimeTracker.Views
     public partial class InvoicesView : ContentPage
     {
 		#region Constructors
-        public InvoicesView()
+        /// <summary>Called by the constructor after InitializeComponent, which creates invoicesList.</summary>
+        private void SetGroupHeaderTemplate()
         {
-            // Must run first, because invoicesList is created from the XAML and is null until
-            // then.
-            InitializeComponent();
-            
 		    // The factory runs once per group header, so each header gets its own labels and
 		    // bindings.
 		    invoicesList.GroupHeaderTemplate = new DataTemplate(() => {

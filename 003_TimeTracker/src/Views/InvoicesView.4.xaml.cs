@@ -9,35 +9,11 @@ namespace TimeTracker.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InvoicesView : ContentPage
     {
-        public InvoicesView()
+        private void SetItemTemplate()
         {
-            InitializeComponent();
             // The factory runs once per row, so each row gets its own controls. The string
             // bindings inside resolve against that row's item.
-            InvoiceslistView.ItemTemplate = new DataTemplate(CreateInvoiceCell);
-            // Caliburn.Micro sets BindingContext after construction, so the handler must already
-            // be attached by then to restore the selection.
-            BindingContextChanged += InvoicesView_BindingContextChanged;
-        }
-
-        void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
-        {
-            // Only the first selected item is used. Execute runs only when CanExecute accepts it.
-            // The cast assumes BindingContext is an InvoiceListViewModel and throws otherwise.
-            if (e.CurrentSelection != null && e.CurrentSelection.Count > 0 && ((InvoiceListViewModel)BindingContext).SelectRowCommand.CanExecute(e.CurrentSelection[0]))
-            {
-                ((InvoiceListViewModel)BindingContext).SelectRowCommand.Execute(e.CurrentSelection[0]);
-            }
-        }
-
-        void InvoicesView_BindingContextChanged(object sender, EventArgs e)
-        {
-            // When the view model has no selected invoice, the list keeps its current selection
-            // rather than being cleared.
-            if (((InvoiceListViewModel)BindingContext).SelectedInvoice != null)
-            {
-                InvoiceslistView.SelectedItem = ((InvoiceListViewModel)BindingContext).SelectedInvoice;
-            }
+            invoicesList.ItemTemplate = new DataTemplate(CreateInvoiceCell);
         }
 
         object CreateInvoiceCell()

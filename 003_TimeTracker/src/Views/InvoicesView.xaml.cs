@@ -3,6 +3,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.PlatformConfiguration;
+using NavigationPage = Xamarin.Forms.NavigationPage;
 
 namespace TimeTracker.Views
 {
@@ -11,6 +12,9 @@ namespace TimeTracker.Views
         public InvoicesView()
         {
             InitializeComponent();
+            // The list's day headings and rows are built in code (InvoicesView.3 and .4).
+            SetGroupHeaderTemplate();
+            SetItemTemplate();
 
             // Hiding the bar leaves no built-in back control, so navigation away from this page
             // must come from its own content.

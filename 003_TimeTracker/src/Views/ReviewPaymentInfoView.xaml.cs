@@ -1,7 +1,8 @@
-using TimeTracker.Services.Color;
 using TimeTracker.ViewModels;
 using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using NavigationPage = Xamarin.Forms.NavigationPage;
 
 namespace TimeTracker.Views
 {
