@@ -74,7 +74,8 @@ namespace TimeTracker
             app.SetNavigationService(new TimeTrackerNavigationPageAdapter(detail));
             ViewModelBinder.Bind(master, view);
             app.MainPage = view;
-            view.IsPresented = true;
+            if (((IFlyoutPageController)view).CanChangeIsPresented)
+                view.IsPresented = true;
             await ScreenExtensions.TryActivateAsync(master);
         }
 

@@ -75,11 +75,12 @@ namespace Acr.UserDialogs
         {
             Device.BeginInvokeOnMainThread(async () =>
             {
-                var navigation = CurrentPage.Navigation;
                 var toast = new ContentPage { Content = new Label { Text = title, HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.End, Margin = 20 } };
-                await navigation.PushModalAsync(toast, false);
+                await CurrentPage.Navigation.PushModalAsync(toast, false);
                 Device.StartTimer(dismissTimer ?? TimeSpan.FromSeconds(3), () =>
                 {
+                    // The toast's own navigation: the page it was shown over may have gone meanwhile.
+                    var navigation = toast.Navigation;
                     if (navigation.ModalStack.LastOrDefault() == toast)
                         navigation.PopModalAsync(false);
                     return false;

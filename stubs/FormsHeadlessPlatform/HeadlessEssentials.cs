@@ -28,9 +28,8 @@ namespace FormsHeadlessPlatform
         /// <summary>The device's network; the host switches it off to be offline.</summary>
         public static NetworkAccess NetworkAccess { get; set; } = NetworkAccess.Internet;
 
-        /// <summary>Numbers the phone dialer was opened with, URIs the browser and launcher opened.</summary>
+        /// <summary>Numbers the phone dialer was opened with (the browser and launcher add to HeadlessPlatform.Services.OpenedUris).</summary>
         public static List<string> DialedNumbers { get; } = new List<string>();
-        public static List<Uri> OpenedUris { get; } = new List<Uri>();
 
         public static HeadlessBrowser Browser { get; } = new HeadlessBrowser();
 
@@ -92,7 +91,7 @@ namespace FormsHeadlessPlatform
 
         private static bool OpenBrowser(Uri uri, ref Task<bool> __result)
         {
-            OpenedUris.Add(uri);
+            HeadlessPlatform.Services.OpenedUris.Add(uri);
             return Return(ref __result, Task.FromResult(true));
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for the device platform that Forms.Init sets up on a phone: Xamarin.Forms' platform
 // services for a process without a screen. The calling thread is the main thread; timers and the
-// animation ticker run on thread-pool timers; opened URIs are recorded, not shown. Init also does the
+// animation ticker run on thread-pool timers; opened URIs, alerts and action sheets are recorded,
+// not shown, for the host to answer. Init also does the
 // time tracker head's part: its IPlatformService and the device part of Xamarin.Essentials.
 using System;
 using System.Collections.Generic;
@@ -33,9 +34,43 @@ namespace FormsHeadlessPlatform
             Device.PlatformServices = Services;
             Device.Info = new HeadlessDeviceInfo();
             DependencyService.Register<ISystemResourcesProvider, HeadlessResourcesProvider>();
+            MessagingCenter.Subscribe<Page, AlertArguments>(Services, Page.AlertSignalName, (page, alert) => Services.Alerts.Add(alert));
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(Services, Page.ActionSheetSignalName, (page, sheet) => Services.ActionSheets.Add(sheet));
             DependencyService.RegisterSingleton<TimeTracker.Services.IPlatformService>(new HeadlessPlatformService());
             HeadlessDevice.Install();
             return Services;
+        }
+
+        /// <summary>
+        /// What a phone head's LoadApplication does: every element the app shows gets its (here
+        /// empty) renderer, so pages can show alerts, and the app is started (OnStart).
+        /// </summary>
+        public static void LoadApplication(Application application)
+        {
+            application.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == nameof(Application.MainPage))
+                    Render(application.MainPage);
+            };
+            application.ModalPushing += (s, e) => Render(e.Modal);
+            Render(application.MainPage);
+            application.SendStart();
+        }
+
+        private static void Render(Page page)
+        {
+            if (page == null)
+                return;
+            page.DescendantAdded += (s, e) => Enable(e.Element);
+            Enable(page);
+        }
+
+        private static void Enable(Element element)
+        {
+            if (element is VisualElement visual)
+                visual.IsPlatformEnabled = true;
+            foreach (var child in ((IElementController)element).LogicalChildren)
+                Enable(child);
         }
     }
 
@@ -49,6 +84,10 @@ namespace FormsHeadlessPlatform
         }
 
         public List<Uri> OpenedUris { get; } = new List<Uri>();
+
+        /// <summary>The alerts and action sheets the pages show; the user answers one with its SetResult.</summary>
+        public List<AlertArguments> Alerts { get; } = new List<AlertArguments>();
+        public List<ActionSheetArguments> ActionSheets { get; } = new List<ActionSheetArguments>();
 
         public bool IsInvokeRequired => false;
 

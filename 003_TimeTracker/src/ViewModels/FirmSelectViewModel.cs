@@ -21,7 +21,6 @@ namespace TimeTracker.ViewModels
             public Firm Firm { get; set; }
             public FirmStatus FirmStatusId => Firm.FirmStatusId;
             public string Info => (Firm.IsAdmin ? FirmSelect_Admin : FirmSelect_User)
-                + (Firm.FirmStatusId == FirmStatus.Trial ? ", " + FirmSelect_Free : "")
                 + (Firm.FirmStatusId == FirmStatus.TrialExpired ? ", " + Common_TrialExpired : "");
         }
 

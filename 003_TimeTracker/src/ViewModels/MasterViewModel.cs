@@ -32,7 +32,6 @@ namespace TimeTracker.ViewModels
         /// <summary>The screens the menu opens; entries without one (their screens come later) open nothing yet.</summary>
         public static readonly Dictionary<NavigationMenuPage, Type> Screens = new Dictionary<NavigationMenuPage, Type>
         {
-            [NavigationMenuPage.Invoices] = typeof(InvoicesViewModel),
             [NavigationMenuPage.Settings] = typeof(SettingsViewModel),
             [NavigationMenuPage.Debug] = typeof(DebugLogViewModel),
         };
@@ -64,18 +63,8 @@ namespace TimeTracker.ViewModels
                 (NavigationMenuPage.Logout, Common_Logout),
             };
             MenuItems = items.Where(i => i.Item2 != null).Select(i => new MenuItem { Page = i.Item1, Title = i.Item2 }).ToList();
-        }
-
-        protected override async Task OnActivateAsync(CancellationToken cancellationToken)
-        {
-            await base.OnActivateAsync(cancellationToken);
+            // For as long as the menu is shown (the screens it opens deactivate it).
             _eventAggregator.SubscribeOnPublishedThread(this);
-        }
-
-        protected override async Task OnDeactivateAsync(bool close, CancellationToken cancellationToken)
-        {
-            _eventAggregator.Unsubscribe(this);
-            await base.OnDeactivateAsync(close, cancellationToken);
         }
 
         public async Task SelectedMenuItem(ListView list)
@@ -84,8 +73,9 @@ namespace TimeTracker.ViewModels
             list.SelectedItem = null;
             if (item == null)
                 return;
-            if (Application.Current.MainPage is FlyoutPage flyout && !IsTablet)
-                flyout.IsPresented = false;
+            // A menu shown beside the screens (split) stays; one shown over them closes.
+            if (Application.Current.MainPage is IFlyoutPageController flyout && flyout.CanChangeIsPresented)
+                ((FlyoutPage)flyout).IsPresented = false;
 
             switch (item.Page)
             {
