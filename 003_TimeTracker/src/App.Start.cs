@@ -1,3 +1,4 @@
+using System.IO;
 using System.Threading.Tasks;
 using Caliburn.Micro;
 using Caliburn.Micro.Xamarin.Forms;
@@ -31,7 +32,8 @@ namespace TimeTracker
             _container.Singleton<IEventAggregator, EventAggregator>();
             _container.Instance(apiClient);
             _container.Singleton<NavigatedParamsService>();
-            _container.Instance(new DataService(apiClient));
+            // The cache beside the settings, in the app's local data folder.
+            _container.Instance(new DataService(apiClient, Path.Combine(Path.GetDirectoryName(Settings.FilePath), "timetracker.db3")));
             _container.Instance(DependencyService.Get<IPlatformService>());
             IoC.GetInstance = _container.GetInstance;
             IoC.GetAllInstances = type => _container.GetAllInstances(type, null);

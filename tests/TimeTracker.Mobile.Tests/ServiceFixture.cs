@@ -106,7 +106,7 @@ namespace TimeTracker.Mobile.Tests
                 var path = context.Request.Url.AbsolutePath.Substring(api ? "/api/".Length : 1);
                 Requests.Enqueue(context.Request.HttpMethod + " " + path + context.Request.Url.Query);
                 var (status, body) = api && Routes.TryGetValue(path, out var route) ? route(context.Request)
-                    : StandIn != null ? await ForwardAsync(context.Request, (api ? ApiHost.Api + "/" : "/restservice/") + path + context.Request.Url.Query)
+                    : StandIn != null ? await ForwardAsync(context.Request, (api ? ApiHost.Api + "/" : "/restservice/") + path + context.Request.Url.Query, context.Response)
                     : (404, "{\"Error\":\"Not found\"}");
                 var bytes = Encoding.UTF8.GetBytes(body);
                 context.Response.StatusCode = status;
@@ -116,7 +116,7 @@ namespace TimeTracker.Mobile.Tests
             }
         }
 
-        private async Task<(int, string)> ForwardAsync(HttpListenerRequest request, string pathAndQuery)
+        private async Task<(int, string)> ForwardAsync(HttpListenerRequest request, string pathAndQuery, HttpListenerResponse reply)
         {
             var message = new HttpRequestMessage(new HttpMethod(request.HttpMethod), StandIn.Urls.First() + pathAndQuery);
             if (request.Headers["Authorization"] != null)
@@ -127,7 +127,11 @@ namespace TimeTracker.Mobile.Tests
                 message.Content.Headers.TryAddWithoutValidation("Content-Type", request.ContentType);
             }
             using (var response = await Forwarder.SendAsync(message))
+            {
+                // The login server's redirect to the app's callback address.
+                reply.RedirectLocation = response.Headers.Location?.OriginalString;
                 return ((int)response.StatusCode, await response.Content.ReadAsStringAsync());
+            }
         }
 
         private static int FreePort()
