@@ -114,6 +114,7 @@ namespace TimeTracker.Mobile.Tests
             await WaitFor(() => Application.Current.MainPage is MasterView);
             Assert.Equal("102", Settings.FirmId);
             Assert.True(Settings.IsInitialSyncCompleted);
+            Assert.False(Application.Current.MainPage.FindByName<Grid>("leftBanner").IsVisible);
             var menu = ((MasterViewModel)Application.Current.MainPage.BindingContext).MenuItems.Select(i => i.Page).ToList();
             Assert.Contains(NavigationMenuPage.SwitchFirm, menu);
             Assert.DoesNotContain(NavigationMenuPage.ManageTeamTimeEntries, menu);

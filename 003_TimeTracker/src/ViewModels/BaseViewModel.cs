@@ -231,6 +231,7 @@ namespace TimeTracker.ViewModels
             Settings.FirmModel = null;
             Settings.IsUserSignedIn = false;
             Settings.IsInitialSyncCompleted = false;
+            Settings.HasSeveralFirms = false;
             _apiClient.ClearHttpClientHeaders();
             _dataService.CleanCache();
             HideBusy();

@@ -7,6 +7,7 @@ using Caliburn.Micro;
 using TimeTracker.CustomCaliburn;
 using TimeTracker.Helpers;
 using TimeTracker.Messages;
+using TimeTracker.Views;
 using Xamarin.Forms;
 using static TimeTracker.Res.Res;
 
@@ -65,6 +66,14 @@ namespace TimeTracker.ViewModels
             MenuItems = items.Where(i => i.Item2 != null).Select(i => new MenuItem { Page = i.Item1, Title = i.Item2 }).ToList();
             // For as long as the menu is shown (the screens it opens deactivate it).
             _eventAggregator.SubscribeOnPublishedThread(this);
+        }
+
+        /// <summary>The logo banner covers the menu until the firm's data is loaded.</summary>
+        protected override void OnViewAttached(object view, object context)
+        {
+            base.OnViewAttached(view, context);
+            if (IsInitialSyncCompleted)
+                ((MasterView)view).HideLeftBanner();
         }
 
         public async Task SelectedMenuItem(ListView list)
