@@ -130,6 +130,8 @@ namespace TimeTracker.API
             // A service address set in Settings.ApiBaseUrl takes the place of the build's.
             if (!string.IsNullOrEmpty(Settings.ApiBaseUrl))
                 API_BASE_URL = Settings.ApiBaseUrl;
+            if (!string.IsNullOrEmpty(Settings.LoginApiBaseUrl))
+                LOGIN_API_BASE_URL = Settings.LoginApiBaseUrl;
 
             // The base address comes from the Build switch above. A build with no matching case
             // leaves API_BASE_URL null, new Uri(null) throws, and the whole type fails to
