@@ -289,25 +289,25 @@ namespace TimeTracker
 			teamEdit.cbNTeamPVK2.Enabled = enabled9;
 			bool enabled10 = turnier.getPVk3Attr().intValue() == 1;
 			teamEdit.cbNTeamPVK3.Enabled = enabled10;
-			// Each class bit here is complemented before it is masked, so a checkbox is enabled
-			// when its bit is clear. Example: a value of 5 enables only the short checkbox.
-			bool enabled11 = (~turnier.getCcAttr().intValue() & 1) != 0;
+			// Each class bit is masked as stored (S=1, K=2, L=4), so a checkbox is enabled when
+			// its bit is set. Example: a value of 5 enables the sprint and long checkboxes.
+			bool enabled11 = (turnier.getCcAttr().intValue() & 1) != 0;
 			teamEdit.cbNTeamCCS.Enabled = enabled11;
-			bool enabled12 = (~(turnier.getCcAttr().intValue() >> 1) & 1) != 0;
+			bool enabled12 = ((turnier.getCcAttr().intValue() >> 1) & 1) != 0;
 			teamEdit.cbNTeamCCK.Enabled = enabled12;
-			bool enabled13 = (~(turnier.getCcAttr().intValue() >> 2) & 1) != 0;
+			bool enabled13 = ((turnier.getCcAttr().intValue() >> 2) & 1) != 0;
 			teamEdit.cbNTeamCCL.Enabled = enabled13;
-			bool enabled14 = (~turnier.getBjAttr().intValue() & 1) != 0;
+			bool enabled14 = (turnier.getBjAttr().intValue() & 1) != 0;
 			teamEdit.cbNTeamBJS.Enabled = enabled14;
-			bool enabled15 = (~(turnier.getBjAttr().intValue() >> 1) & 1) != 0;
+			bool enabled15 = ((turnier.getBjAttr().intValue() >> 1) & 1) != 0;
 			teamEdit.cbNTeamBJK.Enabled = enabled15;
-			bool enabled16 = (~(turnier.getBjAttr().intValue() >> 2) & 1) != 0;
+			bool enabled16 = ((turnier.getBjAttr().intValue() >> 2) & 1) != 0;
 			teamEdit.cbNTeamBJL.Enabled = enabled16;
-			bool enabled17 = (~turnier.getDsAttr().intValue() & 1) != 0;
+			bool enabled17 = (turnier.getDsAttr().intValue() & 1) != 0;
 			teamEdit.cbNTeamDSS.Enabled = enabled17;
-			bool enabled18 = (~(turnier.getDsAttr().intValue() >> 1) & 1) != 0;
+			bool enabled18 = ((turnier.getDsAttr().intValue() >> 1) & 1) != 0;
 			teamEdit.cbNTeamDSK.Enabled = enabled18;
-			bool enabled19 = (~(turnier.getDsAttr().intValue() >> 2) & 1) != 0;
+			bool enabled19 = ((turnier.getDsAttr().intValue() >> 2) & 1) != 0;
 			teamEdit.cbNTeamDSL.Enabled = enabled19;
 			bool enabled20 = turnier.getVoAAttr().intValue() == 1;
 			teamEdit.cbNTeamVOA.Enabled = enabled20;

@@ -172,6 +172,8 @@ namespace TimeTracker
 			tbNtLr1.Text = lTurLr1.Text;
 			tbNtLr2.Text = lTurLr2.Text;
 			tbNtPrfL.Text = lTurPrfl.Text;
+			// Saving is offered as for a new tournament, now that every field is filled.
+			cbNtG2_Click(sender, e);
 			// This switches the panel from tournament display to the edit form, which was
 			// prefilled above.
 			gbTurnier.Visible = false;

@@ -1310,6 +1310,7 @@ namespace TimeTracker
             this.cbHfdEdit.Name = "cbHfdEdit";
             this.cbHfdEdit.Text = "Bearbeiten";
             this.cbHfdEdit.Click += new System.EventHandler(this.cbEditDetails_Clicked);
+            this.btnHfdSave.Enabled = false;
             this.btnHfdSave.Location = new Point(8, 282);
             this.btnHfdSave.Name = "btnHfdSave";
             this.btnHfdSave.Size = new Size(153, 25);
@@ -3009,6 +3010,7 @@ namespace TimeTracker
             this.cbNtNewStartNr.Name = "cbNtNewStartNr";
             this.cbNtNewStartNr.Text = "Startnummern neu vergeben";
             this.cbNtNewStartNr.Visible = false;
+            this.btnTurSave.Enabled = false;
             this.btnTurSave.Location = new Point(217, 260);
             this.btnTurSave.Name = "btnTurSave";
             this.btnTurSave.Size = new Size(139, 25);
