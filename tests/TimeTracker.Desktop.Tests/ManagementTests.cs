@@ -237,7 +237,7 @@ namespace TimeTracker.Desktop.Tests
             Assert.True(F<Button>("btnTurEdit").Visible);
         }
 
-        void NewTournament(string name)
+        void NewTournament(string name, params string[] boxes)
         {
             Click(F<Button>("btnTurNeu"));
             F<TextBox>("tbNtBez").Text = name;
@@ -248,9 +248,49 @@ namespace TimeTracker.Desktop.Tests
             Type(F<TextBox>("tbNtPrfL"), "Ri");
             Key(F<TextBox>("tbNtPrfL"), Keys.Return);   // takes the preselected judge
             Assert.Equal("Richter Eva", F<TextBox>("tbNtPrfL").Text);
-            F<CheckBox>("cbNtVk1").Checked = true;
-            F<CheckBox>("cbNtCsc").Checked = true;
+            foreach (string box in boxes.Length > 0 ? boxes : new[] { "cbNtVk1", "cbNtCsc" })
+                Click(F<CheckBox>(box));
+            Assert.True(F<Button>("btnTurSave").Enabled);
             WithDialogs(() => Click(F<Button>("btnTurSave")), Answer(DialogResult.No));   // no O.M.A import
+        }
+
+        [Fact]
+        public void EmptyHandlerAndTournamentForms_OfferNoSave_EditingOffersIt()
+        {
+            Start();
+            Click(F<Button>("btnStammdaten"));
+            F<Button>("btnHfdSave").PerformClick();   // a click as the shown (disabled) button takes it
+            Assert.False(F<Button>("btnHfdSave").Enabled);
+            Click(F<Button>("btnTurnier"));
+            Click(F<Button>("btnTurNeu"));
+            F<Button>("btnTurSave").PerformClick();
+            Assert.False(F<Button>("btnTurSave").Enabled);
+            Assert.Equal("2|2", Sql("SELECT (SELECT count(*) FROM hfb) || '|' || (SELECT count(*) FROM turnier)"));
+            Click(F<Button>("btnTurAbbruch"));
+            NewTournament("Herbstturnier");
+            // after a new start, opening it for editing: the filled form offers saving
+            form.Dispose();
+            Start();
+            Click(F<Button>("btnTurnier"));
+            F<ComboBox>("cbTurnierAuswahl").SelectedIndex = 2;
+            Click(F<Button>("btnTurEdit"));
+            Assert.True(F<Button>("btnTurSave").Enabled);
+        }
+
+        [Fact]
+        public void NewTeam_TeamEditOffersOnlyTheTournamentsCaniCrossClass()
+        {
+            Start();
+            Click(F<Button>("btnTurnier"));
+            NewTournament("Crosslauf", "cbNtCCK");
+            string[] offered = null;
+            WithDialogs(() => Click(F<Button>("btnTeamNew")), te =>
+            {
+                offered = te.GetType().GetFields(Any).Select(f => f.GetValue(te)).OfType<CheckBox>()
+                    .Where(c => c.Name.StartsWith("cbNTeam") && c.Enabled).Select(c => c.Name).ToArray();
+                te.DialogResult = DialogResult.Cancel;
+            });
+            Assert.Equal(new[] { "cbNTeamCCK" }, offered);
         }
 
         /// <summary>A team through TeamEdit: handler and dog by type-ahead, VK1 and, with a squad name, CSC.</summary>
