@@ -33,6 +33,9 @@ namespace FormsHeadlessPlatform
 
         public static HeadlessBrowser Browser { get; } = new HeadlessBrowser();
 
+        /// <summary>The picture file the photo picker and the camera give (null: the user cancels).</summary>
+        public static string Photo { get; set; }
+
         /// <summary>Replaces the Platform* members of Xamarin.Essentials once.</summary>
         public static void Install()
         {
@@ -67,6 +70,8 @@ namespace FormsHeadlessPlatform
             Patch(typeof(DeviceInfo), "GetDeviceName", nameof(DeviceName));
             Patch(typeof(DeviceInfo), "GetVersionString", nameof(OSVersion));
             Patch(typeof(DeviceInfo), "GetPlatform", nameof(Platform));
+            Patch(typeof(MediaPicker), "PlatformPickPhotoAsync", nameof(PickPhoto));
+            Patch(typeof(MediaPicker), "PlatformCapturePhotoAsync", nameof(PickPhoto));
         }
 
         private static Assembly AppAssembly => Application.Current?.GetType().Assembly ?? Assembly.GetEntryAssembly();
@@ -82,6 +87,8 @@ namespace FormsHeadlessPlatform
         private static bool DeviceName(ref string __result) => Return(ref __result, Environment.MachineName);
         private static bool OSVersion(ref string __result) => Return(ref __result, Environment.OSVersion.Version.ToString());
         private static bool Platform(ref DevicePlatform __result) => Return(ref __result, DevicePlatform.Create(Device.RuntimePlatform));
+
+        private static bool PickPhoto(ref Task<FileResult> __result) => Return(ref __result, Task.FromResult(Photo == null ? null : new FileResult(Photo)));
 
         private static bool Dial(string number)
         {

@@ -43,9 +43,10 @@ public static class Projects
                     return ApiHost.Failure("Project name cannot be empty.");
                 if (Rows(firm).Any(c => JsonNode.DeepEquals(c["ClientId"], client["ClientId"]) && string.Equals((string?)c["ProjectName"], name, StringComparison.OrdinalIgnoreCase)))
                     return ApiHost.Failure("The client already has a project named " + name + ".");
+                var projectId = NextId(firm, "ProjectId");
                 var project = new JsonObject
                 {
-                    ["ClientId"] = client["ClientId"]!.DeepClone(), ["ProjectId"] = NextId(firm, "ProjectId"),
+                    ["ClientId"] = client["ClientId"]!.DeepClone(), ["ProjectId"] = projectId, ["Number"] = projectId.ToString("D4"),
                     ["ClientName"] = client["ClientName"]!.DeepClone(), ["ProjectName"] = name, ["IsActive"] = true,
                 };
                 firm.Put("clients", project, "ClientId", "ProjectId");

@@ -148,6 +148,8 @@ namespace TimeTracker.API
         public int? ProjectId { get; set; }
         public string ClientName { get; set; }
         public string ProjectName { get; set; }
+        /// <summary>The project's number (the projects list shows it).</summary>
+        public string Number { get; set; }
         public bool IsActive { get; set; }
         public bool IsMLA { get; set; }
 

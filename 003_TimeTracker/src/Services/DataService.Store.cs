@@ -143,9 +143,10 @@ namespace TimeTracker.Services
             return GetClientProjects().Where(x => x.IsActive).ToList();
         }
 
+        /// <summary>What an invoice is made for: the clients, and the projects billed on their own (MLA).</summary>
         public List<ClientProject> GetActiveClientProjectsForInvoices()
         {
-            return GetActiveClientProjects();
+            return GetActiveClientProjects().Where(x => (x.ProjectId ?? 0) == 0 || x.IsMLA).ToList();
         }
 
         public void AddClientProject(ClientProject clientProject)
