@@ -1,0 +1,69 @@
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using FormsHeadlessPlatform;
+using TimeTracker.ViewModels;
+using Xamarin.Forms;
+using Xunit;
+
+namespace TimeTracker.Mobile.Tests
+{
+    /// <summary>Expenses: a new one with its receipt, the user's list, the team's approval.</summary>
+    [Collection("Service")]
+    public class ExpenseScreensTests : Part6Screens
+    {
+        public ExpenseScreensTests(ServiceFixture service) : base(service)
+        {
+        }
+
+        [Fact]
+        public void An_expense_without_cost_is_refused_and_one_with_cost_and_receipt_is_listed() => OnUiThread(async () =>
+        {
+            var page = await StartAsync(NavigationMenuPage.Expense);
+            var pickers = Find<Controls.SearchPickerControl>(page).ToList();
+            pickers[0].SelectedItem = pickers[0].Items.First(i => i.Name == "Acme");
+            pickers[1].SelectedItem = pickers[1].Items.First(i => i.Name == "Travel");
+            var entries = Find<Controls.ExEntry>(page).ToList();
+            entries[0].Text = "2";
+            await Tap(page, "SaveAsync");
+            Assert.Equal(Res.Res.Expense_PleaseEnterCost, await ShownMessage());
+
+            entries[1].Text = "12.50";
+            entries[2].Text = "3";
+            HeadlessDevice.Photo = Path.Combine(Service.Folder, "receipt.jpg");
+            File.WriteAllBytes(HeadlessDevice.Photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xE0 });
+            await TapAndChoose(page, "AttachReceiptAsync", Res.Res.Expense_ExistingImage);
+            Assert.Equal("receipt.jpg", ((ExpenseViewModel)page.BindingContext).ReceiptName);
+            await Tap(page, "SaveAsync");
+
+            page = await OpenAsync(NavigationMenuPage.ManageMyExpenses);
+            var expense = ((ExpensesViewModel)page.BindingContext).Expenses.Single().Single();
+            Assert.Equal(("Acme", "Travel", 28m, "receipt.jpg", ExpenseEntryStatus.Pending),
+                (expense.ClientName, expense.ExpenseTypeName, expense.TotalCost, expense.AttachmentFileName, expense.ExpenseEntryStatusId));
+            var file = Service.StandIn.Services.GetService(typeof(TimeTrackerApi.Store)) is TimeTrackerApi.Store store
+                ? store.Firms[101].List("expensefiles").Single().Data : null;
+            Assert.Equal("/9j/4A==", (string)file["Content"]);
+        });
+
+        [Fact]
+        public void Team_expenses_ticked_under_pending_are_approved() => OnUiThread(async () =>
+        {
+            await StartAsync(NavigationMenuPage.ManageMyExpenses);
+            await AddExpenseAsync("Meals", "1", "30");
+            var page = await OpenAsync(NavigationMenuPage.ManageTeamExpenses);
+            var team = (ExpensesViewModel)page.BindingContext;
+            Assert.True(team.IsTeamManaging);
+
+            team.SelectedStatus = team.Statuses.Single(s => s.Status == ExpenseEntryStatus.Pending);
+            var cells = Cells(Find<ListView>(page).Single());
+            Assert.Equal("Anna Muster", Find<Label>(cells[1]).First().Text);
+            Find<Controls.CheckBoxControl>(cells[1]).Single().IsChecked = true;
+            Assert.True(team.AllowApprove && team.AllowReject && !team.AllowRevert);
+            await Tap(page, "ApproveExpenseEntriesAsync");
+
+            Assert.Empty(team.Expenses);
+            team.SelectedStatus = team.Statuses.Single(s => s.Status == ExpenseEntryStatus.Approved);
+            Assert.Equal(30m, team.Expenses.Single().TotalCost);
+        });
+    }
+}
