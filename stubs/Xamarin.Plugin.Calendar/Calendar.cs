@@ -1,5 +1,5 @@
-// Stand-in for Xamarin.Plugin.Calendar: the Calendar control type (owner of the app's DayView
-// copy's properties) and the DayModel a day cell is bound to, whose colours follow its state.
+// Stand-in for Xamarin.Plugin.Calendar: the Calendar control (a month of day views, owner of the
+// app's DayView copy's properties) and the DayModel a day cell is bound to, whose colours follow its state.
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -8,8 +8,41 @@ using Xamarin.Forms;
 
 namespace Xamarin.Plugin.Calendar.Controls
 {
+    /// <summary>A month of days: each item of Days (a DayModel) shown by DayTemplate, seven to a row.</summary>
     public class Calendar : ContentView
     {
+        public static readonly BindableProperty DaysProperty =
+            BindableProperty.Create(nameof(Days), typeof(IEnumerable), typeof(Calendar), null, propertyChanged: (b, o, n) => ((Calendar)b).Layout());
+
+        public static readonly BindableProperty DayTemplateProperty =
+            BindableProperty.Create(nameof(DayTemplate), typeof(DataTemplate), typeof(Calendar), null, propertyChanged: (b, o, n) => ((Calendar)b).Layout());
+
+        public IEnumerable Days
+        {
+            get => (IEnumerable)GetValue(DaysProperty);
+            set => SetValue(DaysProperty, value);
+        }
+
+        public DataTemplate DayTemplate
+        {
+            get => (DataTemplate)GetValue(DayTemplateProperty);
+            set => SetValue(DayTemplateProperty, value);
+        }
+
+        private void Layout()
+        {
+            var grid = new Grid { ColumnSpacing = 0, RowSpacing = 0 };
+            int i = 0;
+            if (Days != null && DayTemplate != null)
+                foreach (var day in Days)
+                {
+                    var view = (View)DayTemplate.CreateContent();
+                    view.BindingContext = day;
+                    grid.Children.Add(view, i % 7, i / 7);
+                    i++;
+                }
+            Content = grid;
+        }
     }
 }
 

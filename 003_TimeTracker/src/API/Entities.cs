@@ -109,6 +109,12 @@ namespace TimeTracker.API
     {
         [PrimaryKey, AutoIncrement]
         public int Id { get; set; }
+        public string ColorName { get; set; }
+        public string ColorCode { get; set; }
+        [JsonIgnore, Ignore]
+        public Color ColorValue => Color.FromHex(ColorCode ?? "#FFFFFF");
+        [JsonIgnore, Ignore]
+        public Color BackgroundColor { get; set; } = Color.Transparent;
     }
 
     public class BreakEntry
@@ -230,6 +236,13 @@ namespace TimeTracker.API
     {
         [PrimaryKey]
         public int TimerId { get; set; }
+        public int EmployeeId { get; set; }
+        public string ClientName { get; set; }
+        public string ActivityName { get; set; }
+        public DateTime StartTime { get; set; }
+        public int TotalSeconds { get; set; }
+        /// <summary>A TimerClockType: active, paused or stopped.</summary>
+        public int State { get; set; }
     }
 
     public class GeoLocationEvent
@@ -257,6 +270,11 @@ namespace TimeTracker.API
 
     public class GeoLocationEventTimeCard
     {
+        public int TimeCardId { get; set; }
+        public string Latitude { get; set; }
+        public string Longitude { get; set; }
+        public string TimerAction { get; set; }
+        public string LocationTime { get; set; }
     }
 
     public class IntegrationObject

@@ -125,6 +125,7 @@ namespace TimeTracker.API
 
     public class GetSchedulesResponse : ApiResponse
     {
+        public List<ScheduleModel> Schedules { get; set; }
     }
 
     public class GetTaskCodesResponse : ApiResponse
@@ -134,6 +135,8 @@ namespace TimeTracker.API
 
     public class GetTimeCardSummaryResponse : ApiResponse
     {
+        public int WorkedMinutes { get; set; }
+        public int BreakMinutes { get; set; }
     }
 
     public class GetTimeClockOverTimeAlertResponse : ApiResponse
@@ -185,10 +188,12 @@ namespace TimeTracker.API
 
     public class OnTheClockDataResponse : ApiResponse
     {
+        public List<OnTheClockEmployee> Employees { get; set; }
     }
 
     public class OnTheClockTimerDataResponse : ApiResponse
     {
+        public List<OnTheClockTimer> Timers { get; set; }
     }
 
     public class SaveTimeCardResponse : ApiResponse
@@ -201,15 +206,20 @@ namespace TimeTracker.API
 
     public class SaveTimerResponse : ApiResponse
     {
+        public int TimerId { get; set; }
     }
 
     public class SendGeopositionResponse : ApiResponse
     {
     }
 
+    /// <summary>The user's time card of today; saved with Action, a GeolocationAction code (CI, BI, BO, CO).</summary>
     public class TimeCardResponse : ApiResponse
     {
         public int UserId { get; set; }
+        public int TimeCardId { get; set; }
+        public string Action { get; set; }
+        public List<TimeCardItem> Items { get; set; }
     }
 
     public class UpdateExpensesStatusResponse : ApiResponse

@@ -1,4 +1,5 @@
 using System;
+using Newtonsoft.Json;
 using Xamarin.Forms;
 
 namespace TimeTracker.Models
@@ -6,17 +7,26 @@ namespace TimeTracker.Models
     /// <summary>One scheduled shift, as the schedule screens and the shift card show it.</summary>
     public class ScheduleModel
     {
+        public int ScheduleId { get; set; }
         public int EmployeeId { get; set; }
+        public string Title { get; set; }
+        public int ScheduleColorId { get; set; }
         public string ClientProjectName { get; set; }
         public DateTime ShiftFrom { get; set; }
+        public DateTime ShiftTo { get; set; }
         public string DurationLabel { get; set; }
         public bool IsDurationMoreThanDay { get; set; }
         public string ShiftTitleForMonthTab { get; set; }
         public bool IsTempItem { get; set; }
+        [JsonIgnore]
         public Color ScheduleColor { get; set; }
+        [JsonIgnore]
         public Color ScheduleBorderColor { get; set; }
+        [JsonIgnore]
         public Color ScheduleTextColor { get; set; }
+        [JsonIgnore]
         public CornerRadius CornerRadius { get; set; }
+        [JsonIgnore]
         public Thickness DayItemMargin { get; set; }
     }
 }

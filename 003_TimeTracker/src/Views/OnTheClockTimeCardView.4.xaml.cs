@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 [assembly: XamlCompilation(XamlCompilationOptions.Compile)]
 namespace TimeTracker.Views
 {
-    [XamlFilePath("Views/OnTheClockTimeCardView.xaml")]
     public partial class OnTheClockTimeCardView : ContentPage
     {
         private sealed partial class TimeCardCellTemplate

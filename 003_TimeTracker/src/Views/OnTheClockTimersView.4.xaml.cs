@@ -9,14 +9,8 @@ using TimeTracker.Controls;
 
 namespace TimeTracker.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class OnTheClockTimersView : ContentPage
     {
-        public OnTheClockTimersView()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// A template factory gives every row its own button instance.
         /// </summary>

@@ -30,6 +30,8 @@ namespace TimeTracker.Views
 		private void InitializeComponent()
 		{
 			var inverseBoolConverter = (IValueConverter)Application.Current.Resources["inverseBoolConverter"];
+			// The timer cells look the converter up in the page's own resources.
+			Resources["inverseBoolConverter"] = inverseBoolConverter;
 
 			var rootGrid = new Grid
 			{

@@ -1,16 +1,12 @@
 using System.Xml.Serialization;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Service;
 using Microsoft.AppCenter.Analytics;
 using Xamarin.Essentials;
 using Caliburn.Micro.Xamarin.Forms;
 using Acr.UserDialogs;
 using TimeTracker.ViewModels;
-using TimeTracker.ViewModels.base_classes;
-using TimeTracker.Message;
 using Microsoft.AppCenter.Crashes;
-using TimeTracker.Actions;
 
 namespace TimeTracker.Views
 {

@@ -11,7 +11,6 @@ using TimeTracker.ViewModels;
 
 namespace TimeTracker.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ScheduleView : ContentPage
     {
 		private DataTemplate LoadDataTemplate()

@@ -10,6 +10,7 @@ namespace TimeTracker.Views
 		public ScheduleView ()
 		{
 			InitializeComponent ();
+			InitializeTemplates ();
 		}
 
 		private DataTemplate CreateEmployeeRowTemplate ()

@@ -4,14 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace TimeTracker.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ScheduleView : ContentPage
     {
-        public ScheduleView()
-        {
-            InitializeComponent();
-        }
-
         private Grid CreateMonthDayCell()
         {
             var grid = new Grid

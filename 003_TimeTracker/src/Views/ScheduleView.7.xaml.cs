@@ -7,14 +7,8 @@ using Xamarin.Forms.Xaml;
 
 namespace TimeTracker.Views
 {
-	[XamlCompilation (XamlCompilationOptions.Compile)]
 	public partial class ScheduleView : ContentPage
 	{
-		public ScheduleView ()
-		{
-			InitializeComponent ();
-		}
-
 		// A single shift tag shown inside a day of the month tab.
 		DataTemplate CreateMonthShiftTemplate ()
 		{

@@ -4,6 +4,12 @@ namespace TimeTracker.Views
 {
     public partial class ShiftView : ContentPage
     {
+        public ShiftView()
+        {
+            InitializeComponent();
+            colorsList.ItemTemplate = CreateColorItemTemplate();
+        }
+
 		private DataTemplate CreateColorItemTemplate()
 		{
 			// The factory runs once per realized cell, so each row gets its own views.

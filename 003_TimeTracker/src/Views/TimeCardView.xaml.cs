@@ -7,8 +7,18 @@ namespace TimeTracker.Views
 {
     public partial class TimeCardView : KeyboardOverlapPage
     {
+        public TimeCardView()
+        {
+            InitializeComponent();
+            var loader = new bt { parentValues = new object[] { itemsList, this } };
+            // The loader builds the row's view; the list takes cells.
+            itemsList.ItemTemplate = new DataTemplate(() => new ViewCell { View = (View)loader.LoadDataTemplate() });
+        }
+
         private sealed partial class bt
         {
+            internal object[] parentValues;
+
             /// <summary>
             /// Builds one time card row as a 2x2 grid: name and sub-name on the left, total with
             /// note icon and time range on the right. Every resource key used here must resolve
