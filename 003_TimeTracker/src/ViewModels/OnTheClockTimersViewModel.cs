@@ -13,7 +13,7 @@ namespace TimeTracker.ViewModels
     /// The timers of the team: one row per timer (or per employee without timers), filtered by the
     /// timer state buttons, sorted as chosen, one employee after a search.
     /// </summary>
-    public class OnTheClockTimersViewModel : BaseOnTheClockViewModel
+    public partial class OnTheClockTimersViewModel : BaseOnTheClockViewModel
     {
         public const string STATE_ACTIVE = "STATE_ACTIVE";
         public const string STATE_PAUSED = "STATE_PAUSED";
