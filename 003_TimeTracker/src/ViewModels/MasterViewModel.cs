@@ -35,6 +35,12 @@ namespace TimeTracker.ViewModels
             [NavigationMenuPage.Invoices] = typeof(InvoicesViewModel),
             [NavigationMenuPage.Settings] = typeof(SettingsViewModel),
             [NavigationMenuPage.Debug] = typeof(DebugLogViewModel),
+            [NavigationMenuPage.TimeCard] = typeof(TimeCardViewModel),
+            [NavigationMenuPage.OnTheClock] = typeof(OnTheClockTimeCardViewModel),
+            [NavigationMenuPage.ActiveTimeEntries] = typeof(OnTheClockTimeCardViewModel),
+            [NavigationMenuPage.OnTheClockTimers] = typeof(OnTheClockTimersViewModel),
+            [NavigationMenuPage.ActiveClockTimers] = typeof(OnTheClockTimersViewModel),
+            [NavigationMenuPage.Schedule] = typeof(ScheduleViewModel),
         };
 
         public List<MenuItem> MenuItems { get; private set; }
@@ -58,6 +64,9 @@ namespace TimeTracker.ViewModels
                 (NavigationMenuPage.Invoices, firm?.IsViewInvoice == true ? Master_ViewCreateInvoices : null),
                 (NavigationMenuPage.Projects, Common_Projects),
                 (NavigationMenuPage.TimeCard, firm?.IsTimeCardEnabled == true ? Master_TimeCard : null),
+                (NavigationMenuPage.ActiveTimeEntries, team && firm.IsTimeCardEnabled ? "On the Clock" : null),
+                (NavigationMenuPage.ActiveClockTimers, team ? "Team Timers" : null),
+                (NavigationMenuPage.Schedule, "Schedule"),
                 (NavigationMenuPage.Settings, Common_Settings),
                 (NavigationMenuPage.SwitchFirm, Settings.HasSeveralFirms ? Master_SwitchFirms : null),
                 (NavigationMenuPage.Debug, "Debug"),

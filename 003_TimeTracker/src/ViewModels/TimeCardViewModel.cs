@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Caliburn.Micro;
 using Xamarin.Forms;
 using TimeTracker.API;
 using TimeTracker.Helpers;

@@ -33,7 +33,7 @@ namespace TimeTracker
             var status = new BoxView();
             status.SetBinding(BoxView.ColorProperty, "StatusColor");
             grid.Children.Add(status, 2, 3, 0, 2);
-            SetBinding(BackgroundColorProperty, "BackgroundColor");
+            this.SetBinding(BackgroundColorProperty, "BackgroundColor");
             Content = grid;
         }
 

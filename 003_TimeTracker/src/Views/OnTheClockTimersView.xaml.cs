@@ -3,7 +3,6 @@ using Caliburn.Micro;
 using Plugin.Geolocator;
 using Plugin.Geolocator.Abstractions;
 using TimeTracker.Controls;
-using TimeTracker.Model;
 using TimeTracker.ViewModels;
 using Xamarin.Forms;
 

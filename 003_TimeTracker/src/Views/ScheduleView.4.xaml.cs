@@ -1,10 +1,8 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.Plugin.Calendar.EventArgs;
 using TT = TimeTracker;
 using TimeTracker.Controls;
 using Acr.UserDialogs;
-using TimeTracker.Models.Enums;
 using TimeTracker.Models;
 using TimeTracker.Views;
 using TimeTracker.ViewModels;
@@ -30,8 +28,8 @@ namespace TimeTracker.Views
 
                 // Star widths are relative: 0.13* against * gives the label column 0.13/1.13 of
                 // the width, about 11.5%.
-                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLengthTypeConverter().ConvertFromInvariantString("0.13*") });
-                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLengthTypeConverter().ConvertFromInvariantString("*") });
+                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("0.13*") });
+                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("*") });
 
                 var label = new Label
                 {
