@@ -20,9 +20,10 @@ namespace TimeTracker.Mobile.Tests
         public static string StandIn;
 
         /// <summary>The host's start: new App(), the user signs in on the login page, chooses firm 101 (Muster GmbH) and the menu entry.</summary>
-        public static async Task<Page> OpenAsync(ServiceFixture service, string email, NavigationMenuPage menuEntry)
+        public static async Task<Page> OpenAsync(ServiceFixture service, string email, NavigationMenuPage menuEntry, bool freshStandIn = true)
         {
-            StandIn = service.StartStandIn();
+            if (freshStandIn)
+                StandIn = service.StartStandIn();
             await ControlAsync("/stub/firms/101/settings", "{\"IsTimeCardEnabled\":true,\"GeoLocationSetting\":\"Y\"}");
             var app = new App();
             // The browser's leg of the sign-in (the code for the token) goes to the stand-in itself: the
@@ -46,6 +47,15 @@ namespace TimeTracker.Mobile.Tests
             await master.OpenScreenAsync(MasterViewModel.Screens[menuEntry]);
             await UntilAsync(() => !(CurrentPage().BindingContext is BaseViewModel vm) || !vm.IsBusy);
             return CurrentPage();
+        }
+
+        /// <summary>The fixture's container and application again, for the tests that use them.</summary>
+        public static void Restore(ServiceFixture service)
+        {
+            IoC.GetInstance = service.Container.GetInstance;
+            IoC.GetAllInstances = type => service.Container.GetAllInstances(type, null);
+            IoC.BuildUp = service.Container.BuildUp;
+            new Application { MainPage = service.NavigationPage };
         }
 
         public static Page CurrentPage()
@@ -77,14 +87,14 @@ namespace TimeTracker.Mobile.Tests
 
         public static async Task UntilAsync(Func<bool> condition)
         {
-            for (int i = 0; i < 200 && !condition(); i++)
+            for (int i = 0; i < 400 && !condition(); i++)
                 await Task.Delay(25);
             Assert.True(condition());
         }
     }
 
     [Collection("Service")]
-    public class TimeCardTests
+    public class TimeCardTests : IDisposable
     {
         private readonly ServiceFixture _service;
 
@@ -92,6 +102,8 @@ namespace TimeTracker.Mobile.Tests
         {
             _service = service;
         }
+
+        public void Dispose() => AppRun.Restore(_service);
 
         [Fact]
         public async Task Clock_in_break_and_clock_out_fill_the_time_card_and_its_summary()

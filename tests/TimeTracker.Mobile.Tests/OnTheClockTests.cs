@@ -1,0 +1,81 @@
+using System.Linq;
+using System.Threading.Tasks;
+using FormsHeadlessPlatform;
+using Plugin.Geolocator.Abstractions;
+using TimeTracker.API;
+using TimeTracker.Models;
+using TimeTracker.ViewModels;
+using TimeTracker.Views;
+using Xamarin.Forms;
+using Xunit;
+
+namespace TimeTracker.Mobile.Tests
+{
+    [Collection("Service")]
+    public class OnTheClockTests : System.IDisposable
+    {
+        private readonly ServiceFixture _service;
+
+        public OnTheClockTests(ServiceFixture service)
+        {
+            _service = service;
+        }
+
+        public void Dispose() => AppRun.Restore(_service);
+
+        [Fact]
+        public async Task On_the_clock_shows_the_team_by_state_and_the_map_their_clock_in_positions()
+        {
+            ((HeadlessPlatformService)DependencyService.Get<Services.IPlatformService>()).Geolocator.Position = new Position(52.52, 13.405);
+            var card = (TimeCardViewModel)(await AppRun.OpenAsync(_service, "ben@example.com", NavigationMenuPage.TimeCard)).BindingContext;
+            await card.ClockInAsync();
+
+            var page = (OnTheClockTimeCardView)await AppRun.OpenAsync(_service, "anna@example.com", NavigationMenuPage.ActiveTimeEntries, false);
+            var list = (OnTheClockTimeCardViewModel)page.BindingContext;
+            Assert.Equal(new[] { "Ben Beispiel", "Anna Muster" }, list.ExpandedGroups.Select(g => g.Name));
+            Assert.Equal(new[] { "Clocked in" }, list.ExpandedGroups[0].Select(e => e.ClientName));
+
+            list.ClockedOutCommand.Execute(null);
+            await AppRun.UntilAsync(() => list.ExpandedGroups.Count == 1 && !list.IsMapButtonVisible);
+            Assert.Equal("Anna Muster", list.ExpandedGroups[0].Name);
+
+            list.AllButtonCommand.Execute(null);
+            await AppRun.UntilAsync(() => list.ExpandedGroups.Count == 2);
+            list.ShowMapForAllCommand.Execute(null);
+            await AppRun.UntilAsync(() => AppRun.CurrentPage() is MapView);
+            var map = (MapView)AppRun.CurrentPage();
+            Assert.Equal(52.52, map.Map.Pins.Single().Position.Latitude, 6);
+            Assert.Equal("Ben Beispiel", ((ExPin)map.Map.Pins.Single()).UserName);
+            Assert.Equal(13.405, map.Map.VisibleRegion.Center.Longitude, 6);
+        }
+
+        [Fact]
+        public async Task Team_timers_are_listed_by_the_chosen_sort_and_filtered_by_state()
+        {
+            await AppRun.OpenAsync(_service, "ben@example.com", NavigationMenuPage.TimeCard);
+            var api = Caliburn.Micro.IoC.Get<ApiClient>();
+            await api.SaveTimerAsync(new ExTimerEntry { ClientName = "Acme", ActivityName = "Consulting", StartTime = System.DateTime.Now, TotalSeconds = 600, State = 2 });
+            await api.SaveTimerAsync(new ExTimerEntry { ClientName = "Acme", ActivityName = "Support", StartTime = System.DateTime.Now, TotalSeconds = 7200, State = 3 });
+
+            var page = (OnTheClockTimersView)await AppRun.OpenAsync(_service, "anna@example.com", NavigationMenuPage.ActiveClockTimers, false);
+            var timers = (OnTheClockTimersViewModel)page.BindingContext;
+            Assert.Equal(new[] { "No Timers", "Stopped", "Paused" }, timers.Entries.Select(Describe));
+
+            timers.ChooseSortByItemCommand.Execute(timers.SortItems.Single(s => s.Type == OnTheClockSortBy.TotalTime));
+            await AppRun.UntilAsync(() => timers.CurrentSortByLabel == "Total Time" && Describe(timers.Entries[0]) == "Stopped");
+            timers.OrderCommand.Execute(null);
+            await AppRun.UntilAsync(() => timers.OrderLabel == "Ascending" && timers.Entries[0].IsNoTimers);
+            Assert.Equal(new[] { "No Timers", "Paused", "Stopped" }, timers.Entries.Select(Describe));
+
+            timers.PausedTimersButtonCommand.Execute(null);
+            await AppRun.UntilAsync(() => timers.Entries.Count == 1);
+            Assert.Equal("0h 10m", timers.Entries[0].TotalTime);
+            timers.NoTimersButtonCommand.Execute(null);
+            await AppRun.UntilAsync(() => timers.Entries.Count == 1 && timers.Entries[0].IsNoTimers);
+            Assert.Equal("Anna Muster", timers.Entries[0].Name);
+        }
+
+        private static string Describe(OnTheClockTimer timer) =>
+            timer.IsNoTimers ? "No Timers" : ((TimerClockType)timer.TimerClockType).ToString().Replace("Timer", "").Replace("Stopped", "Stopped");
+    }
+}
