@@ -46,7 +46,8 @@ namespace Caliburn.Micro.Xamarin.Forms
 
     /// <summary>
     /// INavigationService over a NavigationPage: view models come from IoC, views by name from
-    /// ViewLocator; the pushed view model is activated and the popped one deactivated and closed.
+    /// ViewLocator; the pushed view model is activated, the popped one deactivated and closed and the
+    /// one shown again activated.
     /// </summary>
     public class NavigationPageAdapter : INavigationService
     {
@@ -55,7 +56,12 @@ namespace Caliburn.Micro.Xamarin.Forms
         public NavigationPageAdapter(NavigationPage navigationPage)
         {
             this.navigationPage = navigationPage;
-            navigationPage.Popped += async (s, e) => await ScreenExtensions.TryDeactivateAsync(e.Page.BindingContext, true);
+            // The popped page's view model is closed and the one shown again is activated.
+            navigationPage.Popped += async (s, e) =>
+            {
+                await ScreenExtensions.TryDeactivateAsync(e.Page.BindingContext, true);
+                await ScreenExtensions.TryActivateAsync(navigationPage.CurrentPage?.BindingContext);
+            };
         }
 
         public Task GoBackAsync(bool animated = true)
