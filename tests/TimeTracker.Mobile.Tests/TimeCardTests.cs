@@ -113,20 +113,29 @@ namespace TimeTracker.Mobile.Tests
             var card = (TimeCardViewModel)page.BindingContext;
             Assert.Equal("Clocked Out", card.StatusLabel);
 
-            await card.ClockInAsync();
+            await TapAsync(page, "clockInButton", () => card.IsClockedIn);
             Assert.StartsWith("Clocked In since", card.StatusLabel);
-            await card.StartBreakAsync();
-            Assert.True(card.IsOnBreak);
-            await card.EndBreakAsync();
-            await card.ClockOutAsync();
+            await TapAsync(page, "breakInButton", () => card.IsOnBreak);
+            await TapAsync(page, "breakOutButton", () => !card.IsOnBreak);
+            await TapAsync(page, "clockOutButton", () => !card.IsClockedIn && card.SummaryLabel != null);
 
             Assert.Equal(new[] { "Clocked in", "Break", "Clocked in" }, card.Items.Select(i => i.Name));
             Assert.All(card.Items, i => Assert.Equal("0h 0m", i.TotalForDisplay));
             Assert.Equal("Clocked Out", card.StatusLabel);
             Assert.Equal("Today: 0h 0m worked, 0h 0m break", card.SummaryLabel);
 
-            await card.ClockOutAsync();
+            await TapAsync(page, "clockOutButton", () => true);
             Assert.Equal("You are not clocked in.", await AppRun.PopupTextAsync());
+            var row = (ViewCell)page.FindByName<ListView>("itemsList").ItemTemplate.CreateContent();
+            row.BindingContext = card.Items[1];
+            Assert.Contains(((Grid)row.View).Children.OfType<Label>(), l => l.Text == "Break");
+        }
+
+        /// <summary>A tap on the page's button: its action message runs the view model's method.</summary>
+        private static async Task TapAsync(Page page, string button, Func<bool> done)
+        {
+            ((IButtonController)page.FindByName<Button>(button)).SendClicked();
+            await AppRun.UntilAsync(done);
         }
     }
 }
