@@ -75,6 +75,66 @@ namespace TimeTracker.Mobile.Tests
             Assert.Equal("Anna Muster", timers.Entries[0].Name);
         }
 
+        [Fact]
+        public async Task Sort_and_order_go_to_the_service_choosing_the_current_sort_again_only_closes_the_panel()
+        {
+            Settings.FirmId = "101";
+            _service.Routes["ClockInOut/GetOnTheClockTimerData/101"] = r => (200, "{\"Success\":true,\"Timers\":[]}");
+            var timers = new OnTheClockTimersViewModel();
+            Assert.Equal("Status", timers.CurrentSortByLabel);
+            timers.VisibilitySortByItemsCommand.Execute(null);
+            Assert.True(timers.ShowSortItems);
+
+            var asked = _service.Requests.Count;
+            timers.ChooseSortByItemCommand.Execute(timers.SortItems[0]);
+            Assert.False(timers.ShowSortItems);
+            Assert.Equal(asked, _service.Requests.Count);
+
+            timers.StoppedTimersButtonCommand.Execute(null);
+            await AppRun.UntilAsync(() => _service.Requests.Last().EndsWith("?tab=3&sortBy=0&sortOrder=1&employeeId=0"));
+            timers.ChooseSortByItemCommand.Execute(timers.SortItems[2]);
+            await AppRun.UntilAsync(() => _service.Requests.Last().EndsWith("?tab=3&sortBy=2&sortOrder=1&employeeId=0"));
+            timers.OrderCommand.Execute(null);
+            await AppRun.UntilAsync(() => _service.Requests.Last().EndsWith("?tab=3&sortBy=2&sortOrder=0&employeeId=0") && !timers.HasItems);
+            Assert.Equal("There are no timers.", timers.EmptyMessage);
+            Assert.Equal(Color.White, timers.StoppedTimersButtonTextColor);
+
+            // A picker's choice leaves every state button unselected and asks for all states.
+            await timers.HandleAsync(new Messages.ItemSelectedFromPickerMessage(null), default);
+            Assert.EndsWith("?tab=0&sortBy=2&sortOrder=0&employeeId=0", _service.Requests.Last());
+            Assert.Equal(Color.Black, timers.AllButtonTextColor);
+            Assert.Equal(Color.Black, timers.StoppedTimersButtonTextColor);
+        }
+
+        [Fact]
+        public void Map_takes_the_positions_passed_skips_unreadable_ones_and_fits_its_region_around_them()
+        {
+            var parameters = Caliburn.Micro.IoC.Get<Services.NavigatedParamsService>();
+            parameters.GeoLocations = new System.Collections.Generic.List<GeoLocationEvent>
+            {
+                new GeoLocationEvent
+                {
+                    Latitude = "10,5", Longitude = "20", UserName = "Ben",
+                    SubGeoLocationEvents = new System.Collections.Generic.List<GeoLocationEvent>
+                    {
+                        new GeoLocationEvent { Latitude = "11,25", Longitude = "21" }, new GeoLocationEvent { Latitude = "north", Longitude = "21" },
+                    },
+                },
+                new GeoLocationEvent { Latitude = "far", Longitude = "20" },
+                new GeoLocationEvent { Latitude = "20,5", Longitude = "20" },
+            };
+            var map = new MapViewModel();
+
+            Assert.Null(parameters.GeoLocations);
+            Assert.Equal(new[] { 10.5, 20.5 }, map.Pins.Select(p => p.Position.Latitude));
+            Assert.Equal(new[] { 10.5, 20.5 }, map.RouteCoordinates.Select(p => p.Latitude));
+            Assert.Equal(11.25, map.Pins[0].SubPins.Single().Position.Latitude);
+            Assert.Null(map.Pins[1].SubPins);
+            Assert.Equal(15.5, map.VisibleRegion.Center.Latitude, 6);
+            // The radius is the whole 10 degrees between the points, so the region spans 20.
+            Assert.Equal(20, map.VisibleRegion.LatitudeDegrees, 1);
+        }
+
         private static string Describe(OnTheClockTimer timer) =>
             timer.IsNoTimers ? "No Timers" : ((TimerClockType)timer.TimerClockType).ToString().Replace("Timer", "").Replace("Stopped", "Stopped");
     }

@@ -63,6 +63,35 @@ namespace TimeTracker.Mobile.Tests
             Assert.Equal($"{today:ddd} 10:00PM - {today.AddDays(1):ddd} 6:00AM", info.DurationLabel);
         }
 
+        [Fact]
+        public async Task A_shift_ending_at_or_before_its_start_runs_into_the_next_day_and_is_shown_so()
+        {
+            Settings.FirmId = "101";
+            string posted = null;
+            _service.Routes["101/schedule"] = r => { posted = new System.IO.StreamReader(r.InputStream).ReadToEnd(); return (200, "{\"Success\":true}"); };
+            await _service.NavigationPage.PushAsync(new ContentPage());
+            var shift = new ShiftViewModel { Date = new DateTime(2026, 3, 4, 15, 0, 0), Title = " Night ", From = TimeSpan.FromHours(22), To = TimeSpan.FromHours(6) };
+            await shift.SaveAsync();
+            Assert.Contains("\"Title\":\"Night\"", posted);
+            Assert.Contains("\"ShiftFrom\":\"2026-03-04T22:00:00\",\"ShiftTo\":\"2026-03-05T06:00:00\"", posted);
+
+            var night = new ScheduleModel { Title = "Night", ShiftFrom = new DateTime(2026, 3, 4, 22, 0, 0), ShiftTo = new DateTime(2026, 3, 5, 6, 0, 0) };
+            ScheduleViewModel.Describe(night, null);
+            Assert.True(night.IsDurationMoreThanDay);
+            Assert.Equal("Wed 10:00PM - Thu 6:00AM", night.DurationLabel);
+            Assert.Equal("10:00PM Night", night.ShiftTitleForMonthTab);
+            Assert.Equal("Night", night.ClientProjectName);
+            Assert.Equal(Theme.COLOR_TEXT_BLUE, night.ScheduleColor);
+
+            var early = new ScheduleModel { Title = "Early", ShiftFrom = new DateTime(2026, 3, 4, 6, 0, 0), ShiftTo = new DateTime(2026, 3, 4, 14, 0, 0) };
+            ScheduleViewModel.Describe(early, new ScheduleColorModel { ColorCode = "#7ED321" });
+            Assert.Equal("6:00AM - 2:00PM", early.DurationLabel);
+            Assert.Equal(Color.FromHex("#7ED321"), early.ScheduleBorderColor);
+            _service.NewDataService(out _);
+            Caliburn.Micro.IoC.Get<Services.NavigatedParamsService>().SelectedShift = early;
+            Assert.Equal("Wednesday, March 04, 2026" + Environment.NewLine + "6:00AM - 2:00PM", new ShiftInfoViewModel().DurationLabel);
+        }
+
         private static string[] Titles(DayView day) =>
             ((Xamarin.Plugin.Calendar.Models.DayModel)day.BindingContext).MonthTabEvents.Cast<ScheduleModel>().Select(s => s.ShiftTitleForMonthTab).ToArray();
     }

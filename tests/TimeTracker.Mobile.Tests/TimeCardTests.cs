@@ -131,6 +131,28 @@ namespace TimeTracker.Mobile.Tests
             Assert.Contains(((Grid)row.View).Children.OfType<Label>(), l => l.Text == "Break");
         }
 
+        [Fact]
+        public void The_clock_refuses_actions_that_do_not_fit_its_state()
+        {
+            var card = new TimeCardViewModel();
+            Assert.Null(card.CheckAction(Models.GeolocationAction.ClockIn));
+            Assert.Equal("You are not clocked in.", card.CheckAction(Models.GeolocationAction.BreakIn));
+
+            card.Items = new System.Collections.Generic.List<Models.TimeCardItem> { new Models.TimeCardItem { Start = DateTime.Now } };
+            Assert.Equal("You are already clocked in.", card.CheckAction(Models.GeolocationAction.ClockIn));
+            Assert.Equal("You are not on a break.", card.CheckAction(Models.GeolocationAction.BreakOut));
+            Assert.Null(card.CheckAction(Models.GeolocationAction.BreakIn));
+
+            card.Items = new System.Collections.Generic.List<Models.TimeCardItem>
+            {
+                new Models.TimeCardItem { Start = DateTime.Today.AddHours(9), End = DateTime.Today.AddHours(12) },
+                new Models.TimeCardItem { Start = DateTime.Today.AddHours(12).AddMinutes(5), IsBreak = true },
+            };
+            Assert.Equal("You are already on a break.", card.CheckAction(Models.GeolocationAction.BreakIn));
+            Assert.Null(card.CheckAction(Models.GeolocationAction.ClockOut));
+            Assert.Equal("On a Break since " + DateTime.Today.AddHours(12).AddMinutes(5).ToString("h:mmtt"), card.StatusLabel);
+        }
+
         /// <summary>A tap on the page's button: its action message runs the view model's method.</summary>
         private static async Task TapAsync(Page page, string button, Func<bool> done)
         {
