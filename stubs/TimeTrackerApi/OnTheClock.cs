@@ -62,8 +62,8 @@ public static class OnTheClock
                 if (action != "CO")
                     firm.Put(Items, new JsonObject
                     {
-                        ["Id"] = firm.NextId(Items, "Id"),
-                        ["TimeCardId"] = open != null ? (int)open["TimeCardId"]! : firm.NextId(Items, "Id"),
+                        ["Id"] = NextId(firm, Items, "Id"),
+                        ["TimeCardId"] = open != null ? (int)open["TimeCardId"]! : NextId(firm, Items, "Id"),
                         ["EmployeeId"] = employee,
                         ["Start"] = now,
                         ["End"] = null,
@@ -108,7 +108,7 @@ public static class OnTheClock
                 var firm = ApiHost.CurrentFirm(context);
                 body["EmployeeId"] = Employee(context);
                 body["Date"] = Local(DateTime.Today);
-                body["Id"] = firm.NextId(Positions, "Id");
+                body["Id"] = NextId(firm, Positions, "Id");
                 firm.Put(Positions, body, "Id");
                 return ApiHost.Answer(new JsonObject());
             }
@@ -198,7 +198,7 @@ public static class OnTheClock
             {
                 var firm = ApiHost.CurrentFirm(context);
                 if (((int?)ApiHost.Field(body, "TimerId") ?? 0) == 0)
-                    body["TimerId"] = firm.NextId(Timers, "TimerId");
+                    body["TimerId"] = NextId(firm, Timers, "TimerId");
                 if (((int?)ApiHost.Field(body, "EmployeeId") ?? 0) == 0)
                     body["EmployeeId"] = Employee(context);
                 firm.Put(Timers, body, "TimerId");
@@ -299,6 +299,10 @@ public static class OnTheClock
         };
         return sortOrder == 1 ? rows.OrderByDescending(key).ThenBy(name) : rows.OrderBy(key).ThenBy(name);
     }
+
+    /// <summary>The next free number of a list's id field.</summary>
+    private static int NextId(Firm firm, string list, string idField) =>
+        firm.List(list).Select(r => (int?)r.Data[idField] ?? 0).DefaultIfEmpty(0).Max() + 1;
 
     private static string Local(DateTime time) => time.ToString("yyyy-MM-ddTHH:mm:ss");
     private static DateTime Start(JsonObject item) => DateTime.Parse((string)item["Start"]!);

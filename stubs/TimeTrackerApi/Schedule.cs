@@ -31,7 +31,7 @@ public static class Schedule
             {
                 var firm = ApiHost.CurrentFirm(context);
                 if (((int?)ApiHost.Field(body, "ScheduleId") ?? 0) == 0)
-                    body["ScheduleId"] = firm.NextId("schedules", "ScheduleId");
+                    body["ScheduleId"] = NextId(firm, "schedules", "ScheduleId");
                 if (((int?)ApiHost.Field(body, "EmployeeId") ?? 0) == 0)
                     body["EmployeeId"] = ApiHost.CurrentUser(context).Firms[firm.FirmId].EmployeeId;
                 firm.Put("schedules", body, "ScheduleId");
@@ -39,4 +39,8 @@ public static class Schedule
             }
         });
     }
+
+    /// <summary>The next free number of a list's id field.</summary>
+    private static int NextId(Firm firm, string list, string idField) =>
+        firm.List(list).Select(r => (int?)r.Data[idField] ?? 0).DefaultIfEmpty(0).Max() + 1;
 }
