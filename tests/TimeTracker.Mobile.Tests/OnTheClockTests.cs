@@ -73,6 +73,14 @@ namespace TimeTracker.Mobile.Tests
             timers.NoTimersButtonCommand.Execute(null);
             await AppRun.UntilAsync(() => timers.Entries.Count == 1 && timers.Entries[0].IsNoTimers);
             Assert.Equal("Anna Muster", timers.Entries[0].Name);
+
+            // Search: the employee chosen from the action sheet.
+            HeadlessPlatform.Services.ActionSheets.Clear();
+            timers.SearchButtonCommand.Execute(null);
+            await AppRun.UntilAsync(() => HeadlessPlatform.Services.ActionSheets.Count == 1);
+            HeadlessPlatform.Services.ActionSheets[0].SetResult("Ben Beispiel");
+            await AppRun.UntilAsync(() => timers.Entries.Count == 2 && timers.Entries.All(e => e.Name == "Ben Beispiel"));
+            Assert.Equal(Color.Black, timers.AllButtonTextColor);
         }
 
         [Fact]

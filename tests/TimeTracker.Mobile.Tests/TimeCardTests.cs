@@ -26,6 +26,7 @@ namespace TimeTracker.Mobile.Tests
                 StandIn = service.StartStandIn();
             await ControlAsync("/stub/firms/101/settings", "{\"IsTimeCardEnabled\":true,\"GeoLocationSetting\":\"Y\"}");
             var app = new App();
+            HeadlessPlatform.LoadApplication(app);
             // The browser's leg of the sign-in (the code for the token) goes to the stand-in itself: the
             // fixture's server passes no redirects on. Then the app's own calls: token, user, firm.
             using (var http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }))
@@ -43,8 +44,7 @@ namespace TimeTracker.Mobile.Tests
             await ((LoginViewModel)CurrentPage().BindingContext).CheckFirmAsync(user);
             await UntilAsync(() => app.MainPage is FlyoutPage);
             var master = (MasterViewModel)app.MainPage.BindingContext;
-            Assert.Contains(master.MenuItems, i => i.Page == menuEntry);
-            await master.OpenScreenAsync(MasterViewModel.Screens[menuEntry]);
+            await master.SelectedMenuItem(new ListView { SelectedItem = master.MenuItems.Single(i => i.Page == menuEntry) });
             await UntilAsync(() => !(CurrentPage().BindingContext is BaseViewModel vm) || !vm.IsBusy);
             return CurrentPage();
         }
