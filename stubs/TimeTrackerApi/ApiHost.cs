@@ -48,6 +48,8 @@ public static class ApiHost
         Firms.Map(api, store);
         Expenses.Map(api, store); Invoices.Map(app, api, store); Projects.Map(api, store);
         Sync.Map(api, store);
+        OnTheClock.Map(app, api, store);
+        Schedule.Map(api, store);
         app.MapPost("/stub/firms/{firmId:int}/trialend", async (int firmId, HttpRequest request) =>
         {
             var body = await request.ReadFromJsonAsync<JsonObject>();

@@ -3,7 +3,6 @@ using Caliburn.Micro;
 using Plugin.Geolocator;
 using Plugin.Geolocator.Abstractions;
 using TimeTracker.Controls;
-using TimeTracker.Model;
 using TimeTracker.ViewModels;
 using Xamarin.Forms;
 
@@ -30,6 +29,8 @@ namespace TimeTracker.Views
 		private void InitializeComponent()
 		{
 			var inverseBoolConverter = (IValueConverter)Application.Current.Resources["inverseBoolConverter"];
+			// The timer cells look the converter up in the page's own resources.
+			Resources["inverseBoolConverter"] = inverseBoolConverter;
 
 			var rootGrid = new Grid
 			{
