@@ -65,5 +65,44 @@ namespace TimeTracker.Mobile.Tests
             team.SelectedStatus = team.Statuses.Single(s => s.Status == ExpenseEntryStatus.Approved);
             Assert.Equal(30m, team.Expenses.Single().TotalCost);
         });
+
+        [Fact]
+        public void An_expense_asks_for_client_type_and_quantity_before_the_cost() => OnUiThread(async () =>
+        {
+            var page = await StartAsync(NavigationMenuPage.Expense);
+            var pickers = Find<Controls.SearchPickerControl>(page).ToList();
+            await Tap(page, "SaveAsync");
+            Assert.Equal(Res.Res.Common_PleaseSelect + " Client", await ShownMessage());
+            pickers[0].SelectedItem = pickers[0].Items.First();
+            await Tap(page, "SaveAsync");
+            Assert.Equal(Res.Res.Expense_PleaseSelectExpenseType, await ShownMessage());
+            pickers[1].SelectedItem = pickers[1].Items.First();
+            Find<Controls.ExEntry>(page).First().Text = "0";
+            await Tap(page, "SaveAsync");
+            Assert.Equal(Res.Res.Expense_PleaseEnterQuantity, await ShownMessage());
+        });
+
+        /// <summary>A day's box ticks its entries; rejected ones go back to pending.</summary>
+        [Fact]
+        public void A_days_team_expenses_are_rejected_together_and_reverted_to_pending() => OnUiThread(async () =>
+        {
+            await StartAsync(NavigationMenuPage.ManageMyExpenses);
+            await AddExpenseAsync("Meals", "1", "30");
+            await AddExpenseAsync("Travel", "1", "5");
+            var page = await OpenAsync(NavigationMenuPage.ManageTeamExpenses);
+            var team = (ExpensesViewModel)page.BindingContext;
+            team.SelectedStatus = team.Statuses.Single(s => s.Status == ExpenseEntryStatus.Pending);
+            Find<Controls.CheckBoxControl>(Cells(Find<ListView>(page).Single())[0]).Single().IsChecked = true;
+            Assert.Equal(35m, team.Expenses.Single().Where(e => e.IsChecked).Sum(e => e.TotalCost));
+            await Tap(page, "RejectExpenseEntriesAsync");
+
+            team.SelectedStatus = team.Statuses.Single(s => s.Status == ExpenseEntryStatus.Rejected);
+            Assert.Equal(2, team.Expenses.Single().Count);
+            Find<Controls.CheckBoxControl>(Cells(Find<ListView>(page).Single())[1]).Single().IsChecked = true;
+            Assert.True(team.AllowRevert && team.AllowApprove && !team.AllowReject);
+            await Tap(page, "RevertExpenseEntriesAsync");
+            team.SelectedStatus = team.Statuses.Single(s => s.Status == ExpenseEntryStatus.Pending);
+            Assert.Single(team.Expenses.Single());
+        });
     }
 }

@@ -14,6 +14,9 @@ namespace TimeTracker.API
         [JsonIgnore, Ignore]
         public abstract string Name { get; }
 
+        /// <summary>The pickers that show items as text (BorderlessPickerControl) show the Name.</summary>
+        public override string ToString() => Name;
+
         [JsonIgnore, Ignore]
         public bool IsSelected
         {
