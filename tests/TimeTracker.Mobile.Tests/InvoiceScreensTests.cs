@@ -43,6 +43,7 @@ namespace TimeTracker.Mobile.Tests
             await StartAsync(NavigationMenuPage.Invoices);
             var details = await NewInvoiceAsync(true, "12.50", "30");
             Assert.Contains("(Pre-Bill Invoice 1001)", Pdf(details));
+            Assert.Equal(new System.Uri(details.PdfPath).AbsoluteUri, ((UrlWebViewSource)Find<Controls.PdfViewControl>(Current).Single().Source).Url);
             Assert.Contains("(Total           42.50 EUR)", Pdf(details));
             Assert.Equal(new[] { "InvoicesView", "InvoiceDetailsView" }, Stack.Select(p => p.GetType().Name));
 
