@@ -57,7 +57,7 @@ namespace TimeTracker.Mobile.Tests
             team.SelectedStatus = team.Statuses.Single(s => s.Status == ExpenseEntryStatus.Pending);
             var cells = Cells(Find<ListView>(page).Single());
             Assert.Equal("Anna Muster", Find<Label>(cells[1]).First().Text);
-            Find<Controls.CheckBoxControl>(cells[1]).Single().IsChecked = true;
+            Find<CheckBox>(cells[1]).Single().IsChecked = true;
             Assert.True(team.AllowApprove && team.AllowReject && !team.AllowRevert);
             await Tap(page, "ApproveExpenseEntriesAsync");
 
@@ -92,13 +92,13 @@ namespace TimeTracker.Mobile.Tests
             var page = await OpenAsync(NavigationMenuPage.ManageTeamExpenses);
             var team = (ExpensesViewModel)page.BindingContext;
             team.SelectedStatus = team.Statuses.Single(s => s.Status == ExpenseEntryStatus.Pending);
-            Find<Controls.CheckBoxControl>(Cells(Find<ListView>(page).Single())[0]).Single().IsChecked = true;
+            Find<CheckBox>(Cells(Find<ListView>(page).Single())[0]).Single().IsChecked = true;
             Assert.Equal(35m, team.Expenses.Single().Where(e => e.IsChecked).Sum(e => e.TotalCost));
             await Tap(page, "RejectExpenseEntriesAsync");
 
             team.SelectedStatus = team.Statuses.Single(s => s.Status == ExpenseEntryStatus.Rejected);
             Assert.Equal(2, team.Expenses.Single().Count);
-            Find<Controls.CheckBoxControl>(Cells(Find<ListView>(page).Single())[1]).Single().IsChecked = true;
+            Find<CheckBox>(Cells(Find<ListView>(page).Single())[1]).Single().IsChecked = true;
             Assert.True(team.AllowRevert && team.AllowApprove && !team.AllowReject);
             await Tap(page, "RevertExpenseEntriesAsync");
             team.SelectedStatus = team.Statuses.Single(s => s.Status == ExpenseEntryStatus.Pending);
