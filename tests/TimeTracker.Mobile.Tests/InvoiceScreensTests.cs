@@ -19,17 +19,23 @@ namespace TimeTracker.Mobile.Tests
         {
         }
 
-        /// <summary>Expenses of Acme, then a new invoice (pre-bill or finalized) for Acme's unbilled entries: its details.</summary>
+        /// <summary>
+        /// Expenses of Acme, then a pre-bill of Acme's unbilled expenses (finalized from its details, as a
+        /// finalized invoice takes only approved entries where the firm approves them): its details.
+        /// </summary>
         private static async Task<InvoiceDetailsViewModel> NewInvoiceAsync(bool preBill, params string[] costs)
         {
             foreach (var cost in costs)
                 await AddExpenseAsync("Travel", "1", cost);
             var page = await OpenAsync(NavigationMenuPage.Invoices);
-            await Tap(page, preBill ? "GoToNewInvoicePageAsync('true')" : "GoToNewInvoicePageAsync('false')");
+            await Tap(page, "GoToNewInvoicePageAsync('true')");
             var client = Find<Controls.SearchPickerControl>(Current).Single();
             client.SelectedItem = client.Items.Single(c => c.Name == "Acme");
+            Find<Switch>(Current).First().IsToggled = false; // expenses only
             await Tap(Current, "CreateAsync");
             await Until(() => Current.BindingContext is InvoiceDetailsViewModel details && details.PdfPath != null);
+            if (!preBill)
+                await Tap(Current, "ChangeStatusAsync");
             return (InvoiceDetailsViewModel)Current.BindingContext;
         }
 
