@@ -43,6 +43,13 @@ namespace TimeTracker.Mobile.Tests
             var file = Service.StandIn.Services.GetService(typeof(TimeTrackerApi.Store)) is TimeTrackerApi.Store store
                 ? store.Firms[101].List("expensefiles").Single().Data : null;
             Assert.Equal("/9j/4A==", (string)file["Content"]);
+
+            Find<ListView>(page).Single().NotifyRowTapped(0, 0, null);
+            await Until(() => Current is Views.ExpenseView);
+            Assert.Equal("12.5", Find<Controls.ExEntry>(Current).ElementAt(1).Text);
+            Find<Controls.ExEntry>(Current).ElementAt(1).Text = "20";
+            await Tap(Current, "SaveAsync");
+            Assert.Equal(43m, ((ExpensesViewModel)Current.BindingContext).Expenses.Single().TotalCost);
         });
 
         [Fact]

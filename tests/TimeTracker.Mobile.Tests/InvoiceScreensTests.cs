@@ -63,6 +63,9 @@ namespace TimeTracker.Mobile.Tests
             var row = Cells(Find<ListView>(Current).Single())[1];
             Assert.Equal(new[] { "0%", "Acme", "0 time and 2 expense entries", invoice.FormattedDate + " #1001", "€42.50", "Paid", "€0.00", "Owing", "€42.50" },
                 Find<Label>(row).Select(l => l.Text));
+            Find<ListView>(Current).Single().NotifyRowTapped(0, 0, null);
+            await Until(() => Current.BindingContext is InvoiceDetailsViewModel shown && shown.PdfPath != null);
+            Assert.Contains("(Invoice 1001)", Pdf((InvoiceDetailsViewModel)Current.BindingContext));
         });
 
         [Fact]
