@@ -24,6 +24,13 @@ namespace TimeTracker.API
         public int EmployeeId { get; set; }
         public string FullName { get; set; }
         public bool IsActive { get; set; }
+        public EmployeeType EmployeeType { get; set; }
+
+        [JsonIgnore, Ignore]
+        public string Name => FullName;
+
+        [JsonIgnore, Ignore]
+        public string TypeName => EmployeeType.ToString();
 
         [JsonIgnore, Ignore]
         public bool IsSelected { get; set; }
@@ -32,11 +39,15 @@ namespace TimeTracker.API
         public Color RowBackgroundColor { get; set; }
     }
 
-    public class Activity
+    public class Activity : PickerItem
     {
         [PrimaryKey]
         public int ActivityId { get; set; }
+        public string ActivityName { get; set; }
         public bool IsActive { get; set; }
+
+        [JsonIgnore, Ignore]
+        public override string Name => ActivityName;
     }
 
     public class Payroll
@@ -92,10 +103,23 @@ namespace TimeTracker.API
         public bool IsActive { get; set; }
     }
 
+    /// <summary>A break the firm allows: its name, kind, length and whether it is paid.</summary>
     public class BreakRuleSettings
     {
         [PrimaryKey, AutoIncrement]
         public int Id { get; set; }
+        public int BreakRuleId { get; set; }
+        public string BreakRuleName { get; set; }
+        public Models.Breaks.BreakType BreakType { get; set; }
+        public int BreakMinutes { get; set; }
+        public bool IsPaid { get; set; }
+
+        [JsonIgnore, Ignore]
+        public string Details => BreakMinutes + " min, " + (IsPaid ? "paid" : "unpaid");
+
+        /// <summary>The last break of a list shows no divider under it.</summary>
+        [JsonIgnore, Ignore]
+        public bool HideDeliver { get; set; }
     }
 
     /// <summary>A day on which entries may no longer be changed.</summary>

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using Newtonsoft.Json;
 using SQLite;
+using Xamarin.Forms;
 
 namespace TimeTracker.API
 {
@@ -22,7 +23,16 @@ namespace TimeTracker.API
             {
                 _isSelected = value;
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsSelected)));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(SelectedFontAttributes)));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(SelectedColor)));
             }
         }
+
+        /// <summary>The selected item of a picker's list stands out in bold and orange.</summary>
+        [JsonIgnore, Ignore]
+        public FontAttributes SelectedFontAttributes => IsSelected ? FontAttributes.Bold : FontAttributes.None;
+
+        [JsonIgnore, Ignore]
+        public Color SelectedColor => IsSelected ? Theme.COLOR_BUTTON_ORANGE : Theme.COLOR_TEXT_BLACK;
     }
 }

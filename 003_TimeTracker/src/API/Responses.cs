@@ -169,8 +169,11 @@ namespace TimeTracker.API
     {
     }
 
+    /// <summary>The firm's time-off rules: the days of the week no time off is taken on, the hours of a day off.</summary>
     public class GetTimeOffSettingsResponse : ApiResponse
     {
+        public List<DayOfWeek> DaysOfWeekOff { get; set; }
+        public int HoursPerDay { get; set; }
     }
 
     public class GetTimersResponse : ApiResponse
@@ -197,6 +200,7 @@ namespace TimeTracker.API
 
     public class SaveTimeOffEntriesResponse : ApiResponse
     {
+        public List<TimeOffEntry> TimeOffEntries { get; set; }
     }
 
     public class SaveTimerResponse : ApiResponse
@@ -218,6 +222,7 @@ namespace TimeTracker.API
 
     public class UpdateTimeEntryStatusResponse : ApiResponse
     {
+        public List<TimeEntryBatchUpdateObjectResp> TimeEntries { get; set; }
     }
 
     public class UploadImagesExpenseResponse : ApiResponse

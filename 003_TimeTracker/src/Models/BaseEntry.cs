@@ -15,6 +15,7 @@ namespace TimeTracker.Models
     {
         protected EntryInfoBox _infoBox;
         private int _employeeId;
+        private bool _isChecked;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -28,6 +29,24 @@ namespace TimeTracker.Models
                 OnPropertyChanged();
             }
         }
+
+        /// <summary>Ticked in an entries list, for the list's batch actions.</summary>
+        [JsonIgnore, Ignore]
+        public bool IsChecked
+        {
+            get => _isChecked;
+            set
+            {
+                if (_isChecked == value) return;
+                _isChecked = value;
+                OnPropertyChanged();
+            }
+        }
+
+        /// <summary>The employee's name, shown in the team's lists (filled from the employees when listed).</summary>
+        [JsonIgnore, Ignore] public string EmployeeName { get; set; }
+        [JsonIgnore, Ignore] public bool HasAttachedSubTitle => !string.IsNullOrEmpty(SubTitle);
+        [JsonIgnore, Ignore] public bool ShowStatusPicker => Settings.FirmModel?.FirmResponse?.IsTimeEntryApprovalProcess == true;
 
         public virtual int TotalHour { get; set; }
         public virtual int TotalMinute { get; set; }

@@ -9,7 +9,9 @@ namespace TimeTracker.API.Requests
         public string ErrorInfo { get; set; }
     }
 
+    /// <summary>Time-off entries to save: one per employee and day (TimeOffId 0 for a new one).</summary>
     public class SaveTimeOffEntriesRequest
     {
+        public System.Collections.Generic.List<Models.TimeOff.TimeOffEntry> TimeOffEntries { get; set; }
     }
 }
