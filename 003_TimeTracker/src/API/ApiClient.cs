@@ -127,7 +127,8 @@ namespace TimeTracker.API
                     break;
             }
 
-            // A service address set in Settings.ApiBaseUrl takes the place of the build's.
+            // Service and login addresses set in Settings.ApiBaseUrl and Settings.LoginApiBaseUrl
+            // take the place of the build's.
             if (!string.IsNullOrEmpty(Settings.ApiBaseUrl))
                 API_BASE_URL = Settings.ApiBaseUrl;
             if (!string.IsNullOrEmpty(Settings.LoginApiBaseUrl))
