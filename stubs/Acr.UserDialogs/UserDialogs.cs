@@ -1,4 +1,4 @@
-// Stand-in for Acr.UserDialogs: alerts, confirms and action sheets through the current page's
+// Stand-in for Acr.UserDialogs: alerts, confirms, prompts and action sheets through the current page's
 // Display* methods; loading, progress and toasts as modal pages pushed on the current page.
 using System;
 using System.Linq;
@@ -13,6 +13,7 @@ namespace Acr.UserDialogs
         Task AlertAsync(string message, string title = null, string okText = null, CancellationToken? cancelToken = null);
         Task<bool> ConfirmAsync(string message, string title = null, string okText = null, string cancelText = null, CancellationToken? cancelToken = null);
         Task<string> ActionSheetAsync(string title, string cancel, string destructive, CancellationToken? cancelToken = null, params string[] buttons);
+        Task<PromptResult> PromptAsync(string message, string title = null, string okText = null, string cancelText = null, string placeholder = "", InputType inputType = InputType.Default, CancellationToken? cancelToken = null);
         void Toast(string title, TimeSpan? dismissTimer = null);
         void ShowLoading(string title = null);
         void HideLoading();
@@ -23,6 +24,16 @@ namespace Acr.UserDialogs
     {
         string Title { get; set; }
         int PercentComplete { get; set; }
+    }
+
+    public enum InputType { Default, Name, Number, Email, Password }
+
+    /// <summary>What the user answered a prompt: OK or not, and the text entered.</summary>
+    public class PromptResult
+    {
+        public PromptResult(bool ok, string text) { Ok = ok; Text = text; }
+        public bool Ok { get; }
+        public string Text { get; }
     }
 
     public static class UserDialogs
@@ -68,6 +79,12 @@ namespace Acr.UserDialogs
         public Task<string> ActionSheetAsync(string title, string cancel, string destructive, CancellationToken? cancelToken = null, params string[] buttons)
         {
             return Device.InvokeOnMainThreadAsync(() => CurrentPage.DisplayActionSheet(title, cancel, destructive, buttons));
+        }
+
+        public async Task<PromptResult> PromptAsync(string message, string title = null, string okText = null, string cancelText = null, string placeholder = "", InputType inputType = InputType.Default, CancellationToken? cancelToken = null)
+        {
+            var text = await Device.InvokeOnMainThreadAsync(() => CurrentPage.DisplayPromptAsync(title, message, okText ?? "OK", cancelText ?? "Cancel", placeholder));
+            return new PromptResult(text != null, text);
         }
 
         /// <summary>Shows the text on a modal page for the given time (3 seconds by default).</summary>

@@ -3,7 +3,7 @@ using Xamarin.Forms;
 
 namespace TimeTracker.Controls
 {
-    /// <summary>A check box that also runs ItemCheckedCommand, with its binding context, when the user ticks or clears it.</summary>
+    /// <summary>A check box that also runs ItemCheckedCommand, with CheckedArgs (ticked or not), when the user ticks or clears it.</summary>
     public class CheckBoxControl : ContentView
     {
         public static readonly BindableProperty IsCheckedProperty =
@@ -18,8 +18,9 @@ namespace TimeTracker.Controls
             checkBox.SetBinding(CheckBox.IsCheckedProperty, new Binding(nameof(IsChecked), BindingMode.TwoWay, source: this));
             checkBox.CheckedChanged += (s, e) =>
             {
-                if (ItemCheckedCommand?.CanExecute(BindingContext) == true)
-                    ItemCheckedCommand.Execute(BindingContext);
+                var args = new Models.CheckedArgs { IsChecked = e.Value };
+                if (ItemCheckedCommand?.CanExecute(args) == true)
+                    ItemCheckedCommand.Execute(args);
             };
             Content = checkBox;
         }

@@ -53,6 +53,32 @@ namespace TimeTracker.Services
             return null;
         }
 
+        /// <summary>
+        /// Sends a time entry (or break) to the service and keeps the saved entry; offline it is kept
+        /// on the device (IsOffline) for the next sync. Null when kept, else the service's message.
+        /// </summary>
+        public async Task<string> SendTimeEntryAsync(TimeEntry entry)
+        {
+            if (entry.TimeEntryId == 0)
+                entry.ReferenceId = (int)(System.DateTime.UtcNow.Ticks % int.MaxValue);
+            if (!Helpers.ConnectivityHelper.HasConnection())
+            {
+                entry.IsOffline = true;
+                if (entry.TimeEntryId == 0)
+                    entry.TimeEntryId = -entry.ReferenceId;
+                SaveTimeEntry(entry);
+                return null;
+            }
+            var response = await _apiClient.AddTimeEntriesAsync(entry);
+            var answer = response.TimeEntries?.FirstOrDefault();
+            if (!response.Success || answer == null || answer.ErrorId != 0)
+                return answer?.ErrorMessage ?? response.MessageError ?? Res.Res.TimeEntry_ErrorAddingTimeresponse;
+            entry.TimeEntryId = answer.TimeEntryId;
+            entry.TimeEntryStatusId = answer.TimeEntryStatusId;
+            SaveTimeEntry(entry);
+            return null;
+        }
+
         public TimeEntry GetTimeEntryById(int timeEntryId)
         {
             lock (_collisionLock)

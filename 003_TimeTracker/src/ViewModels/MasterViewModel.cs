@@ -35,6 +35,9 @@ namespace TimeTracker.ViewModels
             [NavigationMenuPage.Invoices] = typeof(InvoicesViewModel),
             [NavigationMenuPage.Settings] = typeof(SettingsViewModel),
             [NavigationMenuPage.Debug] = typeof(DebugLogViewModel),
+            [NavigationMenuPage.TrackTime] = typeof(TimeEntryViewModel),
+            [NavigationMenuPage.ManageMyTimeEntries] = typeof(TimeEntriesViewModel),
+            [NavigationMenuPage.TimeOff] = typeof(TimeOffViewModel),
         };
 
         public List<MenuItem> MenuItems { get; private set; }
@@ -50,11 +53,13 @@ namespace TimeTracker.ViewModels
             var team = firm != null && (firm.IsAdmin || firm.IsManager);
             var items = new List<(NavigationMenuPage, string)>
             {
+                (NavigationMenuPage.TrackTime, Master_TrackTime),
                 (NavigationMenuPage.ManageMyTimeEntries, Master_ManageMyTimeEntries),
                 (NavigationMenuPage.ManageTeamTimeEntries, team ? Master_ManageTeamTimeEntries : null),
                 (NavigationMenuPage.Expense, Master_AddExpense),
                 (NavigationMenuPage.ManageMyExpenses, Master_ManageMyExpenses),
                 (NavigationMenuPage.ManageTeamExpenses, team ? Master_ManageTeamExpenses : null),
+                (NavigationMenuPage.TimeOff, firm?.IsTimeOffEnabled == true ? "Time Off" : null),
                 (NavigationMenuPage.Invoices, firm?.IsViewInvoice == true ? Master_ViewCreateInvoices : null),
                 (NavigationMenuPage.Projects, Common_Projects),
                 (NavigationMenuPage.TimeCard, firm?.IsTimeCardEnabled == true ? Master_TimeCard : null),
@@ -95,16 +100,19 @@ namespace TimeTracker.ViewModels
                 case NavigationMenuPage.SwitchFirm:
                     await App.ShowFirmSelectAsync();
                     return;
+                case NavigationMenuPage.ManageTeamTimeEntries:
+                    await OpenScreenAsync(typeof(TimeEntriesViewModel), new Dictionary<string, object> { [nameof(TimeEntriesViewModel.IsTeamManaging)] = true });
+                    return;
             }
             if (Screens.TryGetValue(item.Page, out var screen))
                 await OpenScreenAsync(screen);
         }
 
         /// <summary>Opens the screen as the detail's first page (the pages before it are dropped).</summary>
-        public async Task OpenScreenAsync(Type viewModelType)
+        public async Task OpenScreenAsync(Type viewModelType, object parameter = null)
         {
             var navigation = (TimeTrackerNavigationPageAdapter)_navigationService;
-            await navigation.NavigateToViewModelAsync(viewModelType);
+            await navigation.NavigateToViewModelAsync(viewModelType, parameter);
             for (var count = ((FlyoutPage)Application.Current.MainPage).Detail.Navigation.NavigationStack.Count; count > 1; count--)
                 navigation.RemovePrevPage();
         }

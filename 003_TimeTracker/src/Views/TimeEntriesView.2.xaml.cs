@@ -2,7 +2,6 @@ using System.Linq;
 
 using Caliburn.Micro.Xamarin.Forms;
 using TimeTracker.Controls;
-using TimeTracker.Framework;
 using TimeTracker.Helpers;
 using TimeTracker.Models;
 using TimeTracker.ViewModels;

@@ -1,6 +1,7 @@
 using System;
 
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 using Acr.UserDialogs;
 using Caliburn.Micro.Xamarin.Forms;
@@ -81,6 +82,9 @@ namespace TimeTracker.Views
 
             StyleId = "ManageTimeEntriesPage";
             ManageTimeEntriesPage = this;
+            // The day headers (cg) find the page by this name.
+            NameScope.SetNameScope(this, new NameScope());
+            NameScope.GetNameScope(this).RegisterName("ManageTimeEntriesPage", this);
             BackgroundColor = Theme.COLOR_PAGE_HEADER;
             Resources = resources;
 

@@ -2,10 +2,8 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using TimeTracker.Controls;
-using TimeTracker.Libs.Classes;
 using Caliburn.Micro.Xamarin.Forms;
 using TimeTracker.ViewModels;
-using TimeTracker.Interfaces;
 using TimeTracker.Models;
 
 namespace TimeTracker.Views

@@ -1,7 +1,5 @@
 using System.Runtime.CompilerServices;
-using TimeTracker.Api.Mimesis.Shared;
 using TimeTracker.Controls;
-using TimeTracker.CustomRenderers;
 using Xamarin.Forms;
 
 namespace TimeTracker.Views.Templates

@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace TimeTracker.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class TimeEntryView : ContentPage
+    {
+        public TimeEntryView()
+        {
+            InitializeComponent();
+            NavigationPage.SetHasNavigationBar(this, false);
+        }
+    }
+}
