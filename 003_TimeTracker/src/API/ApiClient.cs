@@ -127,8 +127,7 @@ namespace TimeTracker.API
                     break;
             }
 
-            // Service and login addresses set in Settings.ApiBaseUrl and Settings.LoginApiBaseUrl
-            // take the place of the build's.
+            // A service address set in Settings.ApiBaseUrl takes the place of the build's.
             if (!string.IsNullOrEmpty(Settings.ApiBaseUrl))
                 API_BASE_URL = Settings.ApiBaseUrl;
             if (!string.IsNullOrEmpty(Settings.LoginApiBaseUrl))
@@ -152,7 +151,7 @@ namespace TimeTracker.API
         /// The authorize URL is built from whatever LOGIN_API_BASE_URL, CLIENT_ID and CLIENT_SECRET
         /// hold, so it carries no host unless the build set LOGIN_API_BASE_URL.
         /// </summary>
-        public static string LOGIN_URL => $"{ LOGIN_API_BASE_URL}authorize?Client_Id={ CLIENT_ID }&Client_Secret={ CLIENT_SECRET }&redirect_uri=trackerapp://";
+        public static string LOGIN_URL => $"{ LOGIN_API_BASE_URL}authorize?Client_Id={ CLIENT_ID }&Client_Secret={ CLIENT_SECRET }&redirect_uri=lanritix://";
 
         private HttpClient GetHttpClientWithAuthKey()
         {
