@@ -98,6 +98,7 @@ namespace TimeTracker
             Resources.Add("buttonRedStyle", ButtonStyle(Theme.COLOR_BUTTON_RED));
             Resources.Add("buttonDarkGrayStyle", ButtonStyle(Theme.COLOR_TEXT_GRAY_DARK));
             Resources.Add("buttonYellowStyle", ButtonStyle(Theme.COLOR_STATUS_PENDING));
+            Resources.Add("buttonBlueStyle", ButtonStyle(Theme.COLOR_TEXT_BLUE));
 
             Resources.Add("labelTitleStyle", LabelStyle(Theme.COLOR_TEXT_BLACK, 22, FontAttributes.Bold));
             Resources.Add("labelEntryTitleStyle", LabelStyle(Theme.COLOR_TEXT_GRAY_DARK, 12, FontAttributes.Bold));

@@ -47,6 +47,8 @@ public static class ApiHost
         Auth.Map(app.MapGroup(Login), api, store);
         Firms.Map(api, store);
         Sync.Map(api, store);
+        TimeEntries.Map(api, store);
+        TimeOff.Map(api, store);
         app.MapPost("/stub/firms/{firmId:int}/trialend", async (int firmId, HttpRequest request) =>
         {
             var body = await request.ReadFromJsonAsync<JsonObject>();

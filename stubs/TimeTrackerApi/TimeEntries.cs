@@ -166,7 +166,7 @@ public static class TimeEntries
             return;
         var day = 0;
         foreach (var employee in firm.List("employees").Select(r => r.Data).ToList())
-            for (var i = 0; i < (day == 0 ? 2 : 1); i++, day++)
+            for (int i = 0, count = day == 0 ? 2 : 1; i < count; i++, day++)
                 firm.Put("timeentries", new JsonObject
                 {
                     ["TimeEntryId"] = firm.NextId("timeentries", "TimeEntryId"), ["EmployeeId"] = employee["EmployeeId"]?.DeepClone(),

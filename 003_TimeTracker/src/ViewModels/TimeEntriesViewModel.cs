@@ -81,6 +81,7 @@ namespace TimeTracker.ViewModels
 
         public TimeEntriesViewModel()
         {
+            PageTitle = TimeEntries_MyTimeEntries;
             Dates = new List<FilterOption>
             {
                 new FilterOption { Title = Common_Today, Value = 1 },
