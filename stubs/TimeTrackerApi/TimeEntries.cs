@@ -72,7 +72,7 @@ public static class TimeEntries
         }
         if (old == null)
         {
-            id = firm.NextId("timeentries", "TimeEntryId");
+            id = NewId(firm, "timeentries", "TimeEntryId");
             entry["TimeEntryStatusId"] = Pending;
         }
         else
@@ -82,8 +82,8 @@ public static class TimeEntries
             entry["EmployeeId"] = employeeId;
         entry["IsOffline"] = false;
         entry["IsActive"] = (bool?)ApiHost.Field(entry, "IsActive") ?? true;
-        entry["ClientName"] = Name(firm, "clients", "ClientId", entry, "ClientName") ?? entry["ClientName"]?.DeepClone();
-        entry["ActivityName"] = Name(firm, "activities", "ActivityId", entry, "ActivityName") ?? entry["ActivityName"]?.DeepClone();
+        entry["ClientName"] = (string?)ApiHost.Field(entry, "ClientName") ?? Name(firm, "clients", "ClientId", entry, "ClientName");
+        entry["ActivityName"] = (string?)ApiHost.Field(entry, "ActivityName") ?? Name(firm, "activities", "ActivityId", entry, "ActivityName");
         firm.Put("timeentries", entry, "TimeEntryId");
         answer["TimeEntryId"] = id;
         answer["TimeEntryStatusId"] = entry["TimeEntryStatusId"]?.DeepClone();
@@ -169,11 +169,15 @@ public static class TimeEntries
             for (int i = 0, count = day == 0 ? 2 : 1; i < count; i++, day++)
                 firm.Put("timeentries", new JsonObject
                 {
-                    ["TimeEntryId"] = firm.NextId("timeentries", "TimeEntryId"), ["EmployeeId"] = employee["EmployeeId"]?.DeepClone(),
+                    ["TimeEntryId"] = NewId(firm, "timeentries", "TimeEntryId"), ["EmployeeId"] = employee["EmployeeId"]?.DeepClone(),
                     ["ClientId"] = client["ClientId"]?.DeepClone(), ["ClientName"] = client["ClientName"]?.DeepClone(),
                     ["ActivityId"] = activity["ActivityId"]?.DeepClone(), ["ActivityName"] = activity["ActivityName"]?.DeepClone(),
                     ["Description"] = "Example entry", ["TimeEntryDate"] = new DateTimeOffset(monday.AddDays(day % 5)).ToUnixTimeSeconds(),
                     ["TotalHour"] = 2 + i, ["TotalMinute"] = 30, ["TimeEntryStatusId"] = i == 0 ? Pending : Submitted, ["IsActive"] = true,
                 }, "TimeEntryId");
     }
+
+    /// <summary>The next free number of a list's id field.</summary>
+    private static int NewId(Firm firm, string list, string idField) =>
+        firm.List(list).Select(r => (int?)r.Data[idField] ?? 0).DefaultIfEmpty(0).Max() + 1;
 }

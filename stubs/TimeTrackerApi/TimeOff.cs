@@ -46,7 +46,7 @@ public static class TimeOff
                     var id = (int?)ApiHost.Field(entry, "TimeOffId") ?? 0;
                     if (id == 0)
                     {
-                        entry["TimeOffId"] = firm.NextId("timeoffentries", "TimeOffId");
+                        entry["TimeOffId"] = NewId(firm, "timeoffentries", "TimeOffId");
                         entry["TimeOffStatusId"] = Pending;
                     }
                     entry["ActionBy"] = ApiHost.CurrentUser(context).Firms[firm.FirmId].EmployeeId;
@@ -98,4 +98,8 @@ public static class TimeOff
         var minutes = ((int?)ApiHost.Field(entry, "Hours") ?? 0) * 60 + ((int?)ApiHost.Field(entry, "Minutes") ?? 0);
         return minutes <= 0 ? "The hours of a time off entry must be greater than zero." : null;
     }
+
+    /// <summary>The next free number of a list's id field.</summary>
+    private static int NewId(Firm firm, string list, string idField) =>
+        firm.List(list).Select(r => (int?)r.Data[idField] ?? 0).DefaultIfEmpty(0).Max() + 1;
 }

@@ -1,189 +1,274 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Caliburn.Micro;
 using Caliburn.Micro.Xamarin.Forms;
 using FormsHeadlessPlatform;
-using Rg.Plugins.Popup.Services;
+using Microsoft.Extensions.DependencyInjection;
 using TimeTracker.API;
+using TimeTracker.Controls;
 using TimeTracker.Popups;
 using TimeTracker.ViewModels;
+using TimeTracker.Views;
 using TimeTrackerApi;
 using Xamarin.Forms;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace TimeTracker.Mobile.Tests
 {
-    /// <summary>The time entry, break and time-off screens, through the app as the host example starts it.</summary>
+    /// <summary>
+    /// The time entry, break and time-off screens (part 4), through the app started as the host
+    /// example starts it, signed in to firm 101 against the REST service stand-in; taps as a user makes them.
+    /// </summary>
     [Collection("Service")]
-    public class TimeEntryScreensTests
+    public sealed class TimeEntryScreensTests : IDisposable
     {
         private readonly ServiceFixture _service;
-        private readonly ITestOutputHelper _out;
+        private readonly Application _fixtureApp = Application.Current;
+        private readonly Func<Type, string, object> _fixtureIoC = IoC.GetInstance;
 
-        public TimeEntryScreensTests(ServiceFixture service, ITestOutputHelper output)
+        public TimeEntryScreensTests(ServiceFixture service)
         {
             _service = service;
-            _out = new FileOut(output);
+            service.StartStandIn();
+            HeadlessDevice.DataFolder = service.Folder;
+            Settings.IsUserSignedIn = false;
+            Settings.AccessToken = null;
+            Settings.HasSeveralFirms = false;
+            Settings.LastSyncDate = 0;
+            App.EnableMultiTimers = false;
+            HeadlessPlatform.LoadApplication(new App());
         }
 
-        private class FileOut : ITestOutputHelper
+        public void Dispose()
         {
-            private readonly ITestOutputHelper _inner;
-            public FileOut(ITestOutputHelper inner) { _inner = inner; }
-            public void WriteLine(string message) { System.IO.File.AppendAllText("/tmp/i14explore.log", message + "\n"); _inner.WriteLine(message); }
-            public void WriteLine(string format, params object[] args) => WriteLine(string.Format(format, args));
+            IoC.GetInstance = _fixtureIoC;
+            Application.Current = _fixtureApp;
         }
 
-        /// <summary>The host's start: settings pointing at a fresh stand-in, new App(), sign-in, firm 101, the main menu.</summary>
-        private async Task<App> StartAsync(string email)
+        private static Page Top
         {
-            var standIn = _service.StartStandIn();
-            Settings.ApiBaseUrl = standIn + ApiHost.Api + "/";
-            Settings.LoginApiBaseUrl = standIn + ApiHost.Login + "/";
-            HeadlessDevice.Browser.UserName = email;
-            HeadlessDevice.Browser.Password = "Secret123!";
-            var app = new App();
-            Application.Current = app;
-            await Tap<Button>(Page(app), "SignInAsync");
-            await Until(() => app.MainPage is FlyoutPage || (Page(app).BindingContext as FirmSelectViewModel)?.Firms != null);
-            if (Page(app).BindingContext is FirmSelectViewModel)
+            get
             {
-                var firms = Find<ListView>(Page(app)).Single();
-                firms.SelectedItem = ((FirmSelectViewModel)Page(app).BindingContext).Firms.First(f => f.Firm.FirmId == 101);
-                await ((FirmSelectViewModel)Page(app).BindingContext).SelectFirmAsync(firms);
+                var page = Application.Current.MainPage;
+                page = (page as FlyoutPage)?.Detail ?? page;
+                return (page as NavigationPage)?.CurrentPage ?? page;
             }
-            await Until(() => app.MainPage is FlyoutPage);
-            return app;
         }
 
-        /// <summary>Waits (up to 10 s) for what the app does after an action returned.</summary>
-        private static async Task Until(Func<bool> condition)
+        private static T Find<T>(Element root, Func<T, bool> match = null) where T : Element =>
+            root is T found && (match == null || match(found)) ? found
+            : ((IElementController)root).LogicalChildren.Select(c => Find(c, match)).FirstOrDefault(c => c != null);
+
+        private static void Tap(string action) => Find<Button>(Top, b => Message.GetAttach(b)?.StartsWith(action) == true).SendClicked();
+
+        private static async Task WaitFor(Func<bool> condition)
         {
-            for (var i = 0; i < 200 && !condition(); i++)
-                await Task.Delay(50);
+            for (var i = 0; i < 100 && !condition(); i++)
+                await Task.Delay(100);
             Assert.True(condition());
         }
 
-        /// <summary>The page shown: the top of the detail's (or the app's) navigation.</summary>
-        private static Page Page(Application app)
+        /// <summary>Signs in as the user (Anna: firm 101) and opens the screen of the menu entry.</summary>
+        private async Task<T> OpenAsync<T>(string email, string menu) where T : BaseViewModel
         {
-            var page = app.MainPage;
-            if (page is FlyoutPage flyout)
-                page = flyout.Detail;
-            return page is NavigationPage navigation ? navigation.CurrentPage : page;
-        }
-
-        private static IEnumerable<T> Find<T>(Element root) where T : Element
-        {
-            foreach (var child in ((IElementController)root).LogicalChildren)
+            HeadlessDevice.Browser.UserName = email;
+            HeadlessDevice.Browser.Password = "Secret123!";
+            ((LoginView)Top).FindByName<Button>("SignIn").SendClicked();
+            if (email.StartsWith("anna"))
             {
-                if (child is T match)
-                    yield return match;
-                foreach (var inner in Find<T>(child))
-                    yield return inner;
+                await WaitFor(() => Top is FirmSelectView view && Find<ListView>(view).ItemsSource != null);
+                TapRow(Find<ListView>(Top), i => i.Firm.FirmId == 101);
             }
+            await WaitFor(() => Application.Current.MainPage is MasterView && Top.Navigation.ModalStack.Count == 0);
+            TapRow(Find<ListView>(((MasterView)Application.Current.MainPage).Flyout), i => i.Title == menu);
+            await WaitFor(() => Top.BindingContext is T && Top.Navigation.ModalStack.Count == 0);
+            return (T)Top.BindingContext;
         }
 
-        /// <summary>Taps the element whose cm:Message.Attach names the action, and waits for the action.</summary>
-        private static async Task Tap<T>(Page page, string action) where T : Element
-        {
-            var element = Find<T>(page).First(e => (Message.GetAttach(e) ?? "").Contains(action));
-            var result = Parser.Parse(element, Message.GetAttach(element)).Single(m => m.MethodName == action).Invoke();
-            if (result is Task task)
-                await task;
-        }
+        private static void TapRow(ListView list, Func<dynamic, bool> match) =>
+            list.NotifyRowTapped(list.ItemsSource.Cast<object>().ToList().FindIndex(i => match(i)), null);
 
-        private static async Task OpenMenuAsync(App app, NavigationMenuPage entry)
+        /// <summary>Picks the item of a filter picker: the tap opens its action sheet, the user chooses the title.</summary>
+        private static async Task PickAsync(BorderlessPickerControl picker, string title)
         {
-            var master = (MasterViewModel)app.MainPage.BindingContext;
-            ((IFlyoutPageController)app.MainPage).CanChangeIsPresented = true;
-            var list = Find<ListView>(((FlyoutPage)app.MainPage).Flyout).Single();
-            list.SelectedItem = master.MenuItems.Single(i => i.Page == entry);
-            await master.SelectedMenuItem(list);
-        }
-
-        private static string LastMessage() =>
-            PopupNavigation.Instance.PopupStack.OfType<MessagePopup>().LastOrDefault()?.LblMessage.Text;
-
-        private void Dump(Application app, string what)
-        {
-            var vm = Page(app).BindingContext as TimeEntriesViewModel;
-            _out.WriteLine($"--- {what}: page {Page(app).GetType().Name} msg [{LastMessage()}]");
-            if (vm != null)
-                foreach (var g in vm.TimeEntries)
-                    _out.WriteLine("  " + g.Key + " " + g.TotalTime + ": " + string.Join("; ", g.Select(e => $"{e.EmployeeName}|{e.Title}|{e.SubTitle}|{e.EntryTime}|{e.GetType().Name}|{(e as TimeEntry)?.TimeEntryStatusId}")));
+            var sheets = HeadlessPlatform.Services.ActionSheets;
+            var count = sheets.Count;
+            _ = picker.OpenAsync();
+            await WaitFor(() => sheets.Count > count);
+            sheets.Last().SetResult(title);
+            await WaitFor(() => !picker.IsOpened);
         }
 
         [Fact]
-        public async Task Explore()
+        public async Task My_time_entries_of_the_week_are_listed_by_day_and_filtered_by_status()
         {
-            MessagingCenter.Subscribe<Page, Xamarin.Forms.Internals.AlertArguments>(this, Xamarin.Forms.Page.AlertSignalName, (p, a) => { _out.WriteLine("ALERT " + a.Message); a.SetResult(true); });
-            var app = await StartAsync("anna@example.com");
-            await OpenMenuAsync(app, NavigationMenuPage.ManageMyTimeEntries);
-            Dump(app, "my list");
+            var list = await OpenAsync<TimeEntriesViewModel>("anna@example.com", "Manage My Time Entries");
 
-            await OpenMenuAsync(app, NavigationMenuPage.TrackTime);
-            var entry = (TimeEntryViewModel)Page(app).BindingContext;
-            await Tap<Button>(Page(app), "SaveAsync");
-            Dump(app, "save empty");
-            await Tap<Button>(Page(app), "OpenClientPicker");
-            var pickerList = Find<ListView>(Page(app)).Single();
-            _out.WriteLine("picker " + Page(app).GetType().Name + " items " + string.Join(",", ((System.Collections.IEnumerable)pickerList.ItemsSource).Cast<object>().Select(o => o.ToString())));
-            pickerList.SelectedItem = ((SearchPickerGroupViewModel)Page(app).BindingContext).Items.SelectMany(g => g).Last();
-            await Until(() => Page(app) is Views.TimeEntryView);
-            await Tap<Button>(Page(app), "OpenActivityPicker");
-            pickerList = Find<ListView>(Page(app)).Single();
-            pickerList.SelectedItem = ((SearchPickerViewModel)Page(app).BindingContext).Items.First();
-            await Until(() => Page(app) is Views.TimeEntryView);
-            _out.WriteLine("chosen " + entry.ClientTitle + " / " + entry.ActivityTitle);
-            await Tap<Button>(Page(app), "SaveAsync");
-            Dump(app, "save no time");
-            Find<Controls.ExEntry>(Page(app)).First().Text = "1";
-            Find<Controls.ExEntry>(Page(app)).Last().Text = "45";
-            Find<DatePicker>(Page(app)).First().Date = DateTime.Today.AddDays(-2);
-            await Tap<Button>(Page(app), "SaveAsync");
-            Dump(app, "saved");
-
-            await Tap<Button>(Page(app), "TakeBreakAsync");
-            var choose = (ChooseBreakViewModel)Page(app).BindingContext;
-            _out.WriteLine("breaks " + string.Join(",", choose.Breaks.Select(b => b.BreakRuleName + " " + b.Details)));
-            await Tap<Button>(Page(app), "OnChooseButtonClick");
-            var brk = (BreakViewModel)Page(app).BindingContext;
-            await Task.Delay(1100);
-            _out.WriteLine($"break {brk.BreakMessage} {brk.TotalTimeTimerHHMM}:{brk.TotalTimeTimerSS} {brk.SpendedProgress:0.000} {brk.Details}");
-            await Tap<Button>(Page(app), "OnBackToWorkButtonClickAsync");
-            Dump(app, "back to work");
-
-            await OpenMenuAsync(app, NavigationMenuPage.ManageMyTimeEntries);
-            Dump(app, "my list 2");
-            var list = (TimeEntriesViewModel)Page(app).BindingContext;
-            var lv = Find<ListView>(Page(app)).First();
-            lv.SelectedItem = list.TimeEntries.SelectMany(g => g).OfType<TimeEntry>().First(e => e.TotalHour == 1);
-            await Tap<ListView>(Page(app), "GoToDetailsPage");
-            _out.WriteLine("opened " + Page(app).GetType().Name + " " + ((TimeEntryViewModel)Page(app).BindingContext).Hours);
-            Find<Controls.ExEntry>(Page(app)).First().Text = "2";
-            await Tap<Button>(Page(app), "SaveAsync");
-            Dump(app, "edited");
-            lv = Find<ListView>(Page(app)).First();
-            lv.SelectedItem = list.TimeEntries.SelectMany(g => g).OfType<TimeEntry>().First(e => e.IsBreakEntry);
-            await Tap<ListView>(Page(app), "GoToDetailsPage");
-            await Tap<Button>(Page(app), "DeleteAsync");
-            Dump(app, "deleted");
-
-            var status = Find<Controls.BorderlessPickerControl>(Page(app)).Last();
-            status.SelectedItem = list.Statuses[1];
-            Dump(app, "pending");
-            _out.WriteLine($"all {list.IsAllFilterSelected} checked {list.HasCheckedItems}");
-            list.TimeEntries[0].IsGroupChecked = true;
-            list.GroupedCheckboxTapCommand.Execute(new Models.CheckedArgs { IsChecked = true });
-            _out.WriteLine($"checked {list.HasCheckedItems} submit {list.AllowSubmit} delete {list.AllowDelete}");
-            await Tap<Button>(Page(app), "SubmitTimeEntriesAsync");
-            Dump(app, "submitted");
-            status.SelectedItem = list.Statuses[2];
-            Dump(app, "submitted filter");
+            await WaitFor(() => list.TimeEntries.Count == 2);
+            Assert.Equal(new[] { "Acme 3h 30m", "Acme 2h 30m" }, Listed(list));
+            Assert.True(list.IsAllFilterSelected);
+            await PickAsync(Find<BorderlessPickerControl>(Top, p => p.DefaultLabel == "All Entries"), "Pending");
+            Assert.Equal(new[] { "Acme 2h 30m" }, Listed(list));
+            Assert.True(list.AllowSubmit && list.AllowDelete && !list.AllowApprove);
         }
+
+        [Fact]
+        public async Task A_new_entry_is_saved_with_client_activity_and_time_and_a_break_after_it()
+        {
+            var entry = await OpenAsync<TimeEntryViewModel>("anna@example.com", "Track Time");
+            Tap("OpenClientPicker");
+            await WaitFor(() => Top is SearchPickerGroupView);
+            Find<ListView>(Top).SelectedItem = ((SearchPickerGroupViewModel)Top.BindingContext).Items.SelectMany(g => g).Single(i => i.Name == "Acme : Website");
+            await WaitFor(() => Top is TimeEntryView);
+            Tap("OpenActivityPicker");
+            await WaitFor(() => Top is SearchPickerView);
+            Find<ExEntry>(Top).Text = "CONS";
+            Find<ListView>(Top).SelectedItem = ((SearchPickerViewModel)Top.BindingContext).Items.Single();
+            await WaitFor(() => Top is TimeEntryView);
+            Find<ExEntry>(Top).Text = "1";
+            Find<ExEntry>(Top, e => e.Text == null).Text = "45";
+            Tap("SaveAsync");
+
+            await WaitFor(() => Store.Firms[101].List("timeentries").Count == 4);
+            var saved = Stored("timeentries", "TimeEntryId", 4);
+            Assert.Equal((1, 1, 1, 1, 45, 1), ((int)saved["ClientId"], (int)saved["ProjectId"], (int)saved["ActivityId"], (int)saved["TotalHour"], (int)saved["TotalMinute"], (int)saved["TimeEntryStatusId"]));
+
+            Tap("TakeBreakAsync");
+            await WaitFor(() => Top is ChooseBreakView);
+            Tap("OnChooseButtonClick");
+            await WaitFor(() => Top is BreakView);
+            Assert.Equal("Coffee break", ((BreakViewModel)Top.BindingContext).ChoosedBreack.BreakRuleName);
+            Tap("OnBackToWorkButtonClickAsync");
+            await WaitFor(() => Top is TimeEntryView && Top.Navigation.NavigationStack.Count == 1);
+            var taken = Stored("timeentries", "TimeEntryId", 5);
+            Assert.Equal((true, "Coffee break", 1), ((bool)taken["IsBreakEntry"], (string)taken["ClientName"], (int)taken["TotalMinute"]));
+        }
+
+        [Fact]
+        public async Task An_entry_is_edited_from_the_list()
+        {
+            var list = await OpenAsync<TimeEntriesViewModel>("anna@example.com", "Manage My Time Entries");
+            await WaitFor(() => list.TimeEntries.Count == 2);
+
+            Find<ListView>(Top).NotifyRowTapped(1, 0, null);
+            await WaitFor(() => Top is TimeEntryView);
+            Assert.Equal("2", Find<ExEntry>(Top).Text);
+            Find<ExEntry>(Top).Text = "4";
+            Tap("SaveAsync");
+
+            await WaitFor(() => Top is TimeEntriesView);
+            Assert.Equal(new[] { "Acme 3h 30m", "Acme 4h 30m" }, Listed(list));
+            Assert.Equal(4, (int)Stored("timeentries", "TimeEntryId", 1)["TotalHour"]);
+        }
+
+        [Fact]
+        public async Task An_entry_is_deleted_after_the_user_confirms()
+        {
+            var list = await OpenAsync<TimeEntriesViewModel>("anna@example.com", "Manage My Time Entries");
+            await WaitFor(() => list.TimeEntries.Count == 2);
+
+            Find<ListView>(Top).NotifyRowTapped(0, 0, null);
+            await WaitFor(() => Top is TimeEntryView);
+            Tap("DeleteAsync");
+            await WaitFor(() => HeadlessPlatform.Services.Alerts.Any(a => !a.Result.Task.IsCompleted));
+            HeadlessPlatform.Services.Alerts.Last().SetResult(true);
+
+            await WaitFor(() => Top is TimeEntriesView);
+            Assert.Equal(new[] { "Acme 2h 30m" }, Listed(list));
+            Assert.False((bool)Stored("timeentries", "TimeEntryId", 2)["IsActive"]);
+        }
+
+        [Fact]
+        public async Task An_entry_without_its_client_is_refused_with_its_message()
+        {
+            await OpenAsync<TimeEntryViewModel>("anna@example.com", "Track Time");
+            Find<ExEntry>(Top).Text = "1";
+
+            Tap("SaveAsync");
+
+            await WaitFor(() => Popup() != null);
+            Assert.Equal("Client is required", Popup());
+            Assert.Equal(3, Store.Firms[101].List("timeentries").Count);
+        }
+
+        [Fact]
+        public async Task A_manager_approves_the_submitted_entries_of_the_user_chosen()
+        {
+            var list = await OpenAsync<TimeEntriesViewModel>("anna@example.com", "Manage Team Time Entries");
+            await WaitFor(() => list.TimeEntries.Count == 3);
+
+            await PickAsync(Find<BorderlessPickerControl>(Top, p => p.DefaultLabel == "All Users"), "Ben Beispiel");
+            Assert.Equal(new[] { "Ben Beispiel" }, list.TimeEntries.SelectMany(g => g).Select(e => e.EmployeeName));
+            await PickAsync(Find<BorderlessPickerControl>(Top, p => p.DefaultLabel == "All Users"), "Anna Muster");
+            await PickAsync(Find<BorderlessPickerControl>(Top, p => p.DefaultLabel == "All Entries"), "Submitted");
+            list.TimeEntries.Single().IsGroupChecked = true;
+            list.GroupedCheckboxTapCommand.Execute(new Models.CheckedArgs { IsChecked = true });
+            Assert.True(list.AllowApprove && list.AllowReject && !list.AllowSubmit);
+            Tap("ApproveTimeEntriesAsync");
+
+            await WaitFor(() => list.TimeEntries.Count == 0);
+            Assert.Equal(4, (int)Stored("timeentries", "TimeEntryId", 2)["TimeEntryStatusId"]);
+        }
+
+        [Fact]
+        public async Task Time_off_is_requested_for_the_users_chosen_and_opened_from_the_list()
+        {
+            var timeOff = await OpenAsync<TimeOffViewModel>("anna@example.com", "Time Off");
+            timeOff.AddNewCommand.Execute(null);
+            await WaitFor(() => Top is SelectUsersView);
+            var users = (SelectUsersViewModel)Top.BindingContext;
+            users.Employees.Single(e => e.FullName == "Ben Beispiel").IsSelected = true;
+            users.SingleCheckboxTapCommand.Execute(new Models.CheckedArgs { IsChecked = true });
+            Tap("GoNextAsync");
+            await WaitFor(() => Top is TimeOffDetailView);
+            var detail = (TimeOffDetailViewModel)Top.BindingContext;
+            Find<Picker>(Top).SelectedItem = detail.TimeOffCodes.Single(c => c.Name == "Vacation");
+            detail.Items[0].Date = new DateTime(2026, 12, 12);
+            Tap("SaveAsync");
+            await WaitFor(() => Popup() != null);
+            Assert.Equal("You cannot make a time off entry for a Saturday", Popup());
+            detail.Items[0].Date = new DateTime(2026, 12, 14);
+            Tap("AddDay");
+            Tap("SaveAsync");
+
+            await WaitFor(() => Top is TimeOffView);
+            timeOff.AllButtonCommand.Execute(null);
+            Assert.Equal(new[] { "Ben Beispiel Vacation 2026-12-15 8h 00m", "Ben Beispiel Vacation 2026-12-14 8h 00m" },
+                timeOff.TimeOffEntries.Select(e => $"{e.EmployeeName} {e.TimeOffCodeName} {e.Date:yyyy-MM-dd} {e.EntryTime}"));
+            Assert.Equal(2, Store.Firms[101].List("timeoffentries").Count);
+            Find<ListView>(Top).SelectedItem = timeOff.TimeOffEntries[0];
+            await WaitFor(() => Top is TimeOffDetailView && ((TimeOffDetailViewModel)Top.BindingContext).Items.Count == 1);
+            Assert.Equal("Vacation", ((TimeOffDetailViewModel)Top.BindingContext).SelectedTimeOffCode.Name);
+        }
+
+        [Fact]
+        public async Task A_locked_day_refuses_the_change_with_the_services_message()
+        {
+            var list = await OpenAsync<TimeEntriesViewModel>("anna@example.com", "Manage My Time Entries");
+            await WaitFor(() => list.TimeEntries.Count == 2);
+            var monday = list.TimeEntries[1][0].Date;
+            Store.Firms[101].Put("locks", new System.Text.Json.Nodes.JsonObject { ["Value"] = monday.ToString("yyyy-MM-dd") }, "Value");
+
+            Find<ListView>(Top).NotifyRowTapped(1, 0, null);
+            await WaitFor(() => Top is TimeEntryView);
+            Find<ExEntry>(Top).Text = "5";
+            Tap("SaveAsync");
+
+            await WaitFor(() => Popup() != null);
+            Assert.Equal("The day of this entry is locked.", Popup());
+            Assert.Equal(2, (int)Stored("timeentries", "TimeEntryId", 1)["TotalHour"]);
+        }
+
+        private static string Popup() =>
+            Top.Navigation.ModalStack.OfType<MessagePopup>().LastOrDefault()?.LblMessage.Text;
+
+        private Store Store => _service.StandIn.Services.GetRequiredService<Store>();
+
+        private System.Text.Json.Nodes.JsonObject Stored(string list, string field, int id) =>
+            Store.Firms[101].List(list).Select(r => r.Data).Single(r => (int)r[field] == id);
+
+        private static string[] Listed(TimeEntriesViewModel list) =>
+            list.TimeEntries.SelectMany(g => g.Select(e => e.Title + " " + e.EntryTime)).ToArray();
     }
 }

@@ -32,6 +32,9 @@ namespace TimeTracker.API
         [JsonIgnore, Ignore]
         public string TypeName => EmployeeType.ToString();
 
+        /// <summary>What a filter picker shows for the employee.</summary>
+        public override string ToString() => FullName;
+
         [JsonIgnore, Ignore]
         public bool IsSelected { get; set; }
 

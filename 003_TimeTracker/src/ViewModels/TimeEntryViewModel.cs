@@ -156,12 +156,19 @@ namespace TimeTracker.ViewModels
                 entry.ActivityId = SelectedActivity.ActivityId;
                 entry.ActivityName = SelectedActivity.Name;
             }
-            if (await SendAsync(entry))
+            if (!await SendAsync(entry))
+                return;
+            if (IsAddingToInvoiceMode)
+                await _eventAggregator.PublishOnUIThreadAsync(new AddedTimeEntryToInvoiceMessage(entry));
+            // Opened from the menu (the first page), the screen stays for the next entry.
+            if (Xamarin.Forms.Application.Current.MainPage is Xamarin.Forms.FlyoutPage flyout && flyout.Detail.Navigation.NavigationStack.Count == 1)
             {
-                if (IsAddingToInvoiceMode)
-                    await _eventAggregator.PublishOnUIThreadAsync(new AddedTimeEntryToInvoiceMessage(entry));
-                await _navigationService.GoBackAsync(true);
+                _entry = new TimeEntry { EmployeeId = Settings.UserId };
+                Hours = Minutes = Description = null;
+                Refresh();
             }
+            else
+                await _navigationService.GoBackAsync(true);
         }
 
         /// <summary>Saves an entry (a time entry or a break): true when the service (or, offline, the device) kept it.</summary>

@@ -26,6 +26,7 @@ namespace TimeTracker.ViewModels
         private List<int> _employeeIds = new List<int>();
         private List<DayOfWeek> _daysOff = new List<DayOfWeek>();
         private int _hoursPerDay = 8;
+        private bool _fromSelectUsers;
 
         public TimeOffDetailViewModel()
         {
@@ -82,6 +83,7 @@ namespace TimeTracker.ViewModels
             else
             {
                 _employeeIds = _navParamsService.SelectedEmployeesId ?? new List<int> { Settings.UserId };
+                _fromSelectUsers = _navParamsService.TimeOffCodes != null;
                 TimeOffCodes = _navParamsService.TimeOffCodes ?? (await _apiClient.GetTimeOffCodesAsync(_employeeIds, true)).TimeOffCodes ?? new List<TimeOffCode>();
                 AddDay();
             }
@@ -163,6 +165,9 @@ namespace TimeTracker.ViewModels
             _navParamsService.TimeOffCodes = null;
             await _eventAggregator.PublishOnUIThreadAsync(new DataSyncedMessage());
             ShowToastMessage(Common_SuccessfullyUpdated, API.ToastStatus.Success);
+            // Back to the list, past the choice of users the request started with.
+            if (_fromSelectUsers && _navigationService is CustomCaliburn.TimeTrackerNavigationPageAdapter adapter)
+                adapter.RemovePrevPage();
             await _navigationService.GoBackAsync(true);
         }
     }
