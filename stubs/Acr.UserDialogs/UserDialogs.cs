@@ -97,10 +97,11 @@ namespace Acr.UserDialogs
                 Device.StartTimer(dismissTimer ?? TimeSpan.FromSeconds(3), () =>
                 {
                     // The toast's own navigation: the page it was shown over may have gone meanwhile.
+                    // Under a page shown after it (loading), it waits until that one is gone.
                     var navigation = toast.Navigation;
                     if (navigation.ModalStack.LastOrDefault() == toast)
                         navigation.PopModalAsync(false);
-                    return false;
+                    return navigation.ModalStack.Contains(toast) && navigation.ModalStack.LastOrDefault() != toast;
                 });
             });
         }
