@@ -260,6 +260,51 @@ namespace TimeTracker.Mobile.Tests
             Assert.Equal(2, (int)Stored("timeentries", "TimeEntryId", 1)["TotalHour"]);
         }
 
+        [Fact]
+        public async Task An_entry_needs_client_activity_and_a_time_above_zero()
+        {
+            var entry = await OpenAsync<TimeEntryViewModel>("anna@example.com", "Track Time");
+            var data = IoC.Get<Services.DataService>();
+            entry.Hours = "1";
+            Assert.Equal("Client is required", entry.Validate());
+            entry.SelectedClient = data.GetActiveClientProjects().First();
+            Assert.Equal("Activity is required", entry.Validate());
+            entry.SelectedActivity = data.GetActiveActivities().First();
+            Assert.Null(entry.Validate());
+            entry.Minutes = "75";
+            Assert.Equal("Unable to save entry since the time was not parsed correctly.", entry.Validate());
+            entry.Hours = entry.Minutes = "0";
+            Assert.Equal("Total time must be greater than zero", entry.Validate());
+        }
+
+        [Fact]
+        public async Task An_entry_saved_offline_stays_on_the_device_until_the_sync_sends_it()
+        {
+            var entry = await OpenAsync<TimeEntryViewModel>("anna@example.com", "Track Time");
+            var data = IoC.Get<Services.DataService>();
+            entry.SelectedClient = data.GetActiveClientProjects().First();
+            entry.SelectedActivity = data.GetActiveActivities().First();
+            entry.Hours = "2";
+            HeadlessDevice.NetworkAccess = Xamarin.Essentials.NetworkAccess.None;
+            try
+            {
+                Tap("SaveAsync");
+                await WaitFor(() => Popup() != null);
+            }
+            finally
+            {
+                HeadlessDevice.NetworkAccess = Xamarin.Essentials.NetworkAccess.Internet;
+            }
+            Assert.StartsWith("Your Entry was Successfully Saved On Your Device", Popup());
+            Assert.True(data.GetActiveTimeEntries().Single().IsOffline);
+            Assert.Equal(3, Store.Firms[101].List("timeentries").Count);
+
+            await ((MasterViewModel)Application.Current.MainPage.BindingContext).SyncDataAsync();
+
+            Assert.Equal(2, (int)Stored("timeentries", "TimeEntryId", 4)["TotalHour"]);
+            Assert.False(data.GetTimeEntryById(4).IsOffline);
+        }
+
         private static string Popup() =>
             Top.Navigation.ModalStack.OfType<MessagePopup>().LastOrDefault()?.LblMessage.Text;
 
