@@ -218,8 +218,8 @@ namespace TimeTracker.Mobile.Tests
             timeOff.AddNewCommand.Execute(null);
             await WaitFor(() => Top is SelectUsersView);
             var users = (SelectUsersViewModel)Top.BindingContext;
-            users.Employees.Single(e => e.FullName == "Ben Beispiel").IsSelected = true;
-            users.SingleCheckboxTapCommand.Execute(new Models.CheckedArgs { IsChecked = true });
+            ((CheckBox)Find<CheckBoxControl>(Top).Content).IsChecked = true;
+            Assert.True(users.HasCheckedEmployees && users.Employees.All(e => e.IsSelected));
             Tap("GoNextAsync");
             await WaitFor(() => Top is TimeOffDetailView);
             var detail = (TimeOffDetailViewModel)Top.BindingContext;
@@ -234,9 +234,9 @@ namespace TimeTracker.Mobile.Tests
 
             await WaitFor(() => Top is TimeOffView);
             timeOff.AllButtonCommand.Execute(null);
-            Assert.Equal(new[] { "Ben Beispiel Vacation 2026-12-15 8h 00m", "Ben Beispiel Vacation 2026-12-14 8h 00m" },
-                timeOff.TimeOffEntries.Select(e => $"{e.EmployeeName} {e.TimeOffCodeName} {e.Date:yyyy-MM-dd} {e.EntryTime}"));
-            Assert.Equal(2, Store.Firms[101].List("timeoffentries").Count);
+            Assert.Equal(new[] { "Anna Muster Vacation 12-14 8h 00m", "Anna Muster Vacation 12-15 8h 00m", "Ben Beispiel Vacation 12-14 8h 00m", "Ben Beispiel Vacation 12-15 8h 00m" },
+                timeOff.TimeOffEntries.Select(e => $"{e.EmployeeName} {e.TimeOffCodeName} {e.Date:MM-dd} {e.EntryTime}").OrderBy(x => x));
+            Assert.Equal(4, Store.Firms[101].List("timeoffentries").Count);
             Find<ListView>(Top).SelectedItem = timeOff.TimeOffEntries[0];
             await WaitFor(() => Top is TimeOffDetailView && ((TimeOffDetailViewModel)Top.BindingContext).Items.Count == 1);
             Assert.Equal("Vacation", ((TimeOffDetailViewModel)Top.BindingContext).SelectedTimeOffCode.Name);

@@ -18,8 +18,12 @@ namespace TimeTracker.API
         public int ProductId { get; set; }
     }
 
-    public class Employee
+    public class Employee : System.ComponentModel.INotifyPropertyChanged
     {
+        private bool _isSelected;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
         [PrimaryKey]
         public int EmployeeId { get; set; }
         public string FullName { get; set; }
@@ -35,8 +39,17 @@ namespace TimeTracker.API
         /// <summary>What a filter picker shows for the employee.</summary>
         public override string ToString() => FullName;
 
+        /// <summary>Ticked in the choice of users (select all ticks the rows shown).</summary>
         [JsonIgnore, Ignore]
-        public bool IsSelected { get; set; }
+        public bool IsSelected
+        {
+            get => _isSelected;
+            set
+            {
+                _isSelected = value;
+                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(IsSelected)));
+            }
+        }
 
         [JsonIgnore, Ignore]
         public Color RowBackgroundColor { get; set; }

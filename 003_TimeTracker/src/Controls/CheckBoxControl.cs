@@ -7,22 +7,35 @@ namespace TimeTracker.Controls
     public class CheckBoxControl : ContentView
     {
         public static readonly BindableProperty IsCheckedProperty =
-            BindableProperty.Create(nameof(IsChecked), typeof(bool), typeof(CheckBoxControl), false, BindingMode.TwoWay);
+            BindableProperty.Create(nameof(IsChecked), typeof(bool), typeof(CheckBoxControl), false, BindingMode.TwoWay,
+                propertyChanged: (b, o, n) => ((CheckBoxControl)b).Show((bool)n));
+
+        private readonly CheckBox _checkBox = new CheckBox { Color = Theme.COLOR_PAGE_HEADER };
+        private bool _showing;
 
         public static readonly BindableProperty ItemCheckedCommandProperty =
             BindableProperty.Create(nameof(ItemCheckedCommand), typeof(ICommand), typeof(CheckBoxControl), null);
 
         public CheckBoxControl()
         {
-            var checkBox = new CheckBox { Color = Theme.COLOR_PAGE_HEADER };
-            checkBox.SetBinding(CheckBox.IsCheckedProperty, new Binding(nameof(IsChecked), BindingMode.TwoWay, source: this));
-            checkBox.CheckedChanged += (s, e) =>
+            // Only the user's tick runs the command; a value set from the binding is only shown.
+            _checkBox.CheckedChanged += (s, e) =>
             {
+                if (_showing)
+                    return;
+                IsChecked = e.Value;
                 var args = new Models.CheckedArgs { IsChecked = e.Value };
                 if (ItemCheckedCommand?.CanExecute(args) == true)
                     ItemCheckedCommand.Execute(args);
             };
-            Content = checkBox;
+            Content = _checkBox;
+        }
+
+        private void Show(bool isChecked)
+        {
+            _showing = true;
+            _checkBox.IsChecked = isChecked;
+            _showing = false;
         }
 
         public bool IsChecked
