@@ -49,6 +49,8 @@ public static class ApiHost
         Sync.Map(api, store);
         TimeEntries.Map(api, store);
         TimeOff.Map(api, store);
+        OnTheClock.Map(app, api, store);
+        Schedule.Map(api, store);
         app.MapPost("/stub/firms/{firmId:int}/trialend", async (int firmId, HttpRequest request) =>
         {
             var body = await request.ReadFromJsonAsync<JsonObject>();

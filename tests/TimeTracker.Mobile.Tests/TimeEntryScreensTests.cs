@@ -40,8 +40,11 @@ namespace TimeTracker.Mobile.Tests
             HeadlessPlatform.LoadApplication(new App());
         }
 
+        /// <summary>The fixture's container and application again, the user signed out (as a new start finds it).</summary>
         public void Dispose()
         {
+            Settings.IsUserSignedIn = false;
+            Settings.LastSyncDate = 0;
             IoC.GetInstance = _fixtureIoC;
             Application.Current = _fixtureApp;
         }

@@ -183,6 +183,12 @@ namespace TimeTracker.ViewModels
             await base.OnActivateAsync(cancellationToken);
             _eventAggregator.SubscribeOnPublishedThread(this);
             await _eventAggregator.PublishOnUIThreadAsync(new PageNavigatedMessage(IsTeamManaging ? NavigationMenuPage.ManageTeamTimeEntries : NavigationMenuPage.ManageMyTimeEntries));
+            // Shown again (a screen opened from here closed): the filters stay, the list is read again.
+            if (Employees != null)
+            {
+                LoadEntries();
+                return;
+            }
             var employees = _dataService.GetActiveEmployees().OrderBy(x => x.FullName).ToList();
             employees.Insert(0, new Employee { FullName = Common_AllUsers });
             Employees = employees;

@@ -109,6 +109,11 @@ namespace TimeTracker.ViewModels
             await base.OnActivateAsync(cancellationToken);
             _eventAggregator.SubscribeOnPublishedThread(this);
             await _eventAggregator.PublishOnUIThreadAsync(new PageNavigatedMessage(NavigationMenuPage.TimeOff));
+            if (Employees != null)
+            {
+                LoadEntries();
+                return;
+            }
             Employees = _dataService.GetActiveEmployees().OrderBy(x => x.FullName).ToList();
             Employees.Insert(0, new Employee { FullName = Common_AllUsers });
             _selectedEmployee = Employees[0];
