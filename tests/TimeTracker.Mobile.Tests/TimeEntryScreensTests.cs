@@ -31,7 +31,6 @@ namespace TimeTracker.Mobile.Tests
         {
             _service = service;
             service.StartStandIn();
-            HeadlessDevice.DataFolder = service.Folder;
             Settings.IsUserSignedIn = false;
             Settings.AccessToken = null;
             Settings.HasSeveralFirms = false;
