@@ -18,25 +18,52 @@ namespace TimeTracker.API
         public int ProductId { get; set; }
     }
 
-    public class Employee
+    public class Employee : System.ComponentModel.INotifyPropertyChanged
     {
+        private bool _isSelected;
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
         [PrimaryKey]
         public int EmployeeId { get; set; }
         public string FullName { get; set; }
         public bool IsActive { get; set; }
+        public EmployeeType EmployeeType { get; set; }
 
         [JsonIgnore, Ignore]
-        public bool IsSelected { get; set; }
+        public string Name => FullName;
+
+        [JsonIgnore, Ignore]
+        public string TypeName => EmployeeType.ToString();
+
+        /// <summary>What a filter picker shows for the employee.</summary>
+        public override string ToString() => FullName;
+
+        /// <summary>Ticked in the choice of users (select all ticks the rows shown).</summary>
+        [JsonIgnore, Ignore]
+        public bool IsSelected
+        {
+            get => _isSelected;
+            set
+            {
+                _isSelected = value;
+                PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nameof(IsSelected)));
+            }
+        }
 
         [JsonIgnore, Ignore]
         public Color RowBackgroundColor { get; set; }
     }
 
-    public class Activity
+    public class Activity : PickerItem
     {
         [PrimaryKey]
         public int ActivityId { get; set; }
+        public string ActivityName { get; set; }
         public bool IsActive { get; set; }
+
+        [JsonIgnore, Ignore]
+        public override string Name => ActivityName;
     }
 
     public class Payroll
@@ -114,10 +141,23 @@ namespace TimeTracker.API
         public string DateWithInvoiceNumber => FormattedDate + " #" + InvoiceNo;
     }
 
+    /// <summary>A break the firm allows: its name, kind, length and whether it is paid.</summary>
     public class BreakRuleSettings
     {
         [PrimaryKey, AutoIncrement]
         public int Id { get; set; }
+        public int BreakRuleId { get; set; }
+        public string BreakRuleName { get; set; }
+        public Models.Breaks.BreakType BreakType { get; set; }
+        public int BreakMinutes { get; set; }
+        public bool IsPaid { get; set; }
+
+        [JsonIgnore, Ignore]
+        public string Details => BreakMinutes + " min, " + (IsPaid ? "paid" : "unpaid");
+
+        /// <summary>The last break of a list shows no divider under it.</summary>
+        [JsonIgnore, Ignore]
+        public bool HideDeliver { get; set; }
     }
 
     /// <summary>A day on which entries may no longer be changed.</summary>

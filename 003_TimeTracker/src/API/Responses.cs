@@ -172,8 +172,11 @@ namespace TimeTracker.API
     {
     }
 
+    /// <summary>The firm's time-off rules: the days of the week no time off is taken on, the hours of a day off.</summary>
     public class GetTimeOffSettingsResponse : ApiResponse
     {
+        public List<DayOfWeek> DaysOfWeekOff { get; set; }
+        public int HoursPerDay { get; set; }
     }
 
     public class GetTimersResponse : ApiResponse
@@ -202,6 +205,7 @@ namespace TimeTracker.API
 
     public class SaveTimeOffEntriesResponse : ApiResponse
     {
+        public List<TimeOffEntry> TimeOffEntries { get; set; }
     }
 
     public class SaveTimerResponse : ApiResponse
@@ -229,6 +233,7 @@ namespace TimeTracker.API
 
     public class UpdateTimeEntryStatusResponse : ApiResponse
     {
+        public List<TimeEntryBatchUpdateObjectResp> TimeEntries { get; set; }
     }
 
     public class UploadImagesExpenseResponse : ApiResponse

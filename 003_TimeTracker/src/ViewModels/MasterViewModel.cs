@@ -39,6 +39,9 @@ namespace TimeTracker.ViewModels
             [NavigationMenuPage.Invoices] = typeof(InvoicesViewModel),
             [NavigationMenuPage.Settings] = typeof(SettingsViewModel),
             [NavigationMenuPage.Debug] = typeof(DebugLogViewModel),
+            [NavigationMenuPage.TrackTime] = typeof(TimeEntryViewModel),
+            [NavigationMenuPage.ManageMyTimeEntries] = typeof(TimeEntriesViewModel),
+            [NavigationMenuPage.TimeOff] = typeof(TimeOffViewModel),
             [NavigationMenuPage.TimeCard] = typeof(TimeCardViewModel),
             [NavigationMenuPage.OnTheClock] = typeof(OnTheClockTimeCardViewModel),
             [NavigationMenuPage.ActiveTimeEntries] = typeof(OnTheClockTimeCardViewModel),
@@ -60,11 +63,13 @@ namespace TimeTracker.ViewModels
             var team = firm != null && (firm.IsAdmin || firm.IsManager);
             var items = new List<(NavigationMenuPage, string)>
             {
+                (NavigationMenuPage.TrackTime, Master_TrackTime),
                 (NavigationMenuPage.ManageMyTimeEntries, Master_ManageMyTimeEntries),
                 (NavigationMenuPage.ManageTeamTimeEntries, team ? Master_ManageTeamTimeEntries : null),
                 (NavigationMenuPage.Expense, Master_AddExpense),
                 (NavigationMenuPage.ManageMyExpenses, Master_ManageMyExpenses),
                 (NavigationMenuPage.ManageTeamExpenses, team ? Master_ManageTeamExpenses : null),
+                (NavigationMenuPage.TimeOff, firm?.IsTimeOffEnabled == true ? "Time Off" : null),
                 (NavigationMenuPage.Invoices, firm?.IsViewInvoice == true ? Master_ViewCreateInvoices : null),
                 (NavigationMenuPage.Projects, Common_Projects),
                 (NavigationMenuPage.TimeCard, firm?.IsTimeCardEnabled == true ? Master_TimeCard : null),
@@ -109,6 +114,9 @@ namespace TimeTracker.ViewModels
                     return;
                 case NavigationMenuPage.SwitchFirm:
                     await App.ShowFirmSelectAsync();
+                    return;
+                case NavigationMenuPage.ManageTeamTimeEntries:
+                    await OpenScreenAsync(typeof(TimeEntriesViewModel), new Dictionary<string, object> { [nameof(TimeEntriesViewModel.IsTeamManaging)] = true });
                     return;
             }
             if (Screens.TryGetValue(item.Page, out var screen))
