@@ -59,6 +59,7 @@ namespace TimeTracker.Mobile.Tests
 
             var page = (OnTheClockTimersView)await AppRun.OpenAsync(_service, "anna@example.com", NavigationMenuPage.ActiveClockTimers, false);
             var timers = (OnTheClockTimersViewModel)page.BindingContext;
+            await AppRun.UntilAsync(() => timers.Entries.Count == 3);
             Assert.Equal(new[] { "No Timers", "Stopped", "Paused" }, timers.Entries.Select(Describe));
 
             timers.ChooseSortByItemCommand.Execute(timers.SortItems.Single(s => s.Type == OnTheClockSortBy.TotalTime));
