@@ -2,7 +2,7 @@
 // stored (new ones get an id and the status Pending; an entry with IsActive false stays stored as
 // deleted), checked against the firm's locked days and required fields; batch calls change the
 // status of entries (submit, revert, reject with its note, approve, delete). Each firm gets its
-// break rules and the team's example entries of this week.
+// break rules, task codes and payrolls (which an entry may name) and the team's example entries of this week.
 using System.Text.Json.Nodes;
 
 namespace TimeTrackerApi;
@@ -147,6 +147,11 @@ public static class TimeEntries
     {
         firm.Settings["IsTimeEntryApprovalProcess"] = true;
         firm.Settings["IsCreateTimeEntryForTeam"] = true;
+        firm.Settings["IsPayroll"] = true;
+        foreach (var (id, name) in new[] { (1, "L110 Fact Investigation/Development"), (2, "L120 Analysis/Strategy") })
+            firm.Put("taskcodes", new JsonObject { ["TaskCodeId"] = id, ["TaskCodeName"] = name }, "TaskCodeId");
+        foreach (var (id, name) in new[] { (1, "Hourly"), (2, "Overtime") })
+            firm.Put("payrolls", new JsonObject { ["PayrollId"] = id, ["PayrollName"] = name }, "PayrollId");
         foreach (var employee in firm.List("employees").Select(r => r.Data))
             employee["EmployeeType"] = 1;
         firm.Put("breakrules", new JsonObject

@@ -307,6 +307,28 @@ namespace TimeTracker.Mobile.Tests
             Assert.False(data.GetTimeEntryById(4).IsOffline);
         }
 
+        [Fact]
+        public async Task An_entry_is_saved_with_the_task_code_and_payroll_picked()
+        {
+            var entry = await OpenAsync<TimeEntryViewModel>("anna@example.com", "Track Time");
+            var data = IoC.Get<Services.DataService>();
+            entry.SelectedClient = data.GetActiveClientProjects().First();
+            entry.SelectedActivity = data.GetActiveActivities().First();
+            entry.Hours = "1";
+            foreach (var (action, name) in new[] { ("OpenTaskCodePicker", "L120 Analysis/Strategy"), ("OpenPayrollPicker", "Overtime") })
+            {
+                Tap(action);
+                await WaitFor(() => Top is SearchPickerView);
+                Find<ListView>(Top).SelectedItem = ((SearchPickerViewModel)Top.BindingContext).Items.Single(i => i.Name == name);
+                await WaitFor(() => Top is TimeEntryView);
+            }
+            Tap("SaveAsync");
+
+            await WaitFor(() => Store.Firms[101].List("timeentries").Count == 4);
+            var saved = Stored("timeentries", "TimeEntryId", 4);
+            Assert.Equal((2, 2), ((int)saved["TaskCodeId"], (int)saved["PayrollId"]));
+        }
+
         private static string Popup() =>
             Top.Navigation.ModalStack.OfType<MessagePopup>().LastOrDefault()?.LblMessage.Text;
 

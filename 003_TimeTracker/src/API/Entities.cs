@@ -66,10 +66,14 @@ namespace TimeTracker.API
         public override string Name => ActivityName;
     }
 
-    public class Payroll
+    public class Payroll : PickerItem
     {
         [PrimaryKey]
         public int PayrollId { get; set; }
+        public string PayrollName { get; set; }
+
+        [JsonIgnore, Ignore]
+        public override string Name => PayrollName;
     }
 
     public class Class
@@ -84,10 +88,14 @@ namespace TimeTracker.API
         public int LocationId { get; set; }
     }
 
-    public class TaskCode
+    public class TaskCode : PickerItem
     {
         [PrimaryKey]
         public int TaskCodeId { get; set; }
+        public string TaskCodeName { get; set; }
+
+        [JsonIgnore, Ignore]
+        public override string Name => TaskCodeName;
     }
 
     public class LitigationCode
@@ -212,6 +220,8 @@ namespace TimeTracker.API
         public int ClientId { get; set; }
         public int? ProjectId { get; set; }
         public int ActivityId { get; set; }
+        public int? TaskCodeId { get; set; }
+        public int? PayrollId { get; set; }
         public string ClientName { get; set; }
         public string ActivityName { get; set; }
         public string Description { get; set; }

@@ -123,6 +123,18 @@ namespace TimeTracker.Services
                 return _db.Table<Activity>().Where(x => x.IsActive).ToList();
         }
 
+        public List<TaskCode> GetTaskCodes()
+        {
+            lock (_collisionLock)
+                return _db.Table<TaskCode>().ToList();
+        }
+
+        public List<Payroll> GetPayrolls()
+        {
+            lock (_collisionLock)
+                return _db.Table<Payroll>().ToList();
+        }
+
         public List<BreakRuleSettings> GetBreakRules()
         {
             lock (_collisionLock)

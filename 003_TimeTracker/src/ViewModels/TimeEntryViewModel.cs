@@ -13,8 +13,8 @@ namespace TimeTracker.ViewModels
 {
     /// <summary>
     /// The screen of a time entry (its view: Views/TimeEntryView): a new one, or with TimeEntryId the
-    /// entry (or break) to edit or delete. Client/project and activity come from the search pickers;
-    /// saving refuses an entry without them or without time. From a new entry a break can be taken.
+    /// entry (or break) to edit or delete. Client/project, activity, task code and payroll come from the search
+    /// pickers; saving refuses an entry without client or activity or without time. From a new entry a break can be taken.
     /// </summary>
     public partial class TimeEntryViewModel : BaseViewModel, IHandle<ItemSelectedFromPickerMessage>
     {
@@ -56,6 +56,13 @@ namespace TimeTracker.ViewModels
         public string ClientTitle => SelectedClient?.Name ?? Common_PleaseSelect;
         public string ActivityTitle => SelectedActivity?.Name ?? Common_PleaseSelect;
 
+        /// <summary>The task code and payroll of the entry, offered where the firm has task codes / tracks payroll.</summary>
+        public TaskCode SelectedTaskCode { get; set; }
+        public Payroll SelectedPayroll { get; set; }
+        public bool HasTaskCodes => _dataService.GetTaskCodes().Count > 0;
+        public string TaskCodeTitle => SelectedTaskCode?.Name ?? Common_PleaseSelect;
+        public string PayrollTitle => SelectedPayroll?.Name ?? Common_PleaseSelect;
+
         protected override async Task OnActivateAsync(CancellationToken cancellationToken)
         {
             await base.OnActivateAsync(cancellationToken);
@@ -72,6 +79,8 @@ namespace TimeTracker.ViewModels
                 Description = _entry.Description;
                 SelectedClient = _dataService.GetClientProjectById(_entry.ClientId, _entry.ProjectId, true);
                 SelectedActivity = _dataService.GetActiveActivities().FirstOrDefault(x => x.ActivityId == _entry.ActivityId);
+                SelectedTaskCode = _dataService.GetTaskCodes().FirstOrDefault(x => x.TaskCodeId == _entry.TaskCodeId);
+                SelectedPayroll = _dataService.GetPayrolls().FirstOrDefault(x => x.PayrollId == _entry.PayrollId);
             }
             else if (IsAddingToInvoiceMode && _navParamsService.NewEntryForInvoiceParameters != null)
             {
@@ -110,12 +119,25 @@ namespace TimeTracker.ViewModels
                 .Navigate(true);
         }
 
+        public Task OpenTaskCodePicker() => OpenPicker(TimeEntry_TaskCode, _dataService.GetTaskCodes(), SelectedTaskCode);
+
+        public Task OpenPayrollPicker() => OpenPicker(TimeEntry_Payroll, _dataService.GetPayrolls(), SelectedPayroll);
+
+        private Task OpenPicker(string title, IEnumerable<PickerItem> items, PickerItem selected) =>
+            _navigationService.For<SearchPickerViewModel>()
+                .WithParam(x => x.Parameter, new SearchPickerParameters { Title = title, Items = items.ToList(), SelectedItem = selected })
+                .Navigate(true);
+
         public Task HandleAsync(ItemSelectedFromPickerMessage message, CancellationToken cancellationToken)
         {
             if (message.Item is ClientProject client)
                 SelectedClient = client;
             else if (message.Item is Activity activity)
                 SelectedActivity = activity;
+            else if (message.Item is TaskCode taskCode)
+                SelectedTaskCode = taskCode;
+            else if (message.Item is Payroll payroll)
+                SelectedPayroll = payroll;
             return Task.CompletedTask;
         }
 
@@ -155,6 +177,8 @@ namespace TimeTracker.ViewModels
                 entry.ClientName = SelectedClient.Name;
                 entry.ActivityId = SelectedActivity.ActivityId;
                 entry.ActivityName = SelectedActivity.Name;
+                entry.TaskCodeId = SelectedTaskCode?.TaskCodeId;
+                entry.PayrollId = SelectedPayroll?.PayrollId;
             }
             if (!await SendAsync(entry))
                 return;
