@@ -49,14 +49,19 @@ public static class Sync
                 return Page(context.Request.Query, "Products", store.Shared.Since("products", 0));
         });
 
-        // Time-off codes are asked for with a body: LastSyncDate, EmployeeIds.
+        // Time-off codes are asked for with a body: LastSyncDate, EmployeeIds (comma-joined). The codes
+        // every one of the employees has (a code's EmployeeIds; without them, everyone's), for several
+        // employees only the non-accruing ones; no employees: all codes.
         api.MapPost("PTO/{firmId}/timeoffCodes", async (HttpContext context) =>
         {
             var body = await context.Request.ReadFromJsonAsync<JsonObject>();
+            var ids = ((string?)ApiHost.Field(body, "EmployeeIds") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
             lock (store)
                 return ApiHost.Answer(new JsonObject
                 {
-                    ["TimeOffCodes"] = ApiHost.Array(ApiHost.CurrentFirm(context).Since("timeoffcodes", (long?)ApiHost.Field(body, "LastSyncDate") ?? 0)),
+                    ["TimeOffCodes"] = ApiHost.Array(ApiHost.CurrentFirm(context).Since("timeoffcodes", (long?)ApiHost.Field(body, "LastSyncDate") ?? 0)
+                        .Where(c => ids.All(id => (c["EmployeeIds"] as JsonArray)?.Any(e => (int?)e == id) != false)
+                            && !(ids.Count > 1 && (bool?)c["IsTrackAccruals"] == true))),
                 });
         });
     }

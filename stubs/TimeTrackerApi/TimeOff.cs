@@ -1,5 +1,6 @@
 // Stand-in for the time tracker's mobile REST service: time off (PTO). The firm's time-off codes
-// and settings (the days of the week no time off is taken on), saving time-off entries (one per
+// (Unpaid leave only the first employee's), the payrolls time off is booked to, settings (the days
+// of the week no time off is taken on), saving time-off entries (one per
 // employee and day; new ones Pending, checked against the codes, the days off and the hours), and
 // changing their statuses.
 using System.Text.Json.Nodes;
@@ -20,8 +21,20 @@ public static class TimeOff
                 firm.Put("timeoffcodes", new JsonObject
                 {
                     ["TimeOffCodeId"] = id++, ["TimeOffCodeName"] = name, ["IsPaid"] = paid, ["IsAllowOutAccrual"] = !paid, ["AvailableHours"] = paid ? "80" : "0",
+                    // The employees who have the code (none: every employee).
+                    ["EmployeeIds"] = paid ? null : new JsonArray(firm.List("employees")[0].Data["EmployeeId"]!.DeepClone()),
                 }, "TimeOffCodeId");
         }
+
+        api.MapPost("PTO/{firmId}/timeoffpayrolls", async (HttpContext context) =>
+        {
+            var body = await context.Request.ReadFromJsonAsync<JsonObject>();
+            lock (store)
+                return ApiHost.Answer(new JsonObject
+                {
+                    ["TimeOffPayrolls"] = ApiHost.Array(ApiHost.CurrentFirm(context).Since("payrolls", (long?)ApiHost.Field(body, "LastSyncDate") ?? 0)),
+                });
+        });
 
         api.MapGet("PTO/{firmId}/timeoffsettings", () =>
             ApiHost.Answer(new JsonObject { ["DaysOfWeekOff"] = new JsonArray(0, 6), ["HoursPerDay"] = 8 }));

@@ -329,6 +329,47 @@ namespace TimeTracker.Mobile.Tests
             Assert.Equal((2, 2), ((int)saved["TaskCodeId"], (int)saved["PayrollId"]));
         }
 
+        /// <summary>Opens the choice of users of a new time-off request, ticks the users named and taps Next.</summary>
+        private async Task ChooseUsersAsync(params string[] names)
+        {
+            var timeOff = await OpenAsync<TimeOffViewModel>("anna@example.com", "Time Off");
+            timeOff.AddNewCommand.Execute(null);
+            await WaitFor(() => Top is SelectUsersView);
+            var users = (SelectUsersViewModel)Top.BindingContext;
+            users.Employees.Where(e => names.Contains(e.FullName)).ToList().ForEach(e => e.IsSelected = true);
+            users.SingleCheckboxTapCommand.Execute(null);
+            Tap("GoNextAsync");
+        }
+
+        [Fact]
+        public async Task Time_off_of_a_user_offers_the_users_codes_and_is_saved_with_the_payroll_picked()
+        {
+            await ChooseUsersAsync("Ben Beispiel");
+            await WaitFor(() => Top is TimeOffDetailView && ((TimeOffDetailViewModel)Top.BindingContext).Payrolls.Count == 2);
+            var detail = (TimeOffDetailViewModel)Top.BindingContext;
+            Assert.Equal(new[] { "Vacation", "Sick leave" }, detail.TimeOffCodes.Select(c => c.Name));
+            Find<Picker>(Top).SelectedItem = detail.TimeOffCodes[0];
+            Find<Picker>(Top, p => p.Title == "Payroll").SelectedItem = detail.Payrolls[1];
+            detail.Items[0].Date = new DateTime(2026, 12, 14);
+            Tap("SaveAsync");
+
+            await WaitFor(() => Top is TimeOffView);
+            var saved = Stored("timeoffentries", "TimeOffId", 1);
+            Assert.Equal(("2", 2), ((string)saved["PayrollId"], (int)saved["EmployeeId"]));
+        }
+
+        [Fact]
+        public async Task Users_who_share_no_time_off_code_get_its_message()
+        {
+            foreach (var row in Store.Firms[101].List("timeoffcodes"))
+                row.Data["EmployeeIds"] = new System.Text.Json.Nodes.JsonArray((int)row.Data["TimeOffCodeId"] == 3 ? 2 : 1);
+            await ChooseUsersAsync("Anna Muster", "Ben Beispiel");
+
+            await WaitFor(() => Popup() != null);
+            Assert.StartsWith("There are no Time Off Codes available for the combination of employees you have selected.", Popup());
+            Assert.IsType<SelectUsersView>(Top);
+        }
+
         private static string Popup() =>
             Top.Navigation.ModalStack.OfType<MessagePopup>().LastOrDefault()?.LblMessage.Text;
 

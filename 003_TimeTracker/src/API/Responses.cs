@@ -170,6 +170,7 @@ namespace TimeTracker.API
 
     public class GetTimeOffPayrollsResponse : ApiResponse
     {
+        public List<TimeOffPayroll> TimeOffPayrolls { get; set; }
     }
 
     /// <summary>The firm's time-off rules: the days of the week no time off is taken on, the hours of a day off.</summary>

@@ -16,7 +16,7 @@ namespace TimeTracker.ViewModels
     /// <summary>
     /// The screen of a time-off request (its view: Views/TimeOffDetailView): for the employees and
     /// codes SelectUsersViewModel (or the time-off list, for me) leaves in NavigatedParamsService, a
-    /// code, a note and one row per day with its hours; or, with TimeOffId, a saved entry to look at
+    /// code, a payroll, a note and one row per day with its hours; or, with TimeOffId, a saved entry to look at
     /// and, while it is pending or rejected, change. Days of the week the firm takes no time off on
     /// are refused, as are rows without time.
     /// </summary>
@@ -38,6 +38,9 @@ namespace TimeTracker.ViewModels
 
         public List<TimeOffCode> TimeOffCodes { get; private set; } = new List<TimeOffCode>();
         public TimeOffCode SelectedTimeOffCode { get; set; }
+        /// <summary>The payrolls the employees' time off can be booked to, where the firm tracks payroll.</summary>
+        public List<TimeOffPayroll> Payrolls { get; private set; } = new List<TimeOffPayroll>();
+        public TimeOffPayroll SelectedPayroll { get; set; }
         public string Note { get; set; }
         public string EmployeeNames { get; private set; }
         public ObservableCollection<TimeOffDetailModel> Items { get; } = new ObservableCollection<TimeOffDetailModel>();
@@ -87,6 +90,9 @@ namespace TimeTracker.ViewModels
                 TimeOffCodes = _navParamsService.TimeOffCodes ?? (await _apiClient.GetTimeOffCodesAsync(_employeeIds, true)).TimeOffCodes ?? new List<TimeOffCode>();
                 AddDay();
             }
+            if (FirmModel?.FirmResponse?.IsPayroll == true)
+                Payrolls = (await _apiClient.GetTimeOffPayrollsAsync(_employeeIds)).TimeOffPayrolls ?? Payrolls;
+            SelectedPayroll = Payrolls.FirstOrDefault(x => x.PayrollId.ToString() == _entry?.PayrollId);
             var employees = _dataService.GetActiveEmployees();
             EmployeeNames = string.Join(", ", _employeeIds.Select(id => employees.FirstOrDefault(x => x.EmployeeId == id)?.FullName ?? id.ToString()));
             Refresh();
@@ -147,6 +153,7 @@ namespace TimeTracker.ViewModels
                 TotalHour = row.Hour,
                 TotalMinute = row.Minute,
                 Note = Note,
+                PayrollId = SelectedPayroll?.PayrollId.ToString(),
                 TimeOffStatusId = _entry?.TimeOffStatusId ?? EntryStatus.Pending,
             })).ToList();
             CheckConnection();

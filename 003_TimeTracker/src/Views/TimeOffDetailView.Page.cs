@@ -6,7 +6,7 @@ namespace TimeTracker.Views
 {
     /// <summary>
     /// The plainest page around the day rows of TimeOffDetailView: the employees, the time-off code,
-    /// one row per day (the item template), adding a day, the total, the note and Save.
+    /// the payroll, one row per day (the item template), adding a day, the total, the note and Save.
     /// </summary>
     public partial class TimeOffDetailView
     {
@@ -25,6 +25,12 @@ namespace TimeTracker.Views
             code.SetBinding(Picker.ItemsSourceProperty, "TimeOffCodes");
             code.SetBinding(Picker.SelectedItemProperty, "SelectedTimeOffCode", BindingMode.TwoWay);
             code.SetBinding(IsEnabledProperty, "IsAllowEdit");
+
+            var payroll = new Picker { Title = Res.Res.TimeEntry_Payroll, ItemDisplayBinding = new Binding("Name") };
+            payroll.SetBinding(Picker.ItemsSourceProperty, "Payrolls");
+            payroll.SetBinding(Picker.SelectedItemProperty, "SelectedPayroll", BindingMode.TwoWay);
+            payroll.SetBinding(IsEnabledProperty, "IsAllowEdit");
+            payroll.SetBinding(IsVisibleProperty, "FirmModel.FirmResponse.IsPayroll");
 
             var rows = new StackLayout { Spacing = 8 };
             var rowTemplate = new DataTemplate();
@@ -58,7 +64,7 @@ namespace TimeTracker.Views
                     new ScrollView
                     {
                         VerticalOptions = LayoutOptions.FillAndExpand,
-                        Content = new StackLayout { Padding = 16, Spacing = 12, Children = { employees, code, rows, addDay, total, note } }
+                        Content = new StackLayout { Padding = 16, Spacing = 12, Children = { employees, code, payroll, rows, addDay, total, note } }
                     },
                     save
                 }
