@@ -69,6 +69,8 @@ namespace TimeTracker.Desktop.Tests
                 if (saved[i] != null) key.SetValue(names[i], saved[i]); else key.DeleteValue(names[i], false);
             }
             key.Close();
+            GC.Collect();                    // connections the forms left open are closed before their file goes
+            GC.WaitForPendingFinalizers();
             SQLiteConnection.ClearAllPools();
             try { Directory.Delete(dir, true); } catch (IOException) { }
             System.Threading.Thread.CurrentThread.CurrentCulture = culture;

@@ -60,6 +60,8 @@ namespace TimeTracker.Desktop.Tests
             }
             key.Close();
             Thread.CurrentThread.CurrentCulture = culture;
+            GC.Collect();                    // connections the forms left open are closed before their file goes
+            GC.WaitForPendingFinalizers();
             SQLiteConnection.ClearAllPools();
             try { Directory.Delete(dir, true); } catch (IOException) { }
         }
@@ -269,6 +271,8 @@ namespace TimeTracker.Desktop.Tests
             Click(F<Button>("btnTurAbbruch"));
             NewTournament("Herbstturnier");
             // after a new start, opening it for editing: the filled form offers saving
+            F<SQLiteConnection>(F<object>("dbCon"), "verbindung")?.Close();   // the first start's file closed, as when the program ends
+            F<SQLiteConnection>("sqlCon")?.Close();
             form.Dispose();
             Start();
             Click(F<Button>("btnTurnier"));
