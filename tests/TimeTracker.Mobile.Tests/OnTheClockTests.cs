@@ -100,11 +100,11 @@ namespace TimeTracker.Mobile.Tests
             Assert.Equal(asked, _service.Requests.Count);
 
             timers.StoppedTimersButtonCommand.Execute(null);
-            await AppRun.UntilAsync(() => _service.Requests.Last().EndsWith("?tab=3&sortBy=0&sortOrder=1&employeeId=0"));
+            await AppRun.UntilAsync(() => (_service.Requests.LastOrDefault() + "").EndsWith("?tab=3&sortBy=0&sortOrder=1&employeeId=0"));
             timers.ChooseSortByItemCommand.Execute(timers.SortItems[2]);
-            await AppRun.UntilAsync(() => _service.Requests.Last().EndsWith("?tab=3&sortBy=2&sortOrder=1&employeeId=0"));
+            await AppRun.UntilAsync(() => (_service.Requests.LastOrDefault() + "").EndsWith("?tab=3&sortBy=2&sortOrder=1&employeeId=0"));
             timers.OrderCommand.Execute(null);
-            await AppRun.UntilAsync(() => _service.Requests.Last().EndsWith("?tab=3&sortBy=2&sortOrder=0&employeeId=0") && !timers.HasItems);
+            await AppRun.UntilAsync(() => (_service.Requests.LastOrDefault() + "").EndsWith("?tab=3&sortBy=2&sortOrder=0&employeeId=0") && !timers.HasItems);
             Assert.Equal("There are no timers.", timers.EmptyMessage);
             Assert.Equal(Color.White, timers.StoppedTimersButtonTextColor);
 
