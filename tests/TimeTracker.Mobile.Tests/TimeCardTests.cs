@@ -25,7 +25,8 @@ namespace TimeTracker.Mobile.Tests
             if (freshStandIn)
                 StandIn = service.StartStandIn();
             await ControlAsync("/stub/firms/101/settings", "{\"IsTimeCardEnabled\":true,\"GeoLocationSetting\":\"Y\"}");
-            Settings.IsUserSignedIn = false;     // a first start on a new device signs a stored user out
+            Settings.IsUserSignedIn = false;     // a new device: no user signed in, nothing synced yet
+            Settings.LastSyncDate = 0;
             var app = new App();
             HeadlessPlatform.LoadApplication(app);
             // The browser's leg of the sign-in (the code for the token) goes to the stand-in itself: the
