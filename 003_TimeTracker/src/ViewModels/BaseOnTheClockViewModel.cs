@@ -252,6 +252,30 @@ namespace TimeTracker.ViewModels
 
         protected abstract Task LoadDataAsync();
         protected abstract void GoToSearch();
+
+        /// <summary>The employee the list is narrowed to by the search (0: everyone).</summary>
+        protected int _employeeId;
+
+        /// <summary>A filter button: the state chosen, all employees again, the list reloaded.</summary>
+        protected ICommand StateCommand(string state) => new Command(async () =>
+        {
+            CurrentState = state;
+            _employeeId = 0;
+            await LoadDataAsync();
+        });
+
+        /// <summary>Search: one employee of the firm, chosen from a list, with every state.</summary>
+        protected async Task SearchEmployeeAsync()
+        {
+            var employees = _dataService.GetActiveEmployees();
+            var name = await Acr.UserDialogs.UserDialogs.Instance.ActionSheetAsync("Employee", "Cancel", null, null, employees.Select(e => e.FullName).ToArray());
+            var employee = employees.FirstOrDefault(e => e.FullName == name);
+            if (employee == null)
+                return;
+            _employeeId = employee.EmployeeId;
+            CurrentState = STATE_UNKNOW;
+            await LoadDataAsync();
+        }
         protected abstract void ShowMapForAllAsync();
 
         /// <summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Acr.UserDialogs;
 using TimeTracker.API;
 using TimeTracker.Models;
 using Xamarin.Forms;
@@ -23,7 +22,6 @@ namespace TimeTracker.ViewModels
         private static readonly string[] States = { STATE_ALL, STATE_CLOCKED_IN, STATE_ON_A_BREAK, STATE_CLOCKED_OUT };
 
         private List<OnTheClockGroup> _expandedGroups = new List<OnTheClockGroup>();
-        private int _employeeId;
 
         public List<OnTheClockGroup> ExpandedGroups
         {
@@ -81,13 +79,6 @@ namespace TimeTracker.ViewModels
             ClockedOutCommand = StateCommand(STATE_CLOCKED_OUT);
         }
 
-        private ICommand StateCommand(string state) => new Command(async () =>
-        {
-            CurrentState = state;
-            _employeeId = 0;
-            await LoadDataAsync();
-        });
-
         protected override async Task LoadDataAsync()
         {
             ShowBusy();
@@ -106,14 +97,7 @@ namespace TimeTracker.ViewModels
 
         protected override async void GoToSearch()
         {
-            var employees = _dataService.GetActiveEmployees();
-            var name = await UserDialogs.Instance.ActionSheetAsync("Employee", "Cancel", null, null, employees.Select(e => e.FullName).ToArray());
-            var employee = employees.FirstOrDefault(e => e.FullName == name);
-            if (employee == null)
-                return;
-            _employeeId = employee.EmployeeId;
-            CurrentState = STATE_UNKNOW;
-            await LoadDataAsync();
+            await SearchEmployeeAsync();
         }
 
         protected override void ShowMapForAllAsync()

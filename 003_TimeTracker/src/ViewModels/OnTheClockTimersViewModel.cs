@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Acr.UserDialogs;
 using TimeTracker.API;
 using TimeTracker.Models;
 using Xamarin.Forms;
@@ -24,7 +23,6 @@ namespace TimeTracker.ViewModels
         private static readonly string[] States = { STATE_ALL, STATE_ACTIVE, STATE_PAUSED, STATE_STOPPED, STATE_NO_TIMERS };
 
         private List<OnTheClockTimer> _entries = new List<OnTheClockTimer>();
-        protected int _employeeId;
 
         public List<OnTheClockTimer> Entries
         {
@@ -80,14 +78,6 @@ namespace TimeTracker.ViewModels
             NoTimersButtonCommand = StateCommand(STATE_NO_TIMERS);
         }
 
-        /// <summary>A filter button: the state chosen, all employees again, the list reloaded.</summary>
-        protected ICommand StateCommand(string state) => new Command(async () =>
-        {
-            CurrentState = state;
-            _employeeId = 0;
-            await LoadDataAsync();
-        });
-
         /// <summary>The service's sort: the chosen OnTheClockSortBy and 0 ascending, 1 descending.</summary>
         protected int SortBy => (int)SortItems.First(x => x.IsChoosed).Type;
 
@@ -108,17 +98,9 @@ namespace TimeTracker.ViewModels
             OpenMapLabel = Entries.Any(e => e.GeoLocationEvents?.Any() == true) ? "View all on the map" : null;
         }
 
-        /// <summary>Search: one employee of the firm, chosen from a list.</summary>
         protected override async void GoToSearch()
         {
-            var employees = _dataService.GetActiveEmployees();
-            var name = await UserDialogs.Instance.ActionSheetAsync("Employee", "Cancel", null, null, employees.Select(e => e.FullName).ToArray());
-            var employee = employees.FirstOrDefault(e => e.FullName == name);
-            if (employee == null)
-                return;
-            _employeeId = employee.EmployeeId;
-            CurrentState = STATE_UNKNOW;
-            await LoadDataAsync();
+            await SearchEmployeeAsync();
         }
 
         protected override void ShowMapForAllAsync()
