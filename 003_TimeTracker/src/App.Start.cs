@@ -71,8 +71,10 @@ namespace TimeTracker
             var app = (App)Current;
             var master = new MasterViewModel();
             var view = (FlyoutPage)ViewLocator.LocateForModel(master);
-            var detail = new NavigationPage(view.Detail);
-            view.Detail = detail;
+            var first = view.Detail;
+            var detail = new NavigationPage();
+            view.Detail = detail;      // takes the first page out of the flyout page, so the navigation page is its parent
+            await detail.PushAsync(first, false);
             app.SetNavigationService(new TimeTrackerNavigationPageAdapter(detail));
             ViewModelBinder.Bind(master, view);
             app.MainPage = view;

@@ -115,8 +115,15 @@ namespace Acr.UserDialogs
         {
             var page = loadingPage;
             loadingPage = null;
-            if (page != null && page.Navigation.ModalStack.LastOrDefault() == page)
-                page.Navigation.PopModalAsync(false);
+            if (page == null || Application.Current?.MainPage == null)
+                return;
+            // Wherever it stands: the pages shown after it (a message, a toast) go with it and come back.
+            var navigation = Application.Current.MainPage.Navigation;
+            var fromLoading = navigation.ModalStack.SkipWhile(p => p != page).ToList();
+            foreach (var _ in fromLoading)
+                navigation.PopModalAsync(false);
+            foreach (var above in fromLoading.Skip(1))
+                navigation.PushModalAsync(above, false);
         }
 
         public IProgressDialog Progress(string title = null)

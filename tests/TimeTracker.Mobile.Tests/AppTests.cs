@@ -38,7 +38,6 @@ namespace TimeTracker.Mobile.Tests
             Settings.IsUserSignedIn = false;
             Settings.AccessToken = null;
             Settings.HasSeveralFirms = false;
-            Settings.LastSyncDate = 0;
             App.EnableMultiTimers = false;
             HeadlessPlatform.LoadApplication(new App());
         }
@@ -119,6 +118,29 @@ namespace TimeTracker.Mobile.Tests
             Assert.Contains(NavigationMenuPage.SwitchFirm, menu);
             Assert.DoesNotContain(NavigationMenuPage.ManageTeamTimeEntries, menu);
         }
+
+        /// <summary>The full sync loads the whole of the firm's data, whatever was synced before on the device.</summary>
+        [Fact]
+        public async Task Another_firm_and_a_new_sign_in_get_all_their_clients()
+        {
+            await Task.Delay(1000);
+            await SignInAsync("anna@example.com", "Secret123!", "Muster GmbH");
+            await OpenMenuAsync(Res.Res.Master_SwitchFirms);
+            await WaitFor(() => Top is FirmSelectView view && Find<ListView>(view).ItemsSource != null);
+            TapRow(Find<ListView>(Top), i => i.Firm.FirmName == "Beispiel AG");
+            await WaitFor(() => Application.Current.MainPage is MasterView && Settings.FirmId == "102");
+            Assert.Equal(new[] { "Contoso" }, Clients());
+
+            await OpenMenuAsync(Res.Res.Common_Logout);
+            await WaitFor(() => HeadlessPlatform.Services.Alerts.Any(a => a.Title == Res.Res.Common_Logout && !a.Result.Task.IsCompleted));
+            HeadlessPlatform.Services.Alerts.Last().SetResult(true);
+            await WaitFor(() => Top is LoginView);
+            await SignInAsync("ben@example.com", "Secret123!");
+            await WaitFor(() => Application.Current.MainPage is MasterView);
+            Assert.Contains("Acme", Clients());
+        }
+
+        private static string[] Clients() => IoC.Get<Services.DataService>().GetActiveClientProjects().Select(c => c.ClientName).Distinct().ToArray();
 
         [Fact]
         public async Task The_menu_opens_settings_and_the_debug_log_and_syncs()

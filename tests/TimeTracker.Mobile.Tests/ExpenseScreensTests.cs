@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
+using System.Threading.Tasks;
 using FormsHeadlessPlatform;
 using TimeTracker.ViewModels;
 using Xamarin.Forms;
@@ -71,6 +72,18 @@ namespace TimeTracker.Mobile.Tests
             Assert.Empty(team.Expenses);
             team.SelectedStatus = team.Statuses.Single(s => s.Status == ExpenseEntryStatus.Approved);
             Assert.Equal(30m, team.Expenses.Single().TotalCost);
+        });
+
+        /// <summary>The list loads every entry from the service: the full sync loads none, the sync only later ones.</summary>
+        [Fact]
+        public void Team_expenses_saved_before_the_devices_first_sync_are_listed() => OnUiThread(async () =>
+        {
+            await StartAsync(NavigationMenuPage.ManageMyExpenses, "ben@example.com");
+            await AddExpenseAsync("Meals", "1", "30");
+            await Task.Delay(1000);
+
+            var team = (ExpensesViewModel)(await StartAsync(NavigationMenuPage.ManageTeamExpenses)).BindingContext;
+            Assert.Equal(("Ben Beispiel", 30m), (team.Expenses.Single().Single().EmployeeName, team.Expenses.Single().TotalCost));
         });
 
         [Fact]

@@ -83,6 +83,24 @@ namespace TimeTracker.Mobile.Tests
         });
 
         [Fact]
+        public void A_deleted_expense_is_not_offered_to_a_new_invoice() => OnUiThread(async () =>
+        {
+            await StartAsync(NavigationMenuPage.ManageMyExpenses);
+            await AddExpenseAsync("Travel", "1", "20");
+            await AddExpenseAsync("Meals", "1", "5");
+            var list = await OpenAsync(NavigationMenuPage.ManageMyExpenses);
+            var expenses = (ExpensesViewModel)list.BindingContext;
+            expenses.SelectedStatus = expenses.Statuses.Single(s => s.Status == ExpenseEntryStatus.Pending);
+            Find<CheckBox>(Cells(Find<ListView>(list).Single())[1]).Single().IsChecked = true;
+            await Tap(list, "Delete");
+
+            await Tap(await OpenAsync(NavigationMenuPage.Invoices), "GoToNewInvoicePageAsync('true')");
+            var add = (AddInvoiceViewModel)Current.BindingContext;
+            add.SelectedClient = add.Clients.Single(c => c.Name == "Acme");
+            Assert.Contains("invoice. 1 will not", add.UnbilledExpensesInfo);
+        });
+
+        [Fact]
         public void A_card_payment_is_declined_and_the_invoice_stays_owing() => OnUiThread(async () =>
         {
             await StartAsync(NavigationMenuPage.Invoices);

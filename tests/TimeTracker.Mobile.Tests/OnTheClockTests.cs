@@ -34,6 +34,8 @@ namespace TimeTracker.Mobile.Tests
             var list = (OnTheClockTimeCardViewModel)page.BindingContext;
             Assert.Equal(new[] { "Ben Beispiel", "Anna Muster" }, list.ExpandedGroups.Select(g => g.Name));
             Assert.Equal(new[] { "Clocked in" }, list.ExpandedGroups[0].Select(e => e.ClientName));
+            list.ChooseSortByItemCommand.Execute(list.SortItems.Single(s => s.Name == "Last Name"));
+            Assert.Equal(new[] { false, false, true, false }, page.Descendants().OfType<StackLayout>().Single(s => BindableLayout.GetItemsSource(s) == list.SortItems).Children.Select(f => ((Grid)((Grid)((Frame)f).Content).Children[1]).Children[0].IsVisible));
 
             list.ClockedOutCommand.Execute(null);
             await AppRun.UntilAsync(() => list.ExpandedGroups.Count == 1 && !list.IsMapButtonVisible);

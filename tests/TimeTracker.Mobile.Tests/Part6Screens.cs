@@ -34,7 +34,6 @@ namespace TimeTracker.Mobile.Tests
             Settings.IsUserSignedIn = false;
             Settings.AccessToken = null;
             Settings.HasSeveralFirms = false;
-            Settings.LastSyncDate = 0;
             App.EnableMultiTimers = false;
         }
 
@@ -75,15 +74,18 @@ namespace TimeTracker.Mobile.Tests
             public override void Post(SendOrPostCallback d, object state) => _queue.Add((d, state));
         }
 
-        /// <summary>new App() shown, Anna signed in on the login server's form, firm 101 tapped, the menu's entry tapped.</summary>
-        protected async Task<Page> StartAsync(NavigationMenuPage entry)
+        /// <summary>new App() shown, the user (Anna) signed in on the login server's form, firm 101 tapped (Anna's choice), the menu's entry tapped.</summary>
+        protected async Task<Page> StartAsync(NavigationMenuPage entry, string email = "anna@example.com")
         {
             HeadlessPlatform.LoadApplication(new App());
-            HeadlessDevice.Browser.UserName = "anna@example.com";
+            HeadlessDevice.Browser.UserName = email;
             HeadlessDevice.Browser.Password = "Secret123!";
             ((LoginView)Current).FindByName<Button>("SignIn").SendClicked();
-            await Until(() => Current is FirmSelectView view && Find<ListView>(view).Single().ItemsSource != null);
-            TapRow(Find<ListView>(Current).Single(), i => i.Firm.FirmId == 101);
+            if (email.StartsWith("anna"))
+            {
+                await Until(() => Current is FirmSelectView view && Find<ListView>(view).Single().ItemsSource != null);
+                TapRow(Find<ListView>(Current).Single(), i => i.Firm.FirmId == 101);
+            }
             await Until(() => Application.Current.MainPage is MasterView && Application.Current.MainPage.Navigation.ModalStack.Count == 0);
             return await OpenAsync(entry);
         }
@@ -92,7 +94,8 @@ namespace TimeTracker.Mobile.Tests
         {
             var shown = Current;
             TapRow(Find<ListView>(((FlyoutPage)Application.Current.MainPage).Flyout).Single(), i => i.Page == entry);
-            await Until(() => Current != shown);
+            // Opened once the menu has dropped the pages before it, after the screen's activation (its loading).
+            await Until(() => Current != shown && Stack.Count == 1);
             return Current;
         }
 

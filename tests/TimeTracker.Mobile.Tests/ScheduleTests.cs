@@ -60,7 +60,25 @@ namespace TimeTracker.Mobile.Tests
             await AppRun.UntilAsync(() => AppRun.CurrentPage() is ShiftInfoView);
             var info = (ShiftInfoViewModel)AppRun.CurrentPage().BindingContext;
             Assert.Equal("Ben Beispiel", info.EmployeeName);
+            Assert.False(info.HasClientProject);
             Assert.Equal($"{today:ddd} 10:00PM - {today.AddDays(1):ddd} 6:00AM", info.DurationLabel);
+        }
+
+        [Fact]
+        public async Task The_month_list_shows_the_start_date_on_a_days_first_shift_and_a_night_shifts_end_date()
+        {
+            var page = (ScheduleView)await AppRun.OpenAsync(_service, "ben@example.com", NavigationMenuPage.Schedule);
+            var today = DateTime.Today;
+            await IoC.Get<ApiClient>().AddScheduleAsync(new ScheduleModel { Title = "Early", ShiftFrom = today.AddHours(6), ShiftTo = today.AddHours(14) });
+            await IoC.Get<ApiClient>().AddScheduleAsync(new ScheduleModel { Title = "Night", ShiftFrom = today.AddHours(22), ShiftTo = today.AddHours(30) });
+            await ((ScheduleViewModel)page.BindingContext).LoadAsync();
+
+            var rows = ((ITemplatedItemsView<Cell>)page.FindByName<ListView>("monthList")).TemplatedItems.GetGroup(0).Cast<ViewCell>()
+                .Select(c => ((Grid)c.View).Children.OfType<Frame>().Take(2).ToList()).ToList();
+            string Box(Frame box) => box.IsVisible && box.Opacity > 0 ? string.Join(" ", ((StackLayout)box.Content).Children.Cast<Label>().Select(l => l.Text)) : "";
+            string Day(DateTime date) => date.ToString("ddd").ToUpper() + " " + date.Day;
+            Assert.Equal(new[] { (Day(today), ""), ("", Day(today.AddDays(1))) }, rows.Select(r => (Box(r[0]), Box(r[1]))));
+            Assert.Equal((Color.FromHex("#3A99FC"), Color.White), (rows[0][0].BackgroundColor, ((Label)((StackLayout)rows[0][0].Content).Children[1]).TextColor));
         }
 
         [Fact]
@@ -80,7 +98,7 @@ namespace TimeTracker.Mobile.Tests
             Assert.True(night.IsDurationMoreThanDay);
             Assert.Equal("Wed 10:00PM - Thu 6:00AM", night.DurationLabel);
             Assert.Equal("10:00PM Night", night.ShiftTitleForMonthTab);
-            Assert.Equal("Night", night.ClientProjectName);
+            Assert.Null(night.ClientProjectName);
             Assert.Equal(Theme.COLOR_TEXT_BLUE, night.ScheduleColor);
 
             var early = new ScheduleModel { Title = "Early", ShiftFrom = new DateTime(2026, 3, 4, 6, 0, 0), ShiftTo = new DateTime(2026, 3, 4, 14, 0, 0) };

@@ -25,8 +25,7 @@ namespace TimeTracker.Mobile.Tests
             if (freshStandIn)
                 StandIn = service.StartStandIn();
             await ControlAsync("/stub/firms/101/settings", "{\"IsTimeCardEnabled\":true,\"GeoLocationSetting\":\"Y\"}");
-            Settings.IsUserSignedIn = false;     // a new device: no user signed in, nothing synced yet
-            Settings.LastSyncDate = 0;
+            Settings.IsUserSignedIn = false;     // a new device: no user signed in
             var app = new App();
             HeadlessPlatform.LoadApplication(app);
             // The browser's leg of the sign-in (the code for the token) goes to the stand-in itself: the

@@ -34,7 +34,6 @@ namespace TimeTracker.Mobile.Tests
             Settings.IsUserSignedIn = false;
             Settings.AccessToken = null;
             Settings.HasSeveralFirms = false;
-            Settings.LastSyncDate = 0;
             App.EnableMultiTimers = false;
             HeadlessPlatform.LoadApplication(new App());
         }
@@ -43,7 +42,6 @@ namespace TimeTracker.Mobile.Tests
         public void Dispose()
         {
             Settings.IsUserSignedIn = false;
-            Settings.LastSyncDate = 0;
             IoC.GetInstance = _fixtureIoC;
             Application.Current = _fixtureApp;
         }
@@ -84,7 +82,7 @@ namespace TimeTracker.Mobile.Tests
             }
             await WaitFor(() => Application.Current.MainPage is MasterView && Top.Navigation.ModalStack.Count == 0);
             TapRow(Find<ListView>(((MasterView)Application.Current.MainPage).Flyout), i => i.Title == menu);
-            await WaitFor(() => Top.BindingContext is T && Top.Navigation.ModalStack.Count == 0);
+            await WaitFor(() => Top.BindingContext is T && Top.Navigation.ModalStack.Count == 0 && Top.Navigation.NavigationStack.Count == 1);
             return (T)Top.BindingContext;
         }
 

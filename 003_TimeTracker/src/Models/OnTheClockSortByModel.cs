@@ -20,9 +20,13 @@ namespace TimeTracker.Models
             {
                 _isChoosed = value;
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsChoosed)));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsSelected)));
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(BackgroundColor)));
             }
         }
+
+        /// <summary>The same choice under the name the sort panel's check and radio icons bind.</summary>
+        public bool IsSelected { get => IsChoosed; set => IsChoosed = value; }
 
         public Color BackgroundColor => IsChoosed ? Color.LightGray : Color.White;
     }

@@ -28,5 +28,19 @@ namespace TimeTracker.Models
         public CornerRadius CornerRadius { get; set; }
         [JsonIgnore]
         public Thickness DayItemMargin { get; set; }
+
+        // A row of the month list: the date boxes of the shift's start and end, the start's on a day's first shift only.
+        public string NameOfStartDay { get; set; }
+        public int StartDay { get; set; }
+        public string NameOfEndDay { get; set; }
+        public int EndDay { get; set; }
+        public bool IsNotFirstSchedulePerDay { get; set; }
+        [JsonIgnore]
+        public Color DateBackgroundColor { get; set; }
+        [JsonIgnore]
+        public Color DateTextColor { get; set; }
+        public int ShiftInfoRowSpan { get; set; }
+        [JsonIgnore]
+        public LayoutOptions ShiftInfoVerticalOptions { get; set; }
     }
 }

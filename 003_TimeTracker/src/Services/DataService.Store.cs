@@ -164,7 +164,7 @@ namespace TimeTracker.Services
         public List<ExpenseEntry> GetExpenses()
         {
             lock (_collisionLock)
-                return _db.Table<ExpenseEntry>().ToList();
+                return _db.Table<ExpenseEntry>().Where(x => x.IsActive).ToList();
         }
 
         public List<ExpenseType> GetExpenseTypes()

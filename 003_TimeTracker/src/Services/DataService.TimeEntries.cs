@@ -54,6 +54,34 @@ namespace TimeTracker.Services
         }
 
         /// <summary>
+        /// Loads every expense entry from the service into the cache; entries saved offline stay.
+        /// Null on success, else the message.
+        /// </summary>
+        public async Task<string> LoadExpensesAsync()
+        {
+            var expenses = new List<ExpenseEntry>();
+            for (var page = 1; ; page++)
+            {
+                var response = await _apiClient.GetExpensesAsync(page, 1000, true);
+                if (!response.Success || response.ExpenseEntries == null)
+                    return response.MessageError ?? response.ErrorMessage;
+                expenses.AddRange(response.ExpenseEntries);
+                if (response.ExpenseEntries.Count == 0 || expenses.Count >= response.TotalRecordCount)
+                    break;
+            }
+
+            lock (_collisionLock)
+            {
+                _db.RunInTransaction(() =>
+                {
+                    _db.Table<ExpenseEntry>().Delete(x => !x.IsOffline);
+                    _db.InsertAll(expenses.GroupBy(x => x.ExpenseId).Select(x => x.First()), false);
+                });
+            }
+            return null;
+        }
+
+        /// <summary>
         /// Sends a time entry (or break) to the service and keeps the saved entry; offline it is kept
         /// on the device (IsOffline) for the next sync. Null when kept, else the service's message.
         /// </summary>

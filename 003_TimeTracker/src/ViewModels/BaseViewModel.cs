@@ -193,6 +193,8 @@ namespace TimeTracker.ViewModels
             Settings.FirmTimerRoundingHours = firmResponse.TimerRoundingHours;
             Settings.FirmTimerRoundingMinutes = firmResponse.TimerRoundingMinutes;
 
+            // The firm's data is loaded from the start, not since another session's or firm's last sync.
+            Settings.LastSyncDate = 0;
             ShowBusy(Base_GettingFirmData);
             var error = await _dataService.FullDataSync();
             HideBusy();

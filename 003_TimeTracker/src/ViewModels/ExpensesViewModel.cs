@@ -140,8 +140,20 @@ namespace TimeTracker.ViewModels
             await _eventAggregator.PublishOnUIThreadAsync(new PageNavigatedMessage(IsTeamManaging ? NavigationMenuPage.ManageTeamExpenses : NavigationMenuPage.ManageMyExpenses));
             if (!_isDataLoaded)
                 _eventAggregator.SubscribeOnPublishedThread(this);
-            if (IsInitialSyncCompleted)
-                LoadData();
+            if (!IsInitialSyncCompleted)
+                return;
+            LoadData();
+
+            // The cache holds only what was synced since this device's first sync: every entry comes from the service.
+            CheckConnection();
+            if (!HasInternetConnection)
+                return;
+            ShowBusy(Res.Res.Common_Loading);
+            var error = await _dataService.LoadExpensesAsync();
+            HideBusy();
+            if (error != null)
+                ShowMessagePopupAsync(error);
+            LoadExpenses();
         }
 
         private void LoadData()

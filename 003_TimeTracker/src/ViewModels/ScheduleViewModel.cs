@@ -7,6 +7,7 @@ using Caliburn.Micro;
 using TimeTracker.API;
 using TimeTracker.Messages;
 using TimeTracker.Models;
+using TimeTracker.Models.Schedule;
 using Xamarin.Forms;
 using Xamarin.Plugin.Calendar.Models;
 
@@ -78,8 +79,6 @@ namespace TimeTracker.ViewModels
                 ? $"{shift.ShiftFrom:ddd h:mmtt} - {shift.ShiftTo:ddd h:mmtt}"
                 : $"{shift.ShiftFrom:h:mmtt} - {shift.ShiftTo:h:mmtt}";
             shift.ShiftTitleForMonthTab = $"{shift.ShiftFrom:h:mmtt} {shift.Title}";
-            if (string.IsNullOrEmpty(shift.ClientProjectName))
-                shift.ClientProjectName = shift.Title;
             shift.ScheduleColor = color?.ColorValue ?? Theme.COLOR_TEXT_BLUE;
             shift.ScheduleBorderColor = shift.ScheduleColor;
             shift.ScheduleTextColor = Color.White;
@@ -99,9 +98,29 @@ namespace TimeTracker.ViewModels
             SelectedDayShifts = ShiftsOn(_selectedDate);
             MonthGroups = _schedules.Where(s => s.ShiftFrom.Year == _month.Year && s.ShiftFrom.Month == _month.Month)
                 .OrderBy(s => s.ShiftFrom).GroupBy(s => s.ShiftFrom.Date)
-                .Select(g => new ScheduleDayGroup(g.Key.ToString("dddd, MMMM dd"), g)).ToList();
+                .Select(g => new ScheduleDayGroup(g.Key.ToString("dddd, MMMM dd"), g.Select(DescribeDates))).ToList();
             foreach (var name in new[] { nameof(MonthDays), nameof(SelectedDayShifts), nameof(MonthGroups), nameof(MonthLabel), nameof(SelectedDate) })
                 OnPropertyChanged(name);
+        }
+
+        /// <summary>
+        /// A row of the month list: the weekday and day of the shift's start and end (coloured as the
+        /// calendar colours a day, today highlighted), the start's box on the day's first shift only.
+        /// </summary>
+        private static ScheduleModel DescribeDates(ScheduleModel shift, int indexInDay)
+        {
+            var start = new CalendarDayModel { Date = shift.ShiftFrom };
+            var end = new CalendarDayModel { Date = shift.ShiftTo };
+            shift.NameOfStartDay = start.NameOfDay;
+            shift.StartDay = start.Day;
+            shift.NameOfEndDay = end.NameOfDay;
+            shift.EndDay = end.Day;
+            shift.IsNotFirstSchedulePerDay = indexInDay > 0;
+            shift.DateBackgroundColor = start.BackgroundColor;
+            shift.DateTextColor = start.TextColor;
+            shift.ShiftInfoRowSpan = shift.IsDurationMoreThanDay ? 1 : 2;
+            shift.ShiftInfoVerticalOptions = LayoutOptions.Center;
+            return shift;
         }
 
         /// <summary>The shifts that start on the date or run into it from an earlier day.</summary>
