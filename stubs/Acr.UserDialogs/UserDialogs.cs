@@ -44,6 +44,8 @@ namespace Acr.UserDialogs
     public class FormsUserDialogs : IUserDialogs
     {
         private Page loadingPage;
+        // Taken while a toast's timer looks at the modal stack and while a loading page is taken out of it.
+        private readonly object modalLock = new object();
 
         /// <summary>The page on top: the last modal page, else the top of the navigation stack.</summary>
         protected virtual Page CurrentPage
@@ -98,10 +100,13 @@ namespace Acr.UserDialogs
                 {
                     // The toast's own navigation: the page it was shown over may have gone meanwhile.
                     // Under a page shown after it (loading), it waits until that one is gone.
-                    var navigation = toast.Navigation;
-                    if (navigation.ModalStack.LastOrDefault() == toast)
-                        navigation.PopModalAsync(false);
-                    return navigation.ModalStack.Contains(toast) && navigation.ModalStack.LastOrDefault() != toast;
+                    lock (modalLock)
+                    {
+                        var navigation = toast.Navigation;
+                        if (navigation.ModalStack.LastOrDefault() == toast)
+                            navigation.PopModalAsync(false);
+                        return navigation.ModalStack.Contains(toast) && navigation.ModalStack.LastOrDefault() != toast;
+                    }
                 });
             });
         }
@@ -118,12 +123,15 @@ namespace Acr.UserDialogs
             if (page == null || Application.Current?.MainPage == null)
                 return;
             // Wherever it stands: the pages shown after it (a message, a toast) go with it and come back.
-            var navigation = Application.Current.MainPage.Navigation;
-            var fromLoading = navigation.ModalStack.SkipWhile(p => p != page).ToList();
-            foreach (var _ in fromLoading)
-                navigation.PopModalAsync(false);
-            foreach (var above in fromLoading.Skip(1))
-                navigation.PushModalAsync(above, false);
+            lock (modalLock)
+            {
+                var navigation = Application.Current.MainPage.Navigation;
+                var fromLoading = navigation.ModalStack.SkipWhile(p => p != page).ToList();
+                foreach (var _ in fromLoading)
+                    navigation.PopModalAsync(false);
+                foreach (var above in fromLoading.Skip(1))
+                    navigation.PushModalAsync(above, false);
+            }
         }
 
         public IProgressDialog Progress(string title = null)
