@@ -133,6 +133,19 @@ namespace TimeTracker.ViewModels
             UserDialogs.Instance.Toast(message);
         }
 
+        /// <summary>Online, runs the service load under the loading page and shows its error; offline, tells the user.</summary>
+        protected async Task LoadFromServiceAsync(Func<Task<string>> load)
+        {
+            CheckConnection();
+            if (!HasInternetConnection)
+                return;
+            ShowBusy(Common_Loading);
+            var error = await load();
+            HideBusy();
+            if (error != null)
+                ShowMessagePopupAsync(error);
+        }
+
         /// <summary>Sets HasInternetConnection; offline, the user is told so.</summary>
         public void CheckConnection()
         {

@@ -145,14 +145,7 @@ namespace TimeTracker.ViewModels
             LoadData();
 
             // The cache holds only what was synced since this device's first sync: every entry comes from the service.
-            CheckConnection();
-            if (!HasInternetConnection)
-                return;
-            ShowBusy(Res.Res.Common_Loading);
-            var error = await _dataService.LoadExpensesAsync();
-            HideBusy();
-            if (error != null)
-                ShowMessagePopupAsync(error);
+            await LoadFromServiceAsync(_dataService.LoadExpensesAsync);
             LoadExpenses();
         }
 

@@ -197,14 +197,7 @@ namespace TimeTracker.ViewModels
             OnPropertyChanged(nameof(SelectedEmployee));
             LoadEntries();
 
-            CheckConnection();
-            if (!HasInternetConnection)
-                return;
-            ShowBusy(Common_Loading);
-            var error = await _dataService.LoadEntriesAsync();
-            HideBusy();
-            if (error != null)
-                ShowMessagePopupAsync(error);
+            await LoadFromServiceAsync(_dataService.LoadEntriesAsync);
             LoadEntries();
         }
 

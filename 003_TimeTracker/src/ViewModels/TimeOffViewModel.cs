@@ -118,15 +118,7 @@ namespace TimeTracker.ViewModels
             Employees.Insert(0, new Employee { FullName = Common_AllUsers });
             _selectedEmployee = Employees[0];
             Refresh();
-            CheckConnection();
-            if (HasInternetConnection)
-            {
-                ShowBusy(Common_Loading);
-                var error = await _dataService.LoadEntriesAsync();
-                HideBusy();
-                if (error != null)
-                    ShowMessagePopupAsync(error);
-            }
+            await LoadFromServiceAsync(_dataService.LoadEntriesAsync);
             LoadEntries();
         }
 
