@@ -337,7 +337,9 @@ namespace LanviTix
                 {
                     if (System.Convert.ToInt16(((DataRow)enumerator.Current)[startNrStatic.getName()]) > 0)
                     {
-                        arrayList.Add(new CSC(dbCon, table));
+                        DataTable rowTable = table.Clone();
+                        rowTable.ImportRow((DataRow)enumerator.Current);
+                        arrayList.Add(new CSC(dbCon, rowTable));
                     }
                 }
             }
