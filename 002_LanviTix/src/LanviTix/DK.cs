@@ -502,7 +502,11 @@ namespace LanviTix
 				// sonst handelt es sich um einen nicht existierenden 
 				// Team-Ergebnis-Dataset.
 				if(Convert.ToInt16(drow[teamIdStatic.getName()]) > 0)
-					ergVec.Add(new DK(dbCon, suchErgebnis));
+				{
+					DataTable einzelZeile = suchErgebnis.Clone();
+					einzelZeile.ImportRow(drow);
+					ergVec.Add(new DK(dbCon, einzelZeile));
+				}
 			}
 			
 			// Der noch nicht verwendete Ergebnis-Vector wird zur Sicherheit
