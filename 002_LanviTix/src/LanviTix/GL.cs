@@ -536,11 +536,13 @@ namespace LanviTix
 
             foreach (DataRow row in suchErgebnis.Rows)
             {
-                // Convert.ToInt16 throws for a teamId above 32767 and for a NULL teamId. Rows with
+                // Convert.ToInt32 throws for a NULL teamId. Rows with
                 // teamId 0 or below are skipped.
-                if (Convert.ToInt16(row[LanviTix.GL.teamIdStatic.getName()]) > 0)
+                if (Convert.ToInt32(row[LanviTix.GL.teamIdStatic.getName()]) > 0)
                 {
-                    resList.Add(new GL(dbCon, suchErgebnis));
+                    DataTable einzelZeile = suchErgebnis.Clone();
+                    einzelZeile.ImportRow(row);
+                    resList.Add(new GL(dbCon, einzelZeile));
                 }
             }
 
