@@ -332,9 +332,8 @@ namespace LanviTix
 
             foreach (DataRow row in gehorsamTabelle.Rows)
             {
-                // Convert.ToInt16 throws OverflowException for ids above 32767, and throws on
-                // DBNull.
-                if (Convert.ToInt16(row[gehorsamIdStatic.getName()]) > 0)
+                // Convert.ToInt32 throws on DBNull.
+                if (Convert.ToInt32(row[gehorsamIdStatic.getName()]) > 0)
                 {
                     // Clone copies only the schema, so each object gets a one-row table that
                     // matches the constructor's Rows[0] access.
