@@ -190,7 +190,11 @@ namespace LanviTix
 			// Rows whose team ID is 0 or less are not returned, so placeholder records such as
 			// getEmptyResult are left out.
 			if( Convert.ToInt16(row[teamIdStatic.getName()]) > 0 )
-				vec.Add(new HL(dbCon, suchErgebnis));
+			{
+				DataTable einzelZeile = suchErgebnis.Clone();
+				einzelZeile.ImportRow(row);
+				vec.Add(new HL(dbCon, einzelZeile));
+			}
 		}
 
 		SQLObjekt.rsClose(suchErgebnis);
