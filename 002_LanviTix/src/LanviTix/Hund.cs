@@ -456,7 +456,7 @@ namespace LanviTix
             {
                 // Only rows with an ID above zero become objects; rows with ID zero or below are
                 // skipped and never appear in the result list.
-                if (Convert.ToInt16(row[hundeIdStatic.getName()]) > 0)
+                if (Convert.ToInt32(row[hundeIdStatic.getName()]) > 0)
                 {
                     // The row index is looked up again because the constructor reads by position
                     // in the table rather than from the DataRow itself.
