@@ -342,8 +342,8 @@ namespace LanviTix
         }
 
         /// <summary>
-        /// Only rows with an id greater than 0 produce an object. Each object is built from the
-        /// table res, and the constructor reads its first row.
+        /// Only rows with an id greater than 0 produce an object. Each object is built from a
+        /// copy of res that holds only its own row.
         /// </summary>
         public override ArrayList sucheInDB(DBConnect dbCon, ArrayList suchparameter)
         {
@@ -355,7 +355,9 @@ namespace LanviTix
             {
                 if (Convert.ToInt16(currRow[hfIdStatic.getName()]) > 0)
                 {
-                    list.Add(new Hundefuehrer(dbCon, res));
+                    DataTable einzelRs = res.Clone();
+                    einzelRs.ImportRow(currRow);
+                    list.Add(new Hundefuehrer(dbCon, einzelRs));
                 }
             }
 
