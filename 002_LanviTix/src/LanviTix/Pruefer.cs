@@ -268,9 +268,9 @@ namespace LanviTix
 			
 			
 			foreach (DataRow dr in suchErgebnis.Rows) {
-				// Rows with an ID of 0 or below are skipped. Convert.ToInt16 throws once an ID
-				// exceeds 32767.
-				if (System.Convert.ToInt16 (dr [prueferIdStatic.getName ()]) > 0) {
+				// Rows with an ID of 0 or below are skipped. The ID is read as a 32-bit
+				// integer.
+				if (System.Convert.ToInt32 (dr [prueferIdStatic.getName ()]) > 0) {
 					retVal.Add (new Pruefer (dbCon, dr));
 				}
 			} // foreach
