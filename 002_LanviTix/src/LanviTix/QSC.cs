@@ -250,7 +250,9 @@ namespace LanviTix
                 {
                     if (System.Convert.ToInt16(((DataRow)enumerator.Current)[teamIdStatic.getName()]) > 0)
                     {
-                        arrayList.Add(new QSC(dbCon, table));
+                        DataTable einzelZeile = table.Clone();
+                        einzelZeile.ImportRow((DataRow)enumerator.Current);
+                        arrayList.Add(new QSC(dbCon, einzelZeile));
                     }
                 }
             }
