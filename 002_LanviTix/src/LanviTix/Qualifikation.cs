@@ -254,9 +254,8 @@ namespace LanviTix
 			
 			
 			foreach (DataRow dr in suchErgebnis.Rows) {
-				// Same filter as in Pruefer: IDs of 0 or below are dropped and Convert.ToInt16
-				// throws above 32767.
-				if (System.Convert.ToInt16 (dr [qualiIdStatic.getName ()]) > 0) {
+				// Same filter as in Pruefer: IDs of 0 or below are dropped.
+				if (System.Convert.ToInt32 (dr [qualiIdStatic.getName ()]) > 0) {
 					retVal.Add (new Qualifikation (dbCon, dr));
 				}
 			} // foreach
