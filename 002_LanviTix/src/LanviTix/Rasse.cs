@@ -189,7 +189,9 @@ namespace LanviTix
                 // 32767 or NULL.
                 if (Convert.ToInt16(row[LanviTix.Rasse.rasseIdStatic.getName()]) > 0)
                 {
-                    resList.Add(new Rasse(dbCon, suchErgebnis));
+                    DataTable einzelZeile = suchErgebnis.Clone();
+                    einzelZeile.ImportRow(row);
+                    resList.Add(new Rasse(dbCon, einzelZeile));
                 }
             }
 
