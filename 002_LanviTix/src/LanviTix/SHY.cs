@@ -130,7 +130,7 @@ namespace LanviTix
 		vec.Add(zeitRun1Attr);
 		vec.Add(zeitRun2Attr);
 		vec.Add(gesamtAttr);
-		vec.Add(gesamtAttr);
+		vec.Add(gesamtMsAttr);
 		vec.Add(platzAttr);
 		vec.Add(disqualAttr);
 		vec.Add(disGrundAttr);
@@ -198,7 +198,11 @@ namespace LanviTix
 		foreach(DataRow row in suchErgebnis.Rows)
 		{
 			if( Convert.ToInt16(row[startNrStatic.getName()]) > 0 )
-				vec.Add(new SHY(dbCon, suchErgebnis));
+			{
+				DataTable einzelZeile = suchErgebnis.Clone();
+				einzelZeile.ImportRow(row);
+				vec.Add(new SHY(dbCon, einzelZeile));
+			}
 		}
 
 		SQLObjekt.rsClose(suchErgebnis);
