@@ -224,7 +224,9 @@ namespace LanviTix
                 // DBNull id and for values above 32767.
                 if (Convert.ToInt16(s[turnierIdStatic.getName()]) > 0)
                 {
-                    vgl.Add(new Settings(dbCon, suchErgebnis));
+                    DataTable einzelZeile = suchErgebnis.Clone();
+                    einzelZeile.ImportRow(s);
+                    vgl.Add(new Settings(dbCon, einzelZeile));
                 }
             }
 
