@@ -684,7 +684,7 @@ namespace LanviTix
                 // Rows whose teamid is 0 or below are skipped. Each kept row goes into its own
                 // one-row table: Clone copies only the schema and ImportRow adds that row, which
                 // matches the constructor reading row 0.
-                if (Convert.ToInt16(row[teamIdStatic.getName()]) > 0)
+                if (Convert.ToInt32(row[teamIdStatic.getName()]) > 0)
                 {
                     DataTable einzelZeile = table.Clone();
                     einzelZeile.ImportRow(row);
