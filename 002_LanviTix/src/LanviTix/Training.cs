@@ -316,11 +316,10 @@ namespace LanviTix
 
             DataTable resultTraining = SQLObjekt.sucheInDB(dbCon, suchparameter, "", getTableName());
             
-            // Only rows with a positive trainingId become objects; ids above 32767 overflow in
-            // Convert.ToInt16.
+            // Only rows with a positive trainingId become objects.
             foreach (DataRow dr in resultTraining.Rows)
             {
-                if (Convert.ToInt16(dr[trainingIdStatic.getName()]) > 0)
+                if (Convert.ToInt32(dr[trainingIdStatic.getName()]) > 0)
                 {
                     // Each object gets its own one-row copy of the schema and data, because the
                     // constructor reads Rows[0].
