@@ -979,8 +979,10 @@ namespace LanviTix {
             ArrayList resultList = new ArrayList();
             DataTable rs    =  sucheInDB(dbCon, suchparameter, "", getTableName());
             foreach(DataRow dr in rs.Rows) {
-                if(Convert.ToInt16(dr[turnierIdStatic.getName()]) > 0) {
-                    resultList.Add(new Turnier(dbCon, rs));
+                if(Convert.ToInt32(dr[turnierIdStatic.getName()]) > 0) {
+                    DataTable einzelZeile = rs.Clone();
+                    einzelZeile.ImportRow(dr);
+                    resultList.Add(new Turnier(dbCon, einzelZeile));
                 }
             }
             // The table is closed only after every object has been built from it.
