@@ -158,8 +158,8 @@ namespace LanviTix
 			foreach (DataRow row in suchErgebnis.Rows)
 			{
 				// Rows with an id of 0 or below are skipped and never become objects.
-				// Convert.ToInt16 throws for ids above 32767.
-				if (Convert.ToInt16(row[wkDescIdStatic.getName()]) > 0)
+				// Convert.ToInt32 covers every value of the five-digit id column.
+				if (Convert.ToInt32(row[wkDescIdStatic.getName()]) > 0)
 				{
 					resultList.Add (new WkDesc(dbCon, row));
 				}
