@@ -124,7 +124,7 @@ namespace TimeTracker
                 {
                     ausgBox.SelectedIndex = ausgBox.SelectedIndex + 1;
                 }
-                else
+                else if (ausgBox.Items.Count > 0)
                 {
                     ausgBox.SelectedIndex = 0;
                 }
@@ -414,9 +414,11 @@ namespace TimeTracker
                         besitzerHfd = LanviTix.Hundefuehrer.getHundefuehrerByMitgliedsnr(dbCon, hdFuehrerMtglNr, true);
 
                     Hundefuehrer besitzerHfd2;
-                    // The second lookup runs when the first part found an owner or a second part
-                    // exists. Only its result fills the owner fields.
-                    if (besitzerHfd == null && String.IsNullOrEmpty(hdFuehrerMtglNr2))
+                    // An owner found by the first part is used. Otherwise the second part is
+                    // looked up when it exists. Only this result fills the owner fields.
+                    if (besitzerHfd != null)
+                        besitzerHfd2 = besitzerHfd;
+                    else if (String.IsNullOrEmpty(hdFuehrerMtglNr2))
                         besitzerHfd2 = null;
                     else
                         besitzerHfd2 = LanviTix.Hundefuehrer.getHundefuehrerByMitgliedsnr(dbCon, hdFuehrerMtglNr2, true);
@@ -435,9 +437,9 @@ namespace TimeTracker
                         if (MessageBox.Show(msg, ueber, MessageBoxButtons.YesNo) == DialogResult.Yes)
                         {
                             // The surname is copied to the handler form with an initial capital
-                            // and the rest in lower case, so "mEIER" becomes "Meier". This needs
-                            // at least one character in the owner surname.
-                            this.tbHfdName.Text = this.tbHdBesitzerName.Text.Substring(0, 1).ToUpper();
+                            // and the rest in lower case, so "mEIER" becomes "Meier". An empty
+                            // owner surname stays empty.
+                            this.tbHfdName.Text = this.tbHdBesitzerName.Text.Length > 0 ? this.tbHdBesitzerName.Text.Substring(0, 1).ToUpper() : "";
                             string name;
                             if (tbHdBesitzerName.Text.Length > 1)
                                 name = this.tbHdBesitzerName.Text.Substring(1).ToLower();
