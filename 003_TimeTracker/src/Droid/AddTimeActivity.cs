@@ -53,17 +53,16 @@ namespace TimeTracker.Droid
                     }
 
                 }
-                // Also reached when ItemPosition is -1. Without extras this check is skipped and
-                // currentItem stays null.
-                if (currentItem == null)
-                {
-                    analyticsService.TrackException("DetailsActivity.OnCreate: Item is not found.");
-                    Finish();
-                    return;
-                }
+            }
+            // Also reached when ItemPosition is -1 or when there are no extras.
+            if (currentItem == null)
+            {
+                analyticsService.TrackException("DetailsActivity.OnCreate: Item is not found.");
+                Finish();
+                return;
             }
 
-            // A failure here is only reported; SupportActionBar is still used below.
+            // A failure here is only reported; SupportActionBar is checked before use below.
             try
             {
                 SetSupportActionBar(toolbar);
@@ -75,8 +74,11 @@ namespace TimeTracker.Droid
 
             analyticsService.TrackScreen("AddTime");
 
-            SupportActionBar.Title = Resources.GetString(Resource.String.activity_add_time);
-            SupportActionBar.SetDisplayHomeAsUpEnabled(true);
+            if (SupportActionBar != null)
+            {
+                SupportActionBar.Title = Resources.GetString(Resource.String.activity_add_time);
+                SupportActionBar.SetDisplayHomeAsUpEnabled(true);
+            }
 
 
             itemNameTextView = FindViewById<TextView>(Resource.Id.ItemNameTextView);
