@@ -62,8 +62,11 @@ namespace TimeTracker.Droid
             analyticsService.TrackScreen("DetailsScreen");
 
             // If SetSupportActionBar failed above, SupportActionBar may be null here.
-            SupportActionBar.Title = currentItem.Name;
-            SupportActionBar.SetDisplayHomeAsUpEnabled(true);
+            if (SupportActionBar != null)
+            {
+                SupportActionBar.Title = currentItem.Name;
+                SupportActionBar.SetDisplayHomeAsUpEnabled(true);
+            }
         }
 
         public override bool OnOptionsItemSelected(Android.Views.IMenuItem item)
