@@ -102,6 +102,9 @@ namespace TimeTracker
 
                 //fill the fields with new values
 
+                if (hund == null)
+                    return;
+
                 tbHundName.Text = hund.getNameAttr().toString();
                 // Shows the chip number only when the item was chosen by chip number; every other
                 // choice shows the tattoo number in the same box.
@@ -162,8 +165,8 @@ namespace TimeTracker
                 if ((team == null) ||
                     (hund.getHundeIdAttr().intValue() != team.getHundeIdAttr().intValue()))
                 {
-                    DialogResult dialogResult = MessageBox.Show("Dieser Hund ist noch keinem Team zugeordnet. Wollen Sie ein neues Team erstellen?");
-                    if (dialogResult == DialogResult.OK)
+                    DialogResult dialogResult = MessageBox.Show("Dieser Hund ist noch keinem Team zugeordnet. Wollen Sie ein neues Team erstellen?", "", MessageBoxButtons.YesNo);
+                    if (dialogResult == DialogResult.Yes)
                     {
                         btnTeamNew_Click(btnTeamNew, null);
 
@@ -411,6 +414,7 @@ namespace TimeTracker
                 teambuilder_changed = (lHfVerein.Text != "") ? teambuilder_changed : false;
                 teambuilder_changed = (tbHundName.Text != "") ? teambuilder_changed : false;
                 teambuilder_changed = (tbHundChipnr.Text != "") ? teambuilder_changed : false;
+                bool fields_filled = teambuilder_changed;
 
                 if (cbNTeamG1.Checked == false && cbNTeamG2.Checked == false && cbNTeamG5.Checked == false &&
                     cbNTeamVK1.Checked == false && cbNTeamVK2.Checked == false && cbNTeamVK3.Checked == false &&
@@ -493,8 +497,11 @@ namespace TimeTracker
                         else
                         {
                             start_nr_mannschaft = start_nr_mannschaft + 1;
-                            teamSave.getStartNrMannschaftAttr().setValue(start_nr_mannschaft);
-                            teamSave.syncMitDB(dbCon);
+                            if (teamSave != null)
+                            {
+                                teamSave.getStartNrMannschaftAttr().setValue(start_nr_mannschaft);
+                                teamSave.syncMitDB(dbCon);
+                            }
                         }
 
                         foreach (DataRowView row in teamcsc)
@@ -542,7 +549,7 @@ namespace TimeTracker
                             t.getStartNrMannschaftAttr().setValue(next_stnr);
                             t.syncMitDB(dbCon);
 
-                            teambuilder_changed = true;
+                            teambuilder_changed = fields_filled;
                         }
                     }
                     else
@@ -581,8 +588,11 @@ namespace TimeTracker
                     catch (Exception exc)
                     {
                         MessageBox.Show("Team ist unvollständig und wird daher aus dem Turnier entfernt!", "Warnung", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                        teamSave.loeschen();
-                        teamSave.syncMitDB(dbCon);
+                        if (teamSave != null)
+                        {
+                            teamSave.loeschen();
+                            teamSave.syncMitDB(dbCon);
+                        }
                     }
                 }
                 else
