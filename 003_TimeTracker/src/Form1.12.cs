@@ -41,12 +41,17 @@ namespace TimeTracker
 				// the first tab, leaving the squad name that was selected.
 				tbTeamShyMannschaft.Text = Regex.Replace(lbTeam.GetItemText(lbTeam.SelectedItem ?? ""), @"^.*?\t","");
 				// When no team exists yet for this start number in the tournament, one is created
-				// from the handler found by name and the dog found by chip number; either lookup
-				// returning null throws here.
+				// from the handler found by name and the dog found by chip number; if either lookup
+				// returns null, nothing is assigned.
 				Team team = Team.getTeamByStartnummerAndTurnierId(dbCon, Convert.ToInt32(lTeamStartnr.Text), turnierId);
 				if (team == null) {
-					int hfId = Hundefuehrer.getHundefuehrerByName(dbCon, tbHfVorname.Text, tbHfNachname.Text, false).getHundefuehrerIdAttr().intValue();
-					int hundId = Hund.getHundByChipNr(dbCon, tbHundChipnr.Text).getHundeIdAttr().intValue();
+					Hundefuehrer newHf = Hundefuehrer.getHundefuehrerByName(dbCon, tbHfVorname.Text, tbHfNachname.Text, false);
+					Hund newHund = Hund.getHundByChipNr(dbCon, tbHundChipnr.Text);
+					if (newHf == null || newHund == null) {
+						return;
+					}
+					int hfId = newHf.getHundefuehrerIdAttr().intValue();
+					int hundId = newHund.getHundeIdAttr().intValue();
 					team = Team.getNeuesTeam(dbCon, turnierId, hfId, hundId);
 				}
 				team.getShyMannschaftAttr().setValue(tbTeamShyMannschaft.Text);
@@ -235,7 +240,7 @@ namespace TimeTracker
 			// refreshed and the view switches back to the tournament panel.
 			if (tbHfNachname.Text.Equals(tbHfdName.Text) || tbHfMtglnr.Text.Equals(tbHfdMtglNr.Text)) {
 				tmpHfd = Hundefuehrer.getHundefuehrerByMitgliedsnr(dbCon, tbMtgl.Text);
-				akNr = getAltersklasse(tmpHfd.getHundefuehrerIdAttr().intValue());
+				akNr = (tmpHfd != null) ? getAltersklasse(tmpHfd.getHundefuehrerIdAttr().intValue()) : 0;
 				Altersklasse ak = Altersklasse.getAltersklasseByTurnierIdAndAltersklasse(dbCon, akNr, 1);
 				tbHfVorname.Text = tbHfdVorname.Text;
 				tbHfNachname.Text = tbHfdName.Text;
@@ -370,8 +375,8 @@ namespace TimeTracker
 							cbHfdNeu.Checked = false;
 						}
 						btnHfdDelete.Enabled = true;
-						// Reached even when the lookup returned null, which throws here.
-						tbHfdId.Text = tmpHfd.getHundefuehrerIdAttr().toString();
+						// Reached even when the lookup returned null; then the id is "0".
+						tbHfdId.Text = (tmpHfd != null) ? tmpHfd.getHundefuehrerIdAttr().toString() : "0";
 					} else {
 						btnHfdDelete.Enabled = false;
 						tbHfdId.Text = "0";
