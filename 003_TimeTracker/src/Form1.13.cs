@@ -279,7 +279,7 @@ namespace TimeTracker
 						tabControlStamm.SelectTab("tabStammHf");
 						// Pre-fills the owner tab with the surname in title case, e.g. "mEIER"
 						// becomes "Meier".
-						tbHfdName.Text = tbHdBesitzerName.Text.Substring(0, 1).ToUpper();
+						tbHfdName.Text = (tbHdBesitzerName.Text.Length > 0) ? tbHdBesitzerName.Text.Substring(0, 1).ToUpper() : "";
 						string tmpAdd;
 						if (tbHdBesitzerName.Text.Length > 1) {
 							tmpAdd = tbHdBesitzerName.Text.Substring(1).ToLower();
@@ -448,7 +448,9 @@ namespace TimeTracker
 						cbEditDetails_Clicked(cbHdEdit, null);
 					}
 					checkHdFieldsComplete(lbHd);
-					t.Focus();
+					if (t != null) {
+						t.Focus();
+					}
 				}
 			}
 			
@@ -560,7 +562,7 @@ namespace TimeTracker
 				// Label ids map to index id-1, e.g. id 3 selects index 2. An id of 0 selects the
 				// last entry.
 				if (etiketId > 0) {
-					chosenItem = etiketId - 1;
+					chosenItem = (etiketId <= cbEtikettenId.Items.Count) ? etiketId - 1 : preSelectedItem;
 				} else {
 					chosenItem = cbEtikettenId.Items.Count - 1;
 				}
