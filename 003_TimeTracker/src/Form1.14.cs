@@ -295,6 +295,7 @@ namespace TimeTracker
         private void DataGrid_DoubleClick(System.Object sender, System.EventArgs e)
         {
             System.Windows.Forms.DataGridView dataGridView = (System.Windows.Forms.DataGridView)sender;
+            if (dataGridView.SelectedRows.Count == 0) return;
 
             //Hundeführer übernehmen
             if (sender.Equals(this.dgvHfListe))
