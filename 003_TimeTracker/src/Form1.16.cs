@@ -67,7 +67,7 @@ namespace TimeTracker
                 {
                     report = report.Trim();
                     // Takes the name of the first tag in the remaining text. Only the branches
-                    // below act on it; any other tag name is not removed.
+                    // below act on it; any other tag is skipped.
                     String command = Regex.Replace(report, ".*?<(.*?)>.*$", "$1");
                     Single bufWidth = 0f;
                     Single X, IMGW, IMGH, IMGH2, IMGW2, IMGBUF, IMGBUF2;
@@ -136,7 +136,7 @@ namespace TimeTracker
                         {
 
                             String action = Regex.Replace(report, ".*?<align>(.*?)</align>.*$", "$1").Trim();
-                            X = Convert.ToSingle(Regex.Replace(report, ".*?<align>.(\\d+)</align>.*$", "$1"));
+                            X = Convert.ToSingle(Regex.Replace(report, ".*?<align>(\\d+)</align>.*$", "$1"));
                             bufPosX = (Single)(X / inch);
                             sFormt.Alignment = StringAlignment.Far;
                         }
@@ -333,13 +333,11 @@ namespace TimeTracker
                                 Boolean printLandscape = prtDoc.DefaultPageSettings.Landscape;
                                 if (printLandscape)
                                 {
-                                    // The tags have already been removed from report, so these
-                                    // values come from the next img element in the text, if there
-                                    // is one.
-                                    printPosX = Convert.ToSingle(Regex.Replace(report, ".*?<imgpos-x>(.*?)</imgpos-x>.*$", "$1"));
-                                    printPosY = Convert.ToSingle(Regex.Replace(report, ".*?<imgpos-y>(.*?)</imgpos-y>.*$", "$1"));
-                                    printWidth = Convert.ToSingle(Regex.Replace(report, ".*?<imgwidth>(.*?)</imgwidth>.*$", "$1"));
-                                    printHeight = Convert.ToSingle(Regex.Replace(report, ".*?<imgheight>(.*?)</imgheight>.*$", "$1"));
+                                    // These values are read from the current img element.
+                                    printPosX = Convert.ToSingle(Regex.Replace(bildInput, ".*?<imgpos-x>(.*?)</imgpos-x>.*$", "$1"));
+                                    printPosY = Convert.ToSingle(Regex.Replace(bildInput, ".*?<imgpos-y>(.*?)</imgpos-y>.*$", "$1"));
+                                    printWidth = Convert.ToSingle(Regex.Replace(bildInput, ".*?<imgwidth>(.*?)</imgwidth>.*$", "$1"));
+                                    printHeight = Convert.ToSingle(Regex.Replace(bildInput, ".*?<imgheight>(.*?)</imgheight>.*$", "$1"));
                                     IMGW2 = (Single)(bild.Width);
                                     IMGH2 = (Single)(bild.Height);
                                 }
@@ -347,10 +345,10 @@ namespace TimeTracker
                                 {
                                     // In portrait, x and y and width and height are read swapped,
                                     // matching the image being turned on its side.
-                                    printPosX = Convert.ToSingle(Regex.Replace(report, ".*?<imgpos-y>(.*?)</imgpos-y>.*$", "$1"));
-                                    printPosY = Convert.ToSingle(Regex.Replace(report, ".*?<imgpos-x>(.*?)</imgpos-x>.*$", "$1"));
-                                    printWidth = Convert.ToSingle(Regex.Replace(report, ".*?<imgheight>(.*?)</imgheight>.*$", "$1"));
-                                    printHeight = Convert.ToSingle(Regex.Replace(report, ".*?<imgwidth>(.*?)</imgwidth>.*$", "$1"));
+                                    printPosX = Convert.ToSingle(Regex.Replace(bildInput, ".*?<imgpos-y>(.*?)</imgpos-y>.*$", "$1"));
+                                    printPosY = Convert.ToSingle(Regex.Replace(bildInput, ".*?<imgpos-x>(.*?)</imgpos-x>.*$", "$1"));
+                                    printWidth = Convert.ToSingle(Regex.Replace(bildInput, ".*?<imgheight>(.*?)</imgheight>.*$", "$1"));
+                                    printHeight = Convert.ToSingle(Regex.Replace(bildInput, ".*?<imgwidth>(.*?)</imgwidth>.*$", "$1"));
                                     IMGW2 = (Single)(bild.Height);
                                     IMGH2 = (Single)(bild.Width);
                                 }
@@ -397,6 +395,12 @@ namespace TimeTracker
                         morePagesBuf = "";
                         report = "";
                         e.HasMorePages = false;
+                    }
+                    else if (!command.Equals("card"))
+                    {
+                        // Skips an unknown tag; text without any tag is dropped.
+                        String rest = Regex.Replace(report, "^.*?<[^>]*>(.*$)", "$1");
+                        report = rest.Equals(report) ? "" : rest;
                     }
                 }
             }
