@@ -27,14 +27,15 @@ namespace TimeTracker
             dvTeams.Sort = "startnummer desc";
             int loopnumber = dvTeams.Count;
             int counter = 0;
-            // The do-while touches dvTeams[0] before any check, so an empty team list throws here.
-            do
+            // The loop reads the rows in turn and ends at the last row, so an empty team list is skipped.
+            int index = 0;
+            while (DoTeamsExist == 0 && index < loopnumber)
             {
-                DataRowView drv = dvTeams[counter];
-                // The loop index is overwritten with the highest start number plus 10, so the
-                // do-while only ever reads row 0 unless that value is a valid row index; it stops
-                // on the first row whose class flags sum to non-zero.
-                counter = (Convert.ToInt32(drv["startnummer"].ToString())) + 10;
+                DataRowView drv = dvTeams[index];
+                index++;
+                // counter keeps the highest start number plus 10; the loop stops on the first row
+                // whose class flags sum to non-zero.
+                counter = Math.Max(counter, (Convert.ToInt32(drv["startnummer"].ToString())) + 10);
                 int sumGl = Convert.ToInt32(drv["gl2"].ToString()) + Convert.ToInt32(drv["gl5"].ToString());
                 DoTeamsExist = Convert.ToInt32(drv["gl1"].ToString()) + sumGl + DoTeamsExist;
                 int sumVK = Convert.ToInt32(drv["vk2"].ToString()) + Convert.ToInt32(drv["vk3"].ToString());
@@ -42,7 +43,7 @@ namespace TimeTracker
                 int sumDK = Convert.ToInt32(drv["dk2"].ToString()) + Convert.ToInt32(drv["dk3"].ToString());
                 DoTeamsExist = Convert.ToInt32(drv["dk1"].ToString()) + sumDK + DoTeamsExist;
                 DoTeamsExist = Convert.ToInt32(drv["hl"].ToString()) + DoTeamsExist;
-            } while (DoTeamsExist == 0);
+            }
 
             // startNo is the base handed to every setNewStartNo call; the final numbering is
             // derived from it, not from the temporary numbers.
@@ -160,6 +161,7 @@ namespace TimeTracker
             // here and the button icon follows it.
             printedFlags = printedFlags | 1;
             tabTurnier.getPrintedAttr().setValue(printedFlags);
+            tabTurnier.syncMitDB(this.dbCon);
             // After the OR above this test is always false, so the check mark is always shown.
             if ((printedFlags & 1) == 0)
                 btnStartNoNeuvergabe.Image = this.imageList1.Images[9]; //x-Symbol;
@@ -492,7 +494,7 @@ namespace TimeTracker
             {
                 if (sender.Equals(tbHundZbNr))
                 {
-                    currHund.getLbNrAttr().setValue(tbHundZbNr.Text);
+                    currHund.getZbNrAttr().setValue(tbHundZbNr.Text);
                     currHund.syncMitDB(this.dbCon);
                 }
                 else if (sender.Equals(mtbHundImpfdatum))
