@@ -135,7 +135,10 @@ namespace TimeTracker{
 				// user data survives a reinstall.
 				if (!File.Exists(DBPath + "\\TimeTracker.sqlite")) {
 					// Datenbank existiert nicht, kopieren Standarddatenbank
-					File.Copy (exePath + @"\datenbank\TimeTracker.sqlite", DBPath + "\\TimeTracker.sqlite", false);
+					try {
+						File.Copy (exePath + @"\datenbank\TimeTracker.sqlite", DBPath + "\\TimeTracker.sqlite", false);
+					} catch (Exception e) {
+					}
 				}
 
 				if (!Directory.Exists(BackupPath)) {
@@ -176,10 +179,10 @@ namespace TimeTracker{
 				}
 
 				// If the database is still missing, because the folder could not be created or the
-				// copy failed, the database next to the program is used instead.
+				// copy failed, the starter database next to the program is used instead.
 				if (!File.Exists(DBPath + "\\TimeTracker.sqlite")) {
 					// immernoch da, weil keine Rechte für Programmverzeichnis oder Home-Verzeichnis
-					DBPath = exePath;
+					DBPath = exePath + @"\datenbank";
 				}
 			
 				printPreviewDlg.Width = 640;
