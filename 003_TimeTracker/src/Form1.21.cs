@@ -106,6 +106,8 @@ namespace TimeTracker
                 rtRunThsTeamConsumption.Clear();
                 gbWkSummarie.Text = "Übersicht aktuelles Team";
 
+                if (currentTeam == null)
+                    return;
                 int iTeamId = currentTeam.getTeamIdAttr().intValue();
                 // Each team has one result row per run number. It is created the first time the
                 // team is shown for that run.
@@ -251,7 +253,7 @@ namespace TimeTracker
                         cbWkStartNr.SelectedIndex = cbWkStartNr.SelectedIndex + 1;
 
                     }
-                    else
+                    else if (sender != null)
                     {
                         showMessageLastTeam();
                         cbWkHf_SelectedIndexChanged(null, null);
@@ -329,6 +331,8 @@ namespace TimeTracker
                 // Übersicht aktuelle Teamanzeige
                 rtRunThsTeamConsumption.Clear();
                 gbWkSummarie.Text = "Übersicht aktuelles Team";
+                if (currentTeam == null)
+                    return;
                 int iTeamId = currentTeam.getTeamIdAttr().intValue();
                 // The three-event result row follows the same pattern as the four-event one: one
                 // row per team and run, created and saved on first display.
@@ -450,7 +454,7 @@ namespace TimeTracker
                         cbWkStartNr.SelectedIndex = cbWkStartNr.SelectedIndex + 1;
 
                     }
-                    else
+                    else if (sender != null)
                     {
                         // At the end of the list, tell the user and redraw the form for the
                         // current selection.
@@ -498,6 +502,8 @@ namespace TimeTracker
                 rtRunThsTeamConsumption.Clear();
                 gbWkSummarie.Text = "Übersicht aktuelles Team";
 
+                if (currentTeam == null)
+                    return;
                 int iTeamId = currentTeam.getTeamIdAttr().intValue();
                 // Bike joring, cani cross, scooter and cross-country runs share a single result
                 // row per team. Each discipline reads its own time field from that row.
@@ -622,6 +628,8 @@ namespace TimeTracker
                 rtRunThsTeamConsumption.Clear();
                 gbWkSummarie.Text = "Übersicht aktuelles Team";
 
+                if (currentTeam == null)
+                    return;
                 int iTeamId = currentTeam.getTeamIdAttr().intValue();
                 // This uses the same shared result row as the bike joring branch, but with the
                 // cani cross time fields.
@@ -742,6 +750,8 @@ namespace TimeTracker
                 rtRunThsTeamConsumption.Clear();
                 gbWkSummarie.Text = "Übersicht aktuelles Team";
 
+                if (currentTeam == null)
+                    return;
                 int iTeamId = currentTeam.getTeamIdAttr().intValue();
                 // This uses the same shared result row, with the scooter time fields.
                 GL teamResult = GL.getResultByTurnierAndTeamId(dbCon, turnierId, iTeamId);
@@ -845,6 +855,9 @@ namespace TimeTracker
                 {
                     tbWkVerein.Text = "";
                     tbWkHund.Text = "";
+                    lWkTeamOfTeams.Text = "0 / 0";
+                    rtRunThsTeamConsumption.Clear();
+                    return;
                 }
 
                 // Gelaendelauf
@@ -1156,6 +1169,8 @@ namespace TimeTracker
                 rtRunThsTeamConsumption.Clear();
                 gbWkSummarie.Text = "Übersicht aktuelles Team";
 
+                if (currentTeam == null)
+                    return;
                 int iTeamId = currentTeam.getTeamIdAttr().intValue();
                 HL teamResult = HL.getResultByTurnierAndTeamId(dbCon, turnierId, iTeamId);
                 if (teamResult == null)
@@ -1373,7 +1388,7 @@ namespace TimeTracker
                             cbWkStartnrMannschaft.SelectedIndex = cnt;
 
                         }
-                        else
+                        else if (sender != null)
                         {
                             showMessageLastTeam();
                             cbWkHf_SelectedIndexChanged(null, null);
@@ -1445,7 +1460,7 @@ namespace TimeTracker
                               cbWkStartnrMannschaft.SelectedIndex = cnt;
 
                         }
-                        else
+                        else if (sender != null)
                         {
                             showMessageLastTeam();
                             cbWkHf_SelectedIndexChanged(null, null);
