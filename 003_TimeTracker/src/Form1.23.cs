@@ -704,9 +704,18 @@ namespace TimeTracker
                     gl.getDisGrundAttr().setValue(tbWkGlDis.Text);
                     if (cbWkDisziplin.Text.IndexOf("Geländelauf") > -1)
                     {
-                        gl.getZeit1KmAttr().setValue(0f);
-                        gl.getZeit2KmAttr().setValue(0f);
-                        gl.getZeit5KmAttr().setValue(0f);
+                        if (cbWkDisziplin.Text.IndexOf("Geländelauf 1") > -1)
+                        {
+                            gl.getZeit1KmAttr().setValue(0f);
+                        }
+                        if (cbWkDisziplin.Text.IndexOf("Geländelauf 2") > -1)
+                        {
+                            gl.getZeit2KmAttr().setValue(0f);
+                        }
+                        if (cbWkDisziplin.Text.IndexOf("Geländelauf 5") > -1)
+                        {
+                            gl.getZeit5KmAttr().setValue(0f);
+                        }
                         gl.syncMitDB(dbCon);
                     }
                     if (cbWkDisziplin.Text.IndexOf("Cross") > -1)
