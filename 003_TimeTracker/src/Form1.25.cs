@@ -541,10 +541,12 @@ namespace TimeTracker {
         /// </summary>
         private void speichereGlAbschluss(LanviTix.GL gl, int zeile, string geschlecht)
         {
-            // The edited cell is replaced with the column 2 time converted to minutes; this runs
-            // whichever cell was edited, so editing the status or reason cell also rewrites that
-            // cell with the time value.
-            dgvListenEingabe.CurrentCell.Value = getTimeInMinutes(System.Convert.ToSingle(getTimeValue(dgvListenEingabe, zeile, 2)));
+            // When the time cell in column 2 was edited, it is replaced with that time converted
+            // to minutes; edits to the status or reason cell leave those cells as entered.
+            if (dgvListenEingabe.CurrentCell.ColumnIndex == 2)
+            {
+                dgvListenEingabe.CurrentCell.Value = getTimeInMinutes(System.Convert.ToSingle(getTimeValue(dgvListenEingabe, zeile, 2)));
+            }
             ((DBFramework.DBAttrInt)gl.getDisqualAttr()).setValue(getDisqualWert(getZellenWert(zeile, 3)));
             ((DBFramework.DBAttrString)gl.getDisGrundAttr()).setValue(getZellenWert(zeile, 4));
             ((DBFramework.DBAttrString)gl.getGenderAttr()).setValue(geschlecht);
