@@ -98,7 +98,7 @@ namespace TimeTracker
 
             if (File.Exists(template))
             {
-                FileStream file = new FileStream(template, FileMode.Open);
+                FileStream file = new FileStream(template, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 sr = new StreamReader(file);
                 bufReport = "";
                 if (sr.Peek() != -1)
@@ -260,7 +260,7 @@ namespace TimeTracker
                         rowc += y;
                         row++;
                         // After r rows the page is closed with its footer and "<morepages>". The
-                        // next page starts again from the head, with date and organiser refilled.
+                        // next page starts again from the head, with its head placeholders refilled.
                         if (row >= (int)n)
                         {
                             int page = nextPage+1;
@@ -270,6 +270,10 @@ namespace TimeTracker
                             bufReport = head;
                             bufReport = Regex.Replace(bufReport, @"\$veranstaltungsdatum", Regex.Replace(t.getDatumAttr().toString(), @"(\d\d\d\d)(\d\d)(\d\d)", "$3.$2.$1"));
                             bufReport = Regex.Replace(bufReport, @"\$veranstalter", v.getVereinAttr().toString());
+                            bufReport = Regex.Replace(bufReport, @"\$prnr", "");
+                            bufReport = Regex.Replace(bufReport, @"\$ausrichternr", "");
+                            bufReport = Regex.Replace(bufReport, @"\$lr1", t.getLr1Attr().toString());
+                            bufReport = Regex.Replace(bufReport, @"\$lr2", t.getLr2Attr().toString());
                             row = 0;
                         }
                     }
