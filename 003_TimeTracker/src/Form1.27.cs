@@ -69,9 +69,9 @@ namespace TimeTracker
                     // Enabled is only ever set to true in these loops, never back to false.
                     if ((Convert.ToInt16(row["canicross"].ToString()) & 1) > 0)
                         prtDlg.cbPrtDlgCcS.Enabled = true;
-                    if ((Convert.ToInt16(row["canicross"].ToString()) & 1) > 0)
+                    if ((Convert.ToInt16(row["canicross"].ToString()) & 2) > 0)
                         prtDlg.cbPrtDlgCcK.Enabled = true;
-                    if ((Convert.ToInt16(row["canicross"].ToString()) & 1) > 0)
+                    if ((Convert.ToInt16(row["canicross"].ToString()) & 4) > 0)
                         prtDlg.cbPrtDlgCcL.Enabled = true;
                     prtDlg.lcc.Enabled = true;
                 }
@@ -82,9 +82,9 @@ namespace TimeTracker
                 {
                     if ((Convert.ToInt16(row["bikejöring"].ToString()) & 1) > 0)
                         prtDlg.cbPrtDlgBjS.Enabled = true;
-                    if ((Convert.ToInt16(row["bikejöring"].ToString()) & 1) > 0)
+                    if ((Convert.ToInt16(row["bikejöring"].ToString()) & 2) > 0)
                         prtDlg.cbPrtDlgBjK.Enabled = true;
-                    if ((Convert.ToInt16(row["bikejöring"].ToString()) & 1) > 0)
+                    if ((Convert.ToInt16(row["bikejöring"].ToString()) & 4) > 0)
                         prtDlg.cbPrtDlgBjL.Enabled = true;
                     prtDlg.lbj.Enabled = true;
                 }
@@ -94,9 +94,9 @@ namespace TimeTracker
                 {
                     if ((Convert.ToInt16(row["dogscooter"].ToString()) & 1) > 0)
                         prtDlg.cbPrtDlgDsS.Enabled = true;
-                    if ((Convert.ToInt16(row["dogscooter"].ToString()) & 1) > 0)
+                    if ((Convert.ToInt16(row["dogscooter"].ToString()) & 2) > 0)
                         prtDlg.cbPrtDlgDsK.Enabled = true;
-                    if ((Convert.ToInt16(row["dogscooter"].ToString()) & 1) > 0)
+                    if ((Convert.ToInt16(row["dogscooter"].ToString()) & 4) > 0)
                         prtDlg.cbPrtDlgDsL.Enabled = true;
                     prtDlg.lds.Enabled = true;
                 }
@@ -469,7 +469,7 @@ namespace TimeTracker
                 if (c != null && c.Name.Equals("St.Nr."))
                 {
                     navTurnierUp.Enabled = e.RowIndex > 0;
-                    navTurnierDown.Enabled = e.RowIndex < dgv.Rows.Count;
+                    navTurnierDown.Enabled = e.RowIndex < dgv.Rows.Count - 1;
                 }
                 else
                 {
@@ -522,7 +522,7 @@ namespace TimeTracker
             }
             // The button states are re-evaluated from the new selection after the move.
             navTurnierUp.Enabled = dgTurTeams.Rows.IndexOf(dgTurTeams.SelectedRows[0]) > 0;
-            navTurnierDown.Enabled = dgTurTeams.Rows.IndexOf(dgTurTeams.SelectedRows[0]) < dgTurTeams.Rows.Count;
+            navTurnierDown.Enabled = dgTurTeams.Rows.IndexOf(dgTurTeams.SelectedRows[0]) < dgTurTeams.Rows.Count - 1;
         }
 
         private void cbWkDurchgang_SelectedIndexChanged(object sender, EventArgs e)
