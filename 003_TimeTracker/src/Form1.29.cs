@@ -246,7 +246,6 @@ namespace TimeTracker
                                 hund = Hund.getHundById(dbCon, hundid);
 
                                 values += ",'" + escapeSql(hf.getNachnameAttr().toString() + " " + hf.getVornameAttr().toString() + " / " + hund.getNameAttr().toString()) + "'";
-                                values += ",'" + escapeSql(hf.getNachnameAttr().toString()) + "','" + escapeSql(hf.getVornameAttr().toString()) + "','" + escapeSql(hund.getNameAttr().toString()) + "'";
                             }
                             // The Mannschaft name and the team start number are taken from that
                             // last member.
