@@ -10,6 +10,18 @@ namespace TimeTracker
 {
     public partial class Form1 : Form
     {
+        private DataRowView findCscMemberBySection(DataView dv, int section)
+        {
+            foreach (DataRowView member in dv)
+            {
+                if (Convert.ToInt32(member["cscsection"].ToString()) == section)
+                {
+                    return member;
+                }
+            }
+            return null;
+        }
+
         /// <summary>
         /// Builds the team grid for the current tournament: a CSC block with three section columns,
         /// then a Shorty block with two. For each team it also writes each member's team id into
@@ -92,13 +104,13 @@ namespace TimeTracker
                             while (count < 4)
                             {
                                 Team tm = null;
-                                // When a team has fewer than three members, the last member read
-                                // stays in hfcsc, hundcsc and section for the remaining slots.
-                                // With two members, slot 3 reuses member 2's section and does not
-                                // overwrite any team id.
-                                if (count < dv.Count + 1)
+                                // Each slot looks up the member whose section equals the slot
+                                // number. When no member has that section, section is 0 and the
+                                // slot does not overwrite any team id.
+                                rowcsc = findCscMemberBySection(dv, count);
+                                section = 0;
+                                if (rowcsc != null)
                                 {
-                                    rowcsc = dv[count - 1];
                                     hfcsc = Hundefuehrer.getHundefuehrerById(this.dbCon, Convert.ToInt32(rowcsc["hundefuehrerid"].ToString()));
                                     hundcsc = Hund.getHundById(this.dbCon, Convert.ToInt32(rowcsc["hundeid"].ToString()));
                                     section = Convert.ToInt32(rowcsc["cscsection"].ToString());
@@ -130,12 +142,8 @@ namespace TimeTracker
                                     listHf = new ArrayList();
 
                                 }
-                                // A slot is filled only when the section of the member just read
-                                // equals the slot number. Say a team has members only in sections
-                                // 1 and 3. Slot 2 reads the section-3 member and shows "---". Slot
-                                // 3 has no member left, so section stays 3 and slot 3 shows that
-                                // member again. The slots therefore depend on sorted order, not on
-                                // a direct lookup by section.
+                                // A slot is filled only when a member with the slot's section was
+                                // found; otherwise the slot shows "---".
                                 if (count != section)
                                 {
                                     listHf.Add("---");
