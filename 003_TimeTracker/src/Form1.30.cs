@@ -135,6 +135,8 @@ namespace TimeTracker
 					create_table_cmd.ExecuteNonQuery();
 					for (i = 0; i < dgvListenEingabe.Rows.Count; i++)
 					{
+						if (dgvListenEingabe.Rows[i].IsNewRow)
+							continue;
 						sInsertStr = "";
 						List<string> values = new List<string>();
 						for (j = 0; j < dgvListenEingabe.ColumnCount; j++)
@@ -145,7 +147,7 @@ namespace TimeTracker
 							// OleDb binds '?' placeholders by position, so values must be added in
 							// the same column order as fieldNames.
 							sInsertStr += "?";
-							values.Add(dgvListenEingabe.Rows[i].Cells[j].Value.ToString());
+							values.Add(System.Convert.ToString(dgvListenEingabe.Rows[i].Cells[j].Value));
 						}
 						create_table_cmd  = new OleDbCommand("INSERT INTO Ergebnisliste (" + fieldNames + ") Values(" + sInsertStr + ")",excel_con);
 						foreach (string value in values)
@@ -217,7 +219,7 @@ namespace TimeTracker
                     || (cbNTeamVoA.Checked && disciplin.Equals("Vorprüfung Teil A"))
                     || (cbNTeamVoB.Checked && disciplin.Equals("Vorprüfung Teil B"))
                     || (cbNTeamHL.Checked && disciplin.IndexOf("Hindernis") > -1)
-                    || (cbNTeamQSC.Checked && disciplin.Equals("KO"))
+                    || (cbNTeamQSC.Checked && disciplin.Equals("KO-Cup"))
                   )
                 {
                     // The discount box picks the "ermaessigt" column instead of "standard" for the
