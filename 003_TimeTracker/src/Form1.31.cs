@@ -291,7 +291,7 @@ public partial class Form1 : System.Windows.Forms.Form {
 		                pages++;
 		                pageCount = 0;
 		                prtDoc.DocumentName = "Ergebnisse "+ wk + " "+pages;
-		                report += bufReport+Regex.Replace(pagebreak, @"\$page", pages.ToString())+"<morepages>";
+		                report += bufReport+Regex.Replace(pagebreak, @"\$page(?!s)", pages.ToString())+"<morepages>";
 		                bufReport = morepages + uwk;
 		                skipped = 0;
 		            }
@@ -307,6 +307,7 @@ public partial class Form1 : System.Windows.Forms.Form {
 		            pagebreak = Regex.Replace(pagebreak, @"\$pages", "1");
 		        // "<lastpage>" marks the end of the final page, while earlier pages end with
 		        // "<morepages>".
+		        report = Regex.Replace(report, @"\$pages", dgvListenEingabe.Rows.Count>34 ? "2" : "1");
 		        report += bufReport+Regex.Replace(pagebreak, @"\$page", pages.ToString())+"<lastpage>";
 
 		        printBuf = report;
