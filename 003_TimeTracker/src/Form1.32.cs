@@ -696,7 +696,7 @@ namespace TimeTracker
               }
               // The closing page with lastPageFooter is written only when no further pass follows.
               // For CSC it is written on every pass, which with maxRun 2 means exactly once.
-              if (((!isGeLa && !isCaniCross && !isBikeJoering && !isDogScooter) || run == 5) && gender.Equals("m") || discipline.Equals("CSC"))
+              if ((!isGeLa && !isCaniCross && !isBikeJoering && !isDogScooter) || (run == 5 && gender.Equals("m")) || discipline.Equals("CSC"))
               {
                 pageCnt = pageCnt + 1;
                 bufReport = string.Concat(bufReport, lastPageFooter);
