@@ -77,19 +77,18 @@ namespace TimeTracker
                         File.Copy(DBPath + @"..\OMA\Schema.ini", path + "\\Schema.ini");
                     }
 
-                    // A name containing "-" is renamed to OMA.csv in the same folder, and an
+                    // A CSV name containing "-" is renamed to OMA.csv in the same folder, and an
                     // existing OMA.csv there is deleted first because File.Move fails when the
                     // target exists. From here on FileName and SafeFileName refer to the renamed
                     // file.
-                    if (oFDialog.SafeFileName.IndexOf("-") > -1)
+                    if (oFDialog.SafeFileName.IndexOf("-") > -1 && oFDialog.SafeFileName.IndexOf(".xls") <= -1)
                     {
                         var filename = oFDialog.FileName;
 
-                        // The old file name is used as a regular expression pattern, so characters
-                        // such as "." or "(" in it are matched as pattern syntax, not as literal
-                        // text.
+                        // The old file name is escaped and anchored at the end, so it is matched
+                        // as literal text.
                         oFDialog.FileName = Regex.Replace(oFDialog.FileName,
-                            oFDialog.SafeFileName, "OMA.csv");
+                            Regex.Escape(oFDialog.SafeFileName) + "$", "OMA.csv");
                         if (File.Exists(oFDialog.FileName))
                         {
                             File.Delete(oFDialog.FileName);
@@ -191,7 +190,7 @@ namespace TimeTracker
                                 con.Open();
 
                                 adapter = new OleDbDataAdapter(
-                                        "Select * From " + oFDialog.SafeFileName,
+                                        "Select * From [" + oFDialog.SafeFileName + "]",
                                         con);
 
                                 System.Data.DataSet oLastday = new System.Data.DataSet("CSV File");
@@ -213,7 +212,10 @@ namespace TimeTracker
                         {
                             // If the failure came from opening the registry key, con is still null
                             // here.
-                            con.Close();
+                            if (con != null)
+                            {
+                                con.Close();
+                            }
                             RegistryKey repository2 = null;
 
                             // restore the previous format
@@ -231,7 +233,10 @@ namespace TimeTracker
                             }
                             catch (Exception exp2)
                             {
-                                con.Close();
+                                if (con != null)
+                                {
+                                    con.Close();
+                                }
                                 MessageBox.Show(exp2.Message);
                             }
 
@@ -252,7 +257,7 @@ namespace TimeTracker
             // Results from SELECT into Table
             try
             {
-                // If Fill throws, results stays empty and the Rows[0] access below fails.
+                // If Fill throws, results stays empty and no rows are imported.
                 adapter.Fill(results);
             }
             catch(Exception exp)
@@ -265,7 +270,7 @@ namespace TimeTracker
             con.Close();
 
             // file-content als Tabelle im DGView-Anzeigen
-            string sResults = results.Rows[0].ToString();
+            string sResults = (results.Rows.Count > 0) ? results.Rows[0].ToString() : "";
 
             dgView.DataSource = results;
 
@@ -413,11 +418,10 @@ namespace TimeTracker
                             (sexFuehrer.Equals("true")) ?
                              "m" : (sexFuehrer.Equals("false")) ? "w" : "");
 
-                        // This overwrites the value set just above. Any text other than "true",
-                        // including an empty Excel value, sets "w".
+                        // This sets the same value again from the lowercased column text.
                         f.getGeschlechtAttr().setValue(
-                            (r["Starter Geschlecht"].ToString().Equals("true")) ?
-                             "m" : "w");
+                            (sexFuehrer.Equals("true")) ?
+                             "m" : (sexFuehrer.Equals("false")) ? "w" : "");
                         
                         f.getStrasseAttr().setValue((r["Starter Strasse"].ToString().Length > 2) ?
                             r["Starter Strasse"].ToString() : "");
@@ -595,13 +599,11 @@ namespace TimeTracker
                             r["Hund Zwingername"].ToString() : ""); // $zwingername
                         h.getRasseAttr().setValue((r["Hund Rasse"].ToString().Length > 2) ?
                             r["Hund Rasse"].ToString() : "");                            
-                        // This pattern needs whitespace after the year, and that was already cut
-                        // off above. So a date such as "15.08.2000" is stored unchanged, not as
-                        // 20000815.
+                        // A date such as "15.08.2000" is stored as 20000815.
                         h.getWurftagAttr().setValue(Regex.Replace(wurftag,
-                            @"(\d+)\.(\d+)\.(\d+)\s+.*$", "$3$2$1")); // 19331017
+                            @"(\d+)\.(\d+)\.(\d+).*$", "$3$2$1")); // 19331017
                         h.getImpfdatumAttr().setValue(Regex.Replace(impfung,
-                            @"(\d+)\.(\d+)\.(\d+)\s+.*$", "$3$2$1")); // 19331017
+                            @"(\d+)\.(\d+)\.(\d+).*$", "$3$2$1")); // 19331017
 
                         h.getGeschlechtAttr().setValue(geschlecht);
                     
@@ -727,7 +729,7 @@ namespace TimeTracker
                                 }
 
                                 // A code beginning with "1" yields "DK", and the check further
-                                // down turns that into DK1 only when nothing else follows it.
+                                // down turns that into DK1.
                                 hk = erg;
                             }
 
@@ -766,16 +768,15 @@ namespace TimeTracker
                             t.getDk3Attr().setValue((
                                     (hk.IndexOf("DK3") > -1) ? 1 : 0));
 
-                            if (hk.Equals("DK"))
+                            if (hk.Equals("DK") || hk.StartsWith("DK,"))
                             {
                                 t.getDk1Attr().setValue(1);
                             }
 
-                            // Obstacle running is set only when the whole text is exactly
-                            // "Hindernislauf", not when it comes from the digit code, which adds
-                            // ", Hindernislauf".
+                            // Obstacle running is set when the text contains "Hindernislauf",
+                            // including the ", Hindernislauf" added by the digit code.
                             t.getHlAttr().setValue((
-                                        (hk.Equals("Hindernislauf")) ? 1 : 0));
+                                        (hk.IndexOf("Hindernislauf") > -1) ? 1 : 0));
 
                             t.getShyAttr().setValue((
                                     (hk.IndexOf("Shorty") > -1) ? 1 : 0));
@@ -794,7 +795,7 @@ namespace TimeTracker
                             string disziplin = "";
 
                             // Every fee row whose discipline text matches a chosen flag is added
-                            // up. The fee text uses "1 km", "Hürde" and "KO", not the flag names.
+                            // up. The fee text uses "1 km", "Hindernis" and "KO", not the flag names.
                             foreach (DataRow dgv in gebTable.Rows)
                             {
                                 std = dgv["standard"].ToString();
@@ -807,7 +808,7 @@ namespace TimeTracker
                                     || (t.getGl1Attr().intValue() == 1 && disziplin.IndexOf("1 km") > -1)
                                     || (t.getGl2Attr().intValue() == 1 && disziplin.IndexOf("2 km") > -1)
                                     || (t.getGl5Attr().intValue() == 1 && disziplin.IndexOf("5 km") > -1)
-                                    || (t.getHlAttr().intValue() == 1 && disziplin.IndexOf("Hürde") > -1)
+                                    || (t.getHlAttr().intValue() == 1 && disziplin.IndexOf("Hindernis") > -1)
                                     || (t.getQscAttr().intValue() == 1 && disziplin.IndexOf("KO") > -1)
                                     )
                                 {
