@@ -25,12 +25,18 @@ namespace TimeTracker
 			{
 				BackupPath = folderBrowserDlg.SelectedPath;
 				// The backup folder is saved under HKEY_USERS\.DEFAULT only if that key already
-				// exists. Otherwise the choice lasts only for this session.
-				RegistryKey rk = Registry.Users.OpenSubKey(".DEFAULT\\Software\\TimeTracker", true);
-				if (rk != null)
+				// exists. Otherwise, or without write access to that key, the choice lasts only for this session.
+				try
 				{
-					rk.SetValue("Backup-Path", BackupPath);
-					rk.Close();
+					RegistryKey rk = Registry.Users.OpenSubKey(".DEFAULT\\Software\\TimeTracker", true);
+					if (rk != null)
+					{
+						rk.SetValue("Backup-Path", BackupPath);
+						rk.Close();
+					}
+				}
+				catch (SecurityException)
+				{
 				}
 
 				String fileName = "TimeTracker.sqlite";
@@ -223,11 +229,23 @@ namespace TimeTracker
 							LanviTix.Team tm = LanviTix.Team.getTeamByStartnummerAndTurnierId(dbCon, Convert.ToInt32(lTeamStartnr.Text), turnierId);
 							if (tm == null)
 							{
-								// Both lookups dereference their result directly, so the handler
-								// and the chip number must already exist in the database.
-								int hdfID = LanviTix.Hundefuehrer.getHundefuehrerByName(dbCon, tbHfVorname.Text, tbHfNachname.Text, false).getHundefuehrerIdAttr().intValue();
-								int hId = LanviTix.Hund.getHundByChipNr(dbCon, tbHundChipnr.Text).getHundeIdAttr().intValue();
+								// Both lookups return null when the handler or the chip number is
+								// not yet in the database; then no team is created.
+								LanviTix.Hundefuehrer hdf = LanviTix.Hundefuehrer.getHundefuehrerByName(dbCon, tbHfVorname.Text, tbHfNachname.Text, false);
+								LanviTix.Hund hund = LanviTix.Hund.getHundByChipNr(dbCon, tbHundChipnr.Text);
+								if (hdf == null || hund == null)
+								{
+									lb.Visible = false;
+									lastSender = null;
+									return;
+								}
+								int hdfID = hdf.getHundefuehrerIdAttr().intValue();
+								int hId = hund.getHundeIdAttr().intValue();
 								tm = LanviTix.Team.getNeuesTeam(dbCon, turnierId, hdfID, hId);
+							}
+							if (!tm.getCscMannschaftAttr().toString().Equals(tbTeamCscMannschaft.Text))
+							{
+								tm.getCscSectionAttr().setValue(0);
 							}
 							tm.getCscMannschaftAttr().setValue(tbTeamCscMannschaft.Text);
 							tm.getCscAttr().setValue(1);
