@@ -261,7 +261,7 @@ namespace TimeTracker
                         && (!this.tbHfdVerband.Text.Equals(""))
                         && (!this.lHfdAk.Text.Equals("0")))
                     {
-                        // If this lookup returns null, the id line below still dereferences hfd.
+                        // If this lookup returns null, the id box below is left empty.
                         hfd = Hundefuehrer.getHundefuehrerByMitgliedsnr(dbCon, this.tbHfdMtglNr.Text, false);
                         if (hfd != null)
                         {
@@ -285,7 +285,7 @@ namespace TimeTracker
                                 } while (index < this.dgvHfListe.Rows.Count);
                         }
                         this.btnHfdDelete.Enabled = true;
-                        this.tbHfdId.Text = hfd.getHundefuehrerIdAttr().toString();
+                        this.tbHfdId.Text = (hfd != null) ? hfd.getHundefuehrerIdAttr().toString() : "";
                     }
                     else
                     {
