@@ -174,7 +174,7 @@ namespace TimeTracker {
 
                 dsz = n > 0 ? "pdk" + n + " > 0" : "pdk1 > 0 OR pdk2 > 0 OR pdk3 > 0";
             }
-            else if (cbPrtDisziplin.Text.StartsWith("Cani Cross")) {
+            else if (cbPrtDisziplin.Text.StartsWith("CaniCross")) {
                 // The attribute is read as bit flags: 1 Sprint, 2 Kurzstrecke, 4 Langstrecke. An
                 // unset bit still adds an empty item, so each part keeps a fixed position in the
                 // list.
@@ -184,14 +184,14 @@ namespace TimeTracker {
 
                 dsz = "canicross > 0";
             }
-            else if (cbPrtDisziplin.Text.StartsWith("Bike Jöring")) {
+            else if (cbPrtDisziplin.Text.StartsWith("BikeJöring")) {
                 cbPrtDszPart.Items.Add((turnier.getBjAttr().intValue() & 1) != 0 ? "Sprint" : "");
                 cbPrtDszPart.Items.Add((turnier.getBjAttr().intValue() & 2) != 0 ? "Kurzstrecke" : "");
                 cbPrtDszPart.Items.Add((turnier.getBjAttr().intValue() & 4) != 0 ? "Langstrecke" : "");
 
                 dsz = "bikejöring > 0";
             }
-            else if (cbPrtDisziplin.Text.StartsWith("Dog Scooter")) {
+            else if (cbPrtDisziplin.Text.StartsWith("DogScooter")) {
                 cbPrtDszPart.Items.Add((turnier.getDsAttr().intValue() & 1) != 0 ? "Sprint" : "");
                 cbPrtDszPart.Items.Add((turnier.getDsAttr().intValue() & 2) != 0 ? "Kurzstrecke" : "");
                 cbPrtDszPart.Items.Add((turnier.getDsAttr().intValue() & 4) != 0 ? "Langstrecke" : "");
@@ -380,7 +380,7 @@ namespace TimeTracker {
                     if (!line.Equals("")) {
                         if (line.IndexOf("Uhr") > -1) {
                             repeatRawContent = Regex.Replace(repeatRawContent, "\\$time", line.Split(new char[] { '\t' })[0]);
-                            repeatRawContent = Regex.Replace(repeatRawContent, "\\$action", line.Split(new char[] { '\t' })[1]);
+                            repeatRawContent = Regex.Replace(repeatRawContent, "\\$action", line.Split(new char[] { '\t' }).Length > 1 ? line.Split(new char[] { '\t' })[1] : "");
                         }
 
                         if (line.IndexOf("Startnr") > -1) {
@@ -401,7 +401,7 @@ namespace TimeTracker {
                             // in earlier blocks were already replaced on earlier passes.
                             bufReport = Regex.Replace(bufReport, "\\+x", "+" + x);
 
-                            if (prtDoc.DefaultPageSettings.Landscape) {
+                            if (!bdyOrientation.Equals("portrait")) {
                                 // Page break when y reaches the limit minus k. For example, with k
                                 // = 10, landscape breaks at y ≥ 151 and portrait at y ≥ 221. y
                                 // then restarts at 0, while x keeps growing.
