@@ -44,6 +44,7 @@ namespace TimeTracker
                     serialPort1.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(serialPort1_DataReceived);
 
                     portNames = new System.Collections.ArrayList();
+                    portFound = false;
                     // Devices with VID1/PID1 are preferred; VID/PID is used only when none are
                     // found.
                     ArrayList port = ComPortNames(VID1, PID1);
@@ -57,7 +58,6 @@ namespace TimeTracker
                         // characters decides probing, and COM1 is never probed. Each pass also
                         // adds a menu entry for the port.
                         int start = Convert.ToInt32(portName.Substring(3));
-                        portFound = false;
 
                         var comItem = new ToolStripMenuItem(portName);
                         comItem.Text = portName.Substring(0, 3) + " " + portName.Substring(3);
@@ -823,7 +823,6 @@ namespace TimeTracker
 			    // one arrives. A buffer holding "+++" is taken as it is.
 			    while((rxBuf.IndexOf("+++") == -1))	
 				{
-			    	if (!rxBuf.Equals(""))	
 			    	{
 					    rxBuf = rxBuf + serialPort1.ReadExisting();
 				    }
