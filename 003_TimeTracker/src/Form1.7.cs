@@ -14,13 +14,14 @@ namespace TimeTracker
         private float getSeconds(string zeit)
         {
             float seconds;
-            if (Regex.IsMatch(zeit, @"\d+:\d+:\d+"))
+            Match teile = Regex.Match(zeit, @"(\d+):(\d+):(\d+)");
+            if (teile.Success)
             {
-                // Fixed offsets expect two digits per field, e.g. "01:23:45" gives 60 + 23 + 0.45
+                // Each field is read from its regex group, e.g. "01:23:45" gives 60 + 23 + 0.45
                 // = 83.45 seconds.
-                seconds = (float)(Convert.ToSingle(zeit.Substring(0, 2)) * 60);
-                seconds = (float)(Convert.ToSingle(zeit.Substring(3, 2)) + seconds);
-                seconds = (float)(Convert.ToSingle(zeit.Substring(6, 2)) / 100d + seconds);
+                seconds = (float)(Convert.ToSingle(teile.Groups[1].Value) * 60);
+                seconds = (float)(Convert.ToSingle(teile.Groups[2].Value) + seconds);
+                seconds = (float)(Convert.ToSingle(teile.Groups[3].Value) / 100d + seconds);
             }
             else
             {
