@@ -48,6 +48,7 @@ namespace TimeTracker {
                     // The lookup uses only the displayed name, with 0 for both organizer and type.
                     // Two tournaments with the same name therefore cannot be told apart here.
                     Turnier t = Turnier.getTurnierByNameVeranstalterIdAndturnierArtId(dbCon, cbTurnierAuswahl.Text, 0, 0);
+                    if (t == null) { btnTurDelete.Visible = false; tabTurnier.Visible = false; return; }
                     veranstalterId = t.getVeranstalterIdAttr().intValue();
                     Verein veranst = Verein.getVereinById(dbCon, veranstalterId);
                     btnTurDelete.Visible = t != null;
@@ -258,7 +259,7 @@ namespace TimeTracker {
                             n.Equals("svk") && currtrn.getPVk2Attr().intValue() == 1 ||
                             n.Equals("dk1") && currtrn.getDk1Attr().intValue() == 1 ||
                             n.Equals("dk2") && currtrn.getDk2Attr().intValue() == 1 ||
-                            n.Equals("dk3") && currtrn.getDk1Attr().intValue() == 1 ||
+                            n.Equals("dk3") && currtrn.getDk3Attr().intValue() == 1 ||
                             n.Equals("gl1") && currtrn.getGl1Attr().intValue() == 1 ||
                             n.Equals("gl2") && currtrn.getGl2Attr().intValue() == 1 ||
                             n.Equals("gl5") && currtrn.getGl5Attr().intValue() == 1 ||
