@@ -51,13 +51,12 @@ namespace TimeTracker
 
             // The judge field is read as "Nachname, Vorname": commas are stripped and the first
             // word goes to tmpStr, the second to tmpStr2. Text without a space makes Split return
-            // one element and index [1] throws, so the field must hold two words before saving.
-            tmpStr2 = Regex.Replace(tbNtPrfL.Text.Split(' ')[1], ",", "").Trim();
+            // one element, and tmpStr2 is then empty.
+            tmpStr2 = Regex.Replace(tbNtPrfL.Text.Split(' ').ElementAtOrDefault(1) ?? "", ",", "").Trim();
             tmpStr = Regex.Replace(tbNtPrfL.Text.Split(' ')[0], ",", "").Trim();
-            // Regex.Matches never returns null, so for non-DVG the Replace always runs; when the
-            // text does not end in digits, Replace returns the text unchanged and Convert.ToInt16
-            // throws. Example: "KG 123" gives 123, while DVG always uses 0.
-            int l_kenn = (l_dvg) ? 0 : (Regex.Matches(tbNtKg.Text, "^[^\\d]+(\\d+)$") != null) ? Convert.ToInt16(Regex.Replace(tbNtKg.Text, "^[^\\d]+(\\d+)$", "$1")) : 0;
+            // For non-DVG the Replace runs only when the text ends in digits; otherwise 0 is
+            // used. Example: "KG 123" gives 123, while DVG always uses 0.
+            int l_kenn = (l_dvg) ? 0 : (Regex.IsMatch(tbNtKg.Text, "^[^\\d]+(\\d+)$")) ? Convert.ToInt16(Regex.Replace(tbNtKg.Text, "^[^\\d]+(\\d+)$", "$1")) : 0;
             kreisgruppe = KG.getKreisgruppeByKgNr(dbCon, l_kenn);
             landesverband = LV.getLandesverbandByName(dbCon, cbNtKg.Text);
             verband = Verband.getVerbandByName(dbCon, cbNtVerband.Text);
