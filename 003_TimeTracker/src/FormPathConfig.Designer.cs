@@ -44,6 +44,8 @@ namespace TimeTracker
 			try
 			{
 				InitializeComponent();
+				try
+				{
 				RegistryKey registryKey = Registry.Users.OpenSubKey(".DEFAULT\\Software\\TimeTracker", true);
 				if (registryKey == null)
 				{
@@ -84,6 +86,15 @@ namespace TimeTracker
 				tbConfigExportPath.Text = registryKey.GetValue("Export-Path").ToString();
 				tbConfigReportPath.Text = registryKey.GetValue("Report-Path").ToString();
 				registryKey.Close();
+				}
+				catch (System.Security.SecurityException)
+				{
+					LoadPathsReadOnly();
+				}
+				catch (UnauthorizedAccessException)
+				{
+					LoadPathsReadOnly();
+				}
 				flag = true;
 			}
 			finally
@@ -93,6 +104,25 @@ namespace TimeTracker
 					base.Dispose(true);
 				}
 			}
+		}
+
+		private void LoadPathsReadOnly()
+		{
+			string basePath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\TimeTracker";
+			RegistryKey registryKey = Registry.Users.OpenSubKey(".DEFAULT\\Software\\TimeTracker", false);
+			tbConfigDBPath.Text = ReadPathValue(registryKey, "DB-Path", basePath + "\\Datenbank");
+			tbConfigExportPath.Text = ReadPathValue(registryKey, "Export-Path", System.IO.Path.GetTempPath());
+			tbConfigReportPath.Text = ReadPathValue(registryKey, "Report-Path", basePath + "\\Reports");
+			if (registryKey != null)
+			{
+				registryKey.Close();
+			}
+		}
+
+		private static string ReadPathValue(RegistryKey registryKey, string name, string fallback)
+		{
+			object value = (registryKey == null) ? null : registryKey.GetValue(name);
+			return (value == null || value.ToString().Equals("")) ? fallback : value.ToString();
 		}
 
 		private void ReleaseComponents()
