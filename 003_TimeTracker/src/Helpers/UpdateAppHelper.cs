@@ -19,7 +19,15 @@ namespace TimeTracker.Helpers
                 return;
             }
 
-            var result = await CrossLatestVersion.Current.IsUsingLatestVersion();
+            bool result;
+            try
+            {
+                result = await CrossLatestVersion.Current.IsUsingLatestVersion();
+            }
+            catch
+            {
+                return;
+            }
             if (!result)
             {
                 var navigationService = IoC.Get<Caliburn.Micro.Xamarin.Forms.INavigationService>();
