@@ -97,6 +97,7 @@ namespace TimeTracker.Models.TimeOff
             {
                 if(string.Equals(_timeOffCodeName, value, StringComparison.Ordinal)) return;
                 _timeOffCodeName = value;
+                _infoBox = null;
                 OnPropertyChanged(nameof(InfoBox));
                 OnPropertyChanged();
             }
@@ -119,6 +120,7 @@ namespace TimeTracker.Models.TimeOff
             {
                 if(_isPaid == value) return;
                 _isPaid = value;
+                _infoBox = null;
                 OnPropertyChanged(nameof(InfoBox));
                 OnPropertyChanged();
             }
@@ -401,8 +403,8 @@ namespace TimeTracker.Models.TimeOff
         {
             get
             {
-                // Built once on first read from the code name and paid flag at that moment, then
-                // cached in _infoBox. Later reads return the same instance.
+                // Built on first read from the code name and paid flag at that moment, then
+                // cached in _infoBox until either of them changes.
                 if(_infoBox == null)
                 {
                     _infoBox = new EntryInfoBox
