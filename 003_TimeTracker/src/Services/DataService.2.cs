@@ -837,16 +837,18 @@ namespace TimeTracker.Services
                     bool loadMoreExpenseEntries = true;
                     int pne = 1;
                     List<ExpenseEntry> newExpenses = new List<ExpenseEntry>();
+                    int receivedExpenses = 0;
                     while (loadMoreExpenseEntries)
                     {
                         var expensesResult = await _apiClient.GetExpensesAsync(pne, 1000, false);
                         if (expensesResult.Success && expensesResult.ExpenseEntries != null)
                         {
-                            // Duplicates by ExpenseId are removed within each page before the
-                            // count is compared with TotalRecordCount. The stop condition
-                            // therefore counts distinct expenses, not rows received.
+                            // Duplicates by ExpenseId are removed within each page. The stop
+                            // condition compares TotalRecordCount with the rows received, not
+                            // with the distinct expenses kept.
+                            receivedExpenses += expensesResult.ExpenseEntries.Count();
                             newExpenses.AddRange(expensesResult.ExpenseEntries.GroupBy(x => x.ExpenseId).Select(x=> x.First()));
-                            if (expensesResult.TotalRecordCount == newExpenses.Count)
+                            if (expensesResult.TotalRecordCount == receivedExpenses)
                             {
                                 loadMoreExpenseEntries = false;
                             }
