@@ -519,9 +519,8 @@ namespace TimeTracker.Services
 
                         int index = 1;
                         var list = new List<ClientProject>();
-                        // The loop ends only when the collected count exactly matches
-                        // TotalRecordCount. If the server returns fewer rows than that total, or
-                        // an empty page, the loop keeps asking for further pages.
+                        // The loop ends when the collected count reaches TotalRecordCount or the
+                        // server returns an empty page.
                         while (hasMore)
                         {
                             var clientsResponse = await _apiClient.GetClientsProjectsAsync(index++, 5000);
@@ -533,7 +532,7 @@ namespace TimeTracker.Services
                                 // plain proportion, 77 + 9 gives 86.
                                 SetProgress(progress, progress.Title,
                                     77 + GetPercentOfTheNumber(list.Count, clientsResponse.TotalRecordCount, 18));
-                                if (clientsResponse.TotalRecordCount == list.Count)
+                                if (!clientsResponse.Clients.Any() || list.Count >= clientsResponse.TotalRecordCount)
                                 {
                                     hasMore = false;
                                     lock (_collisionLock)
