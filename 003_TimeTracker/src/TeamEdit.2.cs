@@ -449,7 +449,7 @@ namespace TimeTracker
                     { btnTeamSave.Enabled = false; }
                     if ((cbNTeamSHY.Checked && tbTeamShyMannschaft.Text.Equals("")) ||
                         ((rbTeamShySek1.Enabled && !rbTeamShySek1.Checked) &&
-                        (rbTeamCscSek2.Enabled && !rbTeamCscSek2.Checked)))
+                        (rbTeamShySek2.Enabled && !rbTeamShySek2.Checked)))
                     { btnTeamSave.Enabled = false; }
 
 
@@ -593,9 +593,12 @@ namespace TimeTracker
                 hfd.getIsBesitzerAttr().setValue(1);
                 hfd.syncMitDB(dbCon);
 
-                // The dog is read back again by chip number, so the owner id is written to the
-                // stored record.
-                hundTeam = Hund.getHundByChipNr(dbCon, tbHdChipNr.Text);
+                // The dog is read back again by its first filled identification number, so the
+                // owner id is written to the stored record.
+                string identnr =
+                    (!tbHdChipNr.Text.Equals("")) ? tbHdChipNr.Text : ((!tbHdTaetoNr.Text.Equals("")) ? tbHdTaetoNr.Text :
+                    ((!tbHdLbNr.Text.Equals("")) ? tbHdLbNr.Text : tbHdZbNr.Text));
+                hundTeam = Hund.getHundByIdentNr(dbCon, identnr);
                 hundTeam.getBesitzerIdAttr().setValue(hfd.getHundefuehrerIdAttr().intValue());
                 tbHdBesitzerName.Text = hfd.getNachnameAttr().toString();
                 tbHdBesitzerVorname.Text = hfd.getVornameAttr().toString();
