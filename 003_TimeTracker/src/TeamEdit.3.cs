@@ -115,7 +115,7 @@ namespace TimeTracker
 			else if ((sender.Equals(this.cbHfdVerband) || this.cbHfdEdit.Checked == false) && e.KeyValue == 40) // DOWN
 			{
 				// Select the next List item and set proper text!
-				lb.SelectedIndex = (lb.Items.Count > lb.SelectedIndex + 1) ? lb.SelectedIndex + 1 : 0;
+				lb.SelectedIndex = (lb.Items.Count > lb.SelectedIndex + 1) ? lb.SelectedIndex + 1 : (lb.Items.Count > 0) ? 0 : -1;
 				lb.Text = lb.GetItemText(lb.SelectedItem);
 			}
 			else if ((sender.Equals(this.cbHfdVerband) || this.cbHfdEdit.Checked == false) && e.KeyValue == 27)	// ESC
@@ -210,6 +210,7 @@ namespace TimeTracker
 				{
 					if (!sender.Equals(this.cbHfdVerband))
 					{
+						if (lb.Items.Count == 0)
 						foreach (DataRow row in dt.Rows)
 						{
 							if (sender.Equals(this.tbHfdVerein) || sender.Equals(this.cbHfdVerband))
@@ -238,6 +239,7 @@ namespace TimeTracker
 					else if (sender.Equals(this.cbHfdVerband) && dt.Rows.Count > 0)
 					{
 						// Reload Combobox
+						if (lb.Items.Count == 0)
 						foreach (DataRow row in dt.Rows)
 						{
 							lb.Items.Add(row["verband"].ToString());
