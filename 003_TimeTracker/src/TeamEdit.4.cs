@@ -170,7 +170,11 @@ namespace TimeTracker
                         item = Hundefuehrer.getHundefuehrerByMitgliedsnr(dbCon, taetonr);
                     }
                     Hundefuehrer byMitgliedsnr;
-                    if (item == null && string.IsNullOrEmpty(chipnr))
+                    if (item != null)
+                    {
+                        byMitgliedsnr = item;
+                    }
+                    else if (string.IsNullOrEmpty(chipnr))
                     {
                         byMitgliedsnr = null;
                     }
@@ -437,11 +441,11 @@ namespace TimeTracker
                 }
                 else
                 {
-                    // No suggestions were found but a name was typed. A placeholder chip number
-                    // "turnierId_name" is made, so for tournament 12 and the name "Bello" it is
-                    // "12_Bello". The StartsWith check stops it from being rebuilt when a
-                    // placeholder is already there.
-                    if (!tbHdName.Text.Equals("") && (tbHdChipNr.Text.Equals("") || !tbHdChipNr.Text.StartsWith(turnierId.ToString() + "_")))
+                    // No suggestions were found but a name was typed and no chip number is set. A
+                    // placeholder chip number "turnierId_name" is made, so for tournament 12 and
+                    // the name "Bello" it is "12_Bello". A chip number already there, placeholder
+                    // or not, is kept.
+                    if (!tbHdName.Text.Equals("") && tbHdChipNr.Text.Equals(""))
                     {
                         tbHdChipNr.Text = turnierId.ToString() + "_" + tbHdName.Text;
                         // "  .  ." is the text of an empty date mask, and an empty mask is given
