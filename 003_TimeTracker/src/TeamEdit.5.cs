@@ -66,8 +66,9 @@ namespace TimeTracker
 
             if (_hfdx != null && _hdx != null)
             {
-                team                  = Team.getTeamByHundefuehrerHundeAndTurnierId(dbCon, _hfdx.getHundefuehrerIdAttr().intValue(), _hdx.getHundeIdAttr().intValue(), this.turnierId);
-                // Only an existing team row for this handler, dog and event is rewritten directly.
+                team                  = Team.getTeamByHundefuehrerHundeAndTurnierId(dbCon, _hfdx.getHundefuehrerIdAttr().intValue(), _hdx.getHundeIdAttr().intValue(), this.turnierId) ?? team;
+                // Only an existing team row, either the one found for this handler, dog and event or
+                // the team being edited, is rewritten directly.
                 // It is matched by handler, team and event id.
                 if (team != null && _hfdx.getHundefuehrerIdAttr().intValue() > 0 && _hdx.getHundeIdAttr().intValue() > 0)
                 {
@@ -132,7 +133,7 @@ namespace TimeTracker
                     // An empty start-number label is stored as 1. A non-numeric label makes
                     // Convert.ToInt16 throw here.
                     team.getStartnrAttr().setValue(lTeamStartnr.Text.Equals("")?1:Convert.ToInt16(lTeamStartnr.Text));
-                    team.getStartPosAttr().setValue(Convert.ToInt16(lTeamStartnr.Text));
+                    team.getStartPosAttr().setValue(lTeamStartnr.Text.Equals("")?1:Convert.ToInt16(lTeamStartnr.Text));
                     if (cbNTeamCSC.Checked)
                         team.getStartNrMannschaftAttr().setValue(Convert.ToInt16(lCscStartNo.Text));
                     if (cbNTeamSHY.Checked)
@@ -194,10 +195,9 @@ namespace TimeTracker
                     team.syncMitDB(dbCon);
 
                     // After the sync the team is read back by start number and event, so the
-                    // section updates below work on the stored row. The start number is stored as
-                    // 1 when the label is empty, but this lookup and line 114 parse the label text
-                    // directly.
-                    team        = Team.getTeamByStartnummerAndTurnierId(dbCon, Convert.ToInt16(lTeamStartnr.Text), this.turnierId);
+                    // section updates below work on the stored row. With an empty label the synced
+                    // team itself is kept.
+                    team        = lTeamStartnr.Text.Equals("") ? team : Team.getTeamByStartnummerAndTurnierId(dbCon, Convert.ToInt16(lTeamStartnr.Text), this.turnierId);
 
                     // The CSC block runs before the SHY block and both write the team start
                     // number. When both boxes are checked, the SHY number is the one that stays.
