@@ -536,7 +536,7 @@ namespace TimeTracker
             if (!lTeamStartnr.Text.Equals(""))
             {
                 if (team == null)
-                    team = Team.getTeamByStartnummerAndTurnierId(dbCon, Convert.ToInt32(cbTeamStartnr.Text), turnierId);
+                    team = Team.getTeamByStartnummerAndTurnierId(dbCon, Convert.ToInt32(lTeamStartnr.Text), turnierId);
             }
 
             // A stored team supplies the handler and dog names from the database. Without one, the
