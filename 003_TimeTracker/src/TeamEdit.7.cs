@@ -23,8 +23,10 @@ namespace TimeTracker
             // whitespace is kept as it is.
             tbTeamCscMannschaft.Text = Regex.Replace(cbTeamCscMannschaft.Text, @"^\d+\s+(.*?)", "$1");
             // A team cached in the team field is reused. Otherwise it is looked up by start
-            // number, and Convert.ToInt32 throws if the start number box is empty or not numeric.
-            Team t = team ?? Team.getTeamByStartnummerAndTurnierId(dbCon, Convert.ToInt32(cbTeamStartnr.Text), turnierId);
+            // number, and no lookup is made if the start number box is empty or not numeric.
+            int startNr;
+            Team t = team ?? (int.TryParse(cbTeamStartnr.Text, out startNr)
+                ? Team.getTeamByStartnummerAndTurnierId(dbCon, startNr, turnierId) : null);
             team = t;
 
             if(t!= null && cbNTeamCSC.Checked)
@@ -61,23 +63,41 @@ namespace TimeTracker
                                 Convert.ToInt32(lTeamStartnr.Text), turnierId);
 
                             // When no team exists for the start number yet, one is created from
-                            // the handler found by name and the dog found by chip number. Either
-                            // lookup returning null throws here.
+                            // the handler found by name and the dog found by chip number. If
+                            // either lookup returns null, no team is created and the pick is not
+                            // applied to a team.
                             if (t == null)
                             {
-                                int hfId = Hundefuehrer.getHundefuehrerByName(dbCon, tbHfdVorname.Text,
-                                    tbHfdName.Text, false).getHundefuehrerIdAttr().intValue();
-                                int hdId = Hund.getHundByChipNr(dbCon, tbHdChipNr.Text).getHundeIdAttr().intValue();
+                                Hundefuehrer teamHf = Hundefuehrer.getHundefuehrerByName(dbCon, tbHfdVorname.Text,
+                                    tbHfdName.Text, false);
+                                Hund teamHd = Hund.getHundByChipNr(dbCon, tbHdChipNr.Text);
 
-                                t = Team.getNeuesTeam(dbCon, turnierId, hfId, hdId);
+                                if (teamHf != null && teamHd != null)
+                                {
+                                    int hfId = teamHf.getHundefuehrerIdAttr().intValue();
+                                    int hdId = teamHd.getHundeIdAttr().intValue();
+
+                                    t = Team.getNeuesTeam(dbCon, turnierId, hfId, hdId);
+                                }
+                            }
+                            if (t == null)
+                            {
+                                lb.Visible = false;
+                                lastSender = null;
+                                return;
+                            }
+                            // A team moving to another squad gives up its old section.
+                            if (!tbTeamCscMannschaft.Text.Equals(t.getCscMannschaftAttr().toString()))
+                            {
+                                t.getCscSectionAttr().setValue(0);
                             }
                             t.getCscMannschaftAttr().setValue(tbTeamCscMannschaft.Text);
                             t.getCscAttr().setValue(1);
 
                             // Sections are tried 3, then 2, then 1, and each free one overwrites
                             // the last, so the team ends up in the lowest free section. Example:
-                            // if only section 1 is taken, section 2 wins. If none is free, the
-                            // section keeps whatever value the team already had.
+                            // if only section 1 is taken, section 2 wins. If none is free, a team
+                            // already in this squad keeps its section.
                             if (Team.getTeamOfCscSection(dbCon, tbTeamCscMannschaft.Text, 3, turnierId) == null)
                             {
                                 t.getCscSectionAttr().setValue(3);
@@ -340,14 +360,16 @@ namespace TimeTracker
                         this.tbHdBesitzerVorname.Text = newHf.tbHfdVorname.Text;
                         this.tbHdBesitzerMtglNr.Text = newHf.tbHfdMtglNr.Text;
 
-                        // The true argument differs from the other lookups. The result is used
-                        // without a null check, so this throws if no record exists for that member
-                        // number.
+                        // The true argument differs from the other lookups. Nothing is marked if
+                        // no record exists for that member number.
                         Hundefuehrer newHuFu = Hundefuehrer.getHundefuehrerByMitgliedsnr(this.dbCon,
                             this.tbHdBesitzerMtglNr.Text, true);
-                        newHuFu.getIsBesitzerAttr().setValue(1);
+                        if (newHuFu != null)
+                        {
+                            newHuFu.getIsBesitzerAttr().setValue(1);
 
-                        newHuFu.syncMitDB(this.dbCon);
+                            newHuFu.syncMitDB(this.dbCon);
+                        }
                     }
                 }
             }
