@@ -86,8 +86,9 @@ namespace TimeTracker.ViewModels
             // if passed parameter is null then we are in Add New Project Mode
             if (Parameter == null)
             {
-                // Add mode leaves Project and IsEditMode untouched, so they keep whatever values
-                // they already had.
+                // Add mode starts from a fresh project and clears any earlier edit mode.
+                IsEditMode = false;
+                Project = new ClientProject();
                 PageTitle = Res.Res.AddOrEditProject_NewProject;
 
                 return base.OnActivateAsync(cancellationToken);
