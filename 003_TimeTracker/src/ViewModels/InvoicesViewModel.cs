@@ -495,6 +495,10 @@ namespace TimeTracker.ViewModels
         public Task HandleAsync(DataSyncedMessage message, System.Threading.CancellationToken cancellationToken)
         {
             _isDataLoaded = false;
+            if (SelectedFilter == null || SelectedInvoiceStatusFilter == null)
+            {
+                PrepareFilters();
+            }
             LoadInvoices();
             FilterInvoices();
             return Task.CompletedTask;
@@ -506,6 +510,10 @@ namespace TimeTracker.ViewModels
         /// </summary>
         public async Task HandleAsync(BackgroundLoadingCompleted message, System.Threading.CancellationToken cancellationToken)
         {
+            if (_isDataLoaded)
+            {
+                return;
+            }
             ShowBusy("");
             await Task.Delay(100);
             await OnActivateAsync(cancellationToken);
