@@ -178,15 +178,25 @@ namespace TimeTracker.ViewModels
                 // reset here and in the Error handler rather than in a finally block.
                 auth.Completed += async (sender, args) =>
                 {
-                    if (args.IsAuthenticated)
+                    try
                     {
-                        Account account = args.Account;
-                        // Only the access token and its type are read from the account, and both
-                        // keys are expected in the response.
-                        await LoadUserData(account.Properties["access_token"], account.Properties["token_type"]);
+                        if (args.IsAuthenticated)
+                        {
+                            Account account = args.Account;
+                            // Only the access token and its type are read from the account, and both
+                            // keys are expected in the response.
+                            await LoadUserData(account.Properties["access_token"], account.Properties["token_type"]);
+                        }
                     }
-
-                    IsBusy = false;
+                    catch (Exception e)
+                    {
+                        HideBusy();
+                        ShowMessagePopupAsync(e.Message);
+                    }
+                    finally
+                    {
+                        IsBusy = false;
+                    }
                 };
 
                 auth.Error += (sender, e) =>
@@ -241,6 +251,7 @@ namespace TimeTracker.ViewModels
                 catch (TaskCanceledException) { }
                 catch (Exception e)
                 {
+                    HideBusy();
                     ShowMessagePopupAsync(e.Message);
                 }
                 finally
@@ -313,8 +324,8 @@ namespace TimeTracker.ViewModels
         private void OnHelpCall()
         {
             // The dashes are removed to form a dial string, for example 1-800-555-0100 becomes
-            // tel:18005550100.
-            string number = "tel:" + _helpPhoneNumber.Replace("-", "");
+            // 18005550100.
+            string number = _helpPhoneNumber.Replace("-", "");
             // Every failure, including a device that cannot make calls, is swallowed, so tapping
             // help never throws.
             try
