@@ -288,14 +288,13 @@ namespace TimeTracker.ViewModels
         {
             if (IsEmployeesOrderAscending)
             {
-                // Sorts the current Employees view; with a search active this replaces the full
-                // list with only the matching rows.
-                Employees = Employees.OrderByDescending(e => e.FullName).ToList();
+                // Sorts the full employee list; an active search still filters the sorted rows.
+                Employees = _employees.OrderByDescending(e => e.FullName).ToList();
                 IsEmployeesOrderAscending = false;
                 return;
             }
 
-            Employees = Employees.OrderBy(e => e.FullName).ToList();
+            Employees = _employees.OrderBy(e => e.FullName).ToList();
             IsEmployeesOrderAscending = true;
         }
 
@@ -330,6 +329,8 @@ namespace TimeTracker.ViewModels
 
             _employees.Apply(x => x.IsSelected = false);
             _selectedEmployees.Clear();
+            IsSelectAllChecked = false;
+            HasCheckedEmployees = false;
         }
     }
 }
