@@ -171,7 +171,7 @@ namespace TimeTracker.ViewModels
 
             AppVersion = AppInfo.VersionString;
 
-            if (FirmModel != null && FirmModel.Firm != null)
+            if (FirmModel != null && FirmModel.Firm != null && FirmModel.FirmResponse != null)
             {
                 // Currency is appended to the version text only when the product id is not 6 and a
                 // currency name is set.
@@ -278,6 +278,7 @@ namespace TimeTracker.ViewModels
             else
             {
                 SelectedHrTime = HrTime.FirstOrDefault();
+                SelectedMinTime = MinTime.FirstOrDefault();
             }
         }
 
