@@ -31,7 +31,7 @@ namespace TimeTracker.Views.Common
         }
         protected override bool OnBackButtonPressed()
         {
-            return false;
+            return true;
         }
     }
 }
