@@ -160,7 +160,7 @@ namespace TimeTracker.Views
             footerGrid.Children.Add(rejectButton);
 
             var approveButton = new BorderlessButton();
-            Grid.SetColumn(approveButton, 1);
+            Grid.SetColumn(approveButton, 2);
             approveButton.Margin = new Thickness(0);
             approveButton.SetValue(Caliburn.Micro.Xamarin.Forms.Message.AttachProperty, "ApproveExpenseEntriesAsync");
             approveButton.SetValue(Button.BorderRadiusProperty, 0);
