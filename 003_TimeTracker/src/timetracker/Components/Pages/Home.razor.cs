@@ -71,12 +71,18 @@ public partial class Home
     private async Task LoadWeek()
     {
         // The holiday table is cached and only reloaded when the Monday's year differs from the
-        // cached year.
+        // cached year. A week reaching into the next year also gets that year's holidays added.
         if (_monday.Year != _holidayYear)
         {
             var list = await HolidayService.GetHolidaysAsync(_monday.Year, _settings.GermanState);
             _holidays = list.ToDictionary(h => h.Date, h => h.Name);
             _holidayYear = _monday.Year;
+        }
+        var sundayYear = _monday.AddDays(6).Year;
+        if (sundayYear != _monday.Year && !_holidays.Keys.Any(d => d.Year == sundayYear))
+        {
+            foreach (var h in await HolidayService.GetHolidaysAsync(sundayYear, _settings.GermanState))
+                _holidays[h.Date] = h.Name;
         }
         var dbDays = await TrackerService.GetWeekAsync(_userId, _monday);
         _days = Enumerable.Range(0, 7)
