@@ -34,6 +34,7 @@ public class Month : ComponentBase
     private List<MonthDayVm> _days = [];
     private AppSettings _settings = new();
     private string _subLabel = "";
+    private int _loadVersion;
 
     // Monthly totals
     private TimeSpan _monthNet;
@@ -371,11 +372,13 @@ public class Month : ComponentBase
 
     private async Task LoadMonth()
     {
-        var workDays  = await TrackerService.GetMonthAsync(_userId, _year, _month);
+        int year = _year, month = _month, version = ++_loadVersion;
+        var workDays  = await TrackerService.GetMonthAsync(_userId, year, month);
         // Holidays and vacations are fetched for the whole year and matched by date, so only
         // entries within the shown month affect the result.
-        var holidays  = await HolidayService.GetHolidaysAsync(_year, _settings.GermanState);
-        var vacations = await TrackerService.GetVacationDaysAsync(_userId, _year);
+        var holidays  = await HolidayService.GetHolidaysAsync(year, _settings.GermanState);
+        var vacations = await TrackerService.GetVacationDaysAsync(_userId, year);
+        if (version != _loadVersion) return;
 
         // ToDictionary throws if the holiday list contains the same date twice.
         var holidayMap  = holidays.ToDictionary(h => h.Date, h => h.Name);
