@@ -78,6 +78,9 @@ public class TimetrackerService(IDbContextFactory<TimetrackerDbContext> factory)
             existing.WorkFriday = settings.WorkFriday;
             existing.WorkSaturday = settings.WorkSaturday;
             existing.WorkSunday = settings.WorkSunday;
+            existing.FlexTimeStartDate = settings.FlexTimeStartDate;
+            existing.FlexTimeStartingBalanceHours = settings.FlexTimeStartingBalanceHours;
+            existing.GermanState = settings.GermanState;
         }
         await db.SaveChangesAsync();
     }
