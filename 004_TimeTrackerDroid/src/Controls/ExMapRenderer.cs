@@ -44,7 +44,6 @@ namespace TimeTracker.Droid.Controls
                 var formsMap = (ExMap)e.NewElement;
                 this.routeCoordinates = formsMap.RouteCoordinates;
                 // Map readiness is asynchronous; route and handlers are attached in OnMapReady.
-                this.Control.GetMapAsync(this);
 
                 if (formsMap.ShowRegion != null)
                     formsMap.MoveToRegion(formsMap.ShowRegion);
