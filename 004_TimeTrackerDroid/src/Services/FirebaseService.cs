@@ -22,11 +22,23 @@ namespace TimeTracker.Droid.Services
         public async override void OnNewToken(string token)
         {
             var apiClient = IoC.Get<ApiClient>();
-            if (!string.IsNullOrEmpty(Helpers.Settings.IosPushToken)){
-                await apiClient.UnregisterPushNotificationAsync();
+            try
+            {
+                if (!string.IsNullOrEmpty(Helpers.Settings.IosPushToken)){
+                    await apiClient.UnregisterPushNotificationAsync();
+                }
+            }
+            catch (System.Exception)
+            {
             }
             Helpers.Settings.IosPushToken = token;
-            await apiClient.RegisterPushNotificationAsync();
+            try
+            {
+                await apiClient.RegisterPushNotificationAsync();
+            }
+            catch (System.Exception)
+            {
+            }
         }
 
         public override void OnMessageReceived(RemoteMessage message)
@@ -55,7 +67,10 @@ namespace TimeTracker.Droid.Services
             // A random request code keeps each PendingIntent distinct so its "message" extra is
             // not merged with an earlier one.
             var requestCode = new System.Random().Next();
-            var pendingIntent = PendingIntent.GetActivity(this, requestCode, intent, PendingIntentFlags.OneShot);
+            var pendingIntentFlags = (int)Build.VERSION.SdkInt >= 23
+                ? PendingIntentFlags.OneShot | PendingIntentFlags.Immutable
+                : PendingIntentFlags.OneShot;
+            var pendingIntent = PendingIntent.GetActivity(this, requestCode, intent, pendingIntentFlags);
             var notificationManager = NotificationManager.FromContext(this);
             if ((int)Build.VERSION.SdkInt >= 26)
             {
