@@ -39,6 +39,19 @@ namespace TimeTracker.Shared
                 // Any read or parse error is logged and an empty list returned, so a corrupt file
                 // loads as no items.
                 IoCService.AnalyticsService.TrackException("ItemPersistenceService_LoadItems: " + ex.ToString());
+                try
+                {
+                    lock (LockFile)
+                    {
+                        // Keep the unreadable file aside so the next save does not replace it.
+                        var file = FileSystem.Current.LocalStorage.GetFileAsync("items").Result;
+                        file.RenameAsync("items.bak", NameCollisionOption.GenerateUniqueName).Wait();
+                    }
+                }
+                catch (Exception renameEx)
+                {
+                    IoCService.AnalyticsService.TrackException("ItemPersistenceService_LoadItems: " + renameEx.ToString());
+                }
             }
             return new Collection<Item>();
         }

@@ -18,10 +18,16 @@ namespace PCLStorage
         ReplaceExisting
     }
 
+    public enum NameCollisionOption
+    {
+        GenerateUniqueName
+    }
+
     public interface IFile
     {
         Task<string> ReadAllTextAsync();
         Task WriteAllTextAsync(string contents);
+        Task RenameAsync(string newName, NameCollisionOption collisionOption);
     }
 
     public interface IFolder
@@ -77,7 +83,7 @@ namespace PCLStorage
 
         class LocalFile : IFile
         {
-            readonly string path;
+            string path;
 
             public LocalFile(string path)
             {
@@ -92,6 +98,20 @@ namespace PCLStorage
             public Task WriteAllTextAsync(string contents)
             {
                 File.WriteAllText(path, contents);
+                return Task.CompletedTask;
+            }
+
+            public Task RenameAsync(string newName, NameCollisionOption collisionOption)
+            {
+                // GenerateUniqueName: a taken name gets " (2)", " (3)", ... before its extension.
+                var folder = Path.GetDirectoryName(path);
+                var target = Path.Combine(folder, newName);
+                for (int n = 2; File.Exists(target); n++)
+                {
+                    target = Path.Combine(folder, Path.GetFileNameWithoutExtension(newName) + " (" + n + ")" + Path.GetExtension(newName));
+                }
+                File.Move(path, target);
+                path = target;
                 return Task.CompletedTask;
             }
         }

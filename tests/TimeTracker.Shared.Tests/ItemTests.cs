@@ -32,9 +32,11 @@ namespace TimeTracker.Shared.Tests
         {
             Host.FreshManager();
             File.WriteAllText(Host.ItemsFile, "[{not json");
+            File.Delete(Host.ItemsFile + ".bak");
 
             Assert.Empty(new ItemManager(new ItemPersistenceService()).RetrieveItems());
             Assert.Single(Host.Errors);
+            Assert.Equal("[{not json", File.ReadAllText(Host.ItemsFile + ".bak"));
         }
 
         [Fact]
