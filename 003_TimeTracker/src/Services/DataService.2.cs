@@ -467,8 +467,8 @@ namespace TimeTracker.Services
 
                             // Pages of 1000 are requested until the accumulated count equals the
                             // server's TotalRecordCount. For example, 2500 records take pages 1, 2
-                            // and 3, holding 1000, 1000 and 500. The loop ends only on that
-                            // equality or on a failed page.
+                            // and 3, holding 1000, 1000 and 500. The loop ends when that count is
+                            // reached, on an empty page or on a failed page.
                             while (loadTOEntries)
                             {
                                 var timeOffEntriesResult = await _apiClient.GetTimeOffEntriesAsync(pageNumber, 1000, false);
@@ -476,7 +476,7 @@ namespace TimeTracker.Services
                                 {
                                     timeOffEntriesSource.AddRange(timeOffEntriesResult.TimeOffEntries);
 
-                                    if (timeOffEntriesResult.TotalRecordCount == timeOffEntriesSource.Count)
+                                    if (!timeOffEntriesResult.TimeOffEntries.Any() || timeOffEntriesSource.Count >= timeOffEntriesResult.TotalRecordCount)
                                     {
                                         loadTOEntries = false;
                                     }
@@ -569,7 +569,7 @@ namespace TimeTracker.Services
                             // GetPercentOfTheNumber.
                             SetProgress(progress, progress.Title, 60 + GetPercentOfTheNumber(clientsRecords.Count, clientsRecordsResult.TotalRecordCount, 9));
 
-                            if (clientsRecordsResult.TotalRecordCount == clientsRecords.Count)
+                            if (!clientsRecordsResult.Clients.Any() || clientsRecords.Count >= clientsRecordsResult.TotalRecordCount)
                             {
                                 loadMoreClientsRecords = false;
                             }
@@ -734,7 +734,7 @@ namespace TimeTracker.Services
                             // Time entry download progress moves between 71 and 79. The 8 points
                             // are split by the share of records received so far.
                             SetProgress(progress, progress.Title, 71 + GetPercentOfTheNumber(newTimeEntries.Count, timeEntriesResult.TotalRecordCount, 8));
-                            if (timeEntriesResult.TotalRecordCount == newTimeEntries.Count)
+                            if (!timeEntriesResult.TimeEntries.Any() || newTimeEntries.Count >= timeEntriesResult.TotalRecordCount)
                             {
                                 loadMoreTimeEntries = false;
                             }
@@ -848,7 +848,7 @@ namespace TimeTracker.Services
                             // with the distinct expenses kept.
                             receivedExpenses += expensesResult.ExpenseEntries.Count();
                             newExpenses.AddRange(expensesResult.ExpenseEntries.GroupBy(x => x.ExpenseId).Select(x=> x.First()));
-                            if (expensesResult.TotalRecordCount == receivedExpenses)
+                            if (!expensesResult.ExpenseEntries.Any() || receivedExpenses >= expensesResult.TotalRecordCount)
                             {
                                 loadMoreExpenseEntries = false;
                             }
