@@ -40,14 +40,13 @@ namespace TimeTracker.Droid
                 {
                     currentItem = itemManager.GetItem(currentItemPosition);
                 }
-                // Without extras this check is skipped and currentItem stays null, breaking Title
-                // and OnResume.
-                if (currentItem == null)
-                {
-                    analyticsService.TrackException("DetailsActivity.OnCreate: Item is not found.");
-                    Finish();
-                    return;
-                }
+            }
+            // Also reached without extras.
+            if (currentItem == null)
+            {
+                analyticsService.TrackException("DetailsActivity.OnCreate: Item is not found.");
+                Finish();
+                return;
             }
 
             try
