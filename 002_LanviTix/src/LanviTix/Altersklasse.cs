@@ -165,9 +165,8 @@ namespace LanviTix
 			DataTable suchErgebnis = sucheInDB(dbCon, suchparameter, "", getTableName());
 			foreach (DataRow row in suchErgebnis.Rows)
 			{
-				// Rows with akid 0 or below are dropped. Convert.ToInt16 throws for ids above
-				// 32767.
-				if (Convert.ToInt16(row[akIdStatic.getName()]) > 0)
+				// Rows with akid 0 or below are dropped.
+				if (Convert.ToInt32(row[akIdStatic.getName()]) > 0)
 				{
 					resultList.Add (new Altersklasse(dbCon, row));
 				}

@@ -501,7 +501,7 @@ namespace LanviTix
 				// Team-ID der Ergebnis-Datensätze muss größer 0 sein,
 				// sonst handelt es sich um einen nicht existierenden 
 				// Team-Ergebnis-Dataset.
-				if(Convert.ToInt16(drow[teamIdStatic.getName()]) > 0)
+				if(Convert.ToInt32(drow[teamIdStatic.getName()]) > 0)
 				{
 					DataTable einzelZeile = suchErgebnis.Clone();
 					einzelZeile.ImportRow(drow);

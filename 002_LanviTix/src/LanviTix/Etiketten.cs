@@ -464,8 +464,7 @@ namespace LanviTix
             foreach (DataRow zeile in ergebnisTabelle.Rows)
             {
                 // Rows with an ID of zero or below are skipped and never become objects.
-                // Convert.ToInt16 throws an OverflowException once an ID exceeds 32767.
-                if (Convert.ToInt16(zeile[etikettenIdStatic.getName()]) > 0)
+                if (Convert.ToInt32(zeile[etikettenIdStatic.getName()]) > 0)
                 {
                     // Each matching row is copied into its own one-row table because the loading
                     // constructor always reads row 0.

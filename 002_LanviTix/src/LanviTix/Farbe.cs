@@ -101,7 +101,7 @@ namespace LanviTix
             ArrayList v = new ArrayList();
             rs = sucheInDB(dbCon,suchparameter,"",getTableName());
             foreach (DataRow row in rs.Rows) {
-                if (Convert.ToInt16(row[farbIdStatic.getName()]) > 0)
+                if (Convert.ToInt32(row[farbIdStatic.getName()]) > 0)
                     v.Add(new Farbe(dbCon,rs,rs.Rows.IndexOf(row)));
             }
             rsClose(rs);

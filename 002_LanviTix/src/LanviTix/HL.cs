@@ -189,7 +189,7 @@ namespace LanviTix
 		{
 			// Rows whose team ID is 0 or less are not returned, so placeholder records such as
 			// getEmptyResult are left out.
-			if( Convert.ToInt16(row[teamIdStatic.getName()]) > 0 )
+			if( Convert.ToInt32(row[teamIdStatic.getName()]) > 0 )
 			{
 				DataTable einzelZeile = suchErgebnis.Clone();
 				einzelZeile.ImportRow(row);

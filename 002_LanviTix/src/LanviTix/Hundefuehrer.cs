@@ -353,7 +353,7 @@ namespace LanviTix
 
             foreach (DataRow currRow in res.Rows)
             {
-                if (Convert.ToInt16(currRow[hfIdStatic.getName()]) > 0)
+                if (Convert.ToInt32(currRow[hfIdStatic.getName()]) > 0)
                 {
                     DataTable einzelRs = res.Clone();
                     einzelRs.ImportRow(currRow);

@@ -173,7 +173,7 @@ namespace LanviTix
             foreach (DataRow dataRow in result.Rows)
             {
                 //ID von -1 wird nicht als relevanter Datensatz angesehen.
-                if (Convert.ToInt16(dataRow[kgIdStatic.getName()]) > 0)
+                if (Convert.ToInt32(dataRow[kgIdStatic.getName()]) > 0)
                 {
                     //An dieser Stelle wird der KG-Konstruktor aufgerufen, der einen neuen Datensatz aus der DB liest.
                     DataTable einzelErgebnis = result.Clone();

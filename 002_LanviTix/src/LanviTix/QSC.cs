@@ -236,8 +236,7 @@ namespace LanviTix
 
 
         /// <summary>
-        /// Rows whose team ID is 0 or less are left out of the returned list. The team ID goes
-        /// through Convert.ToInt16, so a value outside the Int16 range throws an exception.
+        /// Rows whose team ID is 0 or less are left out of the returned list.
         /// </summary>
         public override ArrayList sucheInDB(DBConnect dbCon, ArrayList suchparameter)
         {
@@ -248,7 +247,7 @@ namespace LanviTix
             {
                 while (enumerator.MoveNext())
                 {
-                    if (System.Convert.ToInt16(((DataRow)enumerator.Current)[teamIdStatic.getName()]) > 0)
+                    if (System.Convert.ToInt32(((DataRow)enumerator.Current)[teamIdStatic.getName()]) > 0)
                     {
                         DataTable einzelZeile = table.Clone();
                         einzelZeile.ImportRow((DataRow)enumerator.Current);

@@ -185,9 +185,8 @@ namespace LanviTix
 
             foreach (DataRow row in suchErgebnis.Rows)
             {
-                // Rows with rasseid 0 or below are skipped. Convert.ToInt16 throws for ids above
-                // 32767 or NULL.
-                if (Convert.ToInt16(row[LanviTix.Rasse.rasseIdStatic.getName()]) > 0)
+                // Rows with rasseid 0 or below are skipped. Convert.ToInt32 throws for NULL.
+                if (Convert.ToInt32(row[LanviTix.Rasse.rasseIdStatic.getName()]) > 0)
                 {
                     DataTable einzelZeile = suchErgebnis.Clone();
                     einzelZeile.ImportRow(row);

@@ -220,9 +220,9 @@ namespace LanviTix
             DataTable suchErgebnis = SQLObjekt.sucheInDB(dbCon, suchparameter, "", this.getTableName());
             foreach (DataRow s in suchErgebnis.Rows)
             {
-                // Rows with a tournament id of 0 or less are skipped. Convert.ToInt16 throws for a
-                // DBNull id and for values above 32767.
-                if (Convert.ToInt16(s[turnierIdStatic.getName()]) > 0)
+                // Rows with a tournament id of 0 or less are skipped. Convert.ToInt32 throws for a
+                // DBNull id.
+                if (Convert.ToInt32(s[turnierIdStatic.getName()]) > 0)
                 {
                     DataTable einzelZeile = suchErgebnis.Clone();
                     einzelZeile.ImportRow(s);

@@ -652,10 +652,8 @@ namespace LanviTix
             foreach (DataRow dataRow in dataTable.Rows)
             {
                 // Only rows with a team ID above zero become VK objects, so placeholder rows
-                // stored with team ID 0 never appear in the list. Convert.ToInt16 limits the value
-                // to the Int16 range; a team ID above 32767 makes the conversion throw an
-                // OverflowException instead of skipping the row.
-                if (Convert.ToInt16(dataRow[teamIdStatic.getName()]) > 0)
+                // stored with team ID 0 never appear in the list.
+                if (Convert.ToInt32(dataRow[teamIdStatic.getName()]) > 0)
                 {
                     // IndexOf gives the position of the current row, so each VK is filled from its
                     // own row rather than from the constructor's default row 0.
