@@ -173,7 +173,10 @@ namespace TimeTracker{
 				if (Directory.Exists(shippedReports) && Directory.Exists(ReportPath)) {
 					foreach (string rpc in Directory.GetFiles(shippedReports, "*.rpc")) {
 						if (!File.Exists(ReportPath + Path.GetFileName(rpc))) {
-							File.Copy(rpc, ReportPath + Path.GetFileName(rpc), false);
+							try {
+								File.Copy(rpc, ReportPath + Path.GetFileName(rpc), false);
+							} catch (Exception e) {
+							}
 						}
 					}
 				}
