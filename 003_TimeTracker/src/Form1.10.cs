@@ -89,7 +89,7 @@ namespace TimeTracker
                     hund = Hund.getHundByLbNr(dbCon, hundStr);
                 }
 
-                if ((hund == null) && (MessageBox.Show("Der Hund wurde nicht in der Datenbank gefunden. Wollen Sie ein neues Team mit diesem Hund erstellen?") == DialogResult.OK))
+                if ((hund == null) && (MessageBox.Show("Der Hund wurde nicht in der Datenbank gefunden. Wollen Sie ein neues Team mit diesem Hund erstellen?", "", MessageBoxButtons.YesNo) == DialogResult.Yes))
                 {
                     btnTeamNew_Click(btnTeamNew, null);
 

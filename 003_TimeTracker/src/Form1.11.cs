@@ -562,13 +562,19 @@ namespace TimeTracker
 				// the text box. An entry with no tab is kept unchanged.
 				tbTeamCscMannschaft.Text = Regex.Replace(lbTeam.GetItemText(lbTeam.SelectedItem ?? ""), "^.*?\\t", "");
 				// When no team with this start number exists in the tournament yet, a new one is
-				// created from the handler found by name and the dog found by chip number. Either
-				// lookup returning null would throw here.
+				// created from the handler found by name and the dog found by chip number. If either
+				// lookup returns null, nothing is assigned.
 				Team team = Team.getTeamByStartnummerAndTurnierId(dbCon, Convert.ToInt32(lTeamStartnr.Text), turnierId);
 				if (team == null)
 				{
-					int hf = Hundefuehrer.getHundefuehrerByName(dbCon, tbHfVorname.Text, tbHfNachname.Text, false).getHundefuehrerIdAttr().intValue();
-					int hd = Hund.getHundByChipNr(dbCon, tbHundChipnr.Text).getHundeIdAttr().intValue();
+					Hundefuehrer newHf = Hundefuehrer.getHundefuehrerByName(dbCon, tbHfVorname.Text, tbHfNachname.Text, false);
+					Hund newHund = Hund.getHundByChipNr(dbCon, tbHundChipnr.Text);
+					if (newHf == null || newHund == null)
+					{
+						return;
+					}
+					int hf = newHf.getHundefuehrerIdAttr().intValue();
+					int hd = newHund.getHundeIdAttr().intValue();
 					team = Team.getNeuesTeam(dbCon, turnierId, hf, hd);
 				}
 				team.getCscMannschaftAttr().setValue(tbTeamCscMannschaft.Text);

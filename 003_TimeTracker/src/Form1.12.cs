@@ -133,7 +133,7 @@ namespace TimeTracker
 			} else {
 				listXY = dgvTeamsListe;
 			}
-			if (listXY.Rows.Count>0) {
+			if (listXY.Rows.Count>0 && listXY.SelectedRows.Count>0) {
 				hfId1 = Convert.ToInt32(listXY.SelectedRows[0].Cells[0].Value.ToString());
 				team = Team.getTeamByStartnummerAndTurnierId(dbCon, hfId1, turnierId);
 				if (team != null) {
@@ -175,8 +175,8 @@ namespace TimeTracker
 			int akNr;
 			TextBox tbMtgl = tbHfdMtglNr;
 			// An id above 0 in tbHfdId wins; otherwise the handler is matched by member number.
-			if (!tbHfdId.Text.Equals("") && Convert.ToInt16(tbHfdId.Text) > 0) {
-				hfd = Hundefuehrer.getHundefuehrerById(dbCon, Convert.ToInt16(tbHfdId.Text));
+			if (!tbHfdId.Text.Equals("") && Convert.ToInt32(tbHfdId.Text) > 0) {
+				hfd = Hundefuehrer.getHundefuehrerById(dbCon, Convert.ToInt32(tbHfdId.Text));
 			} else {
 				hfd = Hundefuehrer.getHundefuehrerByMitgliedsnr(dbCon, tbMtgl.Text, (sender.Equals(btnHfdSave)) ? false : true);
 			}
@@ -338,7 +338,7 @@ namespace TimeTracker
 				tmpLb.SelectedIndex = tmpIndex;
 				tmpLb.Text = tmpLb.GetItemText(tmpLb.SelectedItem);
 			} else if (cbHfdEdit.Checked == false && e.KeyValue == 40) { // key down
-				int tmpIndex = (tmpLb.Items.Count > tmpLb.SelectedIndex + 1) ? tmpLb.SelectedIndex + 1 : 0;
+				int tmpIndex = (tmpLb.Items.Count > tmpLb.SelectedIndex + 1) ? tmpLb.SelectedIndex + 1 : (tmpLb.Items.Count > 0) ? 0 : -1;
 				tmpLb.SelectedIndex = tmpIndex;
 				tmpLb.Text = tmpLb.GetItemText(tmpLb.SelectedItem);
 			} else if (cbHfdEdit.Checked == false && e.KeyValue == 27) { // escape

@@ -357,8 +357,11 @@ namespace TimeTracker
                 // After the dialog the owner is read again by member number; the extra argument
                 // true is passed only on this path.
                 hfd = Hundefuehrer.getHundefuehrerByMitgliedsnr(dbCon, tbHdBesitzerMtglNr.Text, true);
-                hfd.getIsBesitzerAttr().setValue(1);
-                hfd.syncMitDB(this.dbCon);
+                if (hfd != null)
+                {
+                    hfd.getIsBesitzerAttr().setValue(1);
+                    hfd.syncMitDB(this.dbCon);
+                }
             }
 
             // An existing dog is searched by chip, tattoo, Lb and Zb number in turn; only when all

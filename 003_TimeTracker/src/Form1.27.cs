@@ -354,7 +354,7 @@ namespace TimeTracker
             // set.
             if (File.Exists(reportFileName))
             {
-                FileStream rstream = new FileStream(reportFileName, FileMode.Open);
+                FileStream rstream = new FileStream(reportFileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 StreamReader sreader = new StreamReader(rstream);
                 bufReport = "";
                 if (sreader.Peek() != -1)

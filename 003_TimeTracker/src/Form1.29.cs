@@ -184,7 +184,7 @@ namespace TimeTracker
                         {
                             // Column 1 is read as the team id. Ids above 32767 make
                             // Convert.ToInt16 throw.
-                            team = Team.getTeamById(dbCon, Convert.ToInt16(row[1].ToString()));
+                            team = Team.getTeamById(dbCon, Convert.ToInt32(row[1].ToString()));
                             int intnr = team.getHundefuehrerIdAttr().intValue();
                             int hundid = team.getHundeIdAttr().intValue();
                             hf = Hundefuehrer.getHundefuehrerById(dbCon, intnr);
@@ -239,7 +239,7 @@ namespace TimeTracker
                             // onward. After the loop, team is the last member read.
                             for (int j = 0; j < ((tabname.Equals("CSC")) ? (3) : (2)); j++)
                             {
-                                team = Team.getTeamById(dbCon, Convert.ToInt16(row[j + 3].ToString()));
+                                team = Team.getTeamById(dbCon, Convert.ToInt32(row[j + 3].ToString()));
                                 int intnr = team.getHundefuehrerIdAttr().intValue();
                                 int hundid = team.getHundeIdAttr().intValue();
                                 hf = Hundefuehrer.getHundefuehrerById(dbCon, intnr);

@@ -61,7 +61,7 @@ public partial class Form1 : System.Windows.Forms.Form {
             rpcString = Form1.ReportPath+"resultlist.rpc";
 
             if(System.IO.File.Exists(rpcString)) {
-	            ifs = new System.IO.FileStream(rpcString, System.IO.FileMode.Open);
+	            ifs = new System.IO.FileStream(rpcString, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
 	            ding = new System.IO.StreamReader(ifs);
 	            bufReport = "";
 	            // ReadLine drops the line breaks, so the whole template becomes one line and the

@@ -112,7 +112,7 @@ namespace TimeTracker
           string reportFile = string.Concat(ReportPath, "gesamtergebnis.rpc");
           if (File.Exists(reportFile))
           {
-            FileStream fileStream = new FileStream(reportFile, FileMode.Open);
+            FileStream fileStream = new FileStream(reportFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             StreamReader streamReader = new StreamReader(fileStream);
             bufReport = "";
             if (streamReader.Peek() != -1)
@@ -131,6 +131,8 @@ namespace TimeTracker
             // Regex.Replace would return.
             string header = (bufReport.IndexOf("<header>") <= -1 ? "" : Regex.Replace(bufReport, ".*?<header>(.*?)</header>.*$", "$1"));
             string pagesFooter = Regex.Replace(bufReport, ".*?<pages>(.*?)</pages>.*$", "$1");
+            // The total is filled in first, so that "$page" below does not also match "$pages".
+            pagesFooter = Regex.Replace(pagesFooter, "\\$pages", (dgvListenEingabe.Rows.Count > 34 ? "2" : "1"));
             // Sections are found by the discipline name as a tag, for example
             // <CaniCross>...</CaniCross>. A missing section gives empty text and so an empty page.
             string section = (bufReport.IndexOf(string.Concat(string.Concat("<", discipline), ">")) <= -1 ? "" : Regex.Replace(bufReport, string.Concat(string.Concat(string.Concat(string.Concat(".*?<", discipline), ">(.*?)</"), discipline), ">.*$"), "$1"));

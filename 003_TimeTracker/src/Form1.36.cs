@@ -83,7 +83,7 @@ namespace TimeTracker
 			// Without the template file nothing happens, and no message is shown.
 			if( File.Exists( reportFilePath ) )
 			{
-				StreamReader streamReader = new StreamReader( new FileStream( reportFilePath, FileMode.Open ) );
+				StreamReader streamReader = new StreamReader( new FileStream( reportFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite ) );
 				this.bufReport = "";
 				if( streamReader.Peek() != -1 )
 				{

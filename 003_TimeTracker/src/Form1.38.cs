@@ -276,7 +276,7 @@ namespace TimeTracker {
             int seite = 0, x = 0, y = 0, xStep = 0, yStep = 0;
 
             if (File.Exists(ReportPath + "ablaufplan.rpc")) {
-                FileStream myFile = new FileStream(ReportPath + "ablaufplan.rpc", FileMode.Open);
+                FileStream myFile = new FileStream(ReportPath + "ablaufplan.rpc", FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 StreamReader rptFile = new StreamReader(myFile);
 
                 bufReport = "";

@@ -108,6 +108,7 @@ namespace TimeTracker
                     serialPort1.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(serialPort1_DataReceived);
 
                     portNames = new System.Collections.ArrayList();
+                    portFound = false;
                     ArrayList port = ComPortNames(VID1, PID1);
                     portNames = port;
                     if (port.Count < 1)
@@ -116,7 +117,6 @@ namespace TimeTracker
                     foreach (string portName in portNames)
                     {
                         int start = Convert.ToInt32(portName.Substring(3));
-                        portFound = false;
 
                         var comItem = new ToolStripMenuItem(portName);
                         comItem.Text = portName.Substring(0, 3) + " " + portName.Substring(3);

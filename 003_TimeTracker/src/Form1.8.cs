@@ -263,15 +263,15 @@ namespace TimeTracker {
                             n.Equals("gl1") && currtrn.getGl1Attr().intValue() == 1 ||
                             n.Equals("gl2") && currtrn.getGl2Attr().intValue() == 1 ||
                             n.Equals("gl5") && currtrn.getGl5Attr().intValue() == 1 ||
-                            n.Equals("ccs") && currtrn.getCcAttr().intValue() == 1 ||
-                            n.Equals("bjs") && currtrn.getBjAttr().intValue() == 1 ||
-                            n.Equals("cck") && currtrn.getCcAttr().intValue() == 1 ||
-                            n.Equals("bjk") && currtrn.getBjAttr().intValue() == 1 ||
-                            n.Equals("ccl") && currtrn.getCcAttr().intValue() == 1 ||
-                            n.Equals("bjl") && currtrn.getBjAttr().intValue() == 1 ||
-                            n.Equals("dss") && currtrn.getDsAttr().intValue() == 1 ||
-                            n.Equals("dsk") && currtrn.getDsAttr().intValue() == 1 ||
-                            n.Equals("dsl") && currtrn.getDsAttr().intValue() == 1 ||
+                            n.Equals("ccs") && (currtrn.getCcAttr().intValue() & 1) != 0 ||
+                            n.Equals("bjs") && (currtrn.getBjAttr().intValue() & 1) != 0 ||
+                            n.Equals("cck") && (currtrn.getCcAttr().intValue() & 2) != 0 ||
+                            n.Equals("bjk") && (currtrn.getBjAttr().intValue() & 2) != 0 ||
+                            n.Equals("ccl") && (currtrn.getCcAttr().intValue() & 4) != 0 ||
+                            n.Equals("bjl") && (currtrn.getBjAttr().intValue() & 4) != 0 ||
+                            n.Equals("dss") && (currtrn.getDsAttr().intValue() & 1) != 0 ||
+                            n.Equals("dsk") && (currtrn.getDsAttr().intValue() & 2) != 0 ||
+                            n.Equals("dsl") && (currtrn.getDsAttr().intValue() & 4) != 0 ||
                             n.Equals("svk") && currtrn.getSVkAttr().intValue() == 1 ||
                             n.Equals("csc") && currtrn.getCscAttr().intValue() == 1 ||
                             n.Equals("qsc") && currtrn.getQscAttr().intValue() == 1 ||

@@ -279,7 +279,7 @@ namespace TimeTracker
             if (!File.Exists(template))
                 return;
 
-            StreamReader sr = new StreamReader(new FileStream(template, FileMode.Open));
+            StreamReader sr = new StreamReader(new FileStream(template, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
             bufReport = "";
             while (sr.Peek() != -1)
                 bufReport += sr.ReadLine();

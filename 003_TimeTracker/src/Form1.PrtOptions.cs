@@ -21,7 +21,7 @@ namespace TimeTracker
             if (!gbPrtOptions.Text.Equals("Druckoptionen Meldescheine") || !File.Exists(template))
                 return;
 
-            StreamReader sr = new StreamReader(new FileStream(template, FileMode.Open));
+            StreamReader sr = new StreamReader(new FileStream(template, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
             String card = "";
             while (sr.Peek() != -1)
                 card += sr.ReadLine();

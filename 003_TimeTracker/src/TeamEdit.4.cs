@@ -214,8 +214,11 @@ namespace TimeTracker
                         tbHdBesitzerVorname.Text = dlg.tbHfdVorname.Text;
                         tbHdBesitzerMtglNr.Text = dlg.tbHfdMtglNr.Text;
                         Hundefuehrer hundefuehrer = Hundefuehrer.getHundefuehrerByMitgliedsnr(dbCon, tbHdBesitzerMtglNr.Text, true);
-                        hundefuehrer.getIsBesitzerAttr().setValue(1);
-                        hundefuehrer.syncMitDB(dbCon);
+                        if (hundefuehrer != null)
+                        {
+                            hundefuehrer.getIsBesitzerAttr().setValue(1);
+                            hundefuehrer.syncMitDB(dbCon);
+                        }
                     }
                 }
                 string identnr;

@@ -300,18 +300,23 @@ namespace TimeTracker
                         team = Team.getTeamByStartnummerAndTurnierId(dbCon, Convert.ToInt32(lTeamStartnr.Text), turnierId);
                     if (team == null)
                     {
-                        int hundefuehrerId = Hundefuehrer.getHundefuehrerByName(dbCon, tbHfdVorname.Text, tbHfdName.Text, false).getHundefuehrerIdAttr().intValue();
-                        int hundeId = Hund.getHundByChipNr(dbCon, tbHdChipNr.Text).getHundeIdAttr().intValue();
-                        team = Team.getNeuesTeam(dbCon, turnierId, hundefuehrerId, hundeId);
+                        Hundefuehrer teamHf = Hundefuehrer.getHundefuehrerByName(dbCon, tbHfdVorname.Text, tbHfdName.Text, false);
+                        Hund teamHd = Hund.getHundByChipNr(dbCon, tbHdChipNr.Text);
+                        if (teamHf == null || teamHd == null)
+                            return;
+                        team = Team.getNeuesTeam(dbCon, turnierId, teamHf.getHundefuehrerIdAttr().intValue(), teamHd.getHundeIdAttr().intValue());
                     }
 
+                    // A team moving to another squad gives up its old section.
+                    if (!tbTeamCscMannschaft.Text.Equals(team.getCscMannschaftAttr().toString()))
+                        team.getCscSectionAttr().setValue(0);
                     team.getCscMannschaftAttr().setValue(tbTeamCscMannschaft.Text);
                     team.getCscAttr().setValue(1);
 
                     // Sections are probed from 3 down to 1 and each free one overwrites the last,
                     // so the lowest free section wins. If section 1 is taken but 2 and 3 are free,
-                    // the team gets 2. If all three are taken, the section keeps whatever value it
-                    // already had.
+                    // the team gets 2. If all three are taken, a team already in this squad keeps
+                    // its section.
                     if (Team.getTeamOfCscSection(dbCon, tbTeamCscMannschaft.Text, 3, turnierId) == null)
                         team.getCscSectionAttr().setValue(3);
                     if (Team.getTeamOfCscSection(dbCon, tbTeamCscMannschaft.Text, 2, turnierId) == null)
@@ -445,16 +450,21 @@ namespace TimeTracker
                         team = Team.getTeamByStartnummerAndTurnierId(dbCon, Convert.ToInt32(lTeamStartnr.Text), turnierId);
                     if (team == null)
                     {
-                        int hundefuehrerId = Hundefuehrer.getHundefuehrerByName(dbCon, tbHfdVorname.Text, tbHfdName.Text, false).getHundefuehrerIdAttr().intValue();
-                        int hundeId = Hund.getHundByChipNr(dbCon, tbHdChipNr.Text).getHundeIdAttr().intValue();
-                        team = Team.getNeuesTeam(dbCon, turnierId, hundefuehrerId, hundeId);
+                        Hundefuehrer teamHf = Hundefuehrer.getHundefuehrerByName(dbCon, tbHfdVorname.Text, tbHfdName.Text, false);
+                        Hund teamHd = Hund.getHundByChipNr(dbCon, tbHdChipNr.Text);
+                        if (teamHf == null || teamHd == null)
+                            return;
+                        team = Team.getNeuesTeam(dbCon, turnierId, teamHf.getHundefuehrerIdAttr().intValue(), teamHd.getHundeIdAttr().intValue());
                     }
 
+                    // A team moving to another squad gives up its old section.
+                    if (!tbTeamShyMannschaft.Text.Equals(team.getShyMannschaftAttr().toString()))
+                        team.getShySectionAttr().setValue(0);
                     team.getShyMannschaftAttr().setValue(tbTeamShyMannschaft.Text);
                     team.getShyAttr().setValue(1);
 
                     // As with CSC, probing 2 then 1 leaves the lowest free section. If both are
-                    // taken, the section keeps its previous value.
+                    // taken, a team already in this squad keeps its section.
                     if (Team.getTeamOfShySection(dbCon, tbTeamShyMannschaft.Text, 2, turnierId) == null)
                         team.getShySectionAttr().setValue(2);
                     if (Team.getTeamOfShySection(dbCon, tbTeamShyMannschaft.Text, 1, turnierId) == null)

@@ -319,9 +319,13 @@ namespace TimeTracker
                     hf = null;
                 }
 
-                // The owner is looked up by the second number, unless the first number found
-                // nothing and the second is empty.
-                if (hf == null && identNr2.Equals(""))
+                // An owner found by the first number is used. Otherwise the owner is looked up by
+                // the second number, unless it is empty.
+                if (hf != null)
+                {
+                    besitzer = hf;
+                }
+                else if (identNr2.Equals(""))
                 {
                     besitzer = null;
                 }
