@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Linq;
 using DBFramework;
 using LanviTix;
 using Xunit;
@@ -66,6 +68,23 @@ namespace THS_DbBib.Tests
             Assert.Equal(2, list.Rows.Count);
             Assert.Equal("Mahler", list.Rows[0]["nachname"]);
             Assert.Empty(Hundefuehrer.getHundefuehrerListe(dbCon, "", "M", "", true).Rows);
+        }
+
+        [Fact]
+        public void ASearchGivesEachMatchingRowOnce()
+        {
+            // the starter database holds the placeholder tournaments 1 and 2
+            var ids = new Turnier().sucheInDB(dbCon, new ArrayList()).Cast<Turnier>().Select(t => t.getTurnierIdAttr().intValue());
+            Assert.Equal(new[] { 1, 2 }, ids.OrderBy(i => i));
+        }
+
+        [Fact]
+        public void AShortyResultKeepsItsTotalInHundredths()
+        {
+            SHY result = SHY.getNewResult(dbCon, 3, 7);
+            result.getGesamtzeitMsAttr().setValue(1234);
+            result.syncMitDB(dbCon);
+            Assert.Equal(1234, SHY.getResultByTurnierAndStartNr(dbCon, 3, 7).getGesamtzeitMsAttr().intValue());
         }
 
         [Fact]

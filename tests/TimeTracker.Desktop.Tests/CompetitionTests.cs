@@ -196,6 +196,18 @@ namespace TimeTracker.Desktop.Tests
         }
 
         [Fact]
+        public void Disqualification_InOneCrossCountryDistance_KeepsTheOtherDistancesTime()
+        {
+            t.Sql("INSERT INTO gl (turnierid, teamId, startnr, zeit_gl1, zeit_gl2) VALUES (3, 2, 2, 300, 600)");
+            t.Discipline("Geländelauf 1km");
+            t.Get<ComboBox>("cbWkStartNr").SelectedIndex = 1;
+            t.Raise("btnWkDis_Click", "btnWkDis");
+            t.Get<TextBox>("tbWkGlDis").Text = "Abbruch";
+            t.Raise("btnWkVkSave_Click", "btnWkGlSave");
+            Assert.Equal("1|0|600", t.Value("SELECT disqualifiziert || '|' || CAST(zeit_gl1 AS INT) || '|' || CAST(zeit_gl2 AS INT) FROM gl WHERE startnr = 2"));
+        }
+
+        [Fact]
         public void FalseStart_CountsOnTheSquadAndAddsAFault()
         {
             t.Discipline("Combinations-Speed-Cup");

@@ -337,6 +337,8 @@ namespace TimeTracker.Desktop.Tests
             WithDialogs(() => Click(F<Button>("btnTeamEdit")), te =>
             {
                 Assert.Equal("Bello", C<TextBox>(te, "tbHdName").Text);
+                Key(C<TextBox>(te, "tbHdName"), Keys.O);   // a key in the name keeps the dog's chip number
+                Assert.Equal("276000", C<TextBox>(te, "tbHdChipNr").Text);
                 Click(C<CheckBox>(te, "cbTeamBezahlt"));
                 Click(C<Button>(te, "btnTeamSave"));
             });
