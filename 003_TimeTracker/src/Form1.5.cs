@@ -823,9 +823,7 @@ namespace TimeTracker
 			    // one arrives. A buffer holding "+++" is taken as it is.
 			    while((rxBuf.IndexOf("+++") == -1))	
 				{
-			    	{
 					    rxBuf = rxBuf + serialPort1.ReadExisting();
-				    }
                     if (rxBuf.IndexOf("\r") != -1)  //wichtig !!!
                         break;
                 }
