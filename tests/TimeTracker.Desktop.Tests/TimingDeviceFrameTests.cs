@@ -81,19 +81,21 @@ namespace TimeTracker.Desktop.Tests
             Assert.Equal(745f, Get("voltageBasis"));
         }
 
-        [Fact]
-        public void ResultFrameSplitOverTwoReads_IsJoinedAndTheTimeTakenOver()
+        [Theory]
+        [InlineData("<00 20 05 000", "07523>\r")]
+        [InlineData("", "<00 20 05 00007523>\r")]   // the event comes when the buffer is already empty
+        public void ResultFrameSplitOverTwoReads_IsJoinedAndTheTimeTakenOver(string first, string rest)
         {
             Set("modus", (int)Mode.ths);
             Set("running", 1);
             Set("lsCnt1", 0);
-            Station("<00 20 05 000");
+            Station(first);
             // The port's event thread, as SerialPort raises DataReceived.
             Thread rx = new Thread(() => form.serialPort1_DataReceived(port, null));
             rx.Start();
             Thread.Sleep(300);
             Assert.True(rx.IsAlive);       // waits for the rest of the frame
-            Station("07523>\r");
+            Station(rest);
 
             Assert.True(rx.Join(5000));
             Assert.Equal("75.23", ((TextBox)Get("mtbWkTime")).Text);
