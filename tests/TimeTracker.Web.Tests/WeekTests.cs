@@ -119,5 +119,8 @@ public class WeekTests(AppFactory app) : IClassFixture<AppFactory>
         Assert.Contains("Erster Weihnachtstag", cut.Markup);
         Assert.Contains("Zweiter Weihnachtstag", cut.Markup);
         Assert.Contains("Dez.", Label());     // German month names, as on the day cards
+        // The next week holds New Year's Day, also when its Monday is still in December.
+        await NavButtons()[^1].ClickAsync(new());
+        Assert.Contains("Neujahr", cut.Markup);
     }
 }
