@@ -103,6 +103,9 @@ namespace TimeTracker.Mobile.Tests
             await WaitFor(() => HeadlessDevice.Browser.PageText?.Contains(Auth.WrongLogin) == true);
             Assert.IsType<LoginView>(Top);
             Assert.Null(Settings.AccessToken);
+            // the help line under the form opens the dialer with its number
+            ((LoginViewModel)Top.BindingContext).HelpCallCommand.Execute(null);
+            Assert.Equal("18005550100", HeadlessDevice.DialedNumbers.Last());
         }
 
         [Fact]
