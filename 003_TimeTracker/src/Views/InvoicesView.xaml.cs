@@ -12,7 +12,7 @@ namespace TimeTracker.Views
         public InvoicesView()
         {
             InitializeComponent();
-            // The list's day headings and rows are built in code (InvoicesView.3 and .4).
+            // The list's day headings and rows are built in code (InvoicesView.DayHeader and .InvoiceRow).
             SetGroupHeaderTemplate();
             SetItemTemplate();
 

@@ -5,7 +5,7 @@ namespace TimeTracker.Views
 {
     /// <summary>
     /// The fields the page's code sets and the template loaders it names: each loader makes a cell
-    /// of its entry template (Views/Templates); cg, the day's header, is built in TimeEntriesView.2.
+    /// of its entry template (Views/Templates); cg, the day's header, is built in TimeEntriesView.DayHeader.
     /// </summary>
     public partial class TimeEntriesView
     {

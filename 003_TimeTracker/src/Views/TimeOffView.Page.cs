@@ -2,7 +2,7 @@ using Xamarin.Forms;
 
 namespace TimeTracker.Views
 {
-    /// <summary>The page's constructor, the named elements its code sets, and the loader of its item template (built in TimeOffView.2).</summary>
+    /// <summary>The page's constructor, the named elements its code sets, and the loader of its item template (built in TimeOffView.EntryRow).</summary>
     public partial class TimeOffView
     {
         private TimeOffView page;
