@@ -12,7 +12,7 @@ using Xunit;
 namespace TimeTracker.Desktop.Tests
 {
     /// <summary>
-    /// The master data, tournament, team, backup and path jobs (issue 4): a shown Form1 on a temp
+    /// The master data, tournament, team, backup and path jobs: a shown Form1 on a temp
     /// copy of the starter database, its handlers raised through the controls they are wired to.
     /// Dialogs the jobs open (TeamEdit, Detail, message boxes, folder choice) are answered by a
     /// timer in the order they appear.

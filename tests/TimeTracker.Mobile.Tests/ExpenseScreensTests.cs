@@ -11,7 +11,7 @@ namespace TimeTracker.Mobile.Tests
 {
     /// <summary>Expenses: a new one with its receipt, the user's list, the team's approval.</summary>
     [Collection("Service")]
-    public class ExpenseScreensTests : Part6Screens
+    public class ExpenseScreensTests : AppScreens
     {
         public ExpenseScreensTests(ServiceFixture service) : base(service)
         {

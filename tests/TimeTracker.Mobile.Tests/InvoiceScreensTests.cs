@@ -13,7 +13,7 @@ namespace TimeTracker.Mobile.Tests
 {
     /// <summary>Invoices: made from unbilled entries, shown as PDF, finalized, deleted, paid by card (declined).</summary>
     [Collection("Service")]
-    public class InvoiceScreensTests : Part6Screens
+    public class InvoiceScreensTests : AppScreens
     {
         public InvoiceScreensTests(ServiceFixture service) : base(service)
         {

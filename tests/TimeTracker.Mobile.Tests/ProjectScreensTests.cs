@@ -8,7 +8,7 @@ namespace TimeTracker.Mobile.Tests
 {
     /// <summary>Projects: the list, a client and a project added through the add choice.</summary>
     [Collection("Service")]
-    public class ProjectScreensTests : Part6Screens
+    public class ProjectScreensTests : AppScreens
     {
         public ProjectScreensTests(ServiceFixture service) : base(service)
         {

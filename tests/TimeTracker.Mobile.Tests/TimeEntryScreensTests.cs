@@ -17,7 +17,7 @@ using Xunit;
 namespace TimeTracker.Mobile.Tests
 {
     /// <summary>
-    /// The time entry, break and time-off screens (part 4), through the app started as the host
+    /// The time entry, break and time-off screens, through the app started as the host
     /// example starts it, signed in to firm 101 against the REST service stand-in; taps as a user makes them.
     /// </summary>
     [Collection("Service")]

@@ -20,13 +20,13 @@ namespace TimeTracker.Mobile.Tests
     /// The app as the README's host example starts it, against a fresh REST stand-in, driven the way
     /// taps would (for the expense, invoice and project screens).
     /// </summary>
-    public abstract class Part6Screens : IDisposable
+    public abstract class AppScreens : IDisposable
     {
         protected readonly ServiceFixture Service;
         private readonly Application _fixtureApp = Application.Current;
         private readonly Func<Type, string, object> _fixtureIoC = IoC.GetInstance;
 
-        protected Part6Screens(ServiceFixture service)
+        protected AppScreens(ServiceFixture service)
         {
             Service = service;
             service.StartStandIn();
