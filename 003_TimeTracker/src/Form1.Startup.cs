@@ -271,7 +271,7 @@ namespace TimeTracker{
 			}
 		}
 
-		private void lgs(){
+		private void ReleaseComponents(){
 
 			serialPort1.Close();
 

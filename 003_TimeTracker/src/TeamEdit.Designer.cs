@@ -1197,7 +1197,7 @@ namespace TimeTracker
 
         #endregion
 
-		private void lgr()
+		private void ReleaseComponents()
 		{
 			if (components != null)
 			{

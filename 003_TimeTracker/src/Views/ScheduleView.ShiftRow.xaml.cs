@@ -6,7 +6,7 @@ namespace TimeTracker.Views
 {
     public partial class ScheduleView : ContentPage
     {
-		private sealed partial class be
+		private sealed partial class ShiftRowLoader
 		{
 			/// <summary>
 			/// Builds one schedule row cell in code. Row 0 holds the separator, row 1 the start

@@ -9,7 +9,7 @@ namespace TimeTracker.Views
         private void InitializeTemplates()
         {
             calendar.DayTemplate = new DataTemplate(() => new DayView { ScheduleMonthTabMode = true });
-            var loader = new be { parentValues = new object[] { monthList, page } };
+            var loader = new ShiftRowLoader { parentValues = new object[] { monthList, page } };
             monthList.GroupHeaderTemplate = CreateGroupHeaderTemplate();
             monthList.ItemTemplate = new DataTemplate(loader.LoadDataTemplate);
         }
@@ -20,7 +20,7 @@ namespace TimeTracker.Views
         /// <summary>A shift inside a month day cell: its tag.</summary>
         private object CreateMonthDayEventView() => CreateMonthShiftTemplate().CreateContent();
 
-        private sealed partial class be
+        private sealed partial class ShiftRowLoader
         {
             internal object[] parentValues;
         }

@@ -10,12 +10,12 @@ namespace TimeTracker.Views
         public TimeCardView()
         {
             InitializeComponent();
-            var loader = new bt { parentValues = new object[] { itemsList, this } };
+            var loader = new TimeCardRowLoader { parentValues = new object[] { itemsList, this } };
             // The loader builds the row's view; the list takes cells.
             itemsList.ItemTemplate = new DataTemplate(() => new ViewCell { View = (View)loader.LoadDataTemplate() });
         }
 
-        private sealed partial class bt
+        private sealed partial class TimeCardRowLoader
         {
             internal object[] parentValues;
 

@@ -12,7 +12,7 @@ namespace TimeTracker.Views
 {
     public partial class TimeEntriesView : ContentPage
     {
-        private sealed partial class cg
+        private sealed partial class DayHeaderLoader
         {
             internal object LoadDataTemplate()
             {

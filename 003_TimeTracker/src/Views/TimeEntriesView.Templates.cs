@@ -5,7 +5,7 @@ namespace TimeTracker.Views
 {
     /// <summary>
     /// The fields the page's code sets and the template loaders it names: each loader makes a cell
-    /// of its entry template (Views/Templates); cg, the day's header, is built in TimeEntriesView.DayHeader.
+    /// of its entry template (Views/Templates); DayHeaderLoader, the day's header, is built in TimeEntriesView.DayHeader.
     /// </summary>
     public partial class TimeEntriesView
     {
@@ -22,18 +22,18 @@ namespace TimeTracker.Views
             internal object LoadDataTemplate() => new ViewCell { View = CreateView() };
         }
 
-        private sealed class bu : EntryTemplateLoader { protected override View CreateView() => new BreakEntryLockedTeamTemplate(); }
-        private sealed class bv : EntryTemplateLoader { protected override View CreateView() => new BreakEntryLockedTemplate(); }
-        private sealed class bw : EntryTemplateLoader { protected override View CreateView() => new BreakEntryTeamTemplate(); }
-        private sealed class bx : EntryTemplateLoader { protected override View CreateView() => new BreakEntryTemplate(); }
-        private sealed class bz : EntryTemplateLoader { protected override View CreateView() => new TimeEntryLockedTeamTemplate(); }
-        private sealed class cb : EntryTemplateLoader { protected override View CreateView() => new TimeEntryLockedTemplate(); }
-        private sealed class cc : EntryTemplateLoader { protected override View CreateView() => new TimeEntryTeamTemplate(); }
-        private sealed class cd : EntryTemplateLoader { protected override View CreateView() => new TimeEntryTemplate(); }
-        private sealed class ce : EntryTemplateLoader { protected override View CreateView() => new TimeOffEntryTeamTemplate(); }
-        private sealed class cf : EntryTemplateLoader { protected override View CreateView() => new TimeOffEntryTemplate(); }
+        private sealed class BreakEntryLockedTeamLoader : EntryTemplateLoader { protected override View CreateView() => new BreakEntryLockedTeamTemplate(); }
+        private sealed class BreakEntryLockedLoader : EntryTemplateLoader { protected override View CreateView() => new BreakEntryLockedTemplate(); }
+        private sealed class BreakEntryTeamLoader : EntryTemplateLoader { protected override View CreateView() => new BreakEntryTeamTemplate(); }
+        private sealed class BreakEntryLoader : EntryTemplateLoader { protected override View CreateView() => new BreakEntryTemplate(); }
+        private sealed class TimeEntryLockedTeamLoader : EntryTemplateLoader { protected override View CreateView() => new TimeEntryLockedTeamTemplate(); }
+        private sealed class TimeEntryLockedLoader : EntryTemplateLoader { protected override View CreateView() => new TimeEntryLockedTemplate(); }
+        private sealed class TimeEntryTeamLoader : EntryTemplateLoader { protected override View CreateView() => new TimeEntryTeamTemplate(); }
+        private sealed class TimeEntryLoader : EntryTemplateLoader { protected override View CreateView() => new TimeEntryTemplate(); }
+        private sealed class TimeOffEntryTeamLoader : EntryTemplateLoader { protected override View CreateView() => new TimeOffEntryTeamTemplate(); }
+        private sealed class TimeOffEntryLoader : EntryTemplateLoader { protected override View CreateView() => new TimeOffEntryTemplate(); }
 
-        private sealed partial class cg
+        private sealed partial class DayHeaderLoader
         {
             internal TimeEntriesView root;
             internal object[] parentValues;

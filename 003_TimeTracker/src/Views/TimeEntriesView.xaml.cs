@@ -28,52 +28,52 @@ namespace TimeTracker.Views
             var itemSelector = new EntriesItemTemplateSelector();
             var resources = new ResourceDictionary();
 
-            var breakEntryLockedTeamLoader = new bu { root = this };
+            var breakEntryLockedTeamLoader = new BreakEntryLockedTeamLoader { root = this };
             var breakEntryLockedTeamTemplate = new DataTemplate(breakEntryLockedTeamLoader.LoadDataTemplate);
             breakEntryLockedTeamLoader.parentValues = new object[] { breakEntryLockedTeamTemplate, itemSelector, resources, this };
             itemSelector.BreakEntryLockedTeamTemplate = breakEntryLockedTeamTemplate;
 
-            var breakEntryLockedLoader = new bv { root = this };
+            var breakEntryLockedLoader = new BreakEntryLockedLoader { root = this };
             var breakEntryLockedTemplate = new DataTemplate(breakEntryLockedLoader.LoadDataTemplate);
             breakEntryLockedLoader.parentValues = new object[] { breakEntryLockedTemplate, itemSelector, resources, this };
             itemSelector.BreakEntryLockedTemplate = breakEntryLockedTemplate;
 
-            var breakEntryTeamLoader = new bw { root = this };
+            var breakEntryTeamLoader = new BreakEntryTeamLoader { root = this };
             var breakEntryTeamTemplate = new DataTemplate(breakEntryTeamLoader.LoadDataTemplate);
             breakEntryTeamLoader.parentValues = new object[] { breakEntryTeamTemplate, itemSelector, resources, this };
             itemSelector.BreakEntryTeamTemplate = breakEntryTeamTemplate;
 
-            var breakEntryLoader = new bx { root = this };
+            var breakEntryLoader = new BreakEntryLoader { root = this };
             var breakEntryTemplate = new DataTemplate(breakEntryLoader.LoadDataTemplate);
             breakEntryLoader.parentValues = new object[] { breakEntryTemplate, itemSelector, resources, this };
             itemSelector.BreakEntryTemplate = breakEntryTemplate;
 
-            var timeEntryLockedTeamLoader = new bz { root = this };
+            var timeEntryLockedTeamLoader = new TimeEntryLockedTeamLoader { root = this };
             var timeEntryLockedTeamTemplate = new DataTemplate(timeEntryLockedTeamLoader.LoadDataTemplate);
             timeEntryLockedTeamLoader.parentValues = new object[] { timeEntryLockedTeamTemplate, itemSelector, resources, this };
             itemSelector.TimeEntryLockedTeamTemplate = timeEntryLockedTeamTemplate;
 
-            var timeEntryLockedLoader = new cb { root = this };
+            var timeEntryLockedLoader = new TimeEntryLockedLoader { root = this };
             var timeEntryLockedTemplate = new DataTemplate(timeEntryLockedLoader.LoadDataTemplate);
             timeEntryLockedLoader.parentValues = new object[] { timeEntryLockedTemplate, itemSelector, resources, this };
             itemSelector.TimeEntryLockedTemplate = timeEntryLockedTemplate;
 
-            var timeEntryTeamLoader = new cc { root = this };
+            var timeEntryTeamLoader = new TimeEntryTeamLoader { root = this };
             var timeEntryTeamTemplate = new DataTemplate(timeEntryTeamLoader.LoadDataTemplate);
             timeEntryTeamLoader.parentValues = new object[] { timeEntryTeamTemplate, itemSelector, resources, this };
             itemSelector.TimeEntryTeamTemplate = timeEntryTeamTemplate;
 
-            var timeEntryLoader = new cd { root = this };
+            var timeEntryLoader = new TimeEntryLoader { root = this };
             var timeEntryTemplate = new DataTemplate(timeEntryLoader.LoadDataTemplate);
             timeEntryLoader.parentValues = new object[] { timeEntryTemplate, itemSelector, resources, this };
             itemSelector.TimeEntryTemplate = timeEntryTemplate;
 
-            var timeOffEntryTeamLoader = new ce { root = this };
+            var timeOffEntryTeamLoader = new TimeOffEntryTeamLoader { root = this };
             var timeOffEntryTeamTemplate = new DataTemplate(timeOffEntryTeamLoader.LoadDataTemplate);
             timeOffEntryTeamLoader.parentValues = new object[] { timeOffEntryTeamTemplate, itemSelector, resources, this };
             itemSelector.TimeOffEntryTeamTemplate = timeOffEntryTeamTemplate;
 
-            var timeOffEntryLoader = new cf { root = this };
+            var timeOffEntryLoader = new TimeOffEntryLoader { root = this };
             var timeOffEntryTemplate = new DataTemplate(timeOffEntryLoader.LoadDataTemplate);
             timeOffEntryLoader.parentValues = new object[] { timeOffEntryTemplate, itemSelector, resources, this };
             itemSelector.TimeOffEntryTemplate = timeOffEntryTemplate;
@@ -82,7 +82,7 @@ namespace TimeTracker.Views
 
             StyleId = "ManageTimeEntriesPage";
             ManageTimeEntriesPage = this;
-            // The day headers (cg) find the page by this name.
+            // The day headers (DayHeaderLoader) find the page by this name.
             NameScope.SetNameScope(this, new NameScope());
             NameScope.GetNameScope(this).RegisterName("ManageTimeEntriesPage", this);
             BackgroundColor = Theme.COLOR_PAGE_HEADER;
@@ -132,7 +132,7 @@ namespace TimeTracker.Views
             entriesList.SetBinding(ListView.ItemsSourceProperty, "TimeEntries");
             entriesList.VerticalOptions = LayoutOptions.FillAndExpand;
 
-            var groupHeaderLoader = new cg { root = this };
+            var groupHeaderLoader = new DayHeaderLoader { root = this };
             var groupHeaderTemplate = new DataTemplate(groupHeaderLoader.LoadDataTemplate);
             groupHeaderLoader.parentValues = new object[] { groupHeaderTemplate, entriesList, listGrid, contentGrid, rootGrid, this };
             entriesList.GroupHeaderTemplate = groupHeaderTemplate;

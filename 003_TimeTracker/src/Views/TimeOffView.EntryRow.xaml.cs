@@ -22,7 +22,7 @@ namespace TimeTracker.Views
             // view model.
             var pageReference = this.FindByName<Element>("page");
 
-            var VisualListCellPickerHome = new Grid
+            var rowGrid = new Grid
             {
                 ColumnSpacing = 0,
                 RowSpacing = 0,
@@ -59,7 +59,7 @@ namespace TimeTracker.Views
                     },
                 }
             };
-            VisualListCellPickerHome.SetBinding(VisualElement.BackgroundColorProperty, "RowBackgroundColor");
+            rowGrid.SetBinding(VisualElement.BackgroundColorProperty, "RowBackgroundColor");
 
             var checkBox = new CheckBoxControl()
             {
@@ -84,7 +84,7 @@ namespace TimeTracker.Views
             // Spans both rows so the checkbox stays vertically centred against the two-line text
             // block.
             Grid.SetRowSpan(checkBox, 2);
-            VisualListCellPickerHome.Children.Add(checkBox);
+            rowGrid.Children.Add(checkBox);
 
             var employeeLabel = new Label
             {
@@ -102,7 +102,7 @@ namespace TimeTracker.Views
             employeeLabel.SetBinding(Label.TextProperty, "EmployeeName");
             Grid.SetRow(employeeLabel, 0);
             Grid.SetColumn(employeeLabel, 1);
-            VisualListCellPickerHome.Children.Add(employeeLabel);
+            rowGrid.Children.Add(employeeLabel);
 
             var singleCodeLabel = new Label
             {
@@ -150,7 +150,7 @@ namespace TimeTracker.Views
             // code sits under the name in row 1.
             Grid.SetRowSpan(singleCodeLayout, 2);
             Grid.SetColumn(singleCodeLayout, 1);
-            VisualListCellPickerHome.Children.Add(singleCodeLayout);
+            rowGrid.Children.Add(singleCodeLayout);
 
             // Smaller font (13 against 16) marks this as the secondary line beneath the employee
             // name.
@@ -189,7 +189,7 @@ namespace TimeTracker.Views
                 new Binding("BindingContext.[STATE_ALL]", source: pageReference));
             Grid.SetRow(codeLayout, 1);
             Grid.SetColumn(codeLayout, 1);
-            VisualListCellPickerHome.Children.Add(codeLayout);
+            rowGrid.Children.Add(codeLayout);
 
             var divider = new BoxView
             {
@@ -200,7 +200,7 @@ namespace TimeTracker.Views
             };
             Grid.SetRowSpan(divider, 2);
             Grid.SetColumn(divider, 2);
-            VisualListCellPickerHome.Children.Add(divider);
+            rowGrid.Children.Add(divider);
 
             var dateLabel = new Label
             {
@@ -213,7 +213,7 @@ namespace TimeTracker.Views
             dateLabel.SetBinding(Label.TextProperty, "FormattedDateMDY");
             Grid.SetRow(dateLabel, 0);
             Grid.SetColumn(dateLabel, 3);
-            VisualListCellPickerHome.Children.Add(dateLabel);
+            rowGrid.Children.Add(dateLabel);
 
             var timeLabel = new Label
             {
@@ -226,7 +226,7 @@ namespace TimeTracker.Views
             timeLabel.SetBinding(Label.TextProperty, "EntryTime");
             Grid.SetRow(timeLabel, 1);
             Grid.SetColumn(timeLabel, 3);
-            VisualListCellPickerHome.Children.Add(timeLabel);
+            rowGrid.Children.Add(timeLabel);
 
             // The platform-specific left margin narrows the 7-unit status column: on UWP the
             // visible bar is 3 wide, elsewhere 5.
@@ -241,11 +241,11 @@ namespace TimeTracker.Views
             statusBar.SetBinding(BoxView.ColorProperty, "StatusColor");
             Grid.SetRowSpan(statusBar, 2);
             Grid.SetColumn(statusBar, 4);
-            VisualListCellPickerHome.Children.Add(statusBar);
+            rowGrid.Children.Add(statusBar);
 
             // The same Grid instance is returned inside a new ViewCell, so each call must build
             // fresh controls. Sharing them between cells would move one view between parents.
-            return new ViewCell { View = VisualListCellPickerHome };
+            return new ViewCell { View = rowGrid };
         }
     }
 }
