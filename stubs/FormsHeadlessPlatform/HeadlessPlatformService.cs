@@ -1,4 +1,4 @@
-// Stand-in for the time tracker's phone head (004_TimeTrackerDroid/src/Services/PlatformService.cs):
+// Stand-in for the time tracker's phone head (TimeTrackerDroid/src/Services/PlatformService.cs):
 // the app's IPlatformService for a process without a screen. Files and the database go into the
 // device's data folder, sign-in goes through the HeadlessBrowser, store and rating pages are recorded
 // as opened URIs, events are kept in a list, and the location is the one the host sets.

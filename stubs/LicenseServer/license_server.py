@@ -1,5 +1,5 @@
 #!/usr/bin/env python3
-# Stand-in for the licence portal that FormLizenzierung (003_TimeTracker/src) asks at
+# Stand-in for the licence portal that FormLizenzierung (TimeTracker/src) asks at
 # <server>/extras/ordering.php (DownloadForm_Load). No machine here reaches the real portal.
 # It never hands out an order number or a licence: every request is refused, with the
 # reply elements the program reads (<error>, <status>, <best>, <mail>).

@@ -1,5 +1,5 @@
 // Stand-in for the PCLStorage package (FileSystem, IFolder, IFile and their enums), written from
-// the calls in 005_TimeTrackerShared/src/ItemPersistenceService.cs. Files are stored for real in
+// the calls in TimeTrackerShared/src/ItemPersistenceService.cs. Files are stored for real in
 // the folder "LocalStorage" beside the running program.
 using System;
 using System.IO;

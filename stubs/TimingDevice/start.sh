@@ -3,11 +3,11 @@
 # modem-line shim (ptyshim.c) and the registry helper (Register.cs), registers the port name under
 # the hardware key Form1.ComPortNames looks for, and runs the base station (basestation.py) on a
 # pseudo-terminal linked as that port name in the program's working directory.
-# Usage: stubs/TimingDevice/start.sh [program working dir] (default: the build folder, 003_TimeTracker/Desktop/bin/app)
+# Usage: stubs/TimingDevice/start.sh [program working dir] (default: the build folder, TimeTracker/Desktop/bin/app)
 # Environment: TIMING_PORT (default COM4), TIMING_BARRIERS (default 2).
 set -euo pipefail
 here="$(cd "$(dirname "$0")" && pwd)"
-dir="$(cd "${1:-$here/../../003_TimeTracker/Desktop/bin/app}" && pwd)"
+dir="$(cd "${1:-$here/../../TimeTracker/Desktop/bin/app}" && pwd)"
 port="${TIMING_PORT:-COM4}"
 
 mkdir -p "$here/bin"

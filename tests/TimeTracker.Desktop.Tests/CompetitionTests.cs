@@ -36,7 +36,7 @@ namespace TimeTracker.Desktop.Tests
                 key.SetValue(n, Path.Combine(dir, n));
             key.Close();
             string file = Path.Combine(dir, "DB-Path", "TimeTracker.sqlite");
-            File.Copy(Path.Combine(PrintingTests.RepoRoot(), "002_LanviTix", "datenbank", "TimeTracker.sqlite"), file);
+            File.Copy(Path.Combine(PrintingTests.RepoRoot(), "LanviTix", "datenbank", "TimeTracker.sqlite"), file);
             Db = new SQLiteConnection("Data Source=" + file);
             Db.Open();
             Sql("INSERT INTO turnier (turnierid, veranstalterid, turnierartid, bezeichnung, datum, vk1, hl, gl1, canicross, csc, shy, ccslength, printed) VALUES (3, 1, 0, 'Herbstturnier', '20260912', 1, 1, 1, 1, 1, 1, 2000, 0)");

@@ -36,7 +36,7 @@ namespace TimeTracker.Desktop.Tests
                 key.SetValue(n, Path.Combine(dir, n));
             key.Close();
             Directory.CreateDirectory(Path.Combine(dir, "DB-Path"));
-            File.Copy(Path.Combine(PrintingTests.RepoRoot(), "002_LanviTix", "datenbank", "TimeTracker.sqlite"), Db);
+            File.Copy(Path.Combine(PrintingTests.RepoRoot(), "LanviTix", "datenbank", "TimeTracker.sqlite"), Db);
             // master data as the Stammdaten editor stores it (text columns empty, not NULL)
             Sql("INSERT INTO hfb (hfid, geburtstag, geburtsjahr, vorname, nachname, mitglnr, gender, verein, verband, strasse, plz, ort, telefon, email, fuehrer, besitzer) VALUES "
                 + "(1, '19900315', 1990, 'Anna', 'Meier', 'M-100', 'w', 'SV Nord', 'DVG', '', '', '', '', '', 1, 1), "

@@ -35,7 +35,7 @@ namespace TimeTracker.Desktop.Tests
             // the page settings and the preview need a printer under Mono (cups-pdf)
             if (PrinterSettings.InstalledPrinters.Count == 0)
                 return;
-            File.Copy(Path.Combine(PrintingTests.RepoRoot(), "002_LanviTix", "datenbank", "TimeTracker.sqlite"), dbFile);
+            File.Copy(Path.Combine(PrintingTests.RepoRoot(), "LanviTix", "datenbank", "TimeTracker.sqlite"), dbFile);
             using (var con = new SQLiteConnection("Data Source=" + dbFile))
             {
                 con.Open();
@@ -60,7 +60,7 @@ namespace TimeTracker.Desktop.Tests
                 "cbPrtOptStartNr", new ComboBox(), "cbPrtOptMs", new ComboBox(), "gbPrtOptions", new GroupBox { Text = "Druckoptionen Meldescheine" },
                 "pPrtOptions", new Panel(), "prtDoc", new PrintDocument(), "printPreviewDlg", preview, "btnPrtMeldekarten", new Button(),
                 "imageList1", images, "report", "", "printBuf", "", "morePagesBuf", "",
-                "ReportPath", Path.Combine(PrintingTests.RepoRoot(), "003_TimeTracker", "Desktop", "Reports") + Path.DirectorySeparatorChar };
+                "ReportPath", Path.Combine(PrintingTests.RepoRoot(), "TimeTracker", "Desktop", "Reports") + Path.DirectorySeparatorChar };
             for (int i = 0; i < fields.Length; i += 2)
                 typeof(Form1).GetField((string)fields[i], Any).SetValue(form, fields[i + 1]);
 

@@ -16,7 +16,7 @@ using Xunit;
 namespace TimeTracker.Desktop.Tests
 {
     /// <summary>
-    /// Report templates (003_TimeTracker/Desktop/Reports/*.rpc) as the print code fills and draws them:
+    /// Report templates (TimeTracker/Desktop/Reports/*.rpc) as the print code fills and draws them:
     /// replaceReportVars, setPositionsInReport and prtDoc_PrintPage on a Form1 whose fields are set
     /// directly (no window, no printer).
     /// </summary>
@@ -28,7 +28,7 @@ namespace TimeTracker.Desktop.Tests
 
         public PrintingTests()
         {
-            File.Copy(Path.Combine(RepoRoot(), "002_LanviTix", "datenbank", "TimeTracker.sqlite"), dbFile);
+            File.Copy(Path.Combine(RepoRoot(), "LanviTix", "datenbank", "TimeTracker.sqlite"), dbFile);
             using (var con = new SQLiteConnection("Data Source=" + dbFile))
             {
                 con.Open();
@@ -121,7 +121,7 @@ namespace TimeTracker.Desktop.Tests
         {
             if (PrinterSettings.InstalledPrinters.Count == 0)
                 return;
-            string text = string.Join("", File.ReadAllLines(Path.Combine(RepoRoot(), "003_TimeTracker", "Desktop", "Reports", name)));
+            string text = string.Join("", File.ReadAllLines(Path.Combine(RepoRoot(), "TimeTracker", "Desktop", "Reports", name)));
             // what the handlers send: sections unwrapped, repeat blocks placed at row 0, placeholders left
             text = Regex.Replace(text, @"</?(head|header|pages|footer|repeat\d?)[^>]*>", "");
             text = Regex.Replace(text, @"</?[A-Za-zäöüÄÖÜ_ 0-9]+>", m => IsDrawTag(m.Value) ? m.Value : "");

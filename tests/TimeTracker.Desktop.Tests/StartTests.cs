@@ -28,7 +28,7 @@ namespace TimeTracker.Desktop.Tests
             key.Close();
             // The temp database: a copy of the starter database.
             Directory.CreateDirectory(Path.Combine(dir, "DB-Path"));
-            File.Copy(Path.Combine(PrintingTests.RepoRoot(), "002_LanviTix", "datenbank", "TimeTracker.sqlite"),
+            File.Copy(Path.Combine(PrintingTests.RepoRoot(), "LanviTix", "datenbank", "TimeTracker.sqlite"),
                       Path.Combine(dir, "DB-Path", "TimeTracker.sqlite"));
         }
 
