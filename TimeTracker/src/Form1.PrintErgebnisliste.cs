@@ -131,7 +131,9 @@ namespace TimeTracker
             // Regex.Replace would return.
             string header = (bufReport.IndexOf("<header>") <= -1 ? "" : Regex.Replace(bufReport, ".*?<header>(.*?)</header>.*$", "$1"));
             string pagesFooter = Regex.Replace(bufReport, ".*?<pages>(.*?)</pages>.*$", "$1");
-            // The total is filled in first, so that "$page" below does not also match "$pages".
+            // This picks the total page count from the row count of the entry grid: more than
+            // 34 rows gives "2", otherwise "1". $pages is replaced in pagesFooter itself before any
+            // page is written, so every page shows it and "$page" below does not also match it.
             pagesFooter = Regex.Replace(pagesFooter, "\\$pages", (dgvListenEingabe.Rows.Count > 34 ? "2" : "1"));
             // Sections are found by the discipline name as a tag, for example
             // <CaniCross>...</CaniCross>. A missing section gives empty text and so an empty page.
@@ -702,10 +704,6 @@ namespace TimeTracker
               {
                 pageCnt = pageCnt + 1;
                 bufReport = string.Concat(bufReport, lastPageFooter);
-                // This picks the total page count from the row count of the entry grid: more than
-                // 34 rows gives "2", otherwise "1". $pages is replaced in pagesFooter itself, so
-                // it stays fixed for any later page.
-                pagesFooter = Regex.Replace(pagesFooter, "\\$pages", (dgvListenEingabe.Rows.Count > 34 ? "2" : "1"));
                 report = string.Concat(report, string.Concat(string.Concat(bufReport, Regex.Replace(pagesFooter, "\\$page", pageCnt.ToString())), "<lastpage>"));
                 if (lastGender == null)
                 {

@@ -97,6 +97,12 @@ public partial class Form1 : System.Windows.Forms.Form {
 
 
 	            pagebreak = Regex.Replace(bufReport, @".*?<pages>(.*?)</pages>.*$", "$1");
+	            // The total is filled in before any page is written, so every page shows it and
+	            // "$page" below does not also match "$pages".
+	            if(dgvListenEingabe.Rows.Count>34)
+	                pagebreak = Regex.Replace(pagebreak, @"\$pages", "2");
+	            else
+	                pagebreak = Regex.Replace(pagebreak, @"\$pages", "1");
 
 	            if(bufReport.IndexOf("<"+wk+">")>-1)
 	                uwk = Regex.Replace(bufReport, @".*?<"+wk+">(.*?)</"+wk+">.*$", "$1");
@@ -291,7 +297,7 @@ public partial class Form1 : System.Windows.Forms.Form {
 		                pages++;
 		                pageCount = 0;
 		                prtDoc.DocumentName = "Ergebnisse "+ wk + " "+pages;
-		                report += bufReport+Regex.Replace(pagebreak, @"\$page(?!s)", pages.ToString())+"<morepages>";
+		                report += bufReport+Regex.Replace(pagebreak, @"\$page", pages.ToString())+"<morepages>";
 		                bufReport = morepages + uwk;
 		                skipped = 0;
 		            }
@@ -301,13 +307,8 @@ public partial class Form1 : System.Windows.Forms.Form {
 
 		        bufReport += repebuf;
 
-		        if(dgvListenEingabe.Rows.Count>34)
-		            pagebreak = Regex.Replace(pagebreak, @"\$pages", "2");
-		        else
-		            pagebreak = Regex.Replace(pagebreak, @"\$pages", "1");
 		        // "<lastpage>" marks the end of the final page, while earlier pages end with
 		        // "<morepages>".
-		        report = Regex.Replace(report, @"\$pages", dgvListenEingabe.Rows.Count>34 ? "2" : "1");
 		        report += bufReport+Regex.Replace(pagebreak, @"\$page", pages.ToString())+"<lastpage>";
 
 		        printBuf = report;
