@@ -132,8 +132,8 @@ namespace TimeTracker.Shared
         }
 
         /// <summary>
-        /// Counts sessions starting on or after startDate whose end date is on or before endDate;
-        /// running ones count up to now. Result is in hours, so 90 minutes gives 1.5.
+        /// Counts sessions starting on or after startDate whose end date (a running one's start
+        /// date) is on or before endDate; running ones count up to now. Result is in hours, so 90 minutes gives 1.5.
         /// </summary>
         public static double GetTotalHour(Item item, DateTime startDate, DateTime endDate)
         {
@@ -143,7 +143,7 @@ namespace TimeTracker.Shared
             {
                 // endDate is compared against a date without time, so an endDate with a time part
                 // still includes sessions ending earlier that day.
-                if (session != null && session.Start >= startDate && (session.End == null || session.End.Value.Date <= endDate))
+                if (session != null && session.Start >= startDate && (session.End ?? session.Start).Date <= endDate)
                 {
                     // Add track time
                     var time = new TimeSpan();
@@ -185,9 +185,9 @@ namespace TimeTracker.Shared
                 TimeSpan totalTime = new TimeSpan();
                 foreach (var session in item.Sessions)
                 {
-                    // Sessions that start on this day or later and end before the next day count,
-                    // so running sessions started on later days are also included.
-                    if (session != null && session.Start >= startDateOfTrackedTimeToCount && (session.End == null || session.End.Value.Date < endDateOfTrackedTimeToCount))
+                    // Sessions that start on this day or later and end before the next day count;
+                    // a running session counts on the day it started.
+                    if (session != null && session.Start >= startDateOfTrackedTimeToCount && (session.End ?? session.Start).Date < endDateOfTrackedTimeToCount)
                     {
                         // Add track time
                         var time = new TimeSpan();

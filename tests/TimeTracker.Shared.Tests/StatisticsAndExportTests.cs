@@ -25,6 +25,21 @@ namespace TimeTracker.Shared.Tests
         }
 
         [Fact]
+        public void DayStatistics_CountARunningSessionOnlyFromItsStartDay()
+        {
+            var manager = Host.FreshManager();
+            manager.AddItem("Focus");
+            var item = manager.GetItem(0);
+            item.Start();
+
+            var days = StatisticsService.GetTaskStatisticByDay(item, DateTime.Today.AddDays(-2), DateTime.Today);
+
+            Assert.Equal(new[] { TimeSpan.Zero, TimeSpan.Zero }, days.Take(2).Select(d => d.ElapsedTime));
+            Assert.True(days[2].ElapsedTime > TimeSpan.Zero);
+            Assert.Equal(0, StatisticsService.GetTotalHour(item, DateTime.Today.AddDays(-2), DateTime.Today.AddDays(-1)));
+        }
+
+        [Fact]
         public void ExportToCSV_WritesOneRowPerSessionRunningOnesEndingNow()
         {
             Host.FreshManager();
