@@ -443,8 +443,8 @@ namespace TimeTracker
                     {
                         cscCounterId = ak;
                     }
-                    // Not-ready entries get the marker place 999.
-                    var place = ((isNotReady) ? 999 : cscCounter);
+                    // Not-ready entries get the marker place 999, disqualified ones place 0.
+                    var place = ((isNotReady) ? 999 : (disGrund.Equals("") ? cscCounter : 0));
                     newCsc.getPlatzAttr().setValue(place);
                     newCsc.syncMitDB(this.dbCon);
                 }
@@ -507,7 +507,7 @@ namespace TimeTracker
                     }
                     
 
-                    var place = ((isNotReady) ? 999 : shyCounter);
+                    var place = ((isNotReady) ? 999 : (disGrund.Equals("") ? shyCounter : 0));
                     newShy.getPlatzAttr().setValue(place);
                     newShy.syncMitDB(this.dbCon);
                 }
@@ -708,8 +708,24 @@ namespace TimeTracker
                         }
                         else
                         {
-                            newGl.getPunkteAttr().setValue(0);
-                            newGl.getPlatzAttr().setValue(0);
+                            // Only the place of the event being ranked is reset.
+                            if (glwert)
+                            {
+                                newGl.getPunkteAttr().setValue(0);
+                                newGl.getPlatzAttr().setValue(0);
+                            }
+                            if (ccwert)
+                            {
+                                newGl.getPlatzCcAttr().setValue(0);
+                            }
+                            if (bjwert)
+                            {
+                                newGl.getPlatzBjAttr().setValue(0);
+                            }
+                            if (dswert)
+                            {
+                                newGl.getPlatzDsAttr().setValue(0);
+                            }
                             newGl.syncMitDB(this.dbCon);
                         }
                     }

@@ -74,10 +74,10 @@ namespace TimeTracker {
             
             } else if (cbWkDisziplin.Text.IndexOf("Gelände") > -1) {
                     tbWkGlDis.Enabled = true;
-                    // Unlike the other branches there is no fallback to an existing record: if
-                    // getNewResult returns null, nothing is written for Gelände, though the text
-                    // box is still enabled.
+                    // As in the other branches, an existing record is loaded when getNewResult
+                    // returns null.
                     GL gl = GL.getNewResult(dbCon, turnierId, t.getTeamIdAttr().intValue());
+                    if (gl == null) gl = GL.getResultByTurnierAndTeamId(dbCon, turnierId, t.getTeamIdAttr().intValue());
                     if (gl != null) {
                         gl.getStartNrAttr().setValue(t.getStartnrAttr().intValue());
                         int disqualid = (disqual) ? 2 : 1; //siehe SQLiteTablePopulate - tabelle disqualifikation - 13.08.2016

@@ -202,6 +202,7 @@ namespace TimeTracker.Desktop.Tests
             t.Discipline("Geländelauf 1km");
             t.Get<ComboBox>("cbWkStartNr").SelectedIndex = 1;
             t.Raise("btnWkDis_Click", "btnWkDis");
+            Assert.Equal("1", t.Value("SELECT disqualifiziert FROM gl WHERE startnr = 2"));   // the existing result takes the flag
             t.Get<TextBox>("tbWkGlDis").Text = "Abbruch";
             t.Raise("btnWkVkSave_Click", "btnWkGlSave");
             Assert.Equal("1|0|600", t.Value("SELECT disqualifiziert || '|' || CAST(zeit_gl1 AS INT) || '|' || CAST(zeit_gl2 AS INT) FROM gl WHERE startnr = 2"));

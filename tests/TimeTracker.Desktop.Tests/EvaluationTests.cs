@@ -116,7 +116,7 @@ namespace TimeTracker.Desktop.Tests
         }
 
         [Fact]
-        public void GelaendelaufAndCaniCross_FastestTimeFirst()
+        public void GelaendelaufAndCaniCross_FastestTimeFirst_DisqualificationLosesOnlyTheRankedPlace()
         {
             foreach (var r in new[] { Tuple.Create(1, 310, 590), Tuple.Create(3, 300, 600), Tuple.Create(5, 320, 580), Tuple.Create(2, 330, 570) })
                 t.Sql("INSERT INTO gl (turnierid, teamId, startnr, ak, gender, punkte, platz, platzcc, zeit_gl1, zeit_ccs, disqualifiziert, disgrund) "
@@ -125,17 +125,25 @@ namespace TimeTracker.Desktop.Tests
             Show("tabAuswCaniCross");
             Assert.Equal("3:1:3 1:2:2 5:3:1 2:1:1", Places("SELECT teamId || ':' || platz || ':' || platzcc AS x FROM gl ORDER BY gender = 'w', platz"));
             Assert.StartsWith("AK 30  (30-39)\n1.\t5\tLang Karl / Max", t.Text("rtbAuswCcH").Replace("\r", ""));
+            // a disqualification loses the CaniCross place and keeps the Geländelauf one
+            t.Sql("UPDATE gl SET disqualifiziert = 1, disgrund = 'Abbruch' WHERE teamId = 3");
+            Show("tabAuswCaniCross");
+            Assert.Equal("1:0", t.Value("SELECT platz || ':' || platzcc FROM gl WHERE teamId = 3"));
         }
 
         [Fact]
-        public void CombinationsSpeedCup_LowerTotalFirst_UnfinishedSquadNotPlaced()
+        public void CombinationsSpeedCupAndShorty_LowerTotalFirst_UnfinishedSquadNotPlaced_DisqualifiedWithoutPlace()
         {
             t.Sql("INSERT INTO csc (turnierid, startnr, ak, teamid1, teamid2, teamid3, fruehstart, pkt_r1, pkt_r2, zeit_r1, zeit_r2, gesamt, gesamtms, platz, disqualifiziert, disgrund) VALUES "
                 + "(3, 101, 0, 1, 2, 3, 0, 1, 0, 45.67, 44.1, 90.77, 9077, 0, 0, ''), (3, 103, 0, 4, 5, 6, 0, 0, 0, 40.0, 41.0, 81.0, 8100, 0, 0, ''), "
-                + "(3, 105, 0, 6, 5, 4, 0, 0, 0, 40.0, 0, 40.0, 4000, 0, 0, '')");   // second run still to come
+                + "(3, 105, 0, 6, 5, 4, 0, 0, 0, 40.0, 0, 40.0, 4000, 0, 0, ''), (3, 107, 0, 2, 4, 6, 0, 0, 0, 42.0, 43.0, 85.0, 8500, 0, 1, 'Abbruch')");   // 105: second run still to come
             Show("tabAuswCsc");
-            Assert.Equal("103:1 101:2 105:999", Places("SELECT startnr || ':' || platz AS x FROM csc ORDER BY platz"));
+            Assert.Equal("107:0 103:1 101:2 105:999", Places("SELECT startnr || ':' || platz AS x FROM csc ORDER BY platz"));
             Assert.Contains("2.\t101\tDie Flitzer\t", t.Text("rtbAuswCSC"));
+            t.Sql("INSERT INTO shy (turnierid, startnr, ak, teamid1, teamid2, fruehstart, pkt_r1, pkt_r2, zeit_r1, zeit_r2, gesamt, gesamtms, platz, disqualifiziert, disgrund) VALUES "
+                + "(3, 102, 0, 4, 5, 0, 0, 0, 30.0, 30.0, 60.0, 6000, 0, 0, ''), (3, 104, 0, 5, 4, 0, 0, 0, 31.0, 31.0, 62.0, 6200, 0, 1, 'Abbruch')");
+            Show("tabAuswShy");
+            Assert.Equal("104:0 102:1", Places("SELECT startnr || ':' || platz AS x FROM shy ORDER BY platz"));
         }
     }
 }
