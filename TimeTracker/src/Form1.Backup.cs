@@ -222,8 +222,13 @@ namespace TimeTracker
 						String selectedText = System.Text.RegularExpressions.Regex.Replace(lb.GetItemText(lb.SelectedItem ?? ""), "^.*?\\t", "");
 						((TextBox)lastSender).Text = selectedText;
 
+						// A Shorty squad is taken as Enter in its field takes it.
+						if (lastSender.Equals(tbTeamShyMannschaft))
+						{
+							tbTeamShyMannschaft_KeyUp(lastSender, new KeyEventArgs(Keys.Enter));
+						}
 						// ggfls. Team eines CSC Mannschaftsabschnitts neu anlegen
-						if (lastSender.Equals(tbTeamCscMannschaft) || lastSender.Equals(tbTeamShyMannschaft))
+						else if (lastSender.Equals(tbTeamCscMannschaft))
 						{
 							// Convert.ToInt32 throws if lTeamStartnr does not hold an integer.
 							LanviTix.Team tm = LanviTix.Team.getTeamByStartnummerAndTurnierId(dbCon, Convert.ToInt32(lTeamStartnr.Text), turnierId);

@@ -54,11 +54,15 @@ namespace TimeTracker
 					int hundId = newHund.getHundeIdAttr().intValue();
 					team = Team.getNeuesTeam(dbCon, turnierId, hfId, hundId);
 				}
+				// A team moving to another squad gives up its old section.
+				if (!tbTeamShyMannschaft.Text.Equals(team.getShyMannschaftAttr().toString())) {
+					team.getShySectionAttr().setValue(0);
+				}
 				team.getShyMannschaftAttr().setValue(tbTeamShyMannschaft.Text);
 				team.getShyAttr().setValue(1);
 				// Slot 2 is assigned only when the squad has no team in section 2; the slot 1
 				// check runs afterwards and overrides it, so a squad with both free gets section
-				// 1, and with both taken the section stays as it was.
+				// 1, and with both taken a team already in this squad keeps its section.
 				if (Team.getTeamOfShySection(dbCon, tbTeamShyMannschaft.Text, 2, turnierId) == null) {
 					team.getShySectionAttr().setValue(2);
 				}

@@ -577,13 +577,18 @@ namespace TimeTracker
 					int hd = newHund.getHundeIdAttr().intValue();
 					team = Team.getNeuesTeam(dbCon, turnierId, hf, hd);
 				}
+				// A team moving to another squad gives up its old section.
+				if (!tbTeamCscMannschaft.Text.Equals(team.getCscMannschaftAttr().toString()))
+				{
+					team.getCscSectionAttr().setValue(0);
+				}
 				team.getCscMannschaftAttr().setValue(tbTeamCscMannschaft.Text);
 				team.getCscAttr().setValue(1);
 				// The three checks run from section 3 down to 1, so the last free section found
 				// wins and the team ends up in the lowest free section. Example: if sections 1 and
 				// 3 of the squad are taken, only the check for 2 sets a value and the team lands
 				// in section 2. If all three are taken, none of these calls sets the section, so
-				// it keeps whatever value it already had.
+				// a team already in this squad keeps its section.
 				if (Team.getTeamOfCscSection(dbCon, tbTeamCscMannschaft.Text, 3, turnierId) == null)
 				{
 					team.getCscSectionAttr().setValue(3);

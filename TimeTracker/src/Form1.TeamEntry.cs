@@ -520,11 +520,10 @@ namespace TimeTracker
                     DataTable cschy = Team.getTeamsForCsc(dbCon, turnierId);
                     foreach (DataRow row in cschy.Rows)
                     {
-                        // Column 18 of the CSC table is read as the squad start number; next_stnr
-                        // is raised to the highest one so SHY squads are numbered after all CSC
-                        // squads.
-                        if (Convert.ToInt16((row.ItemArray[18]).ToString()) > next_stnr)
-                            next_stnr = Convert.ToInt16((row.ItemArray[18]).ToString());
+                        // next_stnr is raised to the highest squad start number so SHY squads are
+                        // numbered after all CSC squads.
+                        if (Convert.ToInt16((row["startnr_mannschaft"]).ToString()) > next_stnr)
+                            next_stnr = Convert.ToInt16((row["startnr_mannschaft"]).ToString());
                     }
                     if (!tbTeamShyMannschaft.Text.Equals("") && (rbTeamShySek1.Checked || rbTeamShySek2.Checked))
                     {
@@ -535,7 +534,7 @@ namespace TimeTracker
                             Int32 startnummer_mannschaft;
                             Int32 shysection;
                             startnummer = Convert.ToInt32(row.ItemArray[4].ToString());
-                            startnummer_mannschaft = Convert.ToInt32(row.ItemArray[18].ToString());
+                            startnummer_mannschaft = Convert.ToInt32(row["startnr_mannschaft"].ToString());
                             shysection = 1;
 
                             Team t = Team.getTeamByStartnummerAndTurnierId(dbCon, startnummer, turnierId);
@@ -563,15 +562,15 @@ namespace TimeTracker
                     Hundefuehrer hf = Hundefuehrer.getHundefuehrerByMitgliedsnr(dbCon, tbHfMtglnr.Text, false);
                     Hund hund = Hund.getHundByIdentNr(dbCon, (!tbHundChipnr.Text.Equals("")) ? tbHundChipnr.Text : tbHundZbNr.Text);
 
-                    // Any failure while reading the handler or dog ids, such as either lookup
-                    // returning null, is treated as an incomplete team, and the team found by
-                    // start number is deleted from the tournament.
+                    // A handler or dog not (yet) stored leaves the team as it is; an exception
+                    // while looking the team up is treated as an incomplete team, and the team
+                    // found by start number is deleted from the tournament.
                     try
                     {
-                        int hfid = hf.getHundefuehrerIdAttr().intValue();
-                        int hundeid = hund.getHundeIdAttr().intValue();
                         if (hf != null && hund != null)
                         {
+                            int hfid = hf.getHundefuehrerIdAttr().intValue();
+                            int hundeid = hund.getHundeIdAttr().intValue();
                             Team team = null;
                             team = Team.getTeamByHundefuehrerHundeAndTurnierId(dbCon, hfid, hundeid, turnierId);
                             if (team != null)

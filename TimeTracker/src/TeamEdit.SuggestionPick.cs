@@ -56,8 +56,12 @@ namespace TimeTracker
                     if (!sender.Equals(this.lbHfd) && !sender.Equals(this.lbHd))
                     {
                         ((TextBox)(this.lastSender)).Text = Regex.Replace(lb.GetItemText(lb.SelectedItem ?? ""), @"^.*?\t", "");
-                        if (this.lastSender.Equals(this.tbTeamCscMannschaft) ||
-                            this.lastSender.Equals(this.tbTeamShyMannschaft))
+                        // A Shorty squad is taken as Enter in its field takes it.
+                        if (this.lastSender.Equals(this.tbTeamShyMannschaft))
+                        {
+                            tbTeamShyMannschaft_KeyUp(this.lastSender, new KeyEventArgs(Keys.Enter));
+                        }
+                        else if (this.lastSender.Equals(this.tbTeamCscMannschaft))
                         {
                             Team t = Team.getTeamByStartnummerAndTurnierId(dbCon,
                                 Convert.ToInt32(lTeamStartnr.Text), turnierId);

@@ -365,6 +365,41 @@ namespace TimeTracker.Desktop.Tests
         }
 
         [Fact]
+        public void ShortySquads_PickedOrEnteredTakeAFreeSectionAndAFullSquadIsRefused()
+        {
+            Start();
+            Click(F<Button>("btnTurnier"));
+            NewTournament("Shortyturnier", "cbNtShy");
+            Sql("INSERT INTO team (teamid, turnierid, hundefuehrerid, hundeid, startnummer, shy, shymannschaft, shysection, startnr_mannschaft, csc, cscmannschaft, cscsection) VALUES "
+                + "(1, 3, 1, 1, 1, 1, 'Kurz', 1, 101, 0, '', 0), (2, 3, 2, 2, 2, 1, 'Solo', 1, 102, 0, '', 0)");
+            // team 2 shown from the tournament list
+            Raise(F<Label>("lTurnierTeams"), "OnClick", EventArgs.Empty);
+            DataGridView grid = F<DataGridView>("dgTurTeams");
+            grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells[0].Value.ToString() == "2").Selected = true;
+            Raise(grid, "OnDoubleClick", EventArgs.Empty);
+            TextBox shy = F<TextBox>("tbTeamShyMannschaft");
+            Assert.Equal("Solo", shy.Text);
+            // picked from the list: team 2 moves to the free section 2 of "Kurz"
+            Type(shy, "Ku");
+            Click(F<ListBox>("lbTeam"));
+            Assert.True(F<RadioButton>("rbTeamShySek2").Checked);
+            // so in TeamEdit, stored with no CSC squad
+            WithDialogs(() => Click(F<Button>("btnTeamEdit")), te =>
+            {
+                Type(C<TextBox>(te, "tbTeamShyMannschaft"), "Ku");
+                Click(C<ListBox>(te, "lbTeam"));
+                Click(C<Button>(te, "btnTeamSave"));
+            });
+            Assert.Equal("0|Kurz|2", Sql("SELECT csc || '|' || shymannschaft || '|' || shysection FROM team WHERE startnummer = 2"));
+            // "Solo" full: Enter refuses team 2
+            Sql("INSERT INTO team (teamid, turnierid, hundefuehrerid, hundeid, startnummer, shy, shymannschaft, shysection, startnr_mannschaft) VALUES "
+                + "(3, 3, 1, 2, 3, 1, 'Solo', 1, 102), (4, 3, 2, 1, 4, 1, 'Solo', 2, 102)");
+            Type(shy, "So");
+            WithDialogs(() => Key(shy, Keys.Return), Answer(DialogResult.OK));
+            Assert.False(F<Button>("btnTeamEdit").Enabled);
+        }
+
+        [Fact]
         public void BackupAndPaths_MenuJobsWriteTheCopyAndTheRegistry()
         {
             Start();
