@@ -14,8 +14,8 @@ namespace TimeTracker
         /// <summary>Several timers at once (the 'Pro' plan); without it breaks are time entries.</summary>
         public static bool EnableMultiTimers { get; set; }
 
-        /// <summary>Turns time entries cached by older versions into current ones.</summary>
+        /// <summary>Turns time entries cached by older versions into current ones; copies client projects.</summary>
         public static IMapper Mapper { get; } =
-            new MapperConfiguration(cfg => cfg.CreateMap<CachedTimeEntry, TimeEntry>()).CreateMapper();
+            new MapperConfiguration(cfg => { cfg.CreateMap<CachedTimeEntry, TimeEntry>(); cfg.CreateMap<ClientProject, ClientProject>(); }).CreateMapper();
     }
 }

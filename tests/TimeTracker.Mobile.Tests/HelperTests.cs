@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Threading.Tasks;
 using TimeTracker.API.Responses;
 using TimeTracker.Converters;
 using TimeTracker.Helpers;
@@ -44,6 +45,17 @@ namespace TimeTracker.Mobile.Tests
             TimerHelper.Round(ref dateTime, direction, 15);
 
             Assert.Equal(DateTime.Parse("2026-12-13 " + expected, CultureInfo.InvariantCulture), dateTime);
+        }
+
+        [Fact]
+        public async Task A_rating_check_within_14_days_keeps_the_date_it_was_last_shown()
+        {
+            var shown = DateTime.UtcNow.AddDays(-1);
+            Settings.LastDateShowRating = shown;
+
+            await RatingHelper.ShowRating();
+
+            Assert.Equal(shown, Settings.LastDateShowRating);
         }
 
         [Fact]

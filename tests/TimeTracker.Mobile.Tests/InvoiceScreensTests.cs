@@ -152,6 +152,29 @@ namespace TimeTracker.Mobile.Tests
             Assert.Equal(Res.Res.AddInvoice_DoNotHaveCreateInvoice, await ShownMessage());
         });
 
+        [Fact]
+        public void A_time_entry_added_by_hand_is_offered_again_after_the_dates_change() => OnUiThread(async () =>
+        {
+            await StartAsync(NavigationMenuPage.Invoices);
+            await Tap(Current, "GoToNewInvoicePageAsync('true')");
+            var add = (AddInvoiceViewModel)Current.BindingContext;
+            add.SelectedClient = add.Clients.Single(c => c.Name == "Acme");
+            await Tap(Current, "AddTimeEntryAsync");
+            await Until(() => Current is Views.TimeEntryView);
+            await Tap(Current, "OpenActivityPicker");
+            await Until(() => Current is Views.SearchPickerView);
+            Find<ListView>(Current).First().SelectedItem = ((SearchPickerViewModel)Current.BindingContext).Items.First();
+            await Until(() => Current is Views.TimeEntryView);
+            Find<Controls.ExEntry>(Current).First().Text = "1";
+            await Tap(Current, "SaveAsync");
+            await Until(() => add.HasIncludedTimeEntries);
+
+            int Unbilled() => int.Parse(System.Text.RegularExpressions.Regex.Match(add.UnbilledTimeEntriesInfo, @"\d+").Value);
+            var unbilled = Unbilled();
+            add.SelectedFromDate = add.SelectedFromDate.AddDays(-1);
+            Assert.Equal(unbilled + 1, Unbilled());
+        });
+
         /// <summary>"Fully paid" fixes the status filter to finalized; "pre-bill" sets the payment filter back to all.</summary>
         [Fact]
         public void The_paid_filters_list_paid_finalized_invoices_and_a_pre_bill_choice_resets_them() => OnUiThread(async () =>

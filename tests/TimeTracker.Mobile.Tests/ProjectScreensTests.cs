@@ -38,6 +38,23 @@ namespace TimeTracker.Mobile.Tests
             Assert.Equal("0002", projects[0].Number);
         });
 
+        [Fact]
+        public void A_project_edit_is_dropped_by_cancel_and_kept_by_save() => OnUiThread(async () =>
+        {
+            var project = ((ProjectsViewModel)(await StartAsync(NavigationMenuPage.Projects)).BindingContext).Projects.Single();
+            foreach (var save in new[] { false, true })
+            {
+                var edit = new AddOrEditProjectViewModel { Parameter = project };
+                await ((Caliburn.Micro.IActivate)edit).ActivateAsync();
+                edit.Project.ProjectName = "Intranet";
+                if (save)
+                    edit.SaveAsync();
+                else
+                    edit.Cancel();
+                Assert.Equal(save ? "Intranet" : "Website", project.ProjectName);
+            }
+        });
+
         /// <summary>Opened from a search picker, the new client goes back past the picker and the choice to the page that asked, picked.</summary>
         [Fact]
         public void A_client_added_from_a_picker_returns_to_the_asking_page_as_its_choice() => OnUiThread(async () =>

@@ -45,10 +45,9 @@ namespace TimeTracker.Helpers
                 // Reached directly on iOS 10.3 or later, where no confirmation is asked first.
                 platformService.Rating();
                 Settings.IsUserAlreadyLeaveReview = true;
+                // Recorded only when the check ran, so calls within the 14 days do not restart the interval.
+                Settings.LastDateShowRating = utcNow;
             }
-
-            // Also recorded when the 14 days have not passed, so each call restarts the interval.
-            Settings.LastDateShowRating = utcNow;
         }
 
         private static async Task<bool> ShowPopupAsync(string message, string okText = "Yes", string cancelText = "No", string title = "Rating")

@@ -230,10 +230,10 @@ namespace TimeTracker.ViewModels
                 // this guard UpdateUnbilledEntries would hit null lists.
                 if (_isDataLoaded)
                 {
-                    // Unbilled entries are recomputed before the included ones are cleared, so
-                    // entries just cleared are not added back to the unbilled list in this pass.
-                    UpdateUnbilledEntries();
+                    // The included entries are cleared before the unbilled ones are recomputed, so
+                    // entries just cleared are offered again in the unbilled list.
                     ClearIncludedEntries();
+                    UpdateUnbilledEntries();
                 }
             }
         }
@@ -252,8 +252,8 @@ namespace TimeTracker.ViewModels
                 NotifyOfPropertyChange(() => SelectedToDate);
                 if (_isDataLoaded)
                 {
-                    UpdateUnbilledEntries();
                     ClearIncludedEntries();
+                    UpdateUnbilledEntries();
                 }
             }
         }

@@ -57,7 +57,7 @@ namespace TimeTracker.ViewModels
         }
 
         /// <summary>
-        /// Here we will store new project or include selected project from the
+        /// Here we will store new project or a copy of the selected project from the
         /// EntriesOrProjectsView page
         /// </summary>
         private ClientProject _project;
@@ -97,9 +97,9 @@ namespace TimeTracker.ViewModels
             // otherwise we are in Edit Mode
             IsEditMode = true;
 
-            // Project refers to the same object as Parameter, so any edits made through Project
-            // show up on the passed item.
-            Project = Parameter;
+            // Project is a copy of Parameter, so edits made through Project reach the passed item
+            // only when SaveAsync copies them back, and Cancel drops them.
+            Project = App.Mapper.Map<ClientProject>(Parameter);
 
             PageTitle = Project.Name;
 
@@ -114,6 +114,7 @@ namespace TimeTracker.ViewModels
             Acr.UserDialogs.UserDialogs.Instance
                 .Toast($"{Res.Res.AddOrEditProject_Successfully} {(IsEditMode ? Res.Res.AddOrEditProject_saved : Res.Res.AddOrEditProject_added)}");
 
+            App.Mapper.Map(Project, Parameter);
             GoBack();
         }
 
