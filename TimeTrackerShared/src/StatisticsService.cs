@@ -133,7 +133,8 @@ namespace TimeTracker.Shared
 
         /// <summary>
         /// Counts sessions starting on or after startDate whose end date (a running one's start
-        /// date) is on or before endDate; running ones count up to now. Result is in hours, so 90 minutes gives 1.5.
+        /// date) is on or before endDate; running ones count up to now. Result is in hours, so 90
+        /// minutes gives 1.5.
         /// </summary>
         public static double GetTotalHour(Item item, DateTime startDate, DateTime endDate)
         {

@@ -45,7 +45,8 @@ namespace TimeTracker.Helpers
                 // Reached directly on iOS 10.3 or later, where no confirmation is asked first.
                 platformService.Rating();
                 Settings.IsUserAlreadyLeaveReview = true;
-                // Recorded only when the check ran, so calls within the 14 days do not restart the interval.
+                // Recorded only when the check ran, so calls within the 14 days do not restart the
+                // interval.
                 Settings.LastDateShowRating = utcNow;
             }
         }
